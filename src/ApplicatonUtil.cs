@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public static class ApplicatonUtil
+{
+    public static void Quit()
+    {
+#if !UNITY_EDITOR
+        Application.Quit();
+#endif
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class CT_Actions
+{
+    static public void ChangeCamera(Camera cam, CT_CameraRawData data)
+    {
+        // If the named target is not found, the camera keeps its current facing.
+        if (data.lookMode == CT_LOOKATMODE.OBJ)
+        {
+            var t = CT_Targets.GetTarget(data.lookAtTarget);
+            if (t != null)
+            {
+                cam.transform.LookAt(t);
+            }
+        }
+        else if (data.lookMode == CT_LOOKATMODE.POSITION)
+        {
+            cam.transform.LookAt(data.lookAtPosition);
+        }
+
+        // The position is set only in ABSOLUTE mode, and only when sequence data exists. It is set
+        // after LookAt, so the look direction comes from the old position.
+        if (data.m_seqData != null && data.m_seqData.m_posMode == CT_POSMODE.ABSOLUTE)
+        {
+            cam.transform.position = data.pos;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+
+//--------------------------------------------
+// カメラ初期化
+//--------------------------------------------
+public class DungeonCamera_3dMist : MonoBehaviour
+{
+	/// <summary>
+	/// Both methods are empty.
+	/// </summary>
+	void Start()
+	{
+	}
+	void Update()
+	{
+	}
+}

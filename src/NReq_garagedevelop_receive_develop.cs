@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Generic;
+using System.Collections;
+
+// --------------------------------------------------------------
+// アイテムを受け取る
+// --------------------------------------------------------------
+public class NReq_garagedevelop_receive_develop : NRequestBase
+{
+
+	private callbackIsDone m_CallBackIsDone = null;
+
+	private ResponseData m_ResponseData = null;
+
+
+	//-----------------------------------------------------------------------------------
+	// コンストラクタ
+	//-----------------------------------------------------------------------------------
+	public NReq_garagedevelop_receive_develop()
+	{
+		// Retry is off because receiving grants items. A second send could try to receive twice.
+		m_bEnableRetryRequest = false;
+	}
+
+
+	//-----------------------------------------------------------------------------------
+	// レスポンス解析
+	//-----------------------------------------------------------------------------------
+	protected override void _parseResponse(uint i_RequestID, Dictionary<object, object> i_Data )
+	{
+		m_ResponseData = new ResponseData();
+			
+		if( !m_ResponseData.initialize( i_Data ) )
+		{
+			throw new System.Exception(GetType().Name + " レスポンスデータ初期化失敗");
+		}				
+	}
+	
+	
+	// ヘッダーだけ解析
+	protected override void _parseResponseHeader(uint i_RequestID, Dictionary<object, object> i_Data)
+	{
+		// Only the header is kept; item_id and all arrays stay null.
+		m_ResponseData = new ResponseData();
+			
+		if( !m_ResponseData.initializeHeader( i_Data ) )
+		{
+			_error( GetType().Name + " 共通レスポンスデータ初期化失敗" );
+		}
+	}
+
+
+	//-----------------------------------------------------------------------------------
+	//! レスポンスデータ取得
+	//-----------------------------------------------------------------------------------
+	public ResponseData getResponseData()
+	{
+		
+		return m_ResponseData;
+	}
+
+
+	//-----------------------------------------------------------------------------------
+	//! リクエスト開始
+	//-----------------------------------------------------------------------------------
+	public void start( int no, callbackIsDone i_callback = null)
+	{
+		Hashtable l_body = new Hashtable();
+		l_body.Add("no", no);
+
+
+		// コールバック
+		m_CallBackIsDone = i_callback;
+
+		_request("garagedevelop/receive_develop", l_body );
+	}
+
+
+	//-----------------------------------------------------------------------------------
+	// 終了時呼ばれる関数
+	//-----------------------------------------------------------------------------------
+	protected override void _isDoneFunction()
+	{
+		if( m_CallBackIsDone != null )
+		{
+			// The argument can be full data, header-only data, or null.
+			m_CallBackIsDone( m_ResponseData );
+		}
+	}
+
+
+	//-----------------------------------------------------------------------------------
+	// レスポンスデータ
+	//-----------------------------------------------------------------------------------
+	public class ResponseData : NR_Base_response_parts
+	{
+		private string m_item_id;
+		private NR_parts_user_develop[] m_user_develop;
+		private NR_parts_user_param m_user_param;
+		private NR_parts_user_character_weapon[] m_user_character_weapon;
+		private NR_parts_user_character_armor[] m_user_character_armor;
+		private NR_parts_user_tool[] m_user_tool;
+		private NR_parts_user_tank[] m_user_tank;
+		private NR_parts_user_tank_base[] m_user_tank_base;
+		private NR_parts_user_tank_parts[] m_user_tank_parts;
+		private NR_parts_user_tank_other[] m_user_tank_other;
+		private NR_parts_user_tank_shell[] m_user_tank_shell;
+		private NR_parts_user_tank_decal[] m_user_tank_decal;
+		private NR_parts_user_get_item[] m_user_get_item;
+
+		public ResponseData()
+		{
+		}
+
+		public string item_id { get { return m_item_id; } }
+		public NR_parts_user_develop[] user_develop { get { return m_user_develop; } }
+		public NR_parts_user_param user_param { get { return m_user_param; } }
+		public NR_parts_user_character_weapon[] user_character_weapon { get { return m_user_character_weapon; } }
+		public NR_parts_user_character_armor[] user_character_armor { get { return m_user_character_armor; } }
+		public NR_parts_user_tool[] user_tool { get { return m_user_tool; } }
+		public NR_parts_user_tank[] user_tank { get { return m_user_tank; } }
+		public NR_parts_user_tank_base[] user_tank_base { get { return m_user_tank_base; } }
+		public NR_parts_user_tank_parts[] user_tank_parts { get { return m_user_tank_parts; } }
+		public NR_parts_user_tank_other[] user_tank_other { get { return m_user_tank_other; } }
+		public NR_parts_user_tank_shell[] user_tank_shell { get { return m_user_tank_shell; } }
+		public NR_parts_user_tank_decal[] user_tank_decal { get { return m_user_tank_decal; } }
+		public NR_parts_user_get_item[] user_get_item { get { return m_user_get_item; } }
+
+		public override bool initialize(Dictionary<object, object> i_Data)
+		{
+			// Null data gives false before anything is parsed.
+			if( i_Data == null )
+			{
+				return false;
+			}
+
+			// The header result is ignored here.
+			NRequestUtil<NR_parts_header>.createAndInitParts(out m_header, i_Data, "header", true);
+			// A missing item_id is the only parse failure that makes initialize return false.
+			if( !_parse(ref m_item_id, i_Data, "item_id", true) )
+			{
+				return false;
+			}
+			NRequestUtil<NR_parts_user_develop>.createAndInitPartsArray(out m_user_develop, i_Data, "user_develop", true);
+			// user_param is passed false here, while complete_develop passes true for the same
+			// section.
+			NRequestUtil<NR_parts_user_param>.createAndInitParts(out m_user_param, i_Data, "user_param", false);
+			// These item sections are all passed false; which of them are present depends on the
+			// item received.
+			NRequestUtil<NR_parts_user_character_weapon>.createAndInitPartsArray(out m_user_character_weapon, i_Data, "user_character_weapon", false);
+			NRequestUtil<NR_parts_user_character_armor>.createAndInitPartsArray(out m_user_character_armor, i_Data, "user_character_armor", false);
+			NRequestUtil<NR_parts_user_tool>.createAndInitPartsArray(out m_user_tool, i_Data, "user_tool", false);
+			NRequestUtil<NR_parts_user_tank>.createAndInitPartsArray(out m_user_tank, i_Data, "user_tank", false);
+			NRequestUtil<NR_parts_user_tank_base>.createAndInitPartsArray(out m_user_tank_base, i_Data, "user_tank_base", false);
+			NRequestUtil<NR_parts_user_tank_parts>.createAndInitPartsArray(out m_user_tank_parts, i_Data, "user_tank_parts", false);
+			NRequestUtil<NR_parts_user_tank_other>.createAndInitPartsArray(out m_user_tank_other, i_Data, "user_tank_other", false);
+			NRequestUtil<NR_parts_user_tank_shell>.createAndInitPartsArray(out m_user_tank_shell, i_Data, "user_tank_shell", false);
+			NRequestUtil<NR_parts_user_tank_decal>.createAndInitPartsArray(out m_user_tank_decal, i_Data, "user_tank_decal", false);
+			NRequestUtil<NR_parts_user_get_item>.createAndInitPartsArray(out m_user_get_item, i_Data, "user_get_item", false);
+			return true;
+		}
+	}
+
+
+	// コールバック型
+	public delegate void callbackIsDone(ResponseData i_responseData);
+
+}

@@ -1,0 +1,131 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Request that deletes several mails at once, identified by one user_mail_ids string. The reply
+/// holds total and the user_mail array.
+/// </summary>
+public class NReq_mail_delete_collect_mail : NRequestBase
+{
+	public delegate void callbackIsDone(ResponseData i_responseData);
+	
+	/// <summary>
+	/// Parsed reply holding the header, total and the user_mail array.
+	/// </summary>
+	public class ResponseData : NR_Base_response_parts
+	{
+		// 実装サンプル
+		private int m_total;
+		private NR_parts_user_mail[] m_user_mail;
+		
+
+		// プロパティ取得
+		public int total
+		{ 
+		get {
+				return m_total;
+			}
+		}
+		// プロパティ取得
+		public NR_parts_user_mail[] user_mail
+		{ 
+		get {
+				return m_user_mail;
+			}
+		}
+		
+		public ResponseData()
+		{
+		}
+
+		// 初期化処理
+		// 生レスポンス内に、該当の結果が入っているデータから
+		// 再構成を行う
+		public override bool initialize(Dictionary<object, object> i_Data)
+		{
+			{
+				if (i_Data == null)
+				{
+					return false;
+				}
+	
+				NRequestUtil<NR_parts_header>.createAndInitParts(out m_header, i_Data, "header", true);
+				// If total cannot be parsed, initialize returns false before user_mail is read, so
+				// user_mail stays null and _parseResponse throws.
+				if( !_parse( ref m_total, i_Data, "total") )
+				{
+					return false;
+				}
+				NRequestUtil<NR_parts_user_mail>.createAndInitPartsArray(out m_user_mail, i_Data, "user_mail", true);
+			}
+
+			return true;
+		}
+	}
+
+	// このリクエストを使用する場合、このメンバを作成し、
+	// start関数から呼び出す
+	private callbackIsDone m_CallBackIsDone = null;
+	
+	// このリクエストを使用する場合、このメンバを作成し、
+	// getResponseData関数から呼び出す
+	private ResponseData m_ResponseData = null;
+	
+	// コンストラクタ
+	public NReq_mail_delete_collect_mail()
+	{
+		// Retry is turned off, so a failed call is not resent by this request.
+		m_bEnableRetryRequest	= false;
+	}
+
+	// ↓をオーバライドして、自分のレスポンス処理を作る
+	protected override void _parseResponse(uint i_RequestID, Dictionary<object, object> i_Data) 
+	{
+		// Each parse replaces the previous ResponseData, so nothing from an earlier reply is kept.
+		m_ResponseData	= new ResponseData();
+		if( !m_ResponseData.initialize( i_Data ) )
+		{
+			// A body that cannot be initialized throws, while a header failure goes through _error
+			// instead.
+			throw( new System.Exception(this.GetType().Name + " レスポンスデータ初期化失敗" ) );
+		}
+	}
+	protected override void _parseResponseHeader(uint i_RequestID, Dictionary<object, object> i_Data) 
+	{
+		m_ResponseData	= new ResponseData();
+		if( !m_ResponseData.initializeHeader( i_Data ) )
+		{
+			_error( this.GetType().Name + " 共通レスポンスデータ初期化失敗" );
+		}
+	}
+
+	// サンプル サーバから教えてもらう情報が、リクエストなしで常に取得できるタイプの場合
+	public ResponseData getResponseData()
+	{
+		// This is null until a reply has been parsed.
+		return m_ResponseData;
+	}
+
+	// サンプル リクエスト発行メソッド
+	public void start( string user_mail_ids ,callbackIsDone i_callback = null )
+	{
+		Hashtable rec = new Hashtable();
+		// The ids are sent as one string exactly as given, and no formatting is applied here.
+		rec.Add( "user_mail_ids" , user_mail_ids);
+		// The callback is stored before _request so that _isDoneFunction can find it. A later
+		// start call replaces it.
+		m_CallBackIsDone	= i_callback;
+		_request("mail/delete_collect_mail", rec );
+	}
+
+	
+	// リクエスト成功時処理
+	protected override void _isDoneFunction() 
+	{
+		if( m_CallBackIsDone != null )
+		{
+			m_CallBackIsDone(m_ResponseData);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// UniSWF関連テストのシーン.
+/// </summary>
+public class RalvidexTestSceneForUniSwf : MLSceneBase
+{
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker with one flag, also active in edit mode.
+/// </summary>
+[ExecuteInEditMode]
+public class UIHierarchySignify : MonoBehaviour {
+	[SerializeField]
+	public bool isHierarchy = true;
+}

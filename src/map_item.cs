@@ -1,0 +1,39 @@
+using UnityEngine;
+
+// アイテムで設定できるエフェクト
+public enum E_TOOL_EFFECT_ID
+{
+	/// <summary>
+	/// Values follow the order of the item effect ids stored in the database.
+	/// </summary>
+	NONE = 0
+	, RECOVER_REALHP			// 実体力回復
+	, RECOVER_HP				// 耐久力回復
+	, RECOVER_SP					// 戦力回復
+	, CHARGEUP_RATE				// チャージ増加
+}
+
+/// <summary>
+/// Pairs an item effect type with its database id string.
+/// </summary>
+public class TItemParam
+{
+	/// <summary>
+	/// E_TOOL_EFFECT_ID
+	/// </summary>
+	public E_TOOL_EFFECT_ID eType;
+	/// master.mst_effect_skill.tool_effect_id
+	/// DBにあるやつ
+	public string tool_effect_id;
+
+	public TItemParam()
+	{
+
+	}
+	public TItemParam( E_TOOL_EFFECT_ID _eType, string _tool_effect_id)
+	{
+		this.eType = _eType;
+		this.tool_effect_id = _tool_effect_id;
+	}
+
+}
