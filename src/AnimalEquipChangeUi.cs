@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Battle2AI.AIFightEngine;
+using static Battle2AI.AIFightEngine;
 
 /// <summary>
 /// Screen for swapping one weapon slot or the armour of a companion animal; a candidate is

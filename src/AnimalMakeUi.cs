@@ -371,7 +371,7 @@ public class AnimalMakeUi : MakeUiBase {
                         // アラート
                         generalModal.Alert(
                             TextGet.GetText(StringTableKeys.KEY.name_entory_failed)
-                            , onClosed:NameChange
+                            , callback:NameChange
                             );
 
                         InteractionBlocker.End();

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Battle2AI.AIFightEngine;
+using static Battle2AI.AIFightEngine;
 
 /*===============================================================
 * Summary	:AnimalSetUpTop画面のUI（動物装備設定-ファイングループホーム）

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Battle2AI.AIFightEngine;
+using static Battle2AI.AIFightEngine;
 
 /*===============================================================
 * Summary	:AnimalWeaponSetUp画面のUI（動物装備設定-ファイングループホーム）

@@ -172,7 +172,7 @@ public class AreaBtnList : MLUIListTool
 			AreaBtnListData listData = m_ListData[i_ListID] as AreaBtnListData;
 
 			Global.commParam.m_SelectedUserMap = listData.m_UserMap;
-			DungeonInfo.m_MapStartMode = Restore.STARTMODE.NORMAL;
+			DungeonInfo.m_MapStartMode = Battle2.STARTMODE.NORMAL;
 			MLSceneManager.ChangeScene("MapScene", null);
 		});
 	}

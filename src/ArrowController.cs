@@ -1,5 +1,4 @@
 using UnityEngine;
-using SWF;
 
 /// <summary>
 /// Points at a UI position and bobs 20 units along its direction with a ping-pong TweenPosition;

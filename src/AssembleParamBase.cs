@@ -1,8 +1,7 @@
 using UnityEngine;
 
-using Battle2AI.AIFightEngine;
+using static Battle2AI.AIFightEngine;
 using Battle2;
-using Battle2.Data;
 
 public class AssembleParamBase
 {

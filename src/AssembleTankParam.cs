@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Battle2AI.AIFightEngine;
+using static Battle2AI.AIFightEngine;
 using Battle2;
-using Battle2.Data;
 
 /* 戦車組み立てで使用するパラメータ */
 [Serializable]

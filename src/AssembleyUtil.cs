@@ -366,6 +366,7 @@ public class AssembleyUtil{
 	public enum ViewType {
 		Avatar,
 		Tank,
+		NONE,
 	}
 
 	protected enum skill_eff
@@ -439,7 +440,7 @@ public class AssembleyUtil{
 				// Each bonus is a percentage of the current value, rounded. For example e_hp 1000
 				// with val 15 adds 150. Skills are applied in list order, so each one scales the
 				// already-boosted value.
-				param.e_hp += Mathf.RoundToInt(param.e_hp * skill.val * 0.01f);
+				param.e_hp += Mathf.RoundToInt((float)param.e_hp * skill.val * 0.01f);
 				break;
 			case (int)skill_eff.up_offense:
 				param.offense += Mathf.RoundToInt(param.offense * skill.val * 0.01f);

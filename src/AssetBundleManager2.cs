@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SysDef;
+using static SysDef;
 
 /// <summary>
 /// Tracks only the hashes this instance requested, so lookups and destroys never reach bundles

@@ -4,6 +4,14 @@ using System.Collections.Generic;
 /// アバター色カスタムUI
 /// </summary>
 public class AvatarColorCustomUi : PartyViewUiBase {
+    /// <summary>Index of each colour slider and its label.</summary>
+    public enum SliderName
+    {
+        Red,
+        Green,
+        Blue,
+    }
+
 
     /// <summary>
     /// 前髪ボタンObject Ary

@@ -1338,7 +1338,7 @@ public class AvatarDataUtil : AssembleyUtil
 	public string GetRandomName(MLConstantEnum.CHARACTER_NAME_TYPE nameType = MLConstantEnum.CHARACTER_NAME_TYPE.MAN)
 	{
 		int type = (int)nameType;
-		Dictionary<string, NR_parts_mst_init_character_name> mst_ICName = Global.param.master.mst_init_character_name_list;
+		Dictionary<int, NR_parts_mst_init_character_name> mst_ICName = Global.param.master.mst_init_character_name_list;
 		List<NR_parts_mst_init_character_name> wk_list = new List<NR_parts_mst_init_character_name>(mst_ICName.Values);
 		int list_max = wk_list.Count;
 
@@ -1871,13 +1871,13 @@ public class AvatarDataUtil : AssembleyUtil
 					// Several such skills compound in list order.
 					param.e_hp += Mathf.RoundToInt((float)param.e_hp * skill.val * 0.01f);
 					break;
-				case (int)skill_eff.up_power_all:
+				case (int)skill_eff.up_offense:
 					param.offense += Mathf.RoundToInt((float)param.offense * (float)skill.val * 0.01f);
 					break;
-				case (int)skill_eff.up_physical_defense:
+				case (int)skill_eff.up_defense:
 					param.defense += Mathf.RoundToInt((float)param.defense * (float)skill.val * 0.01f);
 					break;
-				case (int)skill_eff.up_accuracy:
+				case (int)skill_eff.up_hit:
 					param.hit += Mathf.RoundToInt((float)param.hit * (float)skill.val * 0.01f);
 					break;
 				case (int)skill_eff.up_avoidance:
@@ -1887,7 +1887,7 @@ public class AvatarDataUtil : AssembleyUtil
 					param.speed += Mathf.RoundToInt((float)param.speed * (float)skill.val * 0.01f);
 					break;
 				// Adds avoidance the same way as up_avoidance.
-				case (int)skill_eff.idle_avoidance:
+				case (int)skill_eff.up_avoid:
 					param.avoidance += Mathf.RoundToInt((float)param.avoidance * (float)skill.val * 0.01f);
 					break;
 			}
@@ -1909,14 +1909,14 @@ public class AvatarDataUtil : AssembleyUtil
 		// ここからは必ずIDで処理
 		switch (eff)
 		{
-			case (int)skill_eff.up_power_melee:
+			case (int)skill_eff.up_offense_equip_weapon_combat:
 				// Kind 1 weapons only.
 				if (kind.Equals(1))
 				{
 					param.offense += Mathf.RoundToInt(param.offense * skill.val * 0.01f);
 				}
 				break;
-			case (int)skill_eff.up_power_shot:
+			case (int)skill_eff.up_offense_equip_weapon_shoot:
 				// Kind 2 weapons only.
 				if (kind.Equals(2))
 				{
@@ -1924,10 +1924,10 @@ public class AvatarDataUtil : AssembleyUtil
 				}
 				break;
 			// Applies to offense whatever the weapon kind.
-			case (int)skill_eff.up_sniper_hit:
+			case (int)skill_eff.up_weapon_all:
 				param.offense += Mathf.RoundToInt(param.offense * skill.val * 0.01f);
 				break;
-			case (int)skill_eff.up_sniper_power:
+			case (int)skill_eff.up_offense_weapon_all:
 				param.offense += Mathf.RoundToInt(param.offense * skill.val * 0.01f);
 				break;
 		}

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Battle2AI.AIFightEngine;
-using MainMenu.Api;
-using MLBackendAPI.Util;
-using MLConstantEnum;
+using static Battle2AI.AIFightEngine;
+using static MLConstantEnum;
 using UnityEngine;
 
 public class AvatarFittingUi : EquipChengeUiBase

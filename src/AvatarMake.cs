@@ -245,7 +245,7 @@ public class  AvatarMake
 			SkinnedMeshRenderer mesh = myMeshs [i].GetComponent<SkinnedMeshRenderer> ();
 			if(null == mesh)continue;
 			Material[] myMats = mesh.sharedMaterials;
-			List<string> colorNames = skinDataIndex.GetColorNames(myMats,skinColorCode);
+			List<string> colorNames = skinDataIndex.GetColorNames(myMats,skinColorCode,SkinDataIndex.colorType._s);
 			int colorNamesLength = colorNames.Count;
 			for(int n=0;n<colorNamesLength;n++)
 			{
@@ -364,7 +364,7 @@ public class  AvatarMake
 			myData.modelData = new AvatarModelStatus();
 			myData.modelData.baseModelType = MLConstantEnum.AVATAR_BODY_TYPE.AL.ToString();
 			myData.modelData.skinColorCode = avatarUtil.DEFAULT_SKIN;
-			avatarUtil.GetBaseModel((int)MLConstantEnum.GENDER.MALE, (e)=>{
+			avatarUtil.GetBaseModel((int)MLConstantEnum.GENDER.MAN, (e)=>{
 				
 				myModel = (GameObject)UnityEngine.Object.Instantiate(e, avatarUtil.POINT_ZEOR, avatarUtil.ROTATE_IDENTITY);
 				myModel.name = BASE_MODEL_NAME;
@@ -730,7 +730,7 @@ public class  AvatarMake
 			SkinnedMeshRenderer mesh = myMeshs [i].GetComponent<SkinnedMeshRenderer> ();
 			if(null == mesh)continue;
 			Material[] myMats = mesh.sharedMaterials;
-			List<string> colorNames = skinDataIndex.GetColorNames(myMats,colorCode);
+			List<string> colorNames = skinDataIndex.GetColorNames(myMats,colorCode,SkinDataIndex.colorType._s);
 			int colorNamesLength = colorNames.Count;
 			for(int n=0;n<colorNamesLength;n++)
 			{

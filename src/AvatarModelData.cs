@@ -1,5 +1,5 @@
 using UnityEngine;
-using Battle2AI.AIFightEngine;
+using static Battle2AI.AIFightEngine;
 
 /// <summary>
 /// Avatar battle parameters; the most recent user data is kept in userDataCache.

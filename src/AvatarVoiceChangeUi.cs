@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Mothership;
 using UnityEngine;
 using UniLinq;
 
@@ -97,7 +96,7 @@ public class AvatarVoiceChangeUi : PartyViewUiBase
 		if (classSprite != null) classSprite.spriteName = ((AvatarDataUtil.CLASS_MARK_ICONS)character.character_class).ToString();
 		if (classNameSprite != null) classNameSprite.spriteName = ((AvatarDataUtil.CLASS_NAME_ICONS)character.character_class).ToString();
 
-		m_equip_voice.SetVoice(data);
+		m_equip_voice.SetVoice(data, null);
 		m_sp_equip_icon.enabled = (data.m_mst_voice != null);
 
 		createItemInfo(data, character);

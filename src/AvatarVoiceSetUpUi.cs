@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using SimpleJSON;
 
 /// <summary>
 /// アバター装備画面メインクラス(ボイス変更用)

@@ -78,7 +78,7 @@ public class BadStateWrapper : IMovieClipWrap
             int num = targetHaveState[i];
             string n = "0" + (i + 1);
             uiButton[i] = new ButtonUIWrap();
-            uiButton[i].Init(obj, customHighlight: false);
+            uiButton[i].Init(obj, i_radio: false);
 
             // Icon frame label is "bs" plus a two digit id, e.g. id 7 gives "bs07".
             uiButton[i].instance.gotoAndStop("bs" + string.Format("{0:D2}", num));

@@ -8,9 +8,9 @@ public partial class Battle2AIRoundControl : MonoBehaviour
 {
 	private Battle2AI.RESUMEPATTERN m_resumePattern;
 	private Battle2RoundControlStateMachine m_sm;
-	public Battle2AI.FightScenario m_curFightScenario;
-	public Battle2AI.UnitData m_winner;
-	public Battle2AI.UnitData m_loser;
+	public Battle2AI.EngineLogParser m_curFightScenario;
+	public Battle2AI.BattleUnit m_winner;
+	public Battle2AI.BattleUnit m_loser;
 	public DBG_UNITCOMMAND dbg_unitPlayerCommand;		// simulate player unit command
 	public DBG_UNITCOMMAND dbg_unitEnemyCommand;			// simulate enemy unit command
 	public int dbg_attackCount;
@@ -43,9 +43,9 @@ public partial class Battle2AIRoundControl : MonoBehaviour
 	/// Throws when there is no round data. Callers reach it only after S_START has set up the
 	/// round.
 	/// </summary>
-	public Battle2AI.UnitData m_curUnit{ get{ return m_rd.GetCurUnit(); } }
+	public Battle2AI.BattleUnit m_curUnit{ get{ return m_rd.GetCurUnit(); } }
 	public bool m_bFightSkip{ get{ return ( m_curFightScenario != null && m_curFightScenario.ContainsFIGHTSKIP() ); } }
-	public Battle2AI.UnitData m_latestActionPlayer{
+	public Battle2AI.BattleUnit m_latestActionPlayer{
 		get{
 			return Battle2Util.GetUnitData( m_rd.latestActionPlayerUnitIndex );
 		}
@@ -55,7 +55,7 @@ public partial class Battle2AIRoundControl : MonoBehaviour
 			m_rd.latestActionPlayerUnitIndex = ( value == null ? -1 : value.index );
 		}
 	}
-	public Battle2AI.UnitData m_latestDeadPlayer{
+	public Battle2AI.BattleUnit m_latestDeadPlayer{
 		get{
 			return Battle2Util.GetUnitData( m_rd.latestDeadPlayerUnitIndex );
 		}
@@ -178,6 +178,10 @@ public partial class Battle2AIRoundControl : MonoBehaviour
 		if(opt == OPTION.JUMPNOW)
 			m_sm.JumpNext();
 	}
+	// S_XXX is the method of state XXX.
+	private Battle2AI.ROUNDCONTROLSTATE ToRoundControlState(Action<bool> state){
+		return (Battle2AI.ROUNDCONTROLSTATE)Enum.Parse(typeof(Battle2AI.ROUNDCONTROLSTATE), state.Method.Name.Substring(2));
+	}
 	private void _updateUI(){
 		Battle2Info.roundData.units.ForEach( i=>i.UpdatePlayerUI() );
 	}
@@ -278,7 +282,7 @@ public partial class Battle2AIRoundControl : MonoBehaviour
 				
 				
 				m_saveTaskCompleted = false;
-				Battle2Restore.SAVE(()=>{
+				Battle2Restore.SaveAsync(()=>{
 					m_saveTaskCompleted = true;
 				});
 
@@ -569,7 +573,7 @@ public partial class Battle2AIRoundControl : MonoBehaviour
 			_updateUI();
 			
 			m_saveTaskCompleted = false;
-			Battle2Restore.SAVE(()=>{
+			Battle2Restore.SaveAsync(()=>{
 				m_saveTaskCompleted = true;
 			});
 			
@@ -622,7 +626,7 @@ public partial class Battle2AIRoundControl : MonoBehaviour
 			
 			Battle2.AIFightQuery.UpdateParameters();
 			_updateUI();
-			if(Battle2.AIFightQuery.CheckWinLose() != Battle2AI.WINLOSE.UNDEFINED){
+			if(Battle2.AIFightQuery.CheckWinLose() != Battle2AI.WINLOSE.UNDECIDED){
 				_setNext(S_BATTLE_END, OPTION.WAIT);
 			}else{
 				_setNext(S_ROUND_BEGIN, OPTION.WAIT);
@@ -756,7 +760,7 @@ public partial class Battle2AIRoundControl : MonoBehaviour
 			// waiting for player input.
 			if( Battle2Info.validAautoCommand || m_bFightSkip ){
 				dbg_unitPlayerCommand = DBG_UNITCOMMAND.FIRE;
-				Battle2Info.inputcmd.command = Battle2.INPUTCOMMAND.AUTO;
+				Battle2Info.inputcmd.command = Battle2.COMMANDTYPE.AUTO;
 				JumpNext();
 				return;
 			}else{
@@ -768,7 +772,7 @@ public partial class Battle2AIRoundControl : MonoBehaviour
 						Battle2.AnimalInput.commandInput();	// チュートリアルでこれが来た場合には注意されたし。
 					}else{
 						dbg_unitPlayerCommand = DBG_UNITCOMMAND.FIRE;
-						Battle2Info.inputcmd.command = Battle2.INPUTCOMMAND.AUTO;
+						Battle2Info.inputcmd.command = Battle2.COMMANDTYPE.AUTO;
 						JumpNext();
 					}
 				}else{
@@ -784,7 +788,7 @@ public partial class Battle2AIRoundControl : MonoBehaviour
 		if(bFirst){
 			m_saveTaskCompleted = false;
 			Battle2Info.inputcmd.SetUITargets();
-			Battle2Restore.SAVE(()=>{
+			Battle2Restore.SaveAsync(()=>{
 				m_saveTaskCompleted = true;
 			});
 			
@@ -992,7 +996,7 @@ public partial class Battle2AIRoundControl : MonoBehaviour
 				
 				TQ_MainControl.Battle_3_12_Done = true;	// 敵の攻撃完了
 				Battle2AI.WINLOSE winlose = Battle2.AIFightQuery.CheckWinLose();
-				if(winlose != Battle2AI.WINLOSE.UNDEFINED){
+				if(winlose != Battle2AI.WINLOSE.UNDECIDED){
 					_setNext(S_ROUND_END,OPTION.JUMPNOW);
 				}else{
 					_setNext(S_ACTIONVALUE_CONFIRM,OPTION.JUMPNOW);
@@ -1124,7 +1128,7 @@ public partial class Battle2AIRoundControl : MonoBehaviour
 		// 復旧用にGUIDとキー値を確保しておく		
 		foreach( Battle2AI.AIFightEngine.CHARADATA_AI ai in birthList){
 			// 新規生成して、新しい方を残す
-			Battle2AI.UnitData ud = Battle2Util.BirthMonster( ai.index );
+			Battle2AI.BattleUnit ud = Battle2Util.BirthMonster( ai.index );
 			
 			Battle2Coordinator.V.m_unitAct.IDLE( ud );
 			

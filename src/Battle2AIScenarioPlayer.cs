@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using Battle2;
 using Battle2AI;
-using PARM_DAMAGE = Battle2AI.AIFightScenario.PARM_DAMAGE;
+using PARM_DAMAGE = Battle2AI.EngineLogParser.DamageParam;
 
 public class Battle2AIScenarioPlayer : MonoBehaviour
 {
@@ -28,7 +28,7 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
     int m_num_of_actionsets_masked;
     int num_of_actionsets { get { return NUM_OF_ACTIONSETS_KEY ^ m_num_of_actionsets_masked; } set { m_num_of_actionsets_masked = NUM_OF_ACTIONSETS_KEY ^ value; } }
 
-    public AIFightScenario m_snr { get; private set; }
+    public EngineLogParser m_snr { get; private set; }
     /// <summary>
     /// Alias of num_of_actionsets, so the player and monster paths read the same masked counter
     /// that S_PLAYERACTION and S_MONSTERACTION fill.
@@ -37,18 +37,18 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
     int m_curIndex_of_actionset;
     public List<List<PARM_DAMAGE>> m_snr_actionList { get; private set; }
     Battle2ST.ActionType.MOTIONMODE m_actionTypeMode;
-    private AIFightScenario.PARM_PLAYER_ACTIONSET m_snr_player_actionset;
-    private AIFightScenario.PARM_MONSTER_ACTIONSET m_snr_monster_actionset;
+    private EngineLogParser.PlayerActionSet m_snr_player_actionset;
+    private EngineLogParser.MonsterActionSet m_snr_monster_actionset;
 
-    public Battle2DB.BATTLE_ACTION_PARAM m_action_param;
+    public Battle2DB.BattleActionData m_action_param;
     public NR_parts_mst_battle_action m_action_detail;
 
     public Action m_reactionFunc;
 
-    UnitData m_curUnit { get { return m_roundcntl.m_curUnit; } }
+    BattleUnit m_curUnit { get { return m_roundcntl.m_curUnit; } }
     SimpleStateMachineNonWait m_sm = null;
     AIFightEngine.LOG_LIST m_group_at;
-    Battle2.COMMAND m_saveCommand; // player‚ÌŸ‚Ìó•t
+    Battle2.COMMANDTYPE m_saveCommand; // player‚ÌŸ‚Ìó•t
     float m_elapsed = 0;
     bool m_bPlayer_start_reaction = false;
     bool m_bFront = false;
@@ -69,7 +69,7 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
         m_sm.Update();
     }
 
-    public void START_ACTION(AIFightScenario snr)
+    public void START_ACTION(EngineLogParser snr)
     {
         // This check has no effect: the scenario is taken and playback starts whatever the current
         // state is.
@@ -127,7 +127,7 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
             num_of_actionsets = 0;
             // Counts the PLAYER_ACTIONSET entries in the scenario. This count bounds the per-set
             // loop in S_PLAYERACTIONSET_CHECK and the multi-attack loops.
-            m_snr.m_list.ForEach(i => { if (i.api == AIFightScenario.API.PLAYER_ACTIONSET) { num_of_actionsets++; } });
+            m_snr.m_list.ForEach(i => { if (i.api == EngineLogParser.ApiType.PLAYER_ACTIONSET) { num_of_actionsets++; } });
             m_curIndex_of_actionset = 0;
             m_sm.GotoNow(S_PLAYERACTIONSET_START);
         }
@@ -167,11 +167,11 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
             // ‰®ŽºƒƒbƒZ[ƒW
             m_seqPlay.PLAY_DEBUGMSG(GetInfo_FromEngineLog());
             // ƒeƒXƒg—p‚ÉSKILL‚Ü‚½‚ÍITEM‚Ì“oêî‚ÅUŒ‚‚ð‘I‚ÔB
-            Battle2Info.inputcmd.command = Battle2.COMMAND.NONE;
+            Battle2Info.inputcmd.command = Battle2.COMMANDTYPE.NONE;
             // Only the last actionset of the turn replays a saved SKILL or ITEM command. Earlier
             // sets fall through to the animal, auto or saved-command rules below, so with 3 sets
             // only index 2 uses the saved ITEM.
-            if (m_curIndex_of_actionset + 1 == num_of_actionsets && (m_saveCommand == Battle2.COMMAND.ITEM || m_saveCommand == Battle2.COMMAND.SKILL))
+            if (m_curIndex_of_actionset + 1 == num_of_actionsets && (m_saveCommand == Battle2.COMMANDTYPE.ITEM || m_saveCommand == Battle2.COMMANDTYPE.SKILL))
             {
                 Battle2Info.inputcmd.command = m_saveCommand;
             }
@@ -180,7 +180,7 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
                 // „•¨
                 if(m_snr_player_actionset.IsLogParam(AIFightEngine.LP.ATTACK))
                 {
-                    Battle2Info.inputcmd.command = Battle2.COMMAND.ATTACK;
+                    Battle2Info.inputcmd.command = Battle2.COMMANDTYPE.ATTACK;
                 }
                 if(m_snr_player_actionset.IsLogParam(AIFightEngine.LP.COMBAT))
                 {
@@ -192,49 +192,49 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
                 // BARK.
                 if (null != FindLog_InEngineLog(AIFightEngine.LP.EXCLUSION, m_curUnit))
                 {
-                    Battle2Info.inputcmd.command = Battle2.COMMAND.NONE;
+                    Battle2Info.inputcmd.command = Battle2.COMMANDTYPE.NONE;
                 }
                 else if (null != FindLog_InEngineLog(AIFightEngine.LP.GUARD, m_curUnit))
                 {
-                    Battle2Info.inputcmd.command = Battle2.COMMAND.GUARD;
+                    Battle2Info.inputcmd.command = Battle2.COMMANDTYPE.GUARD;
                 }
                 else if (null != FindLog_InEngineLog(AIFightEngine.LP.ESCAPE, m_curUnit))
                 {
-                    Battle2Info.inputcmd.command = Battle2.COMMAND.RUN;
+                    Battle2Info.inputcmd.command = Battle2.COMMANDTYPE.RUN;
                 }
                 else if (null != FindLog_InEngineLog(AIFightEngine.LP.DIG, m_curUnit))
                 {
-                    Battle2Info.inputcmd.command = Battle2.COMMAND.DIG;
+                    Battle2Info.inputcmd.command = Battle2.COMMANDTYPE.DIG;
                 }
                 else if (null != FindLog_InEngineLog(AIFightEngine.LP.PEE, m_curUnit))
                 {
-                    Battle2Info.inputcmd.command = Battle2.COMMAND.PISS;
+                    Battle2Info.inputcmd.command = Battle2.COMMANDTYPE.PISS;
                 }
                 else if (null != FindLog_InEngineLog(AIFightEngine.LP.PLAYFUL, m_curUnit))
                 {
-                    Battle2Info.inputcmd.command = Battle2.COMMAND.PLAY;
+                    Battle2Info.inputcmd.command = Battle2.COMMANDTYPE.PLAY;
                 }
                 else if (null != FindLog_InEngineLog(AIFightEngine.LP.BARK, m_curUnit))
                 {
-                    Battle2Info.inputcmd.command = Battle2.COMMAND.BARK;
+                    Battle2Info.inputcmd.command = Battle2.COMMANDTYPE.BARK;
                 }
             }
-            else if (m_saveCommand == Battle2.COMMAND.AUTO || m_snr_player_actionset.log == null)
+            else if (m_saveCommand == Battle2.COMMANDTYPE.AUTO || m_snr_player_actionset.log == null)
             {
                 if (m_snr_player_actionset.IsLogParam(AIFightEngine.LP.ATTACK))
                 {
-                    Battle2Info.inputcmd.command = Battle2.COMMAND.ATTACK;
+                    Battle2Info.inputcmd.command = Battle2.COMMANDTYPE.ATTACK;
                 }
                 var regist_kill = FindLog_InEngineLog(AIFightEngine.LP.ESCAPE, m_curUnit);
                 if (null != regist_kill)
                 {
-                    Battle2Info.inputcmd.command = Battle2.COMMAND.RUN;
+                    Battle2Info.inputcmd.command = Battle2.COMMANDTYPE.RUN;
                 }
 
                 var rand_guard = FindLog_InEngineLog(AIFightEngine.LP.GUARD, m_curUnit);
                 if (null != rand_guard)
                 {
-                    Battle2Info.inputcmd.command = Battle2.COMMAND.GUARD;
+                    Battle2Info.inputcmd.command = Battle2.COMMANDTYPE.GUARD;
                 }
             }
             else
@@ -247,31 +247,31 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
             // a later state machine update, not in this one. PLAY and BARK share the attack state.
             switch (Battle2Info.inputcmd.command)
             {
-                case Battle2.COMMAND.ATTACK:
+                case Battle2.COMMANDTYPE.ATTACK:
                     m_sm.GotoNow(S_PLAYERACTION_ATTACK);
                     return;
-                case Battle2.COMMAND.RUN:
+                case Battle2.COMMANDTYPE.RUN:
                     m_sm.GotoNow(S_PLAYERACTION_RUN);
                     return;
-                case Battle2.COMMAND.GUARD:
+                case Battle2.COMMANDTYPE.GUARD:
                     m_sm.GotoNow(S_PLAYERACTION_GUARD);
                     return;
-                case Battle2.COMMAND.SKILL:
+                case Battle2.COMMANDTYPE.SKILL:
                     m_sm.GotoNow(S_PLAYERACTION_SKILL);
                     return;
-                case Battle2.COMMAND.ITEM:
+                case Battle2.COMMANDTYPE.ITEM:
                     m_sm.GotoNow(S_PLAYERACTION_ITEM);
                     return;
-                case Battle2.COMMAND.DIG:
+                case Battle2.COMMANDTYPE.DIG:
                     m_sm.Goto(S_PLAYERACTION_ANIMAL_DIG);
                     return;
-                case Battle2.COMMAND.PLAY:
+                case Battle2.COMMANDTYPE.PLAY:
                     m_sm.Goto(S_PLAYERACTION_ATTACK);
                     return;
-                case Battle2.COMMAND.PISS:
+                case Battle2.COMMANDTYPE.PISS:
                     m_sm.Goto(S_PLAYERACTION_ANIMAL_PISS);
                     return;
-                case Battle2.COMMAND.BARK:
+                case Battle2.COMMANDTYPE.BARK:
                     m_sm.Goto(S_PLAYERACTION_ATTACK);
                     return;
             }
@@ -311,7 +311,7 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
     }
 
     // •s’è’l
-    bool _PLAYER_ABNORMAL_IFNEED(UnitData ud, PARM_DAMAGE dp)
+    bool _PLAYER_ABNORMAL_IFNEED(BattleUnit ud, PARM_DAMAGE dp)
     {
         m_seqPlay.PLAY_PLAYER_ABNORMAL(ud, dp.abnr_state, dp.abnr_phase);
         return true;
@@ -359,7 +359,7 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
     }
 
     // U–à•ÏX
-    bool _PLAYER_WEAPONSEL_IFNEED(UnitData ud, PARM_DAMAGE dp)
+    bool _PLAYER_WEAPONSEL_IFNEED(BattleUnit ud, PARM_DAMAGE dp)
     {
         if (dp.IsLogParam(AIFightEngine.LP.WEAPONSEL))
         {
@@ -451,7 +451,7 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
     {
         if (dp.IsLogDamageAll())
         {
-            UnitData ud = Battle2Util.GetUnitData(dp.unit_index);
+            BattleUnit ud = Battle2Util.GetUnitData(dp.unit_index);
             if(ud == null) return true;
 
             if (ud.bPlayerOrEnemy)
@@ -513,7 +513,7 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
             if (message.Contains("[name]")) message = name == null || unit == null ? null : message.Replace("[name]", name);
             if (message?.Contains("[target]") == true)
             {
-                UnitData target = null;
+                BattleUnit target = null;
                 // [target] is filled only when target_1 is 1. Any other value leaves the target
                 // null, and the message is dropped.
                 if (skill.target_1 == 1) target = Battle2Info.inputcmd.Get_TargetUnit();
@@ -617,7 +617,7 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
                             {
                                 foreach (int idx in m_snr_player_actionset.target_unit_indexes)
                                 {
-                                    UnitData ud = Battle2Util.GetUnitData(idx);
+                                    BattleUnit ud = Battle2Util.GetUnitData(idx);
                                     bool bPlay = false;
                                     // An enemy plays a hit reaction only if a non-miss damage log
                                     // or an ability damage log names it. Misses show numbers but
@@ -909,7 +909,7 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
                             {
                                 foreach (int idx in m_snr_player_actionset.target_unit_indexes)
                                 {
-                                    UnitData ud = Battle2Util.GetUnitData(idx);
+                                    BattleUnit ud = Battle2Util.GetUnitData(idx);
                                     bool bPlay = false;
                                     if (l.FindIndex(dp => dp.GetUnitFromLog() != null && dp.IsLogDamageNoIncludeMiss() && dp.GetUnitFromLog().index == idx) >= 0)
                                     { bPlay = true; }
@@ -969,7 +969,7 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
                             {
                                 foreach (int idx in m_snr_player_actionset.target_unit_indexes)
                                 {
-                                    UnitData ud = Battle2Util.GetUnitData(idx);
+                                    BattleUnit ud = Battle2Util.GetUnitData(idx);
                                     bool bPlay = false;
                                     if (l.FindIndex(dp => dp.GetUnitFromLog() != null && dp.IsLogDamageNoIncludeMiss() && dp.GetUnitFromLog().index == idx) >= 0)
                                     { bPlay = true; }
@@ -1059,7 +1059,7 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
         if (bFirst)
         {
             num_of_actionsets = 0;
-            m_snr.m_list.ForEach(i => { if (i.api == AIFightScenario.API.MONSTER_ACTIONSET) { num_of_actionsets++; } });
+            m_snr.m_list.ForEach(i => { if (i.api == EngineLogParser.ApiType.MONSTER_ACTIONSET) { num_of_actionsets++; } });
             m_curIndex_of_actionset = 0;
 
             m_group_at = null;
@@ -1301,7 +1301,7 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
         return null;
     }
 
-    public AIFightEngine.LOG_LIST FindLog_InEngineLog(AIFightEngine.LP state, UnitData ud)
+    public AIFightEngine.LOG_LIST FindLog_InEngineLog(AIFightEngine.LP state, BattleUnit ud)
     {
         if (m_snr_actionList == null) return null;
         foreach (List<PARM_DAMAGE> l in m_snr_actionList)
@@ -1309,7 +1309,7 @@ public class Battle2AIScenarioPlayer : MonoBehaviour
             foreach (PARM_DAMAGE dp in l)
             {
                 // The match is by reference identity between ud and the engine's unit for the log
-                // entry, so it only matches when both refer to the same UnitData instance.
+                // entry, so it only matches when both refer to the same BattleUnit instance.
                 if (dp.IsLogParam(state) && (object)ud == (object)AIFightInterpreter.GetUnitByEngineIndex(dp.unit_index))
                 {
                     return dp.log;

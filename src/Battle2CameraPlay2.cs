@@ -943,7 +943,7 @@ public class Battle2CameraPlay2 : MonoBehaviour
         {
             return result;
         }
-        Battle2DB.BattleActionParam battle_action_param = ud.m_monsterData.battle_action_param;
+        Battle2DB.BattleActionData battle_action_param = ud.m_monsterData.battle_action_param;
         MonsterAnimationData animationData = MonsterModelAPI.GetAnimationData(battle_action_param.motion_name);
         if (animationData == null || animationData.deteils == null || animationData.deteils.Count == 0)
         {
@@ -972,7 +972,7 @@ public class Battle2CameraPlay2 : MonoBehaviour
             return result;
         }
         string model = ud.m_monsterData.model;
-        Battle2DB.BattleActionParam battle_action_param = ud.m_monsterData.battle_action_param;
+        Battle2DB.BattleActionData battle_action_param = ud.m_monsterData.battle_action_param;
         string motion_name = battle_action_param.motion_name;
         MonsterAnimationData animationData = MonsterModelAPI.GetAnimationData(motion_name);
         if (animationData == null || animationData.deteils == null || animationData.deteils.Count == 0)

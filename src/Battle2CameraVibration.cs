@@ -1,8 +1,5 @@
 using UnityEngine;
-using MaxLib.IO;
-using StreamXmlFunc;
 using Battle2;
-using Battle2StateEngine;
 
 //アニメーションを使ったバイブレーション
 public class Battle2CameraVibration : MonoBehaviour

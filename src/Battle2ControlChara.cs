@@ -34,7 +34,7 @@ public class Battle2ControlChara : MonoBehaviour
 		}
 	}
 
-	private ijijjiiijijijiji m_unit
+	private BattleUnit m_unit
 	{
 		get {
 			return m_charaData.unit;
@@ -1035,19 +1035,19 @@ public class Battle2ControlChara : MonoBehaviour
 		var saveFlgs = m_saveAbnState;
 		if (saveFlgs.IsEqual(abnFlgs))
 		{
-			if (abnFlgs.StatusContinuous != MLConstantEnum.STATUS_ABNORMAL.EMP && ef_bs.ContainsKey(abnFlgs.StatusContinuous.ToString()))
+			if (abnFlgs.StatusContinuous != MLConstantEnum.STATUS_ABNORMAL.NONE && ef_bs.ContainsKey(abnFlgs.StatusContinuous.ToString()))
 			{
 				var ep = ef_bs[abnFlgs.StatusContinuous.ToString()];
 				ep.m_obj.transform.position = m_transform.position;
 			}
 
-			if (abnFlgs.StatusTemporary != MLConstantEnum.STATUS_ABNORMAL.EMP && ef_bs.ContainsKey(abnFlgs.StatusTemporary.ToString()))
+			if (abnFlgs.StatusTemporary != MLConstantEnum.STATUS_ABNORMAL.NONE && ef_bs.ContainsKey(abnFlgs.StatusTemporary.ToString()))
 			{
 				var ep = ef_bs[abnFlgs.StatusTemporary.ToString()];
 				ep.m_obj.transform.position = m_transform.position;
 			}
 
-			if (abnFlgs.StatusGas != MLConstantEnum.STATUS_ABNORMAL.EMP && ef_bs.ContainsKey(abnFlgs.StatusGas.ToString()))
+			if (abnFlgs.StatusGas != MLConstantEnum.STATUS_ABNORMAL.NONE && ef_bs.ContainsKey(abnFlgs.StatusGas.ToString()))
 			{
 				var ep = ef_bs[abnFlgs.StatusGas.ToString()];
 				ep.m_obj.transform.position = m_transform.position;

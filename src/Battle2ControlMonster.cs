@@ -1290,12 +1290,12 @@ public class Battle2ControlMonster : MonoBehaviour
 	}
 	private string _getAnimationName_for_attack()
 	{
-		Battle2AI.ActionSets.MonsterActionSet useActionSet = m_unit == null || m_unit.actionset == null ||
-			m_unit.actionset.GetType() != typeof(Battle2AI.ActionSets.MonsterActionSet) ?
-			null : (Battle2AI.ActionSets.MonsterActionSet)m_unit.actionset;
+		Battle2AI.EngineLogParser.MonsterActionSet useActionSet = m_unit == null || m_unit.actionset == null ||
+			m_unit.actionset.GetType() != typeof(Battle2AI.EngineLogParser.MonsterActionSet) ?
+			null : (Battle2AI.EngineLogParser.MonsterActionSet)m_unit.actionset;
 		if (useActionSet != null)
 		{
-			Battle2DB.BattleActionParam useActionSetData = m_unit.m_monsterData.battle_action_param;
+			Battle2DB.BattleActionData useActionSetData = m_unit.m_monsterData.battle_action_param;
 			string st = useActionSetData.motion_name;
 			NR_parts_mst_battle_action param = Global.param.master.GetMstBattleActionData(useActionSetData.battle_action_id);
 			// An action set with no motion name falls back to the default attack clip, "bm0016"

@@ -19,7 +19,7 @@ public class Battle2ControlTank : MonoBehaviour
     /// </summary>
     public Battle2.LEFTRIGHT m_leftRight { get { return m_tankData.unit.positioMode == Battle2AI.PLAYERPOSITIONMODE.LEFT_ATTACKPOSITION ? Battle2.LEFTRIGHT.LEFT : Battle2.LEFTRIGHT.RIGHT; } }
 
-    private Battle2AI.BattleCalcUnit m_unit { get { return m_tankData.unit; } }
+    private Battle2AI.BattleUnit m_unit { get { return m_tankData.unit; } }
     /// <summary>
     /// Reads fall back to IDLE and writes are dropped while no unit is assigned.
     /// </summary>
@@ -568,7 +568,7 @@ public class Battle2ControlTank : MonoBehaviour
     {
         // Plays the hit effect and sound that the currently acting unit stored, on this tank as
         // the receiver.
-        Battle2AI.BattleCalcUnit unit = Battle2Coordinator.V.m_roundcntl.m_curUnit;
+        Battle2AI.BattleUnit unit = Battle2Coordinator.V.m_roundcntl.m_curUnit;
         if( m_obj.activeSelf ) {
             Battle2.EffectPlayBase eb = Effect3DAPI.m_manager.GetEffectPlay( unit.opponent_effect );
             if( eb != null ) {

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using MLConstantEnum;
+using static MLConstantEnum;
 
 public static class Battle2DB {
 
@@ -665,7 +665,7 @@ public static class Battle2DB {
 		return a != null ? a.fail_description : null;
 	}
 
-	public static string Get_BattleActionDescription(Battle2AI.ijijjiiijijijiji ud)
+	public static string Get_BattleActionDescription(Battle2AI.BattleUnit ud)
 	{
 		// Only enemy units with monster data get a description. Players and null units get null.
 		if (ud == null || ud.bPlayerOrEnemy || ud.m_monsterData == null)
@@ -679,7 +679,7 @@ public static class Battle2DB {
 		if (mst_battle_action_pattern.target_players != null && mst_battle_action_pattern.target_players.Count > 0)
 		{
 			int target_pos = mst_battle_action_pattern.target_players[0];
-			Battle2AI.ijijjiiijijijiji target = Battle2Util.GetUnitData(target_pos);
+			Battle2AI.BattleUnit target = Battle2Util.GetUnitData(target_pos);
 			if (target != null)
 			{
 				text = target.name;

@@ -29,10 +29,14 @@ public class Battle2DbgGUI : MonoBehaviour {
         LEADER_RECOVER_POSION,
     }
 
-    public DBG_DAMAGE_NUM m_dbgDamageNum
+    public enum DAMAGENUM{
+        NONE,
+    }
+
+    public DAMAGENUM m_dbgDamageNum
     {
         get{
-            return DBG_DAMAGE_NUM.NONE;
+            return DAMAGENUM.NONE;
         }
     }
 

@@ -423,7 +423,7 @@ public class Battle2DbgSelScene : MLSceneBase
 	protected override void _start()
 	{
 		m_sm = new SimpleStateMachineWaitCnt();
-		m_sm.Goto(S_WAIT_FOR_GETDB_FROMSERVER, false);
+		m_sm.Goto(S_WAIT_FOR_GETDB_FROMSERVER);
 	}
 
 
@@ -468,7 +468,7 @@ public class Battle2DbgSelScene : MLSceneBase
 			// is read.
 			if(DungeonDB.isReady == true)
 			{
-				m_sm.Goto(S_CHECK_NEW_OR_OLD , false);
+				m_sm.Goto(S_CHECK_NEW_OR_OLD);
 			}
 		}
 	}
@@ -486,7 +486,7 @@ public class Battle2DbgSelScene : MLSceneBase
 					{
 						if( GUILayout.Button( "New Battle" , GUILayout.Height(50f) ) )
 						{
-							m_sm.Goto(S_UPDATE_LOCALCHARADATA , false);
+							m_sm.Goto(S_UPDATE_LOCALCHARADATA);
 						}
 						if( GUILayout.Button( "Back" , GUILayout.Height(40f) ) )
 						{
@@ -510,7 +510,7 @@ public class Battle2DbgSelScene : MLSceneBase
 			{
 				MLLocalCharaData.Reset();
 			}
-			m_sm.Goto(S_SEL , false);
+			m_sm.Goto(S_SEL);
 		}
 	}
 
@@ -567,7 +567,7 @@ public class Battle2DbgSelScene : MLSceneBase
 						{
 							if(Battle2Info.m_encount_id != null)
 							{
-								m_sm.Goto(S_CLOSE_SHUTTER , false);
+								m_sm.Goto(S_CLOSE_SHUTTER);
 							}
 						}
 						if( GUILayout.Button("TEST\nSTART" , GUILayout.Height(50f) , GUILayout.Width(200) ) )
@@ -582,7 +582,7 @@ public class Battle2DbgSelScene : MLSceneBase
 								m_bDbgMonsterAnimalInput = true;
 								m_dbg_playerOdds = 0;
 								m_dbg_enemyOdds = 0;
-								m_sm.Goto(S_CLOSE_SHUTTER , false);
+								m_sm.Goto(S_CLOSE_SHUTTER);
 
 							}
 						}
@@ -599,7 +599,7 @@ public class Battle2DbgSelScene : MLSceneBase
 
 							if (GUILayout.Button("Init Value Setting", GUILayout.Height(50f)))
 							{
-								m_sm.Goto(S_SET_INITIAL, false);
+								m_sm.Goto(S_SET_INITIAL);
 							}
 
 							GUILayout.EndHorizontal();
@@ -861,7 +861,7 @@ public class Battle2DbgSelScene : MLSceneBase
 			};
 			// The GUI wrapper is installed here, and then the state moves on to S_INPUTVALUE,
 			// which supplies the body inside it.
-			m_sm.Goto(S_INPUTVALUE, false);	
+			m_sm.Goto(S_INPUTVALUE);	
 		}
 	}
 
@@ -889,7 +889,7 @@ public class Battle2DbgSelScene : MLSceneBase
 						if (GUILayout.Button(str, gh))
 						{
 							m_dstData = data;
-							m_sm.Goto(S_INPUTVALUE_CHARA, false);
+							m_sm.Goto(S_INPUTVALUE_CHARA);
 						}
 					}
 				}
@@ -962,7 +962,7 @@ public class Battle2DbgSelScene : MLSceneBase
 				GUILayout.Label("" + data.memberType.ToString() + " : " + data.name , gh);
 				if(GUILayout.Button("Back" , gh))
 				{
-					m_sm.Goto(S_INPUTVALUE, false);
+					m_sm.Goto(S_INPUTVALUE);
 				}
 
 				// Each editor row is loaded into c, drawn, and written back the same frame. Data
@@ -1010,7 +1010,7 @@ public class Battle2DbgSelScene : MLSceneBase
 				// continuous status.
 				abn.Clear();
 				abn.StatusContinuous = data.tank_status_continuous;
-				UserTankData tauk_data = Global.param.user.GetUserTankData(data.user_tank_id , true);
+				NR_parts_user_tank tauk_data = Global.param.user.GetUserTankData(data.user_tank_id , true);
 				string str_tank_name = tauk_data == null ? "" : tauk_data.name;
 				GUILayout.Label( string.Format("== TANK {0} == " , str_tank_name),gh);
 				if (GUILayout.Button(!data.bRideTank ? "Not Ride" : "Ride", gh))
@@ -1077,7 +1077,7 @@ public class Battle2DbgSelScene : MLSceneBase
 		Rect rBack		= new Rect( (float)(Screen.width-200),100f , 100f , 50f);
 		if (GUI.Button(rBack, "Back"))
 		{
-			m_sm.Goto(S_SEL, false);
+			m_sm.Goto(S_SEL);
 		}
 
 		if(m_intputValueGuiFunc != null)
@@ -1117,7 +1117,7 @@ public class Battle2DbgSelScene : MLSceneBase
 			}
 
 			// This goes to the empty S_END state so the scene change is requested only once.
-			m_sm.Goto(S_END , false);
+			m_sm.Goto(S_END);
 		}
 	}
 
@@ -1136,7 +1136,7 @@ public class Battle2DbgSelScene : MLSceneBase
 			// Same as S_CLOSE_SHUTTER, but the restore files are kept and the start mode is left
 			// as it is.
 			MLSceneManager.ChangeScene("Battle2Scene");
-			m_sm.Goto(S_END , false);
+			m_sm.Goto(S_END);
 		}
 	}
 

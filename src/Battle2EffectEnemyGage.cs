@@ -330,7 +330,7 @@ public class Battle2EffectEnemyGage : MonoBehaviour {
 		return y;
 	}
 
-	public EffectMonsterGuage Find(Battle2AI.ijijjiiijijijiji ud) {
+	public EffectMonsterGuage Find(Battle2AI.BattleUnit ud) {
 		if(m_list == null) {
 			return null;
 		}

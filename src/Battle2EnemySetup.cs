@@ -1,5 +1,4 @@
 using UnityEngine;
-using PandaSpriteData;
 public class Battle2EnemySetup: MonoBehaviour {
     public bool m_bReady { get; private set; }
     SimpleStateMachineWaitCnt m_sm;

@@ -202,7 +202,7 @@ public class Battle2Info
 				d.SetRideTank( charaData.bGetInTank );
 		}
 
-		Battle2AI.UnitData unitData = roundData.units[ d.index ];
+		Battle2AI.BattleUnit unitData = roundData.units[ d.index ];
 		Global.param.user.user_character_skill_list.Foreach( p => {
 			if ( p.Value.user_character_id != param.user_character_id )
 				return;

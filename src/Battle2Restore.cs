@@ -3,7 +3,6 @@ using System;
 using Battle2;
 using Battle2AI;
 
-using Battle2.MapEffect;
 using UnityEngine;
 
 /// <summary>
@@ -51,7 +50,7 @@ public class Battle2Restore : MonoBehaviour
 	public static bool Restore ()
 	{
 		MLLocalCharaData.Restore ();
-		AIFightEngine.iijjiiijj();
+		AIFightEngine.LoadRestoreFile();
 
         var ret = LocalFileManager.LoadBF<RestoreData>(NAME);
         m_dbg_loaded = ret;
@@ -116,7 +115,7 @@ public class Battle2Restore : MonoBehaviour
 		// for DBG
 		m_dbg_saved = sd;
 
-		AIFightEngine.jjijjiiijiiiijij();
+		AIFightEngine.SaveRestoreFile();
 	}
 	
 	/// <summary>

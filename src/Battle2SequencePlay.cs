@@ -131,7 +131,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 	}
 
 
-	public void PLAY_PLAYER_SET_ATTACKPOISITION( Battle2AI.UNITDATA curud ) {
+	public void PLAY_PLAYER_SET_ATTACKPOISITION( Battle2AI.BattleUnit curud ) {
 		// A unit already in attack position only needs re-placing; otherwise a free side is
 		// chosen, and if both sides are taken, the rear player is sent to waiting first so the
 		// current unit can take its side.
@@ -147,7 +147,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 			} else {
 				// lr is overwritten here with the side freed by the player moving back, and the
 				// current unit takes that side.
-				Battle2AI.UNITDATA ud2 = Battle2Util.GetBackwardPlayerForNextAttacker( out lr );
+				Battle2AI.BattleUnit ud2 = Battle2Util.GetBackwardPlayerForNextAttacker( out lr );
 				ud2.positioMode = Battle2AI.PLAYERPOSITIONMODE.WAITING;
 				m_seq.OrderI( I_PLAYER_SET_WAITPOSITION, ud2 );
 				curud.positioMode = lr==Battle2.LEFTRIGHT.LEFT?
@@ -161,7 +161,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 	}
 
 
-	public void PLAY_HIDE_PLAYERS_WO_CUR( Battle2AI.UNITDATA curud ) {
+	public void PLAY_HIDE_PLAYERS_WO_CUR( Battle2AI.BattleUnit curud ) {
 		// Each hide is queued as its own step, and every step reads only its own loop copy.
 		foreach( var ud in Battle2Info.roundData.units ){
 			if( ud.bPlayerOrEnemy==false ) continue;
@@ -179,7 +179,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 	}
 
 
-	public void PLAYER_RIDEONOFF_TANK( Battle2AI.UNITDATA ud ) {
+	public void PLAYER_RIDEONOFF_TANK( Battle2AI.BattleUnit ud ) {
 		// Order matters: the unit backs off, the ride flag flips while it is off screen, the
 		// camera refocuses, and then it returns and takes its attack position.
 		m_seq.OrderW( W_PLAYER_BACKWARD, ud );
@@ -189,7 +189,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		m_seq.OrderI( I_PLAYER_SET_ATTACKPOSITION, ud );
 	}
 
-	public void PLAY_ENEMY_FORWARD( Battle2AI.UNITDATA ud ) {
+	public void PLAY_ENEMY_FORWARD( Battle2AI.BattleUnit ud ) {
 		m_seq.OrderI( CI_CHANGE_FOCUS, ud );
 		// Text and gauge are shown at once, not queued, so they appear before the earlier queued
 		// steps have finished.
@@ -199,23 +199,23 @@ public class Battle2SequencePlay : MonoBehaviour {
 		}
 		m_seq.OrderWait( 0.5f );
 	}
-	public void PLAY_ENEMY_BACKWARD( Battle2AI.UNITDATA ud ) {
+	public void PLAY_ENEMY_BACKWARD( Battle2AI.BattleUnit ud ) {
 	}
 
-	public void PLAY_PLAYER_ATTACK_FRONT( Battle2AI.UNITDATA ud ) {
+	public void PLAY_PLAYER_ATTACK_FRONT( Battle2AI.BattleUnit ud ) {
 		m_seq.OrderI( CI_FRONT_ACTION_PLAYER, ud );
 		m_seq.OrderWait(.16666667f);
 		m_seq.OrderI( I_PLAYER_ATTACK, ud );
 
 		m_seq.OrderW( CW_WAIT_FOR_CAMERATOOL );
 	}
-	public void PLAY_PLAYER_ATTACK_BACK( Battle2AI.UNITDATA ud ) {
+	public void PLAY_PLAYER_ATTACK_BACK( Battle2AI.BattleUnit ud ) {
 		m_seq.OrderI( CI_REAR_ACTION_PLAYER, ud );
 		m_seq.OrderWait(.16666667f);
 		m_seq.OrderI( I_PLAYER_ATTACK, ud );
 	}
 
-	public void PLAY_PLAYER_TANK_MULTI_ATTACK( Battle2AI.UNITDATA ud, List<Battle2AI.AIFightEngine.LOG_LIST> loglist ) {
+	public void PLAY_PLAYER_TANK_MULTI_ATTACK( Battle2AI.BattleUnit ud, List<Battle2AI.AIFightEngine.LOG_LIST> loglist ) {
 		m_seq.OrderI( CI_FRONT_ACTION_PLAYER, ud );
 		m_seq.OrderWait(.16666667f);
 
@@ -240,7 +240,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		m_seq.OrderW( CW_WAIT_FOR_CAMERATOOL );
 	}
 
-	public void PLAY_PLAYER_CHARA_MULTI_ATTACK( Battle2AI.UNITDATA ud, List<Battle2AI.AIFightEngine.LOG_LIST> loglist ) {
+	public void PLAY_PLAYER_CHARA_MULTI_ATTACK( Battle2AI.BattleUnit ud, List<Battle2AI.AIFightEngine.LOG_LIST> loglist ) {
 		m_seq.OrderI( CI_FRONT_ACTION_PLAYER, ud );
 		m_seq.OrderWait(.16666667f);
 
@@ -296,7 +296,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 	}
 
 
-	public void PLAY_PLAYER_ANIMAL_DIG( Battle2AI.UNITDATA ud, bool bSuccess ) {
+	public void PLAY_PLAYER_ANIMAL_DIG( Battle2AI.BattleUnit ud, bool bSuccess ) {
 		m_seq.OrderI( I_MSG, Battle2.AnimalInput.m_description, "PLAY_PLAYER_ANIMAL_DIG_1" );
 		m_seq.OrderW( (float t,object o) => {
 			if( t==0 ){
@@ -313,7 +313,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		,null,"PLAY_PLAYER_ANIMAL_DIG"
 		);
 	}
-	public void PLAY_PLAYER_ANIMAL_PISS( Battle2AI.UNITDATA ud ) {
+	public void PLAY_PLAYER_ANIMAL_PISS( Battle2AI.BattleUnit ud ) {
 		m_seq.OrderI( I_MSG, Battle2.AnimalInput.m_description, "PLAY_PLAYER_ANIMAL_PISS" );
 		m_seq.OrderW( (float t,object o) => {
 			if( t==0 ){
@@ -326,7 +326,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		);
 	}
 
-	public void PLAY_ENEMY_ATTACK( Battle2AI.UNITDATA ud, Battle2AI.AIFightEngine.LOG_LIST group_at ) {
+	public void PLAY_ENEMY_ATTACK( Battle2AI.BattleUnit ud, Battle2AI.AIFightEngine.LOG_LIST group_at ) {
 		// 味方全体攻撃エフェクトの対象者を絞り込み
 		if( group_at!=null&& group_at.param==Battle2AI.AIFightEngine.LP.GROUP_AT&& group_at.p1>0 ){
 			if( ud.m_monsterData!=null ){
@@ -344,7 +344,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		m_seq.OrderI( CI_ATTACK_MONSTER, ud );
 	}
 
-	public void PLAY_ENEMY_NONE( Battle2AI.UNITDATA ud, float wait=5 ) {
+	public void PLAY_ENEMY_NONE( Battle2AI.BattleUnit ud, float wait=5 ) {
 		if( Battle2DbgGUI.V.m_showDbgMessage ) m_seq.OrderI( I_MSG, "何もしない" );
 		// A unit with no monster data simply shows no message.
 		string msg = (ud.m_monsterData==null?null:ud.m_monsterData.battle_action_message);
@@ -356,7 +356,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		if( wait>0 ) m_seq.OrderWait( wait );
 	}
 
-	public void PLAY_ENEMY_STAND( Battle2AI.UNITDATA ud ) {
+	public void PLAY_ENEMY_STAND( Battle2AI.BattleUnit ud ) {
 		Battle2.MONSTERDATA md = ud.m_monsterData;
 		// m_monsterData is read without a null check, so this must be called only for units that
 		// have monster data.
@@ -373,7 +373,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		m_seq.OrderI( I_MSGDEL );
 	}
 
-	public void PLAY_ENEMY_RUN( Battle2AI.UNITDATA ud ) {
+	public void PLAY_ENEMY_RUN( Battle2AI.BattleUnit ud ) {
 		Battle2.MONSTERDATA md = ud.m_monsterData;
 		string msg = md.battle_action_message;
 		if( string.IsNullOrEmpty( msg ) == false ) {
@@ -392,7 +392,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		},null,"PLAY_ENEMY_RUN_3");
 	}
 
-	public void PLAY_ENEMY_RUN_FAILD( Battle2AI.UNITDATA ud ) {
+	public void PLAY_ENEMY_RUN_FAILD( Battle2AI.BattleUnit ud ) {
 		string msg = (ud==null||ud.m_monsterData==null?null:ud.m_monsterData.battle_action_message_ng);
 		if( string.IsNullOrEmpty( msg ) == false ) {
 			m_seq.OrderI( I_MSGEVER, msg, "PLAY_ENEMY_RUN_FAILD" );
@@ -402,7 +402,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		m_seq.OrderI( I_MSGDEL );
 	}
 
-	public void PLAY_ENEMY_OTHER( Battle2AI.UNITDATA ud ) {
+	public void PLAY_ENEMY_OTHER( Battle2AI.BattleUnit ud ) {
 		Battle2.MONSTERDATA md = ud.m_monsterData;
 		string msg = (md==null?null:md.battle_action_message);
 		if( string.IsNullOrEmpty( msg ) == false ) {
@@ -415,24 +415,24 @@ public class Battle2SequencePlay : MonoBehaviour {
 		m_seq.OrderI( I_MSGDEL );
 	}
 
-	public void PLAY_PLAYER_SKILL( Battle2AI.UNITDATA ud ) {
+	public void PLAY_PLAYER_SKILL( Battle2AI.BattleUnit ud ) {
 		m_seq.OrderI( I_PLAYER_SKILL, ud );
 	}
 
-	public void PLAY_PLAYER_SKILL_WAIT( Battle2AI.UNITDATA ud ) {
+	public void PLAY_PLAYER_SKILL_WAIT( Battle2AI.BattleUnit ud ) {
 		m_seq.OrderW( W_PLAYER_SKILL_DONE, ud );
 	}
 
 
-	public void PLAY_PLAYER_ITEM( Battle2AI.UNITDATA ud ) {
+	public void PLAY_PLAYER_ITEM( Battle2AI.BattleUnit ud ) {
 		m_seq.OrderI( I_PLAYER_ITEM, ud );
 	}
 
-	public void PLAY_PLAYER_ITEM_WAIT( Battle2AI.UNITDATA ud ) {
+	public void PLAY_PLAYER_ITEM_WAIT( Battle2AI.BattleUnit ud ) {
 		m_seq.OrderW( W_PLAYER_ITEM_DONE, ud );
 	}
 
-    public void PLAY_PLAYER_GUARD( Battle2AI.UNITDATA ud ) {
+    public void PLAY_PLAYER_GUARD( Battle2AI.BattleUnit ud ) {
         m_seq.OrderW( W_PLAYER_GUARD, ud );
     }
 
@@ -441,7 +441,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		m_seq.OrderI( I_DEAD_IF_NEEDED );
 	}
 
-	public void PLAY_KILLED( Battle2AI.UNITDATA ud ) {
+	public void PLAY_KILLED( Battle2AI.BattleUnit ud ) {
 		m_seq.OrderI( (float t,object o) => {
 			if( t==0 ){
 				// Checks are made when the step runs, not when it is queued, so a unit that died
@@ -456,10 +456,10 @@ public class Battle2SequencePlay : MonoBehaviour {
 		);
 	}
 
-	public void PLAY_PLAYER_COVER( Battle2AI.UNITDATA ud, Battle2AI.UNITSTOCK.UnitLog dp ) {
+	public void PLAY_PLAYER_COVER( Battle2AI.BattleUnit ud, Battle2AI.EngineLogParser.LogParam dp ) {
 		m_seq.OrderW( (float t,object o) => {
 			if( t==0 ){
-				Battle2AI.UNITDATA tnud = Battle2AI.AIFightInterpreter.GetUnitByEngineIndex( dp.log.p1 );
+				Battle2AI.BattleUnit tnud = Battle2AI.AIFightInterpreter.GetUnitByEngineIndex( dp.log.p1 );
 				if( dp.GetUnitFromLog()!=null && dp.GetUnitFromLog().m_charaData!=null &&
 					tnud!=null && tnud.m_charaData!=null
 				){
@@ -475,15 +475,15 @@ public class Battle2SequencePlay : MonoBehaviour {
 		);
 	}
 
-	public void PLAY_CAMERA_TO_ENEMY( Battle2AI.UNITDATA ud ) {
+	public void PLAY_CAMERA_TO_ENEMY( Battle2AI.BattleUnit ud ) {
 		m_seq.OrderI( CI_CHANGE_PLAYER_REAR, ud );
 	}
 
-	public void PLAY_PLAYER_RUN_SUCCESS( Battle2AI.UNITDATA ud ) {
+	public void PLAY_PLAYER_RUN_SUCCESS( Battle2AI.BattleUnit ud ) {
 		m_seq.OrderI( I_MSG, Battle2.MsgProvider.BATTLE_MESSAGE_ESCAPE_SUCCESS );
 		m_seq.OrderWait( Battle2Util.Get_WaitSetting().time_PLAY_PLAYER_RUN_SUCCESS );
 	}
-	public void PLAY_PLAYER_RUN_FAILD( Battle2AI.UNITDATA ud ) {
+	public void PLAY_PLAYER_RUN_FAILD( Battle2AI.BattleUnit ud ) {
 		// The success message is shown before the failure one on purpose, so the escape first
 		// looks as if it worked.
 		m_seq.OrderI( I_MSG, Battle2.MsgProvider.BATTLE_MESSAGE_ESCAPE_SUCCESS );
@@ -493,14 +493,14 @@ public class Battle2SequencePlay : MonoBehaviour {
 	}
 	
 
-	public void PLAY_PLAYER_DAMAGE( Battle2AI.UNITDATA ud ) {
+	public void PLAY_PLAYER_DAMAGE( Battle2AI.BattleUnit ud ) {
 		m_seq.OrderI( I_PLAYER_DAMAGE, ud );
 	}
 
-	public void PLAY_ENEMY_DAMAGE( Battle2AI.UNITDATA ud ) {
+	public void PLAY_ENEMY_DAMAGE( Battle2AI.BattleUnit ud ) {
 		m_seq.OrderI( I_ENEMY_DAMAGE, ud );
 	}
-	public void PLAY_ENEMY_DAMAGE_FOR_TANKMULTIATTACK( Battle2AI.UNITDATA ud, Battle2AI.UNITSTOCK.ActionSet actionset ) {
+	public void PLAY_ENEMY_DAMAGE_FOR_TANKMULTIATTACK( Battle2AI.BattleUnit ud, Battle2AI.EngineLogParser.LogParam actionset ) {
 		if( actionset.IsLogParam( Battle2AI.AIFightEngine.LP.ATTACK ) ){
 			var user_tank_weapon_id = Battle2.AIFightQuery.GetSelectWeapon( actionset.GetUnitFromLog(), actionset.log.p1 );
 			var upartsData = Global.param.user.GetUserTankPartsData( user_tank_weapon_id );
@@ -517,7 +517,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 			);
 		}
 	}
-	public void PLAY_ENEMY_DAMAGE_FOR_CHARAMULTIATTACK( Battle2AI.UNITDATA ud, Battle2AI.UNITSTOCK.ActionSet actionset ) {
+	public void PLAY_ENEMY_DAMAGE_FOR_CHARAMULTIATTACK( Battle2AI.BattleUnit ud, Battle2AI.EngineLogParser.LogParam actionset ) {
 		if( actionset.IsLogParam( Battle2AI.AIFightEngine.LP.ATTACK ) ){
 			var user_chara_weapon_id = Battle2.AIFightQuery.GetSelectWeapon( actionset.GetUnitFromLog(), actionset.log.p1 );
 			var upartsData = Global.param.user.GetUserCharacterWeaponData( user_chara_weapon_id );
@@ -536,7 +536,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		}
 	}
 
-	public void PLAY_PLAYER_DAMAGE_NUMICONS2( Battle2AI.UNITDATA i_ud, Battle2AI.UNITSTOCK.UnitLog i_dp ) {
+	public void PLAY_PLAYER_DAMAGE_NUMICONS2( Battle2AI.BattleUnit i_ud, Battle2AI.EngineLogParser.DamageParam i_dp ) {
 		var ud = i_ud;
 		var dp = i_dp;
 		if( ud==null ) return;
@@ -549,7 +549,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		);
 		m_seq.OrderI( action, null, "PLAY_PLAYER_DAMAGE_NUMICON2" );
 	}
-	public void PLAY_ENEMY_DAMAGE_NUMICONS2( Battle2AI.UNITDATA i_ud, Battle2AI.UNITSTOCK.UnitLog i_dp ) {
+	public void PLAY_ENEMY_DAMAGE_NUMICONS2( Battle2AI.BattleUnit i_ud, Battle2AI.EngineLogParser.DamageParam i_dp ) {
 		var ud = i_ud;
 		var dp = i_dp;
 		if( ud==null ) return;
@@ -580,7 +580,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		m_seq.OrderW( W_2DPLAY_WAIT );
 	}
 
-	public void PLAY_PLAYER_ABNORMAL( Battle2AI.UNITDATA iud, MLConstantEnum.STATUS_ABNORMAL istate, Battle2AI.ABNORMAL_PHASE iphase ){
+	public void PLAY_PLAYER_ABNORMAL( Battle2AI.BattleUnit iud, MLConstantEnum.STATUS_ABNORMAL istate, Battle2AI.ABNORMAL_PHASE iphase ){
 		if( iud==null||iud.bPlayerOrEnemy==false ) return;
 		var ud = iud;
 		var state = istate;
@@ -617,7 +617,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		);
 		m_seq.OrderW( action, null, "PLAY_PLAYER_ABNORMAL" );
 	}
-	public void PLAY_ENEMY_ABNORMAL( Battle2AI.UNITDATA iud, MLConstantEnum.STATUS_ABNORMAL istate, Battle2AI.ABNORMAL_PHASE iphase ){
+	public void PLAY_ENEMY_ABNORMAL( Battle2AI.BattleUnit iud, MLConstantEnum.STATUS_ABNORMAL istate, Battle2AI.ABNORMAL_PHASE iphase ){
 		if( iud==null||iud.bPlayerOrEnemy==true ) return;
 		var ud = iud;
 		var state = istate;
@@ -641,7 +641,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		m_seq.OrderW( action, null, "PLAY_ENEMY_ABNORMAL" );
 	}
 
-	public void PLAY_PLAYER_WEAPON_CHANGE( Battle2AI.UNITDATA ud ){
+	public void PLAY_PLAYER_WEAPON_CHANGE( Battle2AI.BattleUnit ud ){
 		if( ud.bPlayerOrEnemy==false ) return;
 		var action = new Action<float,object> ( (float t,object o) => {
 			if( t==0f ){
@@ -652,7 +652,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		);
 		m_seq.OrderI( action, null, "PLAY_PLAYER_WEAPON_CHANGE" );
 	}
-	public void PLAY_PLAYER_WEAPON_CHANGE_AT_INPUT( Battle2AI.UNITDATA ud, Action callback ){
+	public void PLAY_PLAYER_WEAPON_CHANGE_AT_INPUT( Battle2AI.BattleUnit ud, Action callback ){
 		if( ud.bPlayerOrEnemy==false ) return;
 		var action = new Action<float,object> ( (float t,object o) => {
 			if( t==0f ){
@@ -680,8 +680,8 @@ public class Battle2SequencePlay : MonoBehaviour {
 		m_seq.OrderW( action, null, "PLAY_PLAYER_WEAPON_CHANGE" );
 	}
 
-	public void PLAY_PLAYER_RECOVER( Battle2AI.UNITSTOCK.UnitLog dp ) {
-		Battle2AI.UNITDATA ud = dp.GetUnitFromLog();
+	public void PLAY_PLAYER_RECOVER( Battle2AI.EngineLogParser.LogParam dp ) {
+		Battle2AI.BattleUnit ud = dp.GetUnitFromLog();
 		if( ud==null ) return;
 		if( ud.bPlayerOrEnemy==false ) return;
 		if( ud.m_charaData==null ) return;
@@ -699,8 +699,8 @@ public class Battle2SequencePlay : MonoBehaviour {
 		);
 	}
 
-	public void PLAY_PLAYER_RESURECT( Battle2AI.UNITSTOCK.UnitLog dp ) {
-		Battle2AI.UNITDATA ud = dp.GetUnitFromLog();
+	public void PLAY_PLAYER_RESURECT( Battle2AI.EngineLogParser.LogParam dp ) {
+		Battle2AI.BattleUnit ud = dp.GetUnitFromLog();
 		if( ud==null ) return;
 		if( ud.bPlayerOrEnemy==false ) return;
 		if( ud.m_charaData==null ) return;
@@ -713,8 +713,8 @@ public class Battle2SequencePlay : MonoBehaviour {
 		);
 	}
 
-	public void PLAY_PLAYER_RECOVER_FROM_ABNORMAL( Battle2AI.UNITSTOCK.UnitLog dp ) {
-		Battle2AI.UNITDATA ud = dp.GetUnitFromLog();
+	public void PLAY_PLAYER_RECOVER_FROM_ABNORMAL( Battle2AI.EngineLogParser.LogParam dp ) {
+		Battle2AI.BattleUnit ud = dp.GetUnitFromLog();
 		if( ud==null ) return;
 		if( ud.bPlayerOrEnemy==false ) return;
 		if( ud.m_charaData==null ) return;
@@ -727,7 +727,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		,null,"PLAY_PLAYER_RECVOER_FROM_ABNORMAL"
 		);
 	}
-	public void PLAY_DISPMISS( Battle2AI.UNITDATA ud ) {
+	public void PLAY_DISPMISS( Battle2AI.BattleUnit ud ) {
 		if( ud==null ) return;
 		m_seq.OrderI( (float t,object o ) => {
 			if( t==0 ){
@@ -758,7 +758,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		m_seq.OrderWait(.2f);
 	}
 
-	public void PLAY_PASSIVE_SKILLEFFCT( Battle2AI.UNITDATA ud, string skill_detail_id ) {
+	public void PLAY_PASSIVE_SKILLEFFCT( Battle2AI.BattleUnit ud, string skill_detail_id ) {
 		if( ud==null||ud.bPlayerOrEnemy==false ) return;
 		m_seq.OrderI( (float t,object o) => {
 			if( ud.m_bGetInTank ){
@@ -853,7 +853,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		m_seq.OrderWait(1.5f);
 	}
 
-	public void PLAY_ENEMY_ADD( Battle2AI.UNITDATA ud, Battle2AI.AIFightEngine.LOG_LIST log ) {
+	public void PLAY_ENEMY_ADD( Battle2AI.BattleUnit ud, Battle2AI.AIFightEngine.LOG_LIST log ) {
 		if( ud==null||ud.m_monsterData==null||log==null ) return;
 		Battle2.MONSTERDATA md = ud.m_monsterData;
 		string msg = md.battle_action_message;
@@ -871,7 +871,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 			m_seq.OrderWait( Battle2Util.Get_WaitSetting().time_PLAY_ENEMY_ADD_1 );
 		}
 
-		Battle2AI.UNITDATA ud_baby = null;
+		Battle2AI.BattleUnit ud_baby = null;
 		// p1 of 1 means a monster was born; the birth and the list update happen now, but the
 		// monster's idle and the gauge start are queued.
 		if( log.p1==1 ) {
@@ -980,7 +980,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 	bool m_wait_for_wantedposter_done;
 	float m_want_time;
 	void W_PLAYER_FORWARD(float t,object param){
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 		if( m_unitAct==null || ud==null ){
 			m_seq.TerminateSelf();
 			return;
@@ -1000,7 +1000,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		}
 	}
 	void W_PLAYER_BACKWARD(float t,object param){
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 
 		if( t==0 ){
 			m_unitAct.BACKWARD( ud );
@@ -1014,7 +1014,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 	}
 
 	void I_PLAYER_SET_ATTACKPOSITION(float t,object param){
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 
 		if( t==0 ){
 			ud.attack_timestamp = Battle2Info.battleTime;
@@ -1024,7 +1024,7 @@ MLDebug.Action( ()=>{
 		}
 	}
 	void I_PLAYER_SET_WAITPOSITION(float t,object param){
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 		if( t==0 ){
 			m_unitAct.WAITPOSITION( ud );
 		}
@@ -1034,7 +1034,7 @@ MLDebug.Action( ()=>{
 
 
 	void I_CHANGE_RIDE_FLAG(float t,object param){
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 		if( ud.bPlayerOrEnemy==false ) return;
 		// Flips the ride state, then refreshes the derived ride info so the queries that follow
 		// read the new value.
@@ -1043,7 +1043,7 @@ MLDebug.Action( ()=>{
 	}
 
 	void I_PLAYER_ATTACK(float t,object param){
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 
 		if( t==0 ){
 			// The weapon is chosen from the attack log only when the unit's action is an attack;
@@ -1060,7 +1060,7 @@ MLDebug.Action( ()=>{
 	}
 
 	void W_PLAYER_ATTACK(float t,object param){
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 
 		if( t==0 ){
 			m_unitAct.ATTACK( ud );
@@ -1071,7 +1071,7 @@ MLDebug.Action( ()=>{
 
 
 	void I_PLAYER_ITEM(float t,object param){
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 
 		if( t==0 ){
 			m_unitAct.ITEM( ud );
@@ -1079,7 +1079,7 @@ MLDebug.Action( ()=>{
 	}
 
 	void W_PLAYER_ITEM_DONE(float t,object param){
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 
 		if( t!=0 ){
 			m_seq.SetTerminate( m_unitAct.ITEM_isDone( ud ) );
@@ -1087,21 +1087,21 @@ MLDebug.Action( ()=>{
 	}
 
 	void I_PLAYER_SKILL(float t,object param){
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 
 		if( t==0 ){
 			m_unitAct.SKILL( ud );
 		}
 	}
 	void W_PLAYER_SKILL_DONE(float t,object param){
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 		if( t!=0 ){
 			m_seq.SetTerminate( m_unitAct.SKILL_isDone( ud ) );
 		}
 	}
 
 	void W_PLAYER_GUARD(float t,object param) {
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 
 		if( t == 0 ) {
 			m_unitAct.GUARD( ud );
@@ -1135,7 +1135,7 @@ MLDebug.Action( ()=>{
 	}
 
 	void I_PLAYER_DAMAGE(float t,object param){
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 		m_unitAct.DAMAGE( ud );
 	}
 
@@ -1152,14 +1152,14 @@ MLDebug.Action( ()=>{
 
 
 	void I_ENEMY_ATTACK(float t,object param){
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 		m_unitAct.ATTACK( ud );
 	}
 
 	void W_ENEMY_ATTACK_EFFECT(float t,object param){
 		if( t==0 ){
 		} else {
-			Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+			Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 			// Ends after 3 seconds or once the attack effect has fired, so damage does not wait
 			// for the whole attack animation.
 			if( ((Battle2.UnitAttack)ud.uact)==null || t>3.0f ){
@@ -1171,7 +1171,7 @@ MLDebug.Action( ()=>{
 	}
 
 	void I_ENEMY_DAMAGE(float t,object param){
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 		m_unitAct.DAMAGE( ud );
 	}
 
@@ -1190,7 +1190,7 @@ MLDebug.Action( ()=>{
 	}
 
 	void I_ENEMY_RUN( float t, object param ) {
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 		if( t==0 ) {
 			m_uiMan.HideGage( ud.index );
 			m_unitAct.RUN( ud );
@@ -1201,7 +1201,7 @@ MLDebug.Action( ()=>{
 
 
 	void W_ENEMY_OTHER( float t,object param ) {
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 		if( t==0 ) {
 			m_unitAct.OTHER( ud );
 		} else {
@@ -1294,7 +1294,7 @@ MLDebug.Action( ()=>{
 	}
 
 	void CI_WIN_POSE( float t, object param ){
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 		Battle2Info.plyrData.charas.ForEach( i => {
 			if( i.unit==null||i.unit.bPlayerOrEnemy==false ) return;
 			if( i.unit==ud ) return;
@@ -1307,7 +1307,7 @@ MLDebug.Action( ()=>{
 		m_camPlay.WIN();
 	}
 	void CI_LOSE_POSE( float t, object param ){
-		Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+		Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 		Battle2Info.plyrData.charas.ForEach( i => {
 			if( i.unit==null||i.unit.bPlayerOrEnemy==false ) return;
 			if( i.unit==ud ) return;
@@ -1337,7 +1337,7 @@ MLDebug.Action( ()=>{
 
 	void CI_CHANGE_PLAYER_REAR( float t, object param ){
 		if( t==0 ){
-			Battle2AI.UNITDATA ud = (Battle2AI.UNITDATA)param;
+			Battle2AI.BattleUnit ud = (Battle2AI.BattleUnit)param;
 			m_camPlay.REAR_ACTION_PLAYER();
 		}
 	}
@@ -1389,14 +1389,14 @@ MLDebug.Action( ()=>{
 	}
 	void CW_ENEMY_CRITICAL(float t,object param) {
 		if( t==0 ){
-			m_camPlay.CRITICAL_MONSTER( (Battle2AI.UNITDATA)param );
+			m_camPlay.CRITICAL_MONSTER( (Battle2AI.BattleUnit)param );
 		} else {
 			m_seq.SetTerminate( m_camPlay.IsDone() );
 		}
 	}
 	void CI_ENEMY_CRITICAL(float t,object param) {
 		if( t==0 ){
-			m_camPlay.CRITICAL_MONSTER( (Battle2AI.UNITDATA)param );
+			m_camPlay.CRITICAL_MONSTER( (Battle2AI.BattleUnit)param );
 		}
 	}
 

@@ -1,4 +1,3 @@
-using Gsc.Core.UI;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -38,7 +37,7 @@ public class Battle2TargetControl : MonoBehaviour
 	bool m_bShowingTarget;
 
 
-	public Battle2AI.UNITDATA m_select_unit
+	public Battle2AI.BattleUnit m_select_unit
 	{
 		get
 		{
@@ -610,7 +609,7 @@ public class Battle2TargetControl : MonoBehaviour
 		if (TQ_MainControl.Battle_TQ3 && TQ_MainControl.Battle_EnebleSelectKarrapolitan)
 		{
 			string monsterID = null;
-			Battle2AI.UNITDATA unit = Battle2Util.GetUnitData(select);
+			Battle2AI.BattleUnit unit = Battle2Util.GetUnitData(select);
 			if (unit != null && !unit.bPlayerOrEnemy && unit.m_monsterData != null)
 			{
 				monsterID = unit.m_monsterData.enemy_id;
@@ -657,7 +656,7 @@ public class Battle2TargetControl : MonoBehaviour
 		if (sel_ok && m_selected != null && m_selected.Count > 0)
 		{
 			// Only the first entry is checked, since single targets keep just one.
-			Battle2AI.UNITDATA unit = Battle2Util.GetUnitData(m_selected[0]);
+			Battle2AI.BattleUnit unit = Battle2Util.GetUnitData(m_selected[0]);
 			if (unit == null || unit.m_alive != Battle2.ALIVEDEAD.ALIVE || unit.m_unitParam.hp == 0)
 			{
 				sel_ok = false;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PandaSpriteData;
 
 public class Battle2TeamSetup: MonoBehaviour
 {

@@ -190,7 +190,7 @@ public static class Battle2Util
 		return ret;
 	}
 	
-	public static Battle2AI.UnitAlgorithmData GetUnitData( int index )
+	public static Battle2AI.BattleUnit GetUnitData( int index )
 	{
 		if( Battle2Info.roundData == null || 
 			Battle2Info.roundData.units== null 
@@ -203,19 +203,19 @@ public static class Battle2Util
 	/// <summary>
 	/// Unlike the index overload, this does not guard against null round data or unit list.
 	/// </summary>
-	public static Battle2AI.UnitAlgorithmData GetUnitData( System.Guid guid )
+	public static Battle2AI.BattleUnit GetUnitData( System.Guid guid )
 	{
 		return Battle2Info.roundData.units.Find( ( i ) => {
 			return i.guid == guid;
 		} );
 	}
-	public static Battle2AI.UnitAlgorithmData GetPlayerUnitIfFirstInOrder()
+	public static Battle2AI.BattleUnit GetPlayerUnitIfFirstInOrder()
 	{
 		return Battle2Info.roundData.GetPlayerUnitIfFirstInOrder();
 	}
 	
 	
-	public static UnitAlgorithmData GetUnitDataBy_user_tank_id( long user_tank_id )
+	public static BattleUnit GetUnitDataBy_user_tank_id( long user_tank_id )
 	{
 		return Battle2Info.roundData.units.Find( (i)=>{
 			return i != null &&
@@ -231,7 +231,7 @@ public static class Battle2Util
 			||	!ListUtil.IsValidIndex( Battle2Info.roundData.units, index ) ) {
 			return null;
 		}
-		Battle2AI.UnitAlgorithmData ud = Battle2Info.roundData.units[index]; 
+		Battle2AI.BattleUnit ud = Battle2Info.roundData.units[index]; 
 		if( ud != null && ud.bPlayerOrEnemy && ud.m_charaData != null ) {
 			return ud.m_charaData;
 		}
@@ -245,7 +245,7 @@ public static class Battle2Util
 			||	!ListUtil.IsValidIndex( Battle2Info.roundData.units, index ) ) {
 			return null;
 		}
-		Battle2AI.UnitAlgorithmData ud = Battle2Info.roundData.units[index]; 
+		Battle2AI.BattleUnit ud = Battle2Info.roundData.units[index]; 
 		if( ud != null && !ud.bPlayerOrEnemy && ud.m_monsterData != null ) {
 			return ud.m_monsterData;
 		}
@@ -267,7 +267,7 @@ public static class Battle2Util
 		}
 		return true;
 	}
-	public static Vector2 GetUserStatusPos( Battle2AI.UnitAlgorithmData ud )
+	public static Vector2 GetUserStatusPos( Battle2AI.BattleUnit ud )
 	{
 		Vector2 status_pos = Vector2.zero;
 		// Fractions of screen size, one row per member, 0.1 apart from leader down to helper; any
@@ -316,7 +316,7 @@ public static class Battle2Util
 		}
 		return m_waitSettingPrefab;
 	}
-	public static MLLocalCharaData.CHARADATA GetLocalCharaData( UnitAlgorithmData ud )
+	public static MLLocalCharaData.CHARADATA GetLocalCharaData( BattleUnit ud )
 	{
 		if( ud == null ||
 			!ud.bPlayerOrEnemy ||
@@ -327,7 +327,7 @@ public static class Battle2Util
 		}
 		return MLLocalCharaData.Get( ud.m_charaData.memberType );
 	}
-	public static bool CheckRideTankInLocalCharaData( UnitAlgorithmData ud )
+	public static bool CheckRideTankInLocalCharaData( BattleUnit ud )
 	{
 		var checker = Battle2Util.GetLocalCharaData( ud );
 		return checker != null && checker.GetRideTank_if_sp_exists();
@@ -441,7 +441,7 @@ public static class Battle2Util
 	/// Missing chara, tank or model objects count as idle, so units without a scene object never
 	/// block the camera wait.
 	/// </summary>
-	public static bool _checkIdle( UnitAlgorithmData ud )
+	public static bool _checkIdle( BattleUnit ud )
 	{
 		bool idle = true;
 
@@ -479,7 +479,7 @@ public static class Battle2Util
 	{
 		bool idle = true;
 		// Checks every unit with no early exit; a single non-idle unit makes the result false.
-		foreach( UnitAlgorithmData ud in Battle2Info.roundData.units ) {
+		foreach( BattleUnit ud in Battle2Info.roundData.units ) {
 			var ck = _checkIdle( ud );
 			idle &= ck;
 		}
@@ -547,11 +547,11 @@ public static class Battle2Util
 		
 		return true;
 	}
-	public static UnitAlgorithmData GetBackwardPlayerForNextAttacker( out Battle2.LEFTRIGHT leftright )
+	public static BattleUnit GetBackwardPlayerForNextAttacker( out Battle2.LEFTRIGHT leftright )
 	{
 		leftright = Battle2.LEFTRIGHT.LEFT;
 
-		List<UnitAlgorithmData> list = new List<UnitAlgorithmData>();
+		List<BattleUnit> list = new List<BattleUnit>();
 		
 		foreach( var d in Battle2Info.plyrData.charas ) {
 			if( d.charaAlive != Battle2.ALIVEDEAD.ALIVE ) {
@@ -597,12 +597,12 @@ public static class Battle2Util
 		return ret;
 	}
 	
-	public static UnitAlgorithmData BirthMonster( int baby_engine_index )
+	public static BattleUnit BirthMonster( int baby_engine_index )
 	{
 		Battle2AI.AIFightEngine.CHARADATA_AI eng_m = Battle2AI.AIFightInterpreter.GetEngineCharaDataByEngineIndex( baby_engine_index );
 		Battle2.MONSTERDATA m = null;
 
-		Battle2AI.UnitAlgorithmData ud = Battle2.AIFightQuery.GetUnitDataForAddingMonster( baby_engine_index );
+		Battle2AI.BattleUnit ud = Battle2.AIFightQuery.GetUnitDataForAddingMonster( baby_engine_index );
 
 		m = ud.m_monsterData;
 		m.enemy_id = eng_m.enemy_id;

@@ -570,7 +570,7 @@ public class BattleDef
 			NR_parts_mst_enemy e = Global.param.master.GetMstEnemyData( item.enemy_id , true );
 			// The master lookup result is used without a null check. The method returns true as
 			// soon as any enemy in the encounter is of the wanted kind.
-			if( e.kind == (int)MLConstantEnum.MONSTER_KIND.WANTED )
+			if( e.kind == (int)MLConstantEnum.MONSTER_TYPE.WANTED )
 			{
 				return true;
 			}

@@ -10,6 +10,12 @@ using UnityEngine;
 /// </summary>
 public class BattleModalItem : BattleModalItemBase
 {
+	/// <summary>target_2 of a tool master; 3 is every member of the party.</summary>
+	enum TARGET_2
+	{
+		ONLY_PARTY = 3,
+	}
+
 
 	public UISprite m_sp_title_tool;
 	public UISprite m_sp_title_skill;
@@ -46,13 +52,13 @@ public class BattleModalItem : BattleModalItemBase
 			// 所持スキルでなければ対象外
 			if(e.user_data.skill_level==0) continue;
 			// 使用タイプがフィールドでなければ対象外
-			if(e.category.kind!=(int)MetalActiveSkillParam.CATEGORY_KIND.FILED) continue;
+			if(e.category.kind!=(int)MLConstantEnum.SKILL_CATEGORY_KIND.ACTIVE) continue;
 			
 			// Entries that pass the filters above are listed; f only decides whether they are
 			// greyed out.
 			bool f = true;
 			// 使用タイミングが戦闘中にのみ使用できないならば対象外
-			if(e.master.timing_2!=(int)MetalActiveSkillParam.TIMING_2.ALWAYS) f = false;
+			if(e.master.timing_2!=(int)MLConstantEnum.SKILL_TIMING2.MAP_DUNGEON) f = false;
 			// 使用回数の制限があり使用回数が０回ならば対象外.
 			if(e.master.use_max>0 && e.use_num==0) f = false;
 
@@ -82,17 +88,17 @@ public class BattleModalItem : BattleModalItemBase
 			if(is_ride)
 			{
 				// 車外専用スキルは対象外
-				if(e.master.use_condition==(int)MLConstantEnum.USE_WHEN.OUT_RIDE) continue;
+				if(e.master.use_condition==(int)MLConstantEnum.SKILL_USE_CONDITION.NORIDE) continue;
 			}
 			else
 			{
 				// 車内専用スキルは対象外
-				if(e.master.use_condition==(int)MLConstantEnum.USE_WHEN.INSIDE_RIDE) continue;
+				if(e.master.use_condition==(int)MLConstantEnum.SKILL_USE_CONDITION.RIDE) continue;
 			}
 			// 使用タイプがフィールドでなければ対象外
-			if(e.category.kind!=(int)MetalActiveSkillParam.CATEGORY_KIND.FILED) continue;
+			if(e.category.kind!=(int)MLConstantEnum.SKILL_CATEGORY_KIND.ACTIVE) continue;
 			// 使用タイミングの戦闘中にのみ使用できるならば対象にする.
-			if(e.master.timing_2!=(int)MetalActiveSkillParam.TIMING_2.USE_BATTLE) continue;
+			if(e.master.timing_2!=(int)MLConstantEnum.SKILL_TIMING2.BATTLE) continue;
 			
 			bool f = true;
 			// 使用回数の制限があり使用回数が０回ならば対象外.
@@ -105,29 +111,29 @@ public class BattleModalItem : BattleModalItemBase
 					switch(effect_id) {
 					case "atk_equip_weapon_sub_select_up_damage":
 					case "atk_equip_weapon_sub_all":
-							if (!haveWeapon (weapon_list, MLConstantEnum.TABLE_TYPE.TANK_PARTS, (int)MLConstantEnum.TABLE_TYPE_TANK_PARTS_KINDS.SUB, BULLET_CHECK.NEED)) {
+							if (!haveWeapon (weapon_list, MLConstantEnum.TABLE_TYPE.TANK_PARTS, (int)MLConstantEnum.TANK_WEAPON_KIND.SUB, BULLET_CHECK.NEED)) {
 									f = false;
 							}
 							break;
 					case "atk_equip_weapon_main_select_up_damage":
 					case "atk_equip_weapon_main_all":
-							if (!haveWeapon (weapon_list, MLConstantEnum.TABLE_TYPE.TANK_PARTS, (int)MLConstantEnum.TABLE_TYPE_TANK_PARTS_KINDS.MAIN, BULLET_CHECK.NEED)) {
+							if (!haveWeapon (weapon_list, MLConstantEnum.TABLE_TYPE.TANK_PARTS, (int)MLConstantEnum.TANK_WEAPON_KIND.MAIN, BULLET_CHECK.NEED)) {
 									f = false;
 							}
 							break;
 					case "atk_equip_weapon_se_select_up_damage":
 					case "atk_equip_weapon_se_all":
-							if (!haveWeapon (weapon_list, MLConstantEnum.TABLE_TYPE.TANK_PARTS, (int)MLConstantEnum.TABLE_TYPE_TANK_PARTS_KINDS.SE, BULLET_CHECK.NEED)) {
+							if (!haveWeapon (weapon_list, MLConstantEnum.TABLE_TYPE.TANK_PARTS, (int)MLConstantEnum.TANK_WEAPON_KIND.SE, BULLET_CHECK.NEED)) {
 									f = false;
 							}
 							break;
 					case "atk_weapon_combat":
-							if (!haveWeapon (weapon_list, MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON, (int)MLConstantEnum.CHARACTER_WEAPON_KINDS.COMBAT, BULLET_CHECK.NEED)) {
+							if (!haveWeapon (weapon_list, MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON, (int)MLConstantEnum.CHARACTER_WEAPON_KIND.COMBAT, BULLET_CHECK.NEED)) {
 									f = false;
 							}
 							break;
 					case "atk_weapon_shoot":
-							if (!haveWeapon (weapon_list, MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON, (int)MLConstantEnum.CHARACTER_WEAPON_KINDS.SHOOT, BULLET_CHECK.NEED)) {
+							if (!haveWeapon (weapon_list, MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON, (int)MLConstantEnum.CHARACTER_WEAPON_KIND.SHOOT, BULLET_CHECK.NEED)) {
 									f = false;
 							}
 							break;
@@ -320,8 +326,8 @@ public class BattleModalItem : BattleModalItemBase
 			// 戦闘中に使用できなければ対象外
 			if(e.master.battle_use_flag==0) continue;
 			// 道具タイプが回復か攻撃以外ならば対象外
-			if(e.master.type!=(int)MLConstantEnum.TOOL_TYPE.HEAL &&
-			   e.master.type!=(int)MLConstantEnum.TOOL_TYPE.ATTRIB) continue;
+			if(e.master.type!=(int)MLConstantEnum.TOOL_KIND.RECOVERY &&
+			   e.master.type!=(int)MLConstantEnum.TOOL_KIND.ATTACK) continue;
 			
 			bool f = true;
 			// 全回復は効果するキャラがいなけばれば使用不可

@@ -1,4 +1,3 @@
-using UI;
 
 public class BattleModalSound : UIModalPassingData
 {

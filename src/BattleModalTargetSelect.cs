@@ -251,12 +251,12 @@ public class BattleModalTargetSelect : UIModalPassingData<BattleModalTargetSelec
 				case "cure_poison_oxide_paralysis":
 					if (this.m_target == BattleModalTargetSelect.TARGET.HUMAN)
 					{
-						if (e.chara_status_continuous == MLConstantEnum.STATUS_ABNORMAL.NORMAL)
+						if (e.chara_status_continuous == MLConstantEnum.STATUS_ABNORMAL.NONE)
 						{
 							flag = false;
 						}
 					}
-					else if (e.tank_status_continuous == MLConstantEnum.STATUS_ABNORMAL.NORMAL)
+					else if (e.tank_status_continuous == MLConstantEnum.STATUS_ABNORMAL.NONE)
 					{
 						flag = false;
 					}
@@ -485,12 +485,12 @@ public class BattleModalTargetSelect : UIModalPassingData<BattleModalTargetSelec
 				case "cure_gas":
 					if (this.m_target == BattleModalTargetSelect.TARGET.HUMAN)
 					{
-						if (e.m_status_gas == MLConstantEnum.GAS_STATUS_ABNORMAL.NORMAL)
+						if (e.m_status_gas == MLConstantEnum.STATUS_ABNORMAL.NONE)
 						{
 							flag = false;
 						}
 					}
-					else if (e.m_tank_param != null && e.m_tank_param.m_status_gas == MLConstantEnum.GAS_STATUS_ABNORMAL.NORMAL)
+					else if (e.m_tank_param != null && e.m_tank_param.m_status_gas == MLConstantEnum.STATUS_ABNORMAL.NONE)
 					{
 						flag = false;
 					}
@@ -498,12 +498,12 @@ public class BattleModalTargetSelect : UIModalPassingData<BattleModalTargetSelec
 				case "cure_poison_oxide_paralysis":
 					if (this.m_target == BattleModalTargetSelect.TARGET.HUMAN)
 					{
-						if (e.m_status_continuous == MLConstantEnum.STATUS_ABNORMAL.NORMAL)
+						if (e.m_status_continuous == MLConstantEnum.STATUS_ABNORMAL.NONE)
 						{
 							flag = false;
 						}
 					}
-					else if (e.m_tank_param != null && e.m_tank_param.m_status_continuous == MLConstantEnum.STATUS_ABNORMAL.NORMAL)
+					else if (e.m_tank_param != null && e.m_tank_param.m_status_continuous == MLConstantEnum.STATUS_ABNORMAL.NONE)
 					{
 						flag = false;
 					}

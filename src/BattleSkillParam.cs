@@ -16,7 +16,7 @@ public class BattleSkillParam
     private MetalActiveSkillParam m_base;
     private NR_parts_user_character_skill m_user_character_skill;
     private NR_parts_mst_skill m_category;
-    private NR_parts_mst_skill_detail m_master;
+    protected NR_parts_mst_skill_detail m_master;
 
     public BattleSkillParam() { }
 
@@ -31,6 +31,16 @@ public class BattleSkillParam
     public NR_parts_user_character_skill user_character_skill
     {
         get { return m_user_character_skill; }
+    }
+
+    public NR_parts_user_character_skill user_data
+    {
+        get { return m_user_character_skill; }
+    }
+
+    public long user_character_skill_id
+    {
+        get { return m_user_character_skill == null ? 0 : m_user_character_skill.user_character_skill_id; }
     }
 
     public NR_parts_mst_skill category
@@ -143,6 +153,31 @@ public class BattleSkillParam
     public void RecoverSkillNum()
     {
         m_base.RecoverSkillNum();
+    }
+
+    public void Init(long i_user_character_skill_id)
+    {
+        Init(Global.param.user.GetUserCharacterSkillData(i_user_character_skill_id, true));
+    }
+
+    public void Init(NR_parts_user_character_skill[] i_list, long i_user_character_skill_id)
+    {
+        Init(System.Array.Find(i_list, e => e.user_character_skill_id == i_user_character_skill_id));
+    }
+
+    public void Init(NR_parts_user_character_skill i_CharacterSkill)
+    {
+        Init(i_CharacterSkill.skill_id, i_CharacterSkill.skill_level, i_CharacterSkill.user_character_skill_id);
+    }
+
+    /// <summary>
+    /// The user record is looked up only when an id is given (helper and equipment skills pass 0 and have none).
+    /// </summary>
+    public void Init(string i_skill_id, int i_level, long i_user_character_skill_id = 0)
+    {
+        m_user_character_skill = Global.param.user.GetUserCharacterSkillData(i_user_character_skill_id, false);
+        m_master = Global.param.master.GetMstSkillDetailDataByLevel(i_skill_id, i_level, true);
+        m_category = Global.param.master.GetMstSkillData(m_master.skill_id, true);
     }
 
     public void InitSkill(MetalActiveSkillParam i_skill_param)

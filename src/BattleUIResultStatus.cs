@@ -1,5 +1,5 @@
 using UnityEngine;
-using System.Linq;
+using UniLinq;
 using pumpkin;
 using pumpkin.display;
 using pumpkin.events;

@@ -2,12 +2,9 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UniLinq;
-using Extensions;
 using pumpkin.swf;
 using pumpkin.display;
 using pumpkin.events;
-using MultiLanguage;
-using Language;
 
 /// <summary>
 /// Battle weapon picker. S_WAIT → S_OPEN → S_MAIN → S_CLOSE → S_WAIT; the tutorial path goes S_OPEN

@@ -170,14 +170,14 @@ public class BelsarixCharaMaTest : MLSceneBase
 	{
 		serifId = m_AdvManager.SendLines(MLConstantEnum.SERIF.TCAMP_INTO_TOP, "TC_0000", () =>
 		{
-		}, isReady: true, isAnimation: false, isParam: false, isVoice: true);
+		}, true, false, false, true);
 	}
 
 	private void _idVoice()
 	{
 		m_AdvManager.SendLines(serifId, "oprid_00000", () =>
 		{
-		}, isReady: true, isAnimation: true, isParam: false, isVoice: true);
+		}, true, true, false, true);
 	}
 
 	void _test_Eye1()

@@ -114,7 +114,7 @@ public class BelsarixSoundTest : MLSceneBase
 
 		m_AdvManager.SendLines(MLConstantEnum.SERIF.BAR_DECIDE_ORDER, string.Empty, ()=>
 		{
-		}, isReady: true, isAnimation: false, isParam:false, isVoice: true);
+		}, true, false, false, true);
 	}
 
 	private void _playVoice()

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UniLinq;
-using MyLibrary2.DataManager;
 
 public class BelsarixTutorialTest : MLSceneBase
 {

@@ -32,7 +32,7 @@ public class Boot : MonoBehaviour {
 
 		// The same serialize type is passed for both serialize arguments of
 		// initializeStaticMember.
-		NRequestBase.SERIALIZE_TYPE serializeType = MLDebugPrimary.USE_MSGPK.m_use ? NRequestBase.SERIALIZE_TYPE.MSGPACK : NRequestBase.SERIALIZE_TYPE.BASE64;
+		NRequestBase.SERIALIZE_TYPE serializeType = MLDebugPrimary.USE_MSGPK.m_use ? NRequestBase.SERIALIZE_TYPE.BINARY : NRequestBase.SERIALIZE_TYPE.JSON;
 
 		// パス系で使用するものは BundleVersion にて初期化されていることが前提
 		// LocalFileManager, AssetBundleController, AdvAssetBundleController など

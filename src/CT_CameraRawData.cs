@@ -2,19 +2,6 @@ using System;
 using UnityEngine;
 
 
-public enum CT_POSMODE
-{
-    ABSOLUTE,
-    RELATED_BASE,
-    RELATED_LOOKAT
-}
-
-
-public enum CT_LOOKATMODE
-{
-    OBJ,
-    POSITION
-}
 /// <summary>
 /// カメラ・オブジェクトの配置データ
 /// </summary>

@@ -64,12 +64,12 @@ public abstract class CategoryItemList<T> : MonoBehaviour where T : CategoryItem
 			this.data = new CategoryItemData<T>(this);
 			this.categoryPair = new Dictionary<UIToggle, int>()
 			{
-				{ this.imater, (int)ItemCategory.tool },
-				{ this.itItem, (int)ItemCategory.tank_tool },
-				{ this.ihItem, (int)ItemCategory.human_tool },
-				{ this.iaEquip, (int)ItemCategory.animal_equip },
-				{ this.itEquip, (int)ItemCategory.tank_equip },
-				{ this.ihEquip, (int)ItemCategory.human_equip },
+				{ this.imater, (int)ItemCategory.Material },
+				{ this.itItem, (int)ItemCategory.TankItem },
+				{ this.ihItem, (int)ItemCategory.CharaItem },
+				{ this.iaEquip, (int)ItemCategory.Animal },
+				{ this.itEquip, (int)ItemCategory.Tank },
+				{ this.ihEquip, (int)ItemCategory.Chara },
 			};
 
 			// Each toggle fires on both check and uncheck; ClickCategoryToggle ignores the
@@ -111,7 +111,7 @@ public abstract class CategoryItemList<T> : MonoBehaviour where T : CategoryItem
 		}
 
 		// Every initialization opens on the human_equip tab.
-		category = (int)ItemCategory.human_equip;
+		category = (int)ItemCategory.Chara;
 		// Setting the toggle value fires ClickCategoryToggle, which refreshes the list before the
 		// item data below is loaded.
 		this.categoryPair.FirstOrDefault(e => e.Value == category).Key.value = true;
@@ -166,22 +166,22 @@ public abstract class CategoryItemList<T> : MonoBehaviour where T : CategoryItem
 			{
 			switch (this.category)
 			{
-			case (int)ItemCategory.human_equip:
+			case (int)ItemCategory.Chara:
 				VoiceUtility.PlayShopEquipHumanVoice();
 				break;
-			case (int)ItemCategory.tank_equip:
+			case (int)ItemCategory.Tank:
 				VoiceUtility.PlayShopEquipTankVoice();
 				break;
-			case (int)ItemCategory.animal_equip:
+			case (int)ItemCategory.Animal:
 				VoiceUtility.PlayShopEquipAnimalVoice();
 				break;
-			case (int)ItemCategory.human_tool:
+			case (int)ItemCategory.CharaItem:
 				VoiceUtility.PlayShopHumanToolVoice();
 				break;
-			case (int)ItemCategory.tank_tool:
+			case (int)ItemCategory.TankItem:
 				VoiceUtility.PlayShopTankToolVoice();
 				break;
-			case (int)ItemCategory.tool:
+			case (int)ItemCategory.Material:
 				VoiceUtility.PlayShopMaterialVoice();
 				break;
 			}
@@ -193,22 +193,22 @@ public abstract class CategoryItemList<T> : MonoBehaviour where T : CategoryItem
 		{
 			switch (this.category)
 			{
-			case (int)ItemCategory.human_equip:
+			case (int)ItemCategory.Chara:
 				VoiceUtility.PlayMetalShopEquipHumanVoice();
 				break;
-			case (int)ItemCategory.tank_equip:
+			case (int)ItemCategory.Tank:
 				VoiceUtility.PlayMetalShopEquipTankVoice();
 				break;
-			case (int)ItemCategory.animal_equip:
+			case (int)ItemCategory.Animal:
 				VoiceUtility.PlayMetalShopEquipAnimalVoice();
 				break;
-			case (int)ItemCategory.human_tool:
+			case (int)ItemCategory.CharaItem:
 				VoiceUtility.PlayMetalShopHumanToolVoice();
 				break;
-			case (int)ItemCategory.tank_tool:
+			case (int)ItemCategory.TankItem:
 				VoiceUtility.PlayMetalShopTankToolVoice();
 				break;
-			case (int)ItemCategory.tool:
+			case (int)ItemCategory.Material:
 				VoiceUtility.PlayMetalShopMaterialVoice();
 				break;
 			}

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using SERVER;
-using UI.PowerUp.TabContent.List;
 using UnityEngine;
 using UniLinq;
 

@@ -1,8 +1,5 @@
 using UnityEngine;
 using System;
-using AI;
-using Core.PartyState;
-using SERVER;
 using UniLinq;
 
 /// <summary>

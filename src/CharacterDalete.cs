@@ -4,6 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
 
+using EMListPanelIndex = PartyViewUiBase.EMListPanelIndex;
+
 public class CharacterDalete : CharacterListBase {
 
 	public Transform memberViewArea;

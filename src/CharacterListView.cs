@@ -230,7 +230,7 @@ public class CharacterListView : CharacterListBase {
 		this.nowView = this.memberList;
 		// The sort uses the avatar creation-order code for both view types. The count and page
 		// total above do not depend on the order.
-		this.partyUtil.SortDataItems (ref this.memberList, (int)PartyDataUtil.SortType_Avatar.作成順, (int)PartyDataUtil.SortUpBot.昇順);
+		this.partyUtil.SortDataItems (ref this.memberList, (int)PartyDataUtil.SortType_Avatar.作成順, (int)PartyDataUtil.SortType_UpBot.昇順);
 		this.ResetPage ();
 		this.ViewPartyMemberItems (this.memberList);
 	}
@@ -479,7 +479,7 @@ public class CharacterListView : CharacterListBase {
 		// reset.
 		if (null != this.sortData) {
 			this.sortData.SortTypeCode = (int)PartyDataUtil.SortType_Avatar.作成順;
-			this.sortData.SortUpBotCode = (int)PartyDataUtil.SortUpBot.昇順;
+			this.sortData.SortUpBotCode = (int)PartyDataUtil.SortType_UpBot.昇順;
 		}
 		this.dummyToggle.value = true;
 		this.myViewData.id = String.Empty;
@@ -496,7 +496,7 @@ public class CharacterListView : CharacterListBase {
 		this.filterCode = 0;
 		if (null != this.sortData) {
 			this.sortData.SortTypeCode = (int)PartyDataUtil.SortType_Tank.入手順;
-			this.sortData.SortUpBotCode = (int)PartyDataUtil.SortUpBot.昇順;
+			this.sortData.SortUpBotCode = (int)PartyDataUtil.SortType_UpBot.昇順;
 		}
 		this.dummyToggle.value = true;
 		this.myViewData.id = String.Empty;

@@ -30,11 +30,11 @@ public class ClothesDataIndex : MasterDataIndex
     // Each body type reads its own model column; an unknown body leaves the id empty, which falls
     // through to the fallback.
     switch(body) {
-    case (int)MLConstantEnum.AVATAR_BODY_TYPE.EKO: clothesId = mstData.model_ab; break; // 女性上.
-    case (int)MLConstantEnum.AVATAR_BODY_TYPE.EIJI: clothesId = mstData.model_ag; break; // 男性上.
-    case (int)MLConstantEnum.AVATAR_BODY_TYPE.EKOLOW: clothesId = mstData.model_aj; break; // 女性下.
-    case (int)MLConstantEnum.AVATAR_BODY_TYPE.EIJILOW: clothesId = mstData.model_al; break; // 男性下.
-    case (int)MLConstantEnum.AVATAR_BODY_TYPE.EIJISHOES: clothesId = mstData.model_am; break;
+    case (int)MLConstantEnum.AVATAR_BODY_TYPE.AB: clothesId = mstData.model_ab; break; // 女性上.
+    case (int)MLConstantEnum.AVATAR_BODY_TYPE.AG: clothesId = mstData.model_ag; break; // 男性上.
+    case (int)MLConstantEnum.AVATAR_BODY_TYPE.AJ: clothesId = mstData.model_aj; break; // 女性下.
+    case (int)MLConstantEnum.AVATAR_BODY_TYPE.AL: clothesId = mstData.model_al; break; // 男性下.
+    case (int)MLConstantEnum.AVATAR_BODY_TYPE.AM: clothesId = mstData.model_am; break;
     }
 
     string bodyType
@@ -55,11 +55,11 @@ public class ClothesDataIndex : MasterDataIndex
     // clothesIdは各種.
     string clothesId = string.Empty;
     switch(body) {
-    case (int)MLConstantEnum.AVATAR_BODY_TYPE.EKO: clothesId = mstData.model_ab; break; // 女性上.
-    case (int)MLConstantEnum.AVATAR_BODY_TYPE.EIJI: clothesId = mstData.model_ag; break; // 男性上.
-    case (int)MLConstantEnum.AVATAR_BODY_TYPE.EKOLOW: clothesId = mstData.model_aj; break; // 女性下.
-    case (int)MLConstantEnum.AVATAR_BODY_TYPE.EIJILOW: clothesId = mstData.model_al; break; // 男性下.
-    case (int)MLConstantEnum.AVATAR_BODY_TYPE.EIJISHOES: clothesId = mstData.model_am; break;
+    case (int)MLConstantEnum.AVATAR_BODY_TYPE.AB: clothesId = mstData.model_ab; break; // 女性上.
+    case (int)MLConstantEnum.AVATAR_BODY_TYPE.AG: clothesId = mstData.model_ag; break; // 男性上.
+    case (int)MLConstantEnum.AVATAR_BODY_TYPE.AJ: clothesId = mstData.model_aj; break; // 女性下.
+    case (int)MLConstantEnum.AVATAR_BODY_TYPE.AL: clothesId = mstData.model_al; break; // 男性下.
+    case (int)MLConstantEnum.AVATAR_BODY_TYPE.AM: clothesId = mstData.model_am; break;
     }
 
     string bodyType

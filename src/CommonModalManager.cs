@@ -609,7 +609,7 @@ public abstract class CommonModalManager : MonoBehaviour
             TQ_MainControl.Dungeon_2_6_CanTouchUP_Only)
         {
             // During the tutorial only the first button, OK, is enabled, and only for one press.
-            MLTutorialManager.SetActiveBtn(_modal.Buttons[0], default(MLTutorialManager.ActiveAction), BtnClick.Once);
+            MLTutorialManager.SetActiveBtn(_modal.Buttons[0], default(System.Action), BtnClick.Once);
         }
     }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Master;
 
 
 // ダンジョンアイコン構造体

@@ -309,7 +309,7 @@ public class DebubEnvScene : MonoBehaviour {
 		if( GUILayout.Button("Output Debug Log\n" + ( MLDebugPrimary.USE_DEBUG_LOG.m_use == false? "OFF":"ON" ), GUILayout.Height(100)) ) {
 			MLDebugPrimary.USE_DEBUG_LOG.m_use = !MLDebugPrimary.USE_DEBUG_LOG.m_use;
 			// File logging follows the toggle right away, with no reboot.
-			Debug.isEnableFileLog = MLDebugPrimary.USE_DEBUG_LOG.m_use;
+			RaLogUtil.isEnableFileLog = MLDebugPrimary.USE_DEBUG_LOG.m_use;
 		}
 
 		//	デバックアクションの利用

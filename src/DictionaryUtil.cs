@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-public class DictionaryUtil
+public static class DictionaryUtil
 {
-	public static void Foreach<T, U>(Dictionary<T, U> dic, Action<KeyValuePair<T, U>> act)
+	public static void Foreach<T, U>(this Dictionary<T, U> dic, Action<KeyValuePair<T, U>> act)
 	{
 		foreach(KeyValuePair<T, U> dic_pair in dic){
 			act(dic_pair);
@@ -97,7 +97,7 @@ public class DictionaryUtil
     }
 
     // from http://stackoverflow.com/questions/10783534/c-sharp-different-ways-to-foreach-quantity-performance-included
-    public static KeyValuePair<K, V>? Find<K, V>(Dictionary<K, V> dict, Func<K, V, bool> match)
+    public static KeyValuePair<K, V>? Find<K, V>(this Dictionary<K, V> dict, Func<K, V, bool> match)
     {
         // Returns null rather than a default pair because KeyValuePair is a struct.
         foreach (var item in dict)
@@ -146,7 +146,7 @@ public class DictionaryUtil
     /// Type parameters are declared V then K, opposite to the other helpers. An empty dictionary
     /// gives true.
     /// </summary>
-    public static bool AllTrue<V,K>(Dictionary<K, V> dict, Func<K, V, bool> match)
+    public static bool AllTrue<V,K>(this Dictionary<K, V> dict, Func<K, V, bool> match)
     {
         foreach (var item in dict)
         {

@@ -137,7 +137,7 @@ public class DungeonDbgSelScene : MLSceneBase
 				// The detail ID is looked up from the room string, so the room must exist in
 				// DungeonDB for the start to resolve.
 				DungeonInfo.m_dungeon_detail_id = DungeonDB.Get_dungeon_id_by_room_id( DungeonSetup2.dbg_room);
-				DungeonInfo.m_DungeonStartMode = Restore.STARTMODE.NORMAL;
+				DungeonInfo.m_DungeonStartMode = Battle2.STARTMODE.NORMAL;
 				MLLocalCharaData.Reset();	// 所持データ初期化
 				if (DungeonInfo.m_ai != null) {
 					DungeonInfo.m_ai.Clear();	// AI 初期化
@@ -236,7 +236,7 @@ public class DungeonDbgSelScene : MLSceneBase
 					// The dungeon ID is the part of the detail ID before the first underscore,
 					// e.g. "D01_03" gives "D01".
 					DungeonInfo.m_dungeon_id = detail_id.Split( new char[1]{'_'} )[0];
-					DungeonInfo.m_DungeonStartMode = Restore.STARTMODE.NORMAL;
+					DungeonInfo.m_DungeonStartMode = Battle2.STARTMODE.NORMAL;
 					// Clears map, dungeon and battle resume files so a normal start cannot pick up
 					// stale restore data.
 					MapRestore.DeleteRestoreFile();
@@ -262,8 +262,8 @@ public class DungeonDbgSelScene : MLSceneBase
 						{
 							// Resume paths mark the flow as called from the map.
 							DungeonInfo.m_mainFrow_callFromMap = true;
-							DungeonInfo.m_DungeonStartMode = Restore.STARTMODE.RESUME;
-							DungeonInfo.m_MapStartMode = Restore.STARTMODE.RESUME;
+							DungeonInfo.m_DungeonStartMode = Battle2.STARTMODE.RESUME;
+							DungeonInfo.m_MapStartMode = Battle2.STARTMODE.RESUME;
 
 							MapRestore.Load();
 							DungeonRestore.Load();
@@ -272,7 +272,7 @@ public class DungeonDbgSelScene : MLSceneBase
 						else
 						{
 							DungeonInfo.m_mainFrow_callFromMap = true;
-							DungeonInfo.m_DungeonStartMode = Restore.STARTMODE.RESUME;
+							DungeonInfo.m_DungeonStartMode = Battle2.STARTMODE.RESUME;
 							DungeonRestore.Load();
 
 							MLSceneManager.ChangeScene("DungeonPreScene");
@@ -280,7 +280,7 @@ public class DungeonDbgSelScene : MLSceneBase
 					}
 					else
 					{
-						DungeonInfo.m_MapStartMode = Restore.STARTMODE.NORMAL;
+						DungeonInfo.m_MapStartMode = Battle2.STARTMODE.NORMAL;
 						MapRestore.DeleteRestoreFile();
 						DungeonRestore.DeleteRestoreFile();
 						Battle2Restore.DeleteRestoreFile();
@@ -394,7 +394,7 @@ public class DungeonDbgSelScene : MLSceneBase
 				{
 					DungeonInfo.m_dungeon_detail_id = detail_id;
 					DungeonInfo.m_dungeon_id = detail_id.Split( new char[1]{'_'} )[0];
-					DungeonInfo.m_DungeonStartMode = Restore.STARTMODE.NORMAL;
+					DungeonInfo.m_DungeonStartMode = Battle2.STARTMODE.NORMAL;
 					MLLocalCharaData.Reset();	// 所持データ初期化
 					if (DungeonInfo.m_ai != null) {
 						DungeonInfo.m_ai.Clear();	// AI 初期化
@@ -407,7 +407,7 @@ public class DungeonDbgSelScene : MLSceneBase
 				// 復旧
 				if( MLDebugBattle.Resume.m_use && GUILayout.Button("新規ダンジョン【復旧】プレイ前にメニュー[Test→復旧]で\nデータをセットして下さい！", GUILayout.Height(40)) )
 				{
-					DungeonInfo.m_DungeonStartMode = Restore.STARTMODE.RESUME;
+					DungeonInfo.m_DungeonStartMode = Battle2.STARTMODE.RESUME;
 					MLSceneManager.ChangeScene( "DungeonPreScene" );
 				}
 				GUILayout.BeginHorizontal ();

@@ -2,11 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
 
-public enum TUTORIALTEST
-{
-	NONE,
-	TEST1,
-}
 
 /// <summary>
 /// Static state shared across dungeon scenes. It outlives scene changes, so each field keeps its
@@ -84,8 +79,8 @@ public static class DungeonInfo
 		}
 	}
 
-	public static Restore.STARTMODE m_MapStartMode;
-	public static Restore.STARTMODE m_DungeonStartMode;
+	public static Battle2.STARTMODE m_MapStartMode;
+	public static Battle2.STARTMODE m_DungeonStartMode;
 
     public static DungeonRoomAI m_ai { get; private set; }
 	public static string m_saveMapPoint;

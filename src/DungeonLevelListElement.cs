@@ -1,4 +1,5 @@
 using UnityEngine;
+using UniLinq;
 
 /// <summary>
 /// One rank row. The lock mark's active state is the single source for whether the row can be

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
+using UniLinq;
 
 /// <summary>
 /// Quest list with a confirm dialog; returns true for go and false for cancel.

@@ -1,7 +1,6 @@
 using System;
 
 using UnityEngine;
-using SMRESOURCE = SceneDungeonPreSmResourceDefine;
 
 public class DungeonRestore : MonoBehaviour
 {

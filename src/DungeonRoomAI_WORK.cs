@@ -76,7 +76,7 @@ public static class DungeonRoomAI_WORK
 		for (int i=0; i<list.Length; ++i) {
 			DungeoonRoomProfile cur = list[i];
 			cur.exits = new DungeoonRoomProfile.EXITDATA[2];
-			if (bias == DUNGEONROOMCONNECTBIAS.Both)
+			if (bias == DUNGEONROOMCONNECTBIAS.NORMAL)
 			{
 				cur.exits[0] = new DungeoonRoomProfile.EXITDATA(cur, 0);
 				cur.exits[0].exitSuffix = '1';

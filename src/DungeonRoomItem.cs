@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UniExtensions;
 
 public class DungeonRoomItem : MonoBehaviour
 {
@@ -531,7 +530,7 @@ public class DungeonRoomItem : MonoBehaviour
     public void FoundByDetector()
     {
         // The detector being switched off cancels discovery.
-        if ((bool)DungeonDebugGUI2.V && (int)DungeonDebugGUI2.V.m_player.m_detectorRader.m_mode == (int)DetectorRader.eMode.OFF)
+        if ((bool)DungeonDebugGUI2.V && (int)DungeonDebugGUI2.V.m_player.m_detectorRader.m_mode == (int)DungeonDetector.Mode.NONE)
         {
             return;
         }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UniExtensions;
 
 public class DungeonRoomSlot : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using System.IO;
 using System.Collections.Generic;
 using System.Linq;
 
-using USE_PART_SPACE;
 
 /// <summary>
 /// This drives the dungeon room through a state machine. It notifies the server, waits for asset
@@ -310,7 +309,7 @@ public class DungeonSetup2 : MonoBehaviour
 
 
 			// Only a fresh start resets the walk counters. A RESUME keeps the saved counts.
-			if (DungeonInfo.m_DungeonStartMode == Restore.STARTMODE.NORMAL || DungeonInfo.m_DungeonStartMode == Restore.STARTMODE.NONE)
+			if (DungeonInfo.m_DungeonStartMode == Battle2.STARTMODE.NORMAL || DungeonInfo.m_DungeonStartMode == Battle2.STARTMODE.NONE)
 			{
 				DungeonInfo.m_decide_encount_walk_num = 0;
 				DungeonInfo.m_now_walk_num = 0;
@@ -555,14 +554,14 @@ public class DungeonSetup2 : MonoBehaviour
                 // A resume or a pending encounter places the player at the saved encounter spot.
                 // Otherwise the player starts at the entrance of the room exit. The resume mode is
                 // consumed here so the next entry starts normally.
-                if (DungeonInfo.m_DungeonStartMode == Restore.STARTMODE.RESUME || DungeonInfo.m_encount_flag == true)
+                if (DungeonInfo.m_DungeonStartMode == Battle2.STARTMODE.RESUME || DungeonInfo.m_encount_flag == true)
                 {//戦闘にて途中から.
                     m_player.gameObject.transform.parent.position = m_tankProfile.position = m_charaProfile.position = DungeonInfo.m_encountPos;
 
                     m_tankProfile.dir    =
                     m_charaProfile.dir   = DungeonInfo.m_encountDir;
 
-                    DungeonInfo.m_DungeonStartMode = Restore.STARTMODE.NONE;
+                    DungeonInfo.m_DungeonStartMode = Battle2.STARTMODE.NONE;
                 }
                 else
                 {//入ったところから.
@@ -878,10 +877,10 @@ public class DungeonSetup2 : MonoBehaviour
 		{
 		    // Duplicate tool ids keep the first entry. Only whether the key is present matters
 		    // below.
-		    var tool_list = new Dictionary<string, MetalToolParam>();
+		    var tool_list = new Dictionary<string, BattleToolParam>();
 		    DictionaryUtil.Foreach(Global.param.user.user_tool_list, (e) =>
 		    {
-		        var p = new MetalToolParam(e.Value, e.Value.num);
+		        var p = new BattleToolParam(e.Value, e.Value.num);
 		        if (!tool_list.ContainsKey(e.Value.tool_id))
 		        {
 		            tool_list.Add(e.Value.tool_id, p);

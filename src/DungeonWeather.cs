@@ -1,5 +1,5 @@
 using UnityEngine;
-using SysDef;
+using static SysDef;
 
 /// <summary>
 /// Positions a holder for weather particle prefabs; SetUp picks the prefabs from

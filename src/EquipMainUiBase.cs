@@ -4,6 +4,23 @@ using UnityEngine;
 /// Base for equipment main screens. It opens the item-detail modal and feeds slot data into it.
 /// </summary>
 public class EquipMainUiBase : PartyViewUiBase {
+	/// <summary>Party panels behind the status, skill and equipment buttons (MLPartyPanelManager.Panel_Kind).</summary>
+	public enum ButtonsOrder
+	{
+		Status = (int)MLPartyPanelManager.Panel_Kind.AvatarStatusViewUi,
+		Skill = (int)MLPartyPanelManager.Panel_Kind.AvatarSkillUi,
+		Weapon = (int)MLPartyPanelManager.Panel_Kind.AnimalSetUpTopUi,
+		Armor = (int)MLPartyPanelManager.Panel_Kind.AvatarSetUpTopUi,
+	}
+
+	/// <summary>Party panels the set-up screens open (MLPartyPanelManager.Panel_Kind).</summary>
+	public enum UI_LIST
+	{
+		UI_LIST_WEAPON = (int)MLPartyPanelManager.Panel_Kind.AvatarEquipChangeUi,
+		UI_LIST_VOICE_DECIDE = (int)MLPartyPanelManager.Panel_Kind.AvatarVoiceChangeUi,
+		UI_LIST_VOICE_DECIDE2 = (int)MLPartyPanelManager.Panel_Kind.AnimalVoiceChangeUi,
+	}
+
 
 	public PartyPanalViewData myViewData;
 	public UIModalItemDetailPack modalManagerForItemDetail;

@@ -5,6 +5,21 @@ using System.Collections.Generic;
 
 public static class ErrorCheck
 {
+	/// <summary>Server error codes of the shop and sell requests (MLErrorCode numbers).</summary>
+	public enum USER_ERROR
+	{
+		SHOP_GOLD_NOT_MATCH = MLErrorCode.ERROR_CODE_GOLD_NOT_MATCH,
+		SHOP_STOCK_SHORTAGE = MLErrorCode.ERROR_CODE_USER_TOOL_NUMBER_NOT_ENOUGH,
+		SHOP_TOOL_MISSING = MLErrorCode.ERROR_CODE_USER_TOOL_NOT_EXISTS,
+		SHOP_ITEM_LOCKED = MLErrorCode.ERROR_CODE_USER_TOOL_LOCK_ON,
+	}
+
+	/// <summary>header.error_code values (MLErrorCode numbers).</summary>
+	public enum NR_parts_header_code
+	{
+		SHORT_MONEY = MLErrorCode.ERROR_CODE_NOT_ENOUGH_GOLD,
+	}
+
 	public	static bool	m_bErrorPopup { get; private set; }
 
 	// エラーを確認したら、呼び出す.

@@ -435,7 +435,7 @@ public class ErrorScene : MLSceneBase
 		string message = string.Empty;
 
 		// アプリ終了（プレステなど ODR_SERVER3600_CHECK が高い場合）
-		if( m_ErrorConduct == ErrorConduct.key_quit )
+		if( m_ErrorConduct == ErrorConduct.APP_QUIT )
 		{
 			// 再起動してくださいモーダル
 			message = string.Format(CTX_CLIENT_ERROR_APP_QUIT, MLERROR.ERRORCODE);
@@ -456,7 +456,7 @@ public class ErrorScene : MLSceneBase
 		string message = string.Empty;
 
 		// アプリ終了（プレステなど ODR_SERVER3600_CHECK が高い場合）
-		if( m_ErrorConduct == ErrorConduct.key_quit )
+		if( m_ErrorConduct == ErrorConduct.APP_QUIT )
 		{
 			// 再起動してくださいモーダル
 			message = string.Format(CTX_SERVER_ERROR_APP_QUIT, MLERROR.ERRORCODE);

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using AI_FLAG = Battle2AI.ESTATE;
-using ELEM_TYPE = MasterDataTable.ELEMENT_TYPE;
-using ABN_TYPE = Battle2AI.ABNORMAL_TYPE;
 using Battle2;
 
 public class FlashTestScene : MLSceneBase

@@ -78,7 +78,7 @@ public static class GameObjectUtil
 
 	static Action<Transform> brn;
 
-	public static string GetInfo(GameObject o) {
+	public static string GetInfo(this GameObject o) {
 		var path = HierarchyUtility.GetAbsoluteNodePath(o);
 		// Position is in world space, while rotation and scale are local.
 		var mes = "ap:" + o.transform.position + ",lr:" + o.transform.localRotation + ",ls:" + o.transform.localScale + ",L:" + o.layer + "," + path;

@@ -92,7 +92,7 @@ public class GarageItemList : MLMonoBehaviour
     [HideInInspector]
     public void onClickItem( MLUIGarageItemListItem.CMD cmd, UserItemParam item )
     {
-        if ( cmd == MLUIGarageItemListItem.CMD.SEL ) {
+        if ( cmd == MLUIGarageItemListItem.CMD.SELECT ) {
             m_sel_item = item;
             setButton( true );
             // The second button is used for rarity 4 or above, or when fewer than 2 are held. For

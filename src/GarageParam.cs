@@ -1,4 +1,3 @@
-using DeviceKit;
 
 public class GarageParam
 {

@@ -126,7 +126,7 @@ public class HunterOfficeMonsterModel : MLMonoBehaviour
 			this.setColor();
 		}
 		else {
-			mdl.transform.TraverseMaterial( (material) => {
+			HierarchyUtility.TraverseMaterial( mdl.transform, (material) => {
 				material.shader = m_shader;
 			});
 		}

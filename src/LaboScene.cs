@@ -1,5 +1,4 @@
 using UnityEngine;
-using Constant;
 
 /// <summary>
 /// Lab scene: sets up header, footer, background and the first panel, then fades in and stays idle.

@@ -778,7 +778,7 @@ public class LocalFileManager
 
         foreach (var filename in m_filenameList.Keys)
         {
-            if (!filename.Contains(ServerParam.DeviceId))
+            if (!filename.Contains(Global.param.GetDeviceId()))
             {
                 Delete(m_filenameList[filename]);
             }
@@ -796,7 +796,7 @@ public class LocalFileManager
 
         foreach (var filename in saveFileName)
         {
-            if (!filename.Contains(ServerParam.DeviceId))
+            if (!filename.Contains(Global.param.GetDeviceId()))
             {
                 var delfilename = filename.Replace(getPath(), string.Empty);
                 Delete(delfilename);

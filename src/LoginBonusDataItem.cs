@@ -1,5 +1,4 @@
 using UnityEngine;
-using DATE;
 
 public class LoginBonusDataItem : ItemBase
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using ServerDataIF;
 
 /// <summary>
 /// Row in a gacha's item list, with a button that opens the item detail.

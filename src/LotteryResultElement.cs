@@ -4,7 +4,6 @@ using System.Linq;
 
 using UnityEngine;
 
-using ServerDataIF;
 
 /// <summary>
 /// One gacha result slot, showing either an item or a voice pack; the two set methods switch which

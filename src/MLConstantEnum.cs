@@ -409,6 +409,12 @@ public static class MLConstantEnum
         HELPER_POINT = 3
     }
 
+    // UIToggle.group of the shop lists (0 = no group)
+    public enum SHOP_GROUP_TYPE
+    {
+        NETA_SELL = 1,
+    }
+
     public enum TOOL_KIND
     {
         RECOVERY = 1, // 回復

@@ -79,7 +79,7 @@ public sealed class MLMonsterModel : MonoBehaviour
                 }
                 if (mat)
                 {
-                    r.gameObject.SetScrollUVMaterial(mat, 0f, 12f);
+                    RenderUtil.SetScrollUVMaterial(r.gameObject, mat, 0f, 12f);
                 }
             });
         }

@@ -42,6 +42,10 @@ public class MLPartyPanelManager : ML_PanelManager {
 		AvatarVoiceChangeUi,
 		AnimalVoiceChangeUi,
 
+		// Other names of the equipment and skill panels above.
+		HumanEquipmentViewUi = AvatarSetUpTopUi,
+		AnimaEquipmentViewUi = AnimalSetUpTopUi,
+		SkilsViewUi = AvatarSkillUi,
 	}
 
 	public enum ViewMode

@@ -1,5 +1,4 @@
 using System;
-using TutorialScenario;
 
 public class MLReqCompGetPresent : MLReqCompBase {
 

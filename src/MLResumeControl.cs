@@ -136,10 +136,10 @@ public static class MLResumeControl {
         switch( r0 ) {
         case RECORDSCENE.BATTLE:
             if( r1 == RECORDSCENE.DUNGEON ) {
-                DungeonInfo.m_DungeonStartMode = Restore.STARTMODE.RESUME;
-                DungeonInfo.m_MapStartMode     = Restore.STARTMODE.RESUME;
+                DungeonInfo.m_DungeonStartMode = Battle2.STARTMODE.RESUME;
+                DungeonInfo.m_MapStartMode     = Battle2.STARTMODE.RESUME;
             } else {
-                DungeonInfo.m_MapStartMode     = Restore.STARTMODE.RESUME;    
+                DungeonInfo.m_MapStartMode     = Battle2.STARTMODE.RESUME;    
             }
             
             // The saved history becomes the live one, so recording continues from the previous
@@ -150,18 +150,18 @@ public static class MLResumeControl {
             return true;
         case RECORDSCENE.DUNGEON:
             m_recordScenes = m_loadedScenes;
-            DungeonInfo.m_DungeonStartMode = Restore.STARTMODE.RESUME;
-            DungeonInfo.m_MapStartMode     = Restore.STARTMODE.RESUME;
+            DungeonInfo.m_DungeonStartMode = Battle2.STARTMODE.RESUME;
+            DungeonInfo.m_MapStartMode     = Battle2.STARTMODE.RESUME;
             MLSceneManager.ChangeScene( "DungeonPreScene", null );
             return true;
         case RECORDSCENE.MAP:
             m_recordScenes = m_loadedScenes;
-            DungeonInfo.m_MapStartMode     = Restore.STARTMODE.RESUME;
+            DungeonInfo.m_MapStartMode     = Battle2.STARTMODE.RESUME;
             MLSceneManager.ChangeScene( "MapScene", null );
             return true;
         case RECORDSCENE.MYPAGE:
             // MyPage returns true without changing scene, and the map starts normally.
-            DungeonInfo.m_MapStartMode     = Restore.STARTMODE.NORMAL;
+            DungeonInfo.m_MapStartMode     = Battle2.STARTMODE.NORMAL;
             return true;
         default:
             // だめだったら,

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MultiLobby;
 using System;
 using UniLinq;
 

@@ -11,11 +11,11 @@ public class MLUIOdaijinManager : MonoBehaviour
 	public UIPanel m_Panel;
 
 	/// <summary>
-	/// ランク
+	/// ランク (the course numbers of bar/exec_odaijin: 1 pine, 2 bamboo, 3 plum)
 	/// </summary>
 	public enum RANK
 	{
-		PINE,
+		PINE = 1,
 		BAMBOO,
 		PLUM,
 	}
@@ -37,8 +37,8 @@ public class MLUIOdaijinManager : MonoBehaviour
 	private readonly string m_PineName = "s_mc_odaijin03";				// 松のカットイン名
 
 	/// <summary>
-	/// Compared against ML_BarManager.RANK values, not this class's RANK enum; a rank that matches
-	/// none leaves the name empty.
+	/// Compared against RANK values (the course number); a rank that matches none leaves the name
+	/// empty.
 	/// </summary>
 	private int m_Rank = 1;
 
@@ -111,13 +111,13 @@ public class MLUIOdaijinManager : MonoBehaviour
 		// 大尽ランクによって画像とSEを変更
 		switch( m_Rank )
 		{
-		case (int)ML_BarManager.RANK.PINE:
+		case (int)RANK.PINE:
 			name = m_PineName;
 			break;
-		case (int)ML_BarManager.RANK.BAMBOO:
+		case (int)RANK.BAMBOO:
 			name = m_BambooName;
 			break;
-		case (int)ML_BarManager.RANK.PLUM:
+		case (int)RANK.PLUM:
 			name = m_PlumName;
 			break;
 		}
@@ -135,13 +135,13 @@ public class MLUIOdaijinManager : MonoBehaviour
 			// SE再生
 			switch( m_Rank )
 			{
-			case (int)ML_BarManager.RANK.PINE:
+			case (int)RANK.PINE:
 				AudioManager.PlaySE( "se_083" );
 				break;
-			case (int)ML_BarManager.RANK.BAMBOO:
+			case (int)RANK.BAMBOO:
 				AudioManager.PlaySE( "se_082" );
 				break;
-			case (int)ML_BarManager.RANK.PLUM:
+			case (int)RANK.PLUM:
 				AudioManager.PlaySE( "se_081" );
 				break;
 			}

@@ -22,7 +22,7 @@ public class MLUIPartsItemSkill : MLMonoBehaviour
 	/// Both the name and the description come from param.master, so master must be set; description
 	/// is kept for the click callback.
 	/// </summary>
-	public void SetParam(MetalSkillParam param)
+	public void SetParam(BattleSkillParam param)
 	{
 		m_sp_icon.spriteName = MLIcon.GetSkillIcon(param.category.category);
 		m_tx_name.text = param.master.name;

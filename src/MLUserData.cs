@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UniLinq;
+using SaveData.MemoryTable;
 
 public class MLUserData {
 	/// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SWS;
 
 public class MLWarehousePanelManager : ML_PanelManager
 {

@@ -41,7 +41,7 @@ public static class ML_NguiUtility
 				return val;
 			}
 		}
-		return null;
+		return default(T);
 	}
 
 	public static string GetIdName(string str)

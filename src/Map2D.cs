@@ -3,7 +3,6 @@ using System.Collections;
 using pumpkin.tween;
 using pumpkin.events;
 using System.Collections.Generic;
-using Master;
 
 [RequireComponent(typeof(IT_Gesture))]
 public class Map2D : Main2DBase {

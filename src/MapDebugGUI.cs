@@ -67,11 +67,11 @@ public class MapDebugGUI : MonoBehaviour
 				return;
 			}
 			
-			p = Input.touches[0].position.ToVector3();
+			p = VectorUtil.ToVector3(Input.touches[0].position);
 			Vector3 pos = p.Value;
 			// Touch positions count up from the bottom and GUI rects from the top, so the point is
 			// flipped with the height cached in Start.
-			Vector2 cpos = pos.ConvertInputPosition(m_screenHeight);
+			Vector2 cpos = GuiUtil.ConvertInputPosition(pos, m_screenHeight);
 			if (m_onOffRect.Contains(cpos)) {
 				m_sm.Goto(S_SHOW);
 			}

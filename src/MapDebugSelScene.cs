@@ -127,7 +127,7 @@ public class MapDebugSelScene : MLSceneBase
 					DungeonInfo.m_ai.Clear();
 				}
 
-				DungeonInfo.m_MapStartMode = Restore.STARTMODE.NORMAL;
+				DungeonInfo.m_MapStartMode = Battle2.STARTMODE.NORMAL;
 				MLLocalCharaData.Reset();
 				// m_charaOrTank is true when the front character is not riding a tank.
 				DungeonInfo.m_charaOrTank = !MLLocalCharaData.front_user_character.GetRideTank_and_check_sp();
@@ -147,7 +147,7 @@ public class MapDebugSelScene : MLSceneBase
 					// leftover files and falls back to a normal start.
 					if( MapRestore.ExistsFile()==true)
 					{
-						DungeonInfo.m_MapStartMode = Restore.STARTMODE.RESUME;
+						DungeonInfo.m_MapStartMode = Battle2.STARTMODE.RESUME;
 						MapRestore.Load();
 						MLSceneManager.ChangeScene("MapScene");
 					}
@@ -164,7 +164,7 @@ public class MapDebugSelScene : MLSceneBase
 							DungeonInfo.m_ai.Clear();
 						}
 
-						DungeonInfo.m_MapStartMode = Restore.STARTMODE.NORMAL;
+						DungeonInfo.m_MapStartMode = Battle2.STARTMODE.NORMAL;
 						MLLocalCharaData.Reset();
 						DungeonInfo.m_charaOrTank = !MLLocalCharaData.front_user_character.GetRideTank_and_check_sp();
 						MLSceneManager.ChangeScene("MapScene");

@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 
 using SaveData.MemoryTable;
 
-using SRPG;
 
 
 /// <summary>

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UniLinq;
 using UnityEngine;
-using Master;
 
 public class MapModalManager : CommonModalManager {
 	public DungeonLevelList dungeonLevelList;

@@ -138,7 +138,7 @@ public class MapSetup4 : MonoBehaviour
 	void Start()
 	{
 		DungeonInfo.m_bDungeonInside = false;			// ダンジョン内インスタンスではない
-		DungeonInfo.m_DungeonStartMode = Restore.STARTMODE.NORMAL;
+		DungeonInfo.m_DungeonStartMode = Battle2.STARTMODE.NORMAL;
 		// Any battle or dungeon restore file is removed, because the game is now on the map and
 		// those scenes are not being resumed.
 		Battle2Restore.DeleteRestoreFile();
@@ -210,11 +210,11 @@ public class MapSetup4 : MonoBehaviour
 		{
 			SetValidTouchDistance( 100 );
 
-			if(DungeonInfo.m_MapStartMode==Restore.STARTMODE.RESUME)
+			if(DungeonInfo.m_MapStartMode==Battle2.STARTMODE.RESUME)
 			{
 				MapRestore.Load();
 			}
-			else if(DungeonInfo.m_MapStartMode==Restore.STARTMODE.NORMAL)
+			else if(DungeonInfo.m_MapStartMode==Battle2.STARTMODE.NORMAL)
 			{
 				// A fresh start clears the step counters and the saved point, so the party starts
 				// at the landship.
@@ -753,7 +753,7 @@ public class MapSetup4 : MonoBehaviour
 	{
 		if (bFirst)
 		{
-			if (DungeonInfo.m_MapStartMode == Restore.STARTMODE.RESUME)
+			if (DungeonInfo.m_MapStartMode == Battle2.STARTMODE.RESUME)
 			{
 				// When resuming, the saved point is used if it still exists in the CSV data.
 				// Otherwise the party falls back to the landship.
@@ -772,9 +772,9 @@ public class MapSetup4 : MonoBehaviour
 				}
 				// The mode is set to NONE so that coming back to this state does not repeat the
 				// resume or normal setup.
-				DungeonInfo.m_MapStartMode = Restore.STARTMODE.NONE;
+				DungeonInfo.m_MapStartMode = Battle2.STARTMODE.NONE;
 			}
-			else if (DungeonInfo.m_MapStartMode == Restore.STARTMODE.NORMAL)
+			else if (DungeonInfo.m_MapStartMode == Battle2.STARTMODE.NORMAL)
 			{
 				// ランドシップ
 				MapDataManager.MapData dataLandShip = m_dataman.FindLandship();
@@ -786,7 +786,7 @@ public class MapSetup4 : MonoBehaviour
 				GetComponent<MapModelMove>().CalcEncountRate();
 
 				MapRestore.Save();
-				DungeonInfo.m_MapStartMode = Restore.STARTMODE.NONE;
+				DungeonInfo.m_MapStartMode = Battle2.STARTMODE.NONE;
 			}
 
 			// SHOWDUMMYENCOUNT and SHOWREALENCOUNT set this flag before a battle. After returning,

@@ -7,6 +7,13 @@ using UniLinq;
 /// </summary>
 public class MasterGachaData
 {
+	/// <summary>Gacha types as gacha/get_gacha_list takes them.</summary>
+	public enum TypeValue
+	{
+		ItemGachaM = 1,	// お宝くじ
+		VoiceGacha = 2,
+	}
+
 	public class Data
 	{
 		/// <summary>

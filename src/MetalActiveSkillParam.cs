@@ -13,7 +13,7 @@ public class MetalActiveSkillParamData
 }
 
 [System.Obsolete()]
-public class MetalActiveSkillParam : MetalSkillParam
+public class MetalActiveSkillParam : BattleSkillParam
 {
 	/// <summary>
 	/// Shared counter across all instances; each Init overload takes the next value, so ids are

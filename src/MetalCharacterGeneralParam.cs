@@ -279,7 +279,7 @@ public class MetalCharacterGeneralParam : MetalCharacterParamBase
 				else
 				{
 					// パッシブスキル
-					MetalSkillParam skill_param = new MetalSkillParam();
+					BattleSkillParam skill_param = new BattleSkillParam();
 					skill_param.Init(m_data_array_skill, chara_skill.user_character_skill_id);
 					m_passive_character_skill_list.Add(skill_param);
 				}
@@ -310,7 +310,7 @@ public class MetalCharacterGeneralParam : MetalCharacterParamBase
 				else
 				{
 					// パッシブスキル
-					MetalSkillParam skill_param = new MetalSkillParam();
+					BattleSkillParam skill_param = new BattleSkillParam();
 					skill_param.Init(skill_id, skill_level, 0);
 					m_passive_character_skill_list.Add(skill_param);
 				}

@@ -1,5 +1,3 @@
-using LocalConstants;
-using MathRandomExtension;
 using System.Collections.Generic;
 using UnityEngine;
 

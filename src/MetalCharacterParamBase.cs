@@ -151,9 +151,9 @@ public class MetalCharacterParamBase
 	[Obsolete("確証がとれたら本属性を消すか、ＤＢからの個別処理に移行へ。または新規作成して下さい")]
 	protected List<MetalActiveSkillParam> m_active_skill_list = new List<MetalActiveSkillParam>();
 	[Obsolete("確証がとれたら本属性を消すか、ＤＢからの個別処理に移行へ。または新規作成して下さい")]
-	protected List<MetalSkillParam> m_passive_equip_skill_list = new List<MetalSkillParam>();
+	protected List<BattleSkillParam> m_passive_equip_skill_list = new List<BattleSkillParam>();
 	[Obsolete("確証がとれたら本属性を消すか、ＤＢからの個別処理に移行へ。または新規作成して下さい")]
-	protected List<MetalSkillParam> m_passive_character_skill_list = new List<MetalSkillParam>();
+	protected List<BattleSkillParam> m_passive_character_skill_list = new List<BattleSkillParam>();
 	[Obsolete("確証がとれたら本属性を消すか、ＤＢからの個別処理に移行へ。または新規作成して下さい")]
 	private MetalSkillTotalParam m_passive_skill_total = new MetalSkillTotalParam();
 	[Obsolete("確証がとれたら本属性を消すか、ＤＢからの個別処理に移行へ。または新規作成して下さい")]
@@ -202,13 +202,13 @@ public class MetalCharacterParamBase
     }
 
     [Obsolete("確証がとれたら本属性を消すか、ＤＢからの個別処理に移行へ。または新規作成して下さい")]
-    public List<MetalSkillParam> passive_equip_skill_list
+    public List<BattleSkillParam> passive_equip_skill_list
     {
         get{ return m_passive_equip_skill_list; }
     }
 
     [Obsolete("確証がとれたら本属性を消すか、ＤＢからの個別処理に移行へ。または新規作成して下さい")]
-    public List<MetalSkillParam> passive_character_skill_list
+    public List<BattleSkillParam> passive_character_skill_list
     {
         get{ return m_passive_character_skill_list; }
     }
@@ -939,7 +939,7 @@ public class MetalCharacterParamBase
                 }
                 else
                 {
-                    MetalSkillParam passive_skill_param = new MetalSkillParam();
+                    BattleSkillParam passive_skill_param = new BattleSkillParam();
                     passive_skill_param.Init(pair.Value.user_character_skill_id);
                     m_passive_character_skill_list.Add(passive_skill_param);
                 }
@@ -976,7 +976,7 @@ public class MetalCharacterParamBase
                 }
                 else
                 {
-                    MetalSkillParam passive_skill_param = new MetalSkillParam();
+                    BattleSkillParam passive_skill_param = new BattleSkillParam();
                     passive_skill_param.Init(skill_id, skill_level, 0);
                     m_passive_character_skill_list.Add(passive_skill_param);
                 }
@@ -1000,7 +1000,7 @@ public class MetalCharacterParamBase
             // Unlike character skills, equipment skills go into the total with no check on kind.
             m_passive_skill_total.CalcSkillTotalData(i_skill, i_skill_detail);
 
-            MetalSkillParam param = new MetalSkillParam();
+            BattleSkillParam param = new BattleSkillParam();
             param.Init(i_data.skill_id_1, i_data.skill_level, 0);
             m_passive_equip_skill_list.Add(param);
         }
@@ -1011,7 +1011,7 @@ public class MetalCharacterParamBase
             NR_parts_mst_skill_detail i_skill_detail = Global.param.master.GetMstSkillDetailDataByLevel(i_data.skill_id_2, i_data.skill_level, true);
             m_passive_skill_total.CalcSkillTotalData(i_skill, i_skill_detail);
 
-            MetalSkillParam param = new MetalSkillParam();
+            BattleSkillParam param = new BattleSkillParam();
             param.Init(i_data.skill_id_2, i_data.skill_level, 0);
             m_passive_equip_skill_list.Add(param);
         }
@@ -1022,7 +1022,7 @@ public class MetalCharacterParamBase
             NR_parts_mst_skill_detail i_skill_detail = Global.param.master.GetMstSkillDetailDataByLevel(i_data.skill_id_3, i_data.skill_level, true);
             m_passive_skill_total.CalcSkillTotalData(i_skill, i_skill_detail);
 
-            MetalSkillParam param = new MetalSkillParam();
+            BattleSkillParam param = new BattleSkillParam();
             param.Init(i_data.skill_id_3, i_data.skill_level, 0);
             m_passive_equip_skill_list.Add(param);
         }
@@ -1037,7 +1037,7 @@ public class MetalCharacterParamBase
             NR_parts_mst_skill_detail i_skill_detail = Global.param.master.GetMstSkillDetailDataByLevel(i_armor.skill_id_1, i_armor.skill_level, true);
             m_passive_skill_total.CalcSkillTotalData(i_skill, i_skill_detail);
 
-            MetalSkillParam param = new MetalSkillParam();
+            BattleSkillParam param = new BattleSkillParam();
             param.Init(i_armor.skill_id_1, i_armor.skill_level, 0);
             m_passive_equip_skill_list.Add(param);
         }
@@ -1048,7 +1048,7 @@ public class MetalCharacterParamBase
             NR_parts_mst_skill_detail i_skill_detail = Global.param.master.GetMstSkillDetailDataByLevel(i_armor.skill_id_2, i_armor.skill_level, true);
             m_passive_skill_total.CalcSkillTotalData(i_skill, i_skill_detail);
 
-            MetalSkillParam param = new MetalSkillParam();
+            BattleSkillParam param = new BattleSkillParam();
             param.Init(i_armor.skill_id_2, i_armor.skill_level, 0);
             m_passive_equip_skill_list.Add(param);
         }
@@ -1059,7 +1059,7 @@ public class MetalCharacterParamBase
             NR_parts_mst_skill_detail i_skill_detail = Global.param.master.GetMstSkillDetailDataByLevel(i_armor.skill_id_3, i_armor.skill_level, true);
             m_passive_skill_total.CalcSkillTotalData(i_skill, i_skill_detail);
 
-            MetalSkillParam param = new MetalSkillParam();
+            BattleSkillParam param = new BattleSkillParam();
             param.Init(i_armor.skill_id_3, i_armor.skill_level, 0);
             m_passive_equip_skill_list.Add(param);
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using MetalCommon;
 
 /// <summary>
 /// Marked Serializable so Unity and .NET serializers can store this holder and the public fields

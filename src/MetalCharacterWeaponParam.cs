@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LocalConstants;
 
 /// <summary>
 /// Persisted form of a weapon. The full weapon data is looked up again by user_character_weapon_id
@@ -28,7 +27,7 @@ public class MetalCharacterWeaponParam
 	/// -1 is the unset bullet count, matching bullet_num_max without data.
 	/// </summary>
 	int m_bullet_num      = -1;
-	List<MetalSkillParam> m_skill_list   = new List<MetalSkillParam>();
+	List<BattleSkillParam> m_skill_list   = new List<BattleSkillParam>();
 	MetalSkillTotalParam m_skill_total = new MetalSkillTotalParam();
 
 	public MetalCharacterWeaponParam()
@@ -56,21 +55,21 @@ public class MetalCharacterWeaponParam
 			// All three skill slots use the weapon's single skill_level. Each one feeds both the
 			// combined total and the per-skill list.
 			m_skill_total.CalcSkillTotalData(m_master.skill_id_1 , m_data.skill_level);
-			MetalSkillParam  param = new MetalSkillParam();
+			BattleSkillParam  param = new BattleSkillParam();
 			param.Init(m_master.skill_id_1 , m_data.skill_level);
             m_skill_list.Add(param);
 		}
         if (!string.IsNullOrEmpty(m_master.skill_id_2))
         {
 			m_skill_total.CalcSkillTotalData(m_master.skill_id_2 , m_data.skill_level);
-			MetalSkillParam  param = new MetalSkillParam();
+			BattleSkillParam  param = new BattleSkillParam();
 			param.Init(m_master.skill_id_2 , m_data.skill_level);
             m_skill_list.Add(param);
         }
         if (!string.IsNullOrEmpty(m_master.skill_id_3))
         {
 			m_skill_total.CalcSkillTotalData(m_master.skill_id_3 , m_data.skill_level);
-			MetalSkillParam  param = new MetalSkillParam();
+			BattleSkillParam  param = new BattleSkillParam();
 			param.Init(m_master.skill_id_3 , m_data.skill_level);
 		    m_skill_list.Add( param );
         }
@@ -100,7 +99,7 @@ public class MetalCharacterWeaponParam
 		}
 	}
 
-	public List<MetalSkillParam> skill_list
+	public List<BattleSkillParam> skill_list
 	{
 		get
 		{

@@ -1,7 +1,6 @@
 using UniLinq;
 
 using UnityEngine;
-using ServerDataIF;
 
 /// <summary>
 /// First age check step: asks whether to go on; refusing shows the cancel alert.

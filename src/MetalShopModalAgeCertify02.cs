@@ -1,7 +1,6 @@
 using UniLinq;
 
 using UnityEngine;
-using ServerDataIF;
 
 public partial class MetalShopModalAgeCertify02 : UIModalPassingData
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ServerDataIF;
 
 public class MetalShopModalAgeChk01 : UIModalPassingData<bool>
 {

@@ -2,7 +2,6 @@ using System;
 using UniLinq;
 
 using UnityEngine;
-using ServerDataIF;
 
 public class MetalShopModalAgeChk02 : UIModalPassingData
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UniLinq;
 
 using UnityEngine;
-using ServerDataIF;
 
 /// <summary>
 /// Confirms buying a shop item with tickets and returns true only after a completed purchase.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using PrinoTec;
 
 /// <summary>
 /// Passive skill totals are kept in two tables, one used while riding a tank and one used on foot.
@@ -52,11 +51,11 @@ public class MetalSkillTotalParam
 	public void CalcSkillTotalData(NR_parts_mst_skill mst_skill , NR_parts_mst_skill_detail mst_skill_detail)
 	{
 		// use_condition is a bit flag, so a single skill can be added to both tables.
-		if((mst_skill_detail.use_condition & (int)MLConstantEnum.SKILL_USE_CONDITION.RIDE_TANK) != 0)
+		if((mst_skill_detail.use_condition & (int)MLConstantEnum.SKILL_USE_CONDITION.RIDE) != 0)
 		{
 			MLCalculateUtil.CalcSkillTotalData(m_passive_skill_ridetank_param , m_dic_passive_skill_ridetank_param , mst_skill.skill_id , mst_skill_detail.level);
 		}
-		if((mst_skill_detail.use_condition & (int)MLConstantEnum.SKILL_USE_CONDITION.NOT_RIDE_TANK) != 0)
+		if((mst_skill_detail.use_condition & (int)MLConstantEnum.SKILL_USE_CONDITION.NORIDE) != 0)
 		{
 			MLCalculateUtil.CalcSkillTotalData(m_passive_skill_param , m_dic_passive_skill_param , mst_skill.skill_id , mst_skill_detail.level);
 		}

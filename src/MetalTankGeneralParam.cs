@@ -2,10 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using UniLinq;
 
-using CharaUtil;
-using ChipUtil;
-using GlobalConstants;
-using NestUtil;
 
 using Battle2AI;
 
@@ -523,11 +519,11 @@ public class MetalTankGeneralParam : MetalTankParamBase
         // 弾は減らない
 		bool is_weapon_atk = false;
 		bool is_weapon_shell = false;
-		if( i_data.type == (int)MLConstantEnum.REINFORCE_PARTS_TYPE.TANK_WEAPON){
+		if( i_data.type == (int)MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.WEAPON){
 			is_weapon_atk = true;
 		}
-		if( i_data.type == (int)MLConstantEnum.REINFORCE_PARTS_TYPE.TANK_CUNIT
-			 && i_data.kind == (int)MLConstantEnum.TANK_EQUIPMENT_KIND.BULLET_NORMAL ){
+		if( i_data.type == (int)MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.CUNIT
+			 && i_data.kind == (int)MLConstantEnum.TANK_EQUIPMENT_KIND.CUNIT ){
 			is_weapon_shell = true;
 		}
 		

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using PrinoTec;
 
 /// <summary>
 /// 戦車詳細（その他）効果全体のパラメータ

@@ -20,7 +20,7 @@ public class MetalTankParamBase {
 	protected int m_use_tank_shell_id = 0;
     protected MLConstantEnum.TANK_EQUIPMENT_KIND m_use_weapon_type = MLConstantEnum.TANK_EQUIPMENT_KIND.MAIN;		// どの使用武器かを判別する
 
-    protected List<MetalSkillParam> m_passive_skill_list = new List<MetalSkillParam>();		// スキルリスト
+    protected List<BattleSkillParam> m_passive_skill_list = new List<BattleSkillParam>();		// スキルリスト
 	protected List<MetalTankShellParam> m_shell_list = new List<MetalTankShellParam>();
 	protected MetalSkillTotalParam m_skill_total = new MetalSkillTotalParam();
 	protected MetalTankOtherTotalParam m_tank_other_total = new MetalTankOtherTotalParam();
@@ -91,7 +91,7 @@ public class MetalTankParamBase {
         return tankWeapon;
     }
 
-	public List<MetalSkillParam> passive_skill_list {
+	public List<BattleSkillParam> passive_skill_list {
 		get { return m_passive_skill_list; }
 	}
 	public List<MetalTankShellParam> shell_list {
@@ -568,10 +568,10 @@ public class MetalTankParamBase {
 					return -1;
 				}
 				if ( wp2.kind == (int)MLConstantEnum.TANK_EQUIPMENT_KIND.MAIN ) { return 1; }
-				if ( wp1.kind == (int)MLConstantEnum.TANK_EQUIPMENT_KIND.BUNKER ) {
+				if ( wp1.kind == (int)MLConstantEnum.TANK_EQUIPMENT_KIND.SE ) {
 					return wp1.unique_id - wp2.unique_id;
 				}
-				if ( wp2.kind == (int)MLConstantEnum.TANK_EQUIPMENT_KIND.BUNKER ) {
+				if ( wp2.kind == (int)MLConstantEnum.TANK_EQUIPMENT_KIND.SE ) {
 					return wp1.unique_id - wp2.unique_id;
 				}
 				return -1;
@@ -842,19 +842,19 @@ public class MetalTankParamBase {
 
 		if ( !string.IsNullOrEmpty( i_data.master_data.skill_id_1 ) ) {
 			m_skill_total.CalcSkillTotalData( i_data.master_data.skill_id_1, i_data.skill_level );
-			MetalSkillParam ms = new MetalSkillParam();
+			BattleSkillParam ms = new BattleSkillParam();
 			ms.Init( i_data.master_data.skill_id_1, i_data.skill_level, 0 );
 			m_passive_skill_list.Add( ms );
 		}
 		if ( !string.IsNullOrEmpty( i_data.master_data.skill_id_2 ) ) {
 			m_skill_total.CalcSkillTotalData( i_data.master_data.skill_id_2, i_data.skill_level );
-			MetalSkillParam ms = new MetalSkillParam();
+			BattleSkillParam ms = new BattleSkillParam();
 			ms.Init( i_data.master_data.skill_id_2, i_data.skill_level, 0 );
 			m_passive_skill_list.Add( ms );
 		}
 		if ( !string.IsNullOrEmpty( i_data.master_data.skill_id_3 ) ) {
 			m_skill_total.CalcSkillTotalData( i_data.master_data.skill_id_3, i_data.skill_level );
-			MetalSkillParam ms = new MetalSkillParam();
+			BattleSkillParam ms = new BattleSkillParam();
 			ms.Init( i_data.master_data.skill_id_3, i_data.skill_level, 0 );
 			m_passive_skill_list.Add( ms );
 		}
@@ -867,19 +867,19 @@ public class MetalTankParamBase {
 
 		if ( !string.IsNullOrEmpty( i_data.skill_id_1 ) ) {
 			m_skill_total.CalcSkillTotalData( i_data.skill_id_1, RENTAL_TANK_SKILL_LV );
-			MetalSkillParam ms = new MetalSkillParam();
+			BattleSkillParam ms = new BattleSkillParam();
 			ms.Init( i_data.skill_id_1, RENTAL_TANK_SKILL_LV, 0 );
 			m_passive_skill_list.Add( ms );
 		}
 		if ( !string.IsNullOrEmpty( i_data.skill_id_2 ) ) {
 			m_skill_total.CalcSkillTotalData( i_data.skill_id_2, RENTAL_TANK_SKILL_LV );
-			MetalSkillParam ms = new MetalSkillParam();
+			BattleSkillParam ms = new BattleSkillParam();
 			ms.Init( i_data.skill_id_2, RENTAL_TANK_SKILL_LV, 0 );
 			m_passive_skill_list.Add( ms );
 		}
 		if ( !string.IsNullOrEmpty( i_data.skill_id_3 ) ) {
 			m_skill_total.CalcSkillTotalData( i_data.skill_id_3, RENTAL_TANK_SKILL_LV );
-			MetalSkillParam ms = new MetalSkillParam();
+			BattleSkillParam ms = new BattleSkillParam();
 			ms.Init( i_data.skill_id_3, RENTAL_TANK_SKILL_LV, 0 );
 			m_passive_skill_list.Add( ms );
 		}
@@ -889,19 +889,19 @@ public class MetalTankParamBase {
 
 		if ( !string.IsNullOrEmpty( i_data.master_data.skill_id_1 ) ) {
 			m_skill_total.CalcSkillTotalData( i_data.master_data.skill_id_1, i_data.skill_level );
-			MetalSkillParam ms = new MetalSkillParam();
+			BattleSkillParam ms = new BattleSkillParam();
 			ms.Init( i_data.master_data.skill_id_1, i_data.skill_level, 0 );
 			m_passive_skill_list.Add( ms );
 		}
 		if ( !string.IsNullOrEmpty( i_data.master_data.skill_id_2 ) ) {
 			m_skill_total.CalcSkillTotalData( i_data.master_data.skill_id_2, i_data.skill_level );
-			MetalSkillParam ms = new MetalSkillParam();
+			BattleSkillParam ms = new BattleSkillParam();
 			ms.Init( i_data.master_data.skill_id_2, i_data.skill_level, 0 );
 			m_passive_skill_list.Add( ms );
 		}
 		if ( !string.IsNullOrEmpty( i_data.master_data.skill_id_3 ) ) {
 			m_skill_total.CalcSkillTotalData( i_data.master_data.skill_id_3, i_data.skill_level );
-			MetalSkillParam ms = new MetalSkillParam();
+			BattleSkillParam ms = new BattleSkillParam();
 			ms.Init( i_data.master_data.skill_id_3, i_data.skill_level, 0 );
 			m_passive_skill_list.Add( ms );
 		}
@@ -911,19 +911,19 @@ public class MetalTankParamBase {
 
 		if ( !string.IsNullOrEmpty( i_data.skill_id_1 ) ) {
 			m_skill_total.CalcSkillTotalData( i_data.skill_id_1, RENTAL_TANK_SKILL_LV );
-			MetalSkillParam ms = new MetalSkillParam();
+			BattleSkillParam ms = new BattleSkillParam();
 			ms.Init( i_data.skill_id_1, RENTAL_TANK_SKILL_LV, 0 );
 			m_passive_skill_list.Add( ms );
 		}
 		if ( !string.IsNullOrEmpty( i_data.skill_id_2 ) ) {
 			m_skill_total.CalcSkillTotalData( i_data.skill_id_2, RENTAL_TANK_SKILL_LV );
-			MetalSkillParam ms = new MetalSkillParam();
+			BattleSkillParam ms = new BattleSkillParam();
 			ms.Init( i_data.skill_id_2, RENTAL_TANK_SKILL_LV, 0 );
 			m_passive_skill_list.Add( ms );
 		}
 		if ( !string.IsNullOrEmpty( i_data.skill_id_3 ) ) {
 			m_skill_total.CalcSkillTotalData( i_data.skill_id_3, RENTAL_TANK_SKILL_LV );
-			MetalSkillParam ms = new MetalSkillParam();
+			BattleSkillParam ms = new BattleSkillParam();
 			ms.Init( i_data.skill_id_3, RENTAL_TANK_SKILL_LV, 0 );
 			m_passive_skill_list.Add( ms );
 		}
@@ -1155,10 +1155,10 @@ public class MetalTankParamBase {
 	{
 		bool bSkipWeapon = true;
 		bool bBlade=false;	// ブレードかどうかのフラグ trueでブレード
-		if ( i_data.type == (int)MLConstantEnum.TANK_PARTS_KIND.WEAPON ) {
+		if ( i_data.type == (int)MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.WEAPON ) {
 			bSkipWeapon = false;
         }
-        if (i_data.type == (int)MLConstantEnum.TANK_PARTS_KIND.ACCESSORY && i_data.kind != (int)MLConstantEnum.TANK_PARTS_ACC_KIND.BLADE) {
+        if (i_data.type == (int)MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.ACCESSORY && i_data.kind != (int)MLConstantEnum.TANK_ACC_KIND.BLADE) {
 			bBlade = false;
 		}
 		// 武器種ならスキップ
@@ -1204,10 +1204,10 @@ public class MetalTankParamBase {
 	{
 		bool bSkipWeapon = true;
 		bool bBlade=false;	// ブレードかどうかのフラグ trueでブレード
-		if ( i_data.type == (int)MLConstantEnum.TANK_PARTS_KIND.WEAPON ) {
+		if ( i_data.type == (int)MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.WEAPON ) {
 			bSkipWeapon = false;
 		}
-		if ( i_data.type == (int)MLConstantEnum.TANK_PARTS_KIND.ACCESSORY && i_data.kind != (int)MLConstantEnum.TANK_PARTS_ACC_KIND.BLADE ) {
+		if ( i_data.type == (int)MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.ACCESSORY && i_data.kind != (int)MLConstantEnum.TANK_ACC_KIND.BLADE ) {
 			bBlade = false;	
 		}
 		// 武器種ならスキップ

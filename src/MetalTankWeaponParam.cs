@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Galvitia;
 
 /*----------------------------------------------------------------------------------------------------------*/
 // 戦車武器パラメータ
@@ -75,19 +74,19 @@ public class MetalTankWeaponParam {
 	        rate *= m_chara.GetPassiveSkillParamRateByEffectId( "up_weapon_all", true );
             rate *= m_chara.GetPassiveSkillParamRateByEffectId( "up_offense_weapon_all", true );
 
-	        switch ((MLConstantEnum.TANK_PARTS_KIND)m_data.kind)
+	        switch ((MLConstantEnum.TANK_EQUIPMENT_KIND)m_data.kind)
 	        {
-	            case MLConstantEnum.TANK_PARTS_KIND.SUB:
+	            case MLConstantEnum.TANK_EQUIPMENT_KIND.SUB:
 	            {
                     rate *= m_chara.GetPassiveSkillParamRateByEffectId( "up_offense_equip_weapon_sub_all", true );
 	                break;
 	            }
-	            case MLConstantEnum.TANK_PARTS_KIND.MAIN:
+	            case MLConstantEnum.TANK_EQUIPMENT_KIND.MAIN:
 	            {
                     rate *= m_chara.GetPassiveSkillParamRateByEffectId( "up_offense_equip_weapon_main_all", true );
                     break;
 	            }
-	            case MLConstantEnum.TANK_PARTS_KIND.SE:
+	            case MLConstantEnum.TANK_EQUIPMENT_KIND.SE:
 	            {
                     rate *= m_chara.GetPassiveSkillParamRateByEffectId( "up_offense_equip_weapon_se_all", true );
                     break;

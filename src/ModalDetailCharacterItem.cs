@@ -96,7 +96,7 @@ public class ModalDetailCharacterItem : ModalItemDetailBase
 		setItemInfo(mst_item.name, icon_name, mst_item.rarity, is_protect, 0);
 		setMT(mst_item.item_id);
 		setItemDetail(m_item_detail);
-		m_tx_kind.text = MLTextUtility.GetTankPartsTypeText ( MLConstantEnum.TANK_PARTS_DEFINE.TYPE_SHELL, 0 );
+		m_tx_kind.text = MLTextUtility.GetTankPartsTypeText ( (int)MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.SHELL, 0 );
 		if (mst_item.attack_target_type == 0)
 		{
 			m_sp_target.gameObject.SetActive(false);

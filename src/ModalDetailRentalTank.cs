@@ -219,7 +219,7 @@ public class ModalDetailRentalTank : ModalItemDetailBase
 	{
 		GameObject gobj                  = NGUITools.AddChild(m_grid_skill.gameObject, m_skill_prefab.gameObject);
 		MLUIPartsItemSkill item_skill    = gobj.GetComponent<MLUIPartsItemSkill>();
-		MetalSkillParam param            = new MetalSkillParam();
+		BattleSkillParam param            = new BattleSkillParam();
 		param.Init(skill_id, skill_level);
 		item_skill.SetParam(param);
 		// Tapping a skill replaces the detail text with that skill's description.

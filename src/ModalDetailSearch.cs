@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using TalreLor;
 
 /// <summary>
 /// Search modal for class, level range and target. Values stay clamped by the _set methods, so

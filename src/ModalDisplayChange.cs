@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UniLinq;
-using TalreLor;
 
 using Linq = UniLinq.Enumerable;
 

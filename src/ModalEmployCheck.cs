@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using TalreLor;
 
 public class ModalEmployCheck : WaitOpenUIModal
 {

@@ -9,6 +9,14 @@ using UnityEngine;
 /// </summary>
 public class ModalItemDetailBase : MLMonoBehaviour
 {
+	/// <summary>Tank weapon slot kinds (MLConstantEnum.TANK_EQUIPMENT_KIND numbers).</summary>
+	public enum KIND_EQUIP_TP
+	{
+		MAIN = (int)MLConstantEnum.TANK_EQUIPMENT_KIND.MAIN,
+		SUB = (int)MLConstantEnum.TANK_EQUIPMENT_KIND.SUB,
+		SE = (int)MLConstantEnum.TANK_EQUIPMENT_KIND.SE,
+	}
+
 	/// <summary>
 	/// Nonzero keeps the discard button disabled regardless of the lock toggle.
 	/// </summary>
@@ -311,7 +319,7 @@ public class ModalItemDetailBase : MLMonoBehaviour
 				break;
 			}
 			if (!string.IsNullOrEmpty(skill_id) && skill_id != "0") {
-				MetalSkillParam param = new MetalSkillParam();
+				BattleSkillParam param = new BattleSkillParam();
 				param.Init(skill_id, skill_level, 0);
 				m_parts_skill[n].SetParam(param);
 				m_parts_skill[n].gameObject.SetActive(true);

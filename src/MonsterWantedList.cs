@@ -69,7 +69,7 @@ public class MonsterWantedList : MLMonoBehaviour
 
 	public int GetCount()
 	{
-		return m_list.Count();
+		return m_list.Count;
 	}
 
 	private void onClickItem(NR_parts_mst_wanted mst_wanted)

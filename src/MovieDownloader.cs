@@ -142,7 +142,7 @@ public class MovieDownloader
         }
 
         s_count = 0;
-        loderObj.StartLoadCoroutine(LoadCueSeets());
+        loderObj.Loader(LoadCueSeets());
         // Allows the coroutine to request the first queued file.
         flg = true;
     }
@@ -176,7 +176,7 @@ public class MovieDownloader
 
         // Stops the loop and cancels requests before the retry dialog; retry restarts GetFiles and
         // skips files already saved.
-        loderObj.StopLoadCoroutine();
+        loderObj.Coroutine_Stop();
         manager.AllRequestCancel();
 
         //空のレスポンスを作る

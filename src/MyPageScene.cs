@@ -1,7 +1,5 @@
 using UnityEngine;
-using RaltelorLib;
 using System.Collections.Generic;
-using UniRx;
 using pumpkin.display;
 using pumpkin.events;
 

@@ -106,6 +106,11 @@ public class	NR_Base
 		return bRet;
 	}
 
+	/*! パース処理. i_bNeed false: a missing or null value keeps o_Dest and succeeds.*/
+	protected bool	_parse(ref int o_Dest, Dictionary<object, object> i_Data, string i_Key, bool i_bNeed) { return _parse(ref o_Dest, i_Data, i_Key) || !i_bNeed; }
+	protected bool	_parse(ref long o_Dest, Dictionary<object, object> i_Data, string i_Key, bool i_bNeed) { return _parse(ref o_Dest, i_Data, i_Key) || !i_bNeed; }
+	protected bool	_parse(ref string o_Dest, Dictionary<object, object> i_Data, string i_Key) { return _parse(ref o_Dest, i_Data, i_Key, false); }
+
 	/*! パース処理.*/
 	protected bool	_parse(ref long? o_Dest, Dictionary<object, object> i_Data, string i_Key)
 	{

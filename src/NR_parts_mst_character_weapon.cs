@@ -5,6 +5,13 @@ using UnityEngine;
 public class NR_parts_mst_character_weapon
 	: NR_Base_parts, IItemPropertyMaster
 {
+	/// <summary>type of a character weapon (MLConstantEnum.ITEM_TYPE_WEAPON numbers): NORMAL for humans, ASSIST for animals.</summary>
+	public enum TYPE
+	{
+		NORMAL = (int)MLConstantEnum.ITEM_TYPE_WEAPON.HUMAN,
+		ASSIST = (int)MLConstantEnum.ITEM_TYPE_WEAPON.ANIMAL,
+	}
+
 	/// <summary>
 	/// 攻撃回数取得
 	/// </summary>

@@ -9,6 +9,13 @@ using System.Collections.Generic;
 /// </summary>
 [Serializable]
 public class NR_parts_mst_tank_base : NR_Base_parts, IItemPropertyMaster {
+    /// <summary>type of a tank base (MLConstantEnum.ITEM_TYPE_TANK_BASE numbers).</summary>
+    public enum Type
+    {
+        UNDERCARRIAGE = (int)MLConstantEnum.ITEM_TYPE_TANK_BASE.CHASSIS,
+        TURRET = (int)MLConstantEnum.ITEM_TYPE_TANK_BASE.TURRET,
+    }
+
     /// <summary>
     /// The item id of this master entry is the tank base id, so both always read the same value.
     /// </summary>

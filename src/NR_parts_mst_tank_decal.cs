@@ -85,17 +85,17 @@ public class NR_parts_mst_tank_decal : NR_Base_parts {
 		// The current decoded value goes in by ref, so whatever _parse leaves in it is re-encoded
 		// and stored. A field that _parse leaves untouched keeps its previous or default value.
 		var work_tank_decal_id = m_tank_decal_id;
-		if(! _parse (ref work_tank_decal_id, i_Data, "tank_decal_id", isMust:true)) {
+		if(! _parse (ref work_tank_decal_id, i_Data, "tank_decal_id", i_bNeed:true)) {
 			return false;
 		}
 		m_tank_decal_id = work_tank_decal_id;
 		var work_tank_base_id = m_tank_base_id;
-		if(! _parse (ref work_tank_base_id, i_Data, "tank_base_id", isMust:true)) {
+		if(! _parse (ref work_tank_base_id, i_Data, "tank_base_id", i_bNeed:true)) {
 			return false;
 		}
 		m_tank_base_id = work_tank_base_id;
 		var work_name = m_name;
-		if(! _parse (ref work_name, i_Data, "name", isMust:true)) {
+		if(! _parse (ref work_name, i_Data, "name", i_bNeed:true)) {
 			return false;
 		}
 		m_name = work_name;
@@ -112,7 +112,7 @@ public class NR_parts_mst_tank_decal : NR_Base_parts {
 		}
 		m_decal_type_id = work_decal_type_id;
 		var work_decal_code = m_decal_code;
-		if(! _parse (ref work_decal_code, i_Data, "decal_code", isMust:true)) {
+		if(! _parse (ref work_decal_code, i_Data, "decal_code", i_bNeed:true)) {
 			return false;
 		}
 		m_decal_code = work_decal_code;

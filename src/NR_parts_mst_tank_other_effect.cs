@@ -26,7 +26,7 @@ public class NR_parts_mst_tank_other_effect : NR_Base_parts {
 			return false;
 		}
 		var work_tank_other_effect_id = m_tank_other_effect_id;
-		if(! _parse (ref work_tank_other_effect_id, i_Data, "tank_other_effect_id", isMust:true)) {
+		if(! _parse (ref work_tank_other_effect_id, i_Data, "tank_other_effect_id", i_bNeed:true)) {
 			return false;
 		}
 		m_tank_other_effect_id = work_tank_other_effect_id;

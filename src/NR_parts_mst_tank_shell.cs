@@ -19,7 +19,7 @@ public class NR_parts_mst_tank_shell : NR_Base_parts, IItemPropertyMaster
     /// Every instance reports the tank-shell table type, whatever its parsed type or kind fields
     /// hold.
     /// </summary>
-    public int table_type						{   get { return (int)NR_ITEM_MASTER_TYPE.TANK_SHELL; }	}
+    public int table_type						{   get { return (int)MLConstantEnum.TABLE_TYPE.TANK_SHELL; }	}
     /// <summary>
     /// Same value as price. sale_price is a separate field and is not used here.
     /// </summary>

@@ -206,7 +206,7 @@ public class NR_parts_mst_tank_slot : NR_Base_parts {
 		}
 		m_tank_slot_id = work_tank_slot_id;
 		var work_tank_base_id = m_tank_base_id;
-		if(! _parse (ref work_tank_base_id, i_Data, "tank_base_id", isMust:true)) {
+		if(! _parse (ref work_tank_base_id, i_Data, "tank_base_id", i_bNeed:true)) {
 			return false;
 		}
 		m_tank_base_id = work_tank_base_id;

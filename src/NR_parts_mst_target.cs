@@ -118,7 +118,7 @@ public class NR_parts_mst_target : NR_Base_parts {
 			return false;
 		}
 		var work_target_id = m_target_id;
-		if(! _parse (ref work_target_id, i_Data, "target_id", isMust:true)) {
+		if(! _parse (ref work_target_id, i_Data, "target_id", i_bNeed:true)) {
 			return false;
 		}
 		m_target_id = work_target_id;
@@ -133,12 +133,12 @@ public class NR_parts_mst_target : NR_Base_parts {
 		}
 		m_week = work_week;
 		var work_start_date = m_start_date;
-		if(! _parse (ref work_start_date, i_Data, "start_date", isMust:true)) {
+		if(! _parse (ref work_start_date, i_Data, "start_date", i_bNeed:true)) {
 			return false;
 		}
 		m_start_date = work_start_date;
 		var work_end_date = m_end_date;
-		if(! _parse (ref work_end_date, i_Data, "end_date", isMust:true)) {
+		if(! _parse (ref work_end_date, i_Data, "end_date", i_bNeed:true)) {
 			return false;
 		}
 		m_end_date = work_end_date;
@@ -153,7 +153,7 @@ public class NR_parts_mst_target : NR_Base_parts {
 		}
 		m_num = work_num;
 		var work_enemy_id = m_enemy_id;
-		if(! _parse (ref work_enemy_id, i_Data, "enemy_id", isMust:true)) {
+		if(! _parse (ref work_enemy_id, i_Data, "enemy_id", i_bNeed:true)) {
 			return false;
 		}
 		m_enemy_id = work_enemy_id;

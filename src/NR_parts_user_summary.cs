@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
-using Cryptography;
 
 /// <summary>
 /// Profile summary record. Every value is stored only in a masked field and is turned back into its

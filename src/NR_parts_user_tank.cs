@@ -7,6 +7,12 @@ using System.Collections.Generic;
 /// </summary>
 [System.Serializable]
 public class NR_parts_user_tank : NR_Base_parts {
+	/// <summary>state of a user tank: 0 is wrecked (中破), 1 is usable.</summary>
+	public enum STATE
+	{
+		中破 = 0,
+	}
+
 	/** ユーザ戦車ID */
 	private long p_user_tank_id { get {return ~f_user_tank_id;} set {f_user_tank_id = ~value;} }
 	private long m_user_tank_id { get { return p_user_tank_id; } set { p_user_tank_id = value; } } /** ユーザ戦車ID */

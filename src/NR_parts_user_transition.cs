@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
-using Cryptography;
 
 /// <summary>
 /// Account transfer record, used when an account moves to a new device. It uses the same masking

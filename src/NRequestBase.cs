@@ -563,8 +563,8 @@ public abstract class NRequestBase
 		Dictionary<object,object>	l_deserialized	= null;
 		
 		// The cast throws if the JSON root is not an object.
-		Hashtable					l_hash	= (Hashtable)RaJsonUtil.decode( i_Text );
-		Dictionary<object,object>	l_dict	= RaObjectUtil.hashtableToDictionary( l_hash );
+		Hashtable					l_hash	= (Hashtable)RaJsonUtil.decode( i_Text, false );
+		Dictionary<object,object>	l_dict	= RaObjectUtil.hashtableToDictionary( l_hash, false );
 		l_deserialized	= l_dict;
 		return l_deserialized;
 	}

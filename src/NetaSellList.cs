@@ -7,6 +7,12 @@ using UniLinq;
 /// </summary>
 public class NetaSellList : MLUIListTool
 {
+    /// <summary>Master values this list filters on: kind 3 tools are the topic items.</summary>
+    enum MASTER_DATA_ID
+    {
+        R_PARTS_USER_TOOL_KIND_3 = 3,
+    }
+
     public class NataSellListData : MLUIListTool.ListDataBase
 	{
 		public NetaSellList		m_ListTool;

@@ -1,4 +1,4 @@
-using UnityEngine;using UniExtensions;
+using UnityEngine;
 
 public class Panel_ComradeList : ML_UIPanelBase {
 	private SimpleStateMachine		m_StateMachine	= null;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UniLinq;
 using System.Collections.Generic;
-using RaltelorLib;
 using pumpkin.display;
 
 public class Panel_ContinueBonus : ML_UIPanelBase

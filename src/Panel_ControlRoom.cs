@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using XD;
 using UniLinq;
 
 public class Panel_ControlRoom : ML_UIPanelBase

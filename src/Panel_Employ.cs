@@ -1,5 +1,4 @@
 using UnityEngine;
-using TalreLor;
 
 public class Panel_Employ : ML_UIPanelBase
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using XD;
 
 public class Panel_Facilities : ML_UIPanelBase
 {

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using Utage;
 
 /// <summary>
 /// Shows the countdown for one line, collects its items when time runs out, and can end early with

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Utage;
 /// <summary>
 /// Shows the items gained from taking gear apart after the closing clip plays.
 /// </summary>

@@ -3,7 +3,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using Network.RequestInfo;
 
 /// <summary>
 /// Lets the player pick an unequipped, unprotected item that has a dismantle master entry, in pages

@@ -259,11 +259,11 @@ public class Panel_GarageEnhanceSelect : Panel_GarageBase {
 	 * 戻る
 	 */
 	public void onBack(){
-		m_scene.panelManager.PanelChangeByIndex( (int)GarageScene.PANEL_INDEX.ENHANCE_TOP );
+		m_scene.panelManager.PanelChangeByIndex( (int)MLGaragePanelManager.Panel_Kind.EnhanceTop );
 	}
 	public void onClick(){
 		// 選んだ装備をセットするパネルに遷移
-		Panel_GarageEnhanceTop garage = (Panel_GarageEnhanceTop)m_scene.panelManager.PanelChangeByIndex( (int)GarageScene.PANEL_INDEX.ENHANCE_TOP );
+		Panel_GarageEnhanceTop garage = (Panel_GarageEnhanceTop)m_scene.panelManager.PanelChangeByIndex( (int)MLGaragePanelManager.Panel_Kind.EnhanceTop );
 		garage.SetUserItemParam(m_item_list.sel_item);
 	}
 	/**

@@ -37,7 +37,7 @@ public class Panel_GarageEnhanceSkillFinish : Panel_GarageBase {
 		/// <summary>
 		/// The current level comes from the master row; the next level is the same for every skill.
 		/// </summary>
-		public void SetParam( MetalSkillParam param, int next_level ){
+		public void SetParam( BattleSkillParam param, int next_level ){
 			m_sp_icon.spriteName = MLIcon.GetSkillIcon( param.category.category );
 			m_tx_name.text = param.master.name;
 			AppUtility.SetMaxSkill(m_tx_prev_lv,m_sp_prev_lvmax,param.master.skill_id,param.master.level);
@@ -62,21 +62,21 @@ public class Panel_GarageEnhanceSkillFinish : Panel_GarageBase {
 		// Filled skills are packed into the first rows; the rest are hidden.
 		int num = 0;
 		if ( string.IsNullOrEmpty( m_scene.m_param.sel_item.skill_id_1 ) == false && m_scene.m_param.sel_item.skill_id_1 != "0" ) {
-			MetalSkillParam param = new MetalSkillParam();
+			BattleSkillParam param = new BattleSkillParam();
 			param.Init( m_scene.m_param.sel_item.skill_id_1 , m_scene.m_param.sel_item.skill_level , 0 );
 			m_skill[num].SetParam( param , m_next_skill_level );
 			m_skill[num].Show( true );
 			num ++;
 		}
 		if ( string.IsNullOrEmpty( m_scene.m_param.sel_item.skill_id_2 ) == false && m_scene.m_param.sel_item.skill_id_2 != "0" ) {
-			MetalSkillParam param = new MetalSkillParam();
+			BattleSkillParam param = new BattleSkillParam();
 			param.Init( m_scene.m_param.sel_item.skill_id_2 , m_scene.m_param.sel_item.skill_level , 0 );
 			m_skill[num].SetParam( param , m_next_skill_level );
 			m_skill[num].Show( true );
 			num ++;
 		}
 		if ( string.IsNullOrEmpty( m_scene.m_param.sel_item.skill_id_3 ) == false && m_scene.m_param.sel_item.skill_id_3 != "0" ) {
-			MetalSkillParam param = new MetalSkillParam();
+			BattleSkillParam param = new BattleSkillParam();
 			param.Init( m_scene.m_param.sel_item.skill_id_3 , m_scene.m_param.sel_item.skill_level , 0 );
 			m_skill[num].SetParam( param , m_next_skill_level );
 			m_skill[num].Show( true );

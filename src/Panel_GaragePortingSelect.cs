@@ -111,7 +111,7 @@ public class Panel_GaragePortingSelect : Panel_GarageBase
 			// unequipped item; table types not listed leave the list empty.
 			switch (sel_item.table_type)
 			{
-			case MASTER_TABLE_TYPE.CHARACTER_WEAPON:
+			case MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON:
 				Global.param.user.user_character_weapon_list.Do (e =>
 				{
 					if (e.Value.is_protect == 0)
@@ -128,7 +128,7 @@ public class Panel_GaragePortingSelect : Panel_GarageBase
 					}
 				});
 				break;
-			case MASTER_TABLE_TYPE.CHARACTER_ARMOR:
+			case MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR:
 				Global.param.user.user_character_armor_list.Do (e =>
 				{
 					// ボディ以外
@@ -149,7 +149,7 @@ public class Panel_GaragePortingSelect : Panel_GarageBase
 					}
 				});
 				break;
-			case MASTER_TABLE_TYPE.TANK_PARTS:
+			case MLConstantEnum.TABLE_TYPE.TANK_PARTS:
 				Global.param.user.user_tank_parts_list.Do (e =>
 				{
 					if (e.Value.is_protect == 0 && e.Value.user_tank_parts_id > 0L)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DeviceKit;
 
 /// <summary>移植画面</summary>
 public class Panel_GaragePortingTop : Panel_GarageBase
@@ -157,19 +156,19 @@ public class Panel_GaragePortingTop : Panel_GarageBase
 				{
 					switch (m_sel_item_from.table_type)
 					{
-					case MASTER_TABLE_TYPE.CHARACTER_ARMOR:
+					case MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR:
 						if (m_sel_item_from.type != m_sel_item_to.type)
 						{
 							isReset = true;
 						}
 						break;
-					case MASTER_TABLE_TYPE.CHARACTER_WEAPON:
+					case MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON:
 						if (m_sel_item_from.type != m_sel_item_to.type)
 						{
 							isReset = true;
 						}
 						break;
-					case MASTER_TABLE_TYPE.TANK_PARTS:
+					case MLConstantEnum.TABLE_TYPE.TANK_PARTS:
 						// Tank parts are compared only by kind here, so type 4 parts of different
 						// kinds that the select list allowed are cleared.
 						if (m_sel_item_from.kind != m_sel_item_to.kind)

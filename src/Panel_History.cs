@@ -1,5 +1,4 @@
 using UnityEngine;
-using TalreLor;
 
 using Linq = UniLinq.Enumerable;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using XD;
 using UniLinq;
 
 public class Panel_LoginBonus : ML_UIPanelBase

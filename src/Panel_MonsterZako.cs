@@ -1,6 +1,6 @@
 using UnityEngine;
+using UniLinq;
 using System.Collections.Generic;
-using System.Linq;
 
 /// <summary>
 /// Catalogue of monsters by type, with a filter and 24-entry pages; on leaving, it reports the

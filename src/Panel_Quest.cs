@@ -1,6 +1,6 @@
 using UnityEngine;
+using UniLinq;
 using System.Collections.Generic;
-using System.Linq;
 
 /// <summary>
 /// Quest board with one tab per quest type (1 to 3) and 30 quests per page; taking, cancelling and

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CharacterUtilitys;
 
 /// <summary>
 /// サロントップ画面.

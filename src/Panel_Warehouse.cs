@@ -1,13 +1,29 @@
 using System;
 using System.Collections.Generic;
-using DG.Tweening;
 using UniLinq;
 using UnityEngine;
-using SMVarEvents;
-using SMStateMachine;
 
 public class Panel_Warehouse : ML_UIPanelBase
 {
+	/// <summary>Master table numbers of an item (MLConstantEnum.TABLE_TYPE numbers).</summary>
+	enum TableType
+	{
+		TABLE_TYPE_WEAPON = 1,
+		TABLE_KIND_ARMOR = 2,
+		TABLE_KIND_TANK_BASE = 3,
+		TABLE_KIND_TANK = 4,
+		TABLE_KIND_TANK_SHELL = 5,
+		TABLE_KIND_TANK_OTHER = 6,
+		TABLE_KIND_TOOL = 7,
+	}
+
+	/// <summary>Warehouse scene panels by index (MLWarehousePanelManager.Panel_Kind).</summary>
+	enum SectionIdx
+	{
+		GETCHARACTER = (int)MLWarehousePanelManager.Panel_Kind.Target,
+		IDX_ChangeScoutDuty = (int)MLWarehousePanelManager.Panel_Kind.OperratorChange01,
+	}
+
 	private const int PAGE_ITEM_MAX = 30;
 	private const int THROW_ITEM_MAX = 30;
 	private const int GROUP_LIST = 11;	// リスト用ToggleGroupは、UIPanelで使われているToggleGroup(Shuffで使用)よりも小さい数字を使用する。

@@ -178,7 +178,7 @@ public class PartyTutorialControl : MonoBehaviour {
 			
 		// The blocking overlay is enabled before the loop starts, so only the buttons the tutorial
 		// arms can be pressed.
-		MLTutorialGUI.BTN_EnableControl(black:true);
+		MLTutorialGUI.BTN_EnableControl(i_bEnable:true);
 		
 		updater = TutorialUpdate();
 	}
@@ -1315,7 +1315,7 @@ public class PartyTutorialControl : MonoBehaviour {
 				// scene change happens only once SetStatus reports completion. The loop then sees
 				// TP_GO_HUNTER_OFFICE and ends.
 				status.TutrialBack();
-				MLTutorialManager.SetStatus( MLConstantEnum.Tutorial.TP_GO_HUNTER_OFFICE, onComplete:()=>
+				MLTutorialManager.SetStatus( MLConstantEnum.Tutorial.TP_GO_HUNTER_OFFICE, i_EndCallBack:()=>
 				{
 					MLSceneManager.ChangeScene("MyPageScene");
 				});

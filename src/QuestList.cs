@@ -119,7 +119,7 @@ public class QuestList : MLMonoBehaviour
 	/// </summary>
 	private void onClickItem(NR_parts_user_quest user_quest)
 	{
-		Panel_Quest panel = (Panel_Quest)m_PanelManager.GetPanel((int)HOfficePanelKind.Quest);
+		Panel_Quest panel = (Panel_Quest)m_PanelManager.GetPanel((int)MLHOfficePanelManager.Panel_Kind.Quest);
 		panel.sel_user_quest_id = user_quest.user_quest_id;
 		setButton(user_quest);
 	}

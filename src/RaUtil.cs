@@ -8,7 +8,6 @@ using System.Xml.Serialization;
 using System.Security.Cryptography;
 using System.Diagnostics;
 using ComponentAce.Compression.Libs.zlib;
-using UniExtensions;
 
 public static class RaDateUtil
 {

@@ -464,6 +464,13 @@ public class SimpleStateMachine
 		}
 	}
 
+	/// <summary>
+	/// True when func is the state this machine is in, or the one it enters on the next Update.
+	/// </summary>
+	public bool CheckState( Action<bool> func )
+	{
+		return ( m_nextFunc != null ? m_nextFunc : m_curFunc ) == func;
+	}
 	public void Goto( Action<bool> nextFunc )
 	{
 		m_nextFunc = nextFunc;
@@ -515,6 +522,13 @@ public class SimpleStateMachineNonWait
 		}
 	}
 
+	/// <summary>
+	/// True when func is the state this machine is in, or the one it enters on the next Update.
+	/// </summary>
+	public bool CheckState( Action<bool> func )
+	{
+		return ( m_nextFunc != null ? m_nextFunc : m_curFunc ) == func;
+	}
 	public void Goto( Action<bool> nextFunc )
 	{
 		m_nextFunc = nextFunc;
@@ -615,6 +629,13 @@ public class SimpleStateMachineWaitCnt
 		m_elapsed += Time.deltaTime;
 	}
 
+	/// <summary>
+	/// True when func is the state this machine is in, or the one it enters on the next Update.
+	/// </summary>
+	public bool CheckState( Action<bool> func )
+	{
+		return ( m_nextFunc != null ? m_nextFunc : m_curFunc ) == func;
+	}
 	public void Goto( Action<bool> nextFunc, int waitcnt = 0 )
 	{
 		m_nextFunc = nextFunc;
@@ -680,6 +701,13 @@ public class SimpleStateMachineWaitTimer
 		}
 	}
 	
+	/// <summary>
+	/// True when func is the state this machine is in, or the one it enters on the next Update.
+	/// </summary>
+	public bool CheckState( Action<bool> func )
+	{
+		return ( m_nextFunc != null ? m_nextFunc : m_curFunc ) == func;
+	}
 	public void Goto( Action<bool> nextFunc, float waitcnt = 0 )
 	{
 		m_nextFunc = nextFunc;
@@ -857,6 +885,13 @@ public class SimpleStateMachineExtend
 		return false;
 	}
 
+	/// <summary>
+	/// True when func is the state this machine is in, or the one it enters on the next Update.
+	/// </summary>
+	public bool CheckState( Action<bool> func )
+	{
+		return ( m_nextFunc != null ? m_nextFunc : m_curFunc ) == func;
+	}
 	public void Goto( Action<bool> nextFunc, int i_cnt = 0, int i_category = 0 )
 	{
 		m_nextFunc = nextFunc;

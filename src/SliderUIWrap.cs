@@ -1,5 +1,4 @@
 using UnityEngine;
-using UniExtensions;
 using pumpkin.display;
 
 public class SliderUIWrap : IMovieClipWrap

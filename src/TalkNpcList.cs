@@ -8,6 +8,12 @@ using UniLinq;
 /// </summary>
 public class TalkNpcList : MLUIListTool
 {
+	/// <summary>Bar scene panels (BarScene.Panel_Kind).</summary>
+	enum ML_PanelIndex
+	{
+		TALK_SELECT_LIST = (int)BarScene.Panel_Kind.talk_Select,
+	}
+
 	public MLPanelManagerWithHF m_PanelManager;
 	public MLUIBtnLimitAction m_LimitBtn;
 

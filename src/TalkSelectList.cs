@@ -268,21 +268,21 @@ public class TalkSelectList : MLUIListTool
 			{
 				// Rank talks are listed only when the player's odaijin rank is exactly that rank,
 				// not when it is higher.
-				if( Global.commParam.odaijin != (int)Def.ODAIJIN.PINE )
+				if( Global.commParam.odaijin != (int)MLUIOdaijinManager.RANK.PINE )
 				{
 					bInList = false;
 				}
 			}
 			else if( mstTk.type == Def.MASTERTALK.ODAIJIN_BAMBOOS2 )
 			{
-				if( Global.commParam.odaijin != (int)Def.ODAIJIN.BAMBOO )
+				if( Global.commParam.odaijin != (int)MLUIOdaijinManager.RANK.BAMBOO )
 				{
 					bInList = false;
 				}
 			}
 			else if( mstTk.type == Def.MASTERTALK.ODAIJIN_PLUM3 )
 			{
-				if( Global.commParam.odaijin != (int)Def.ODAIJIN.PLUM )
+				if( Global.commParam.odaijin != (int)MLUIOdaijinManager.RANK.PLUM )
 				{
 					bInList = false;
 				}

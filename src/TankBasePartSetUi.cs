@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using LibTank;
 
 /// <summary>
 /// Equipment screen for the chassis, the turret and three weapon slots on each. Selecting an item

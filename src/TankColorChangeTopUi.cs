@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ShopNS;
-using StringTable;
 
 /** タンク使用色変更画面のManagerクラス  tankviewer_tank_color_change  */
 public class TankColorChangeTopUi : PartyViewUiBase

@@ -923,7 +923,7 @@ public class TankDataUtil : AssembleyUtil
 
         switch (inType)
         {
-            case (int)MLConstantEnum.ITEM_TYPE_TANK_PARTS.ACCESSORY:
+            case (int)MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.ACCESSORY:
                 Arg arg = new Arg();
                 user_id = myTankEquip.user_accessory_id_hash[slotNo];
                 int cmpKind = 0;
@@ -977,13 +977,13 @@ public class TankDataUtil : AssembleyUtil
                 }
 
                 break;
-            case (int)MLConstantEnum.ITEM_TYPE_TANK_PARTS.CUNIT:
+            case (int)MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.CUNIT:
                 user_id = myTankEquip.user_cunit_id_hash[slotNo];
                 break;
-            case (int)MLConstantEnum.ITEM_TYPE_TANK_PARTS.ENGINE:
+            case (int)MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.ENGINE:
                 user_id = myTankEquip.user_engine_id_hash[slotNo];
                 break;
-            case (int)MLConstantEnum.ITEM_TYPE_TANK_PARTS.OTHER:
+            case (int)MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.ETC:
                 user_id = myTankEquip.user_other_id_hash[slotNo];
                 break;
             default:
@@ -1317,30 +1317,30 @@ public class TankDataUtil : AssembleyUtil
 
         switch (typeOrKind)
         {
-            case (int)MLConstantEnum.ITEM_TYPE_TANK_PARTS.CUNIT:
+            case (int)MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.CUNIT:
                 ret = modelData.tankParam.GetCunitEquip != null && 0 < modelData.tankParam.GetCunitEquip.Count;
 
                 return ret;
 
-            case (int)MLConstantEnum.ITEM_TYPE_TANK_PARTS.ENGINE:
+            case (int)MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.ENGINE:
                 ret = modelData.tankParam.GetEngineEquip != null && 0 < modelData.tankParam.GetEngineEquip.Count;
 
                 return ret;
 
-            case (int)MLConstantEnum.ITEM_TYPE_TANK_PARTS.OTHER:
+            case (int)MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.ETC:
 
                 ret = modelData.tankParam.GetOtherEquip != null && 0 < modelData.tankParam.GetOtherEquip.Count;
 
                 return ret;
 
-            case (int)MLConstantEnum.ITEM_TYPE_TANK_PARTS.ACCESSORY:
+            case (int)MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.ACCESSORY:
 
                 ret = modelData.tankParam.GetAccEquip != null && 0 < modelData.tankParam.GetAccEquip.Count;
                 return ret;
 
             case (int)WEAPON_TYPE.tc:
 
-                NR_parts_user_tank_slot chassis_slot_data = modelData.tankParam.GetSlotData;
+                NR_parts_mst_tank_slot chassis_slot_data = modelData.tankParam.GetSlotData;
 
                 // A weapon kind fits when some slot on the chassis, or failing that on the turret,
                 // is set to something other than "0" and its matching attach flag is 1.
@@ -2063,7 +2063,7 @@ public class TankDataUtil : AssembleyUtil
 
             // Weapons are left out of the base totals. Their stats come in only through
             // SelectFastweapon, so only the one selected weapon counts.
-            if (((int)MLConstantEnum.ITEM_TYPE_TANK_PARTS.WEAPON).Equals(tp.type))
+            if (((int)MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.WEAPON).Equals(tp.type))
             {
                 continue;
             }
@@ -2238,7 +2238,7 @@ public class TankDataUtil : AssembleyUtil
 
             // Weapon parts are left out here; the selected weapon's stats are added later by
             // SelectFastweapon.
-            if (((int)MLConstantEnum.ITEM_TYPE_TANK_PARTS.WEAPON).Equals(p_data.type))
+            if (((int)MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.WEAPON).Equals(p_data.type))
             {
                 continue;
             }
@@ -2821,7 +2821,7 @@ public class TankDataUtil : AssembleyUtil
 
         switch (eff)
         {
-            case (int)skill_eff.A_Attack_MG:
+            case (int)skill_eff.up_offense_equip_weapon_sub_all:
                 if (kind.Equals((int)WEAPON_TYPE.td))
                 {
                     // Percentage boost, rounded to the nearest int. For example offense 200 with
@@ -2830,47 +2830,47 @@ public class TankDataUtil : AssembleyUtil
                     param.offense += Mathf.RoundToInt(param.offense * skill.val * 0.01f);
                 }
                 break;
-            case (int)skill_eff.A_Attack_Cannon:
+            case (int)skill_eff.up_offense_equip_weapon_main_all:
                 if (kind.Equals((int)WEAPON_TYPE.tc))
                 {
                     param.offense += Mathf.RoundToInt(param.offense * skill.val * 0.01f); ;
                 }
                 break;
-            case (int)skill_eff.A_Attack_Rocket:
+            case (int)skill_eff.up_offense_equip_weapon_se_all:
 
                 if (kind.Equals((int)WEAPON_TYPE.te))
                 {
                     param.offense += Mathf.RoundToInt(param.offense * skill.val * 0.01f); ;
                 }
                 break;
-            case (int)skill_eff.B_Attack_MG:
+            case (int)skill_eff.up_weapon_all:
                 // B_ attack effects raise offense whatever weapon kind is selected.
                 param.offense += Mathf.RoundToInt(param.offense * skill.val * 0.01f); ;
                 break;
-            case (int)skill_eff.B_Attack_Rocket:
+            case (int)skill_eff.up_offense_weapon_all:
                 param.offense += Mathf.RoundToInt(param.offense * skill.val * 0.01f); ;
                 break;
-            case (int)skill_eff.A_Hp:
-                param.e_hp += Mathf.RoundToInt(param.e_hp * skill.val * 0.01f);
+            case (int)skill_eff.up_hp:
+                param.e_hp += Mathf.RoundToInt((float)param.e_hp * skill.val * 0.01f);
                 break;
-            case (int)skill_eff.A_Defence:
+            case (int)skill_eff.up_defense:
                 param.defense += Mathf.RoundToInt(param.defense * skill.val * 0.01f);
                 break;
-            case (int)skill_eff.A_Accuracy:
+            case (int)skill_eff.up_hit:
                 param.hit += (int)Mathf.RoundToInt(param.hit * skill.val * 0.01f);
                 break;
-            case (int)skill_eff.A_Image_reduction:
+            case (int)skill_eff.up_avoidance:
                 param.avoidance += (int)Mathf.RoundToInt(param.avoidance * skill.val * 0.01f);
                 //加算のみで命中回避の計算は２乗で計算しているため
                 param.defense += (int)Mathf.RoundToInt(param.defense * skill.val * 0.01f);
                 break;
-            case (int)skill_eff.A_Use_speed:
+            case (int)skill_eff.up_speed:
                 param.speed += (int)Mathf.RoundToInt(param.speed * skill.val * 0.01f);
                 break;
-            case (int)skill_eff.A_Cri_occur:
+            case (int)skill_eff.up_critical:
                 param.critical += (int)Mathf.RoundToInt(param.critical * skill.val * 0.01f);
                 break;
-            case (int)skill_eff.B_Image:
+            case (int)skill_eff.up_avoid:
                 param.avoidance += (int)Mathf.RoundToInt(param.avoidance * skill.val * 0.01f);
                 break;
         }
@@ -2931,6 +2931,7 @@ public class TankDataUtil : AssembleyUtil
         Tank_all = 0,
         Tank_turret = 1,
         Tank_chassis = 2,
+        COUNT = 3,
     }
 
     public enum BASE_PARTS : int

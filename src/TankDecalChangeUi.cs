@@ -310,7 +310,7 @@ public class TankDecalChangeUi : PartyViewUiBase
 		if (ticket != null)
 		{
 			UIModalGeneralPurpose uiModal = TankDataUtil.Instance.GetGeneralModalInstance;
-			string text = StringTable.TextGet.GetText(StringTable.StringTableKeys.KEY.tank_color_change_decal_get);
+			string text = TextGet.GetText(StringTableKeys.KEY.tank_color_change_decal_get);
 			string text2 = string.Format(text, ticket.name);
 
 			// The text is formatted twice, first with the ticket name and then with the master

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Battle2AI.AIFightEngine;
+using static Battle2AI.AIFightEngine;
 
 public class TankEquipChangeUi : EquipChengeUiBase
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Battle2AI.AIFightEngine;
+using static Battle2AI.AIFightEngine;
 
 /// <summary>
 /// Status panel for one tank, driven by a state machine. A PartyPanalViewData passed in m_ExData
@@ -8,6 +8,15 @@ using Battle2AI.AIFightEngine;
 /// </summary>
 public class TankStatusViewUi : StatusUiBase 
 {
+	/// <summary>Party panels this screen opens (MLPartyPanelManager.Panel_Kind).</summary>
+	enum PanelType
+	{
+		PTYmodelView = (int)MLPartyPanelManager.Panel_Kind.ModelViewUi,
+		PTYcolorChange = (int)MLPartyPanelManager.Panel_Kind.TankColorChangeUi,
+		PTYtankEquipSet = (int)MLPartyPanelManager.Panel_Kind.TankEquipChangeUi,
+		PTYtankskils = (int)MLPartyPanelManager.Panel_Kind.TankSkillUi,
+	}
+
 	// **************************************************
 	// シリアライズ宣言
 	//

@@ -765,11 +765,11 @@ public class TitleScene : MLSceneBase
 		{
 			if (DungeonRestore.ExistsFile())
 			{
-				DungeonInfo.m_DungeonStartMode = Restore.STARTMODE.RESUME;
+				DungeonInfo.m_DungeonStartMode = Battle2.STARTMODE.RESUME;
 				DungeonRestore.Load();
 			}
 			if( MapRestore.ExistsFile() ){
-				DungeonInfo.m_MapStartMode = Restore.STARTMODE.RESUME;
+				DungeonInfo.m_MapStartMode = Battle2.STARTMODE.RESUME;
 				MapRestore.Load();
 			}
 			//復帰時初期化
@@ -783,8 +783,8 @@ public class TitleScene : MLSceneBase
 		{
 			DungeonInfo.m_mainFrow_callFromMap = true;
 		
-				DungeonInfo.m_DungeonStartMode = Restore.STARTMODE.RESUME;
-				DungeonInfo.m_MapStartMode = Restore.STARTMODE.RESUME;
+				DungeonInfo.m_DungeonStartMode = Battle2.STARTMODE.RESUME;
+				DungeonInfo.m_MapStartMode = Battle2.STARTMODE.RESUME;
 				MapRestore.Load();
 				DungeonRestore.Load();
 				m_StateMachine.Goto(_restorescene);
@@ -792,7 +792,7 @@ public class TitleScene : MLSceneBase
 		else
 		if (m_jumpto == JUMPTO.MAP)
 		{
-			DungeonInfo.m_MapStartMode = Restore.STARTMODE.RESUME;
+			DungeonInfo.m_MapStartMode = Battle2.STARTMODE.RESUME;
 			MapRestore.Load();
 			m_StateMachine.Goto(_restorescene);
 		}

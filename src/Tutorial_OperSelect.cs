@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.adjust.sdk;
-using Cutscene;
 
 /// <summary>
 /// オペレータ選択のチュートリアル

@@ -184,10 +184,10 @@ public class UIBattleNGUIRoot : MonoBehaviour
 		dp_y += h + space;
 		if (GUI.Button(new Rect(dp_x, dp_y, w, h), "target_player"))
 		{
-			MetalToolParam metal_tool = null;
+			BattleToolParam metal_tool = null;
 
 			var t_tool = Global.param.user.user_tool_list.First();
-			metal_tool = new MetalToolParam(t_tool.Value, 1);
+			metal_tool = new BattleToolParam(t_tool.Value, 1);
 
 			MetalActiveSkillParam active_skill = null;
 			if (Global.param.user.user_character_skill_list != null)
@@ -208,7 +208,7 @@ public class UIBattleNGUIRoot : MonoBehaviour
 		{
 			BattleToolParam tool = null;
 			var n_tool = Global.param.user.user_tool_list.First().Value;
-			tool = n_tool == null ? null : new BattleToolParam(new MetalToolParam(n_tool, n_tool.num));
+			tool = n_tool == null ? null : new BattleToolParam(n_tool, n_tool.num);
 
 			var n_shell = Global.param.user.user_tank_shell_list.First().Value;
 			BattleTankShellParam shell = n_shell == null ? null : new BattleTankShellParam(new MetalTankShellParam(n_shell.tank_shell_id, n_shell.num-1));

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using MLConstantEnum;
+using static MLConstantEnum;
 using StatusAbnormal = MLConstantEnum.STATUS_ABNORMAL;
 
 /// <summary>

@@ -1,4 +1,4 @@
-using MLConstantEnum;
+using static MLConstantEnum;
 
 /// <summary>
 /// 武器情報

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using pumpkin.display;
 
 // キャラクタークリック可能なコンポーネント
 public class UICharaMovieClipBehaviour : UIMovieClipBehaviour

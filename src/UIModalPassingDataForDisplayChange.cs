@@ -1,4 +1,3 @@
-using TalreLor;
 
 public class UIModalPassingDataForDisplayChange : UIModalPassingData<int>
 {

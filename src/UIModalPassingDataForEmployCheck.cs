@@ -1,4 +1,3 @@
-using TalreLor;
 
 public class UIModalPassingDataForEmployCheck : UIModalPassingData<bool>
 {

@@ -1,4 +1,3 @@
-using TalreLor;
 
 public class UIModalPassingDataForEmployComp : UIModalPassingData<bool>
 {

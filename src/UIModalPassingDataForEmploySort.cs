@@ -1,4 +1,3 @@
-using TalreLor;
 
 /// <summary>
 /// 傭兵アイランド並び順用

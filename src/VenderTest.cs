@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using MyLibrary2.DataManager;
-using MyLibrary2.EventManager;
 
 /// <summary>
 /// 自動販売機のテスト.

@@ -1,5 +1,4 @@
 using System;
-using Galvitia;
 
 /// <summary>
 /// ボイスの拡張データクラス

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System;
-using Galvitia;
-using LibNoroshi;
 using UniLinq;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System;
-using LibNoroshi;
-using Galvitia;
 using UniLinq;
 using UnityEngine;
 

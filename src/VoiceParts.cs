@@ -1,5 +1,4 @@
 using System;
-using Galvitia;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UniLinq;
 
 /// <summary>
 /// Battle UI test scene. A state machine goes through SWF init, UI init, ready, open and then idle.

@@ -1,17 +1,5 @@
 using UnityEngine;
 
-// アイテムで設定できるエフェクト
-public enum E_TOOL_EFFECT_ID
-{
-	/// <summary>
-	/// Values follow the order of the item effect ids stored in the database.
-	/// </summary>
-	NONE = 0
-	, RECOVER_REALHP			// 実体力回復
-	, RECOVER_HP				// 耐久力回復
-	, RECOVER_SP					// 戦力回復
-	, CHARGEUP_RATE				// チャージ増加
-}
 
 /// <summary>
 /// Pairs an item effect type with its database id string.

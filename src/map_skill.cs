@@ -1,18 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// スキルで設定できるエフェクト
-public enum E_SKILL_EFFECT_ID
-{
-	/// <summary>
-	/// Values follow the order of SKILL_EFFECT_TABLE, which maps each one to its database id.
-	/// </summary>
-	NONE = 0
-	, UP_ENCOUNT // エンカウント率UP
-	, DOWN_ENCOUNT	// エンカウント率ダウン
-	, RECOVER_SP	// SP回復
-	, RESURRECT_SP	// SP回復（行動不能）
-}
 
 public class TSkillParam
 {

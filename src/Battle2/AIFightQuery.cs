@@ -32,7 +32,7 @@ public class AIFightQuery
 		m_fightCntl.UpdateAllUnitsParametersFromEngine();
 	}
 	
-	public static void CopyPamaterToEngine( UNITDATA ud )
+	public static void CopyPamaterToEngine( BattleUnit ud )
 	{
 		m_fightCntl.CopyParameterToEngine( ud );
 	}
@@ -53,13 +53,13 @@ public class AIFightQuery
 	}
 	
 	
-	public static bool Fight_check( out FIGHT_SCENARIO scenario, int actioncount )
+	public static bool Fight_check( out EngineLogParser scenario, int actioncount )
 	{
 		scenario = null;
 		return ( m_fightCntl.Fight_check( out scenario, actioncount) );
 	}
 	
-	public static FIGHT_SCENARIO	Fight()
+	public static EngineLogParser	Fight()
 	{
 		return m_fightCntl.Fight();
 	}
@@ -100,25 +100,25 @@ public class AIFightQuery
 	}
 	
 	
-	public static UNITDATA	GetCurUnit()
+	public static BattleUnit	GetCurUnit()
 	{
 		return m_fightCntl.GetCurUnit();
 	}
-	public static UNITDATA	GetNowUnit()
+	public static BattleUnit	GetNowUnit()
 	{
 		return m_fightCntl.GetNowUnit();
 	}
 	
 	
-	public static int GetGoalHp( UNITDATA ud )
+	public static int GetGoalHp( BattleUnit ud )
 	{
 		return m_fightCntl.GetGoalHp( ud );
 	}
-	public static int GetCurHp( UNITDATA ud )
+	public static int GetCurHp( BattleUnit ud )
 	{
 		return m_fightCntl.GetCurHp( ud );
 	}
-	public static int GetGoalSp( UNITDATA ud )
+	public static int GetGoalSp( BattleUnit ud )
 	{
 		return m_fightCntl.GetGoalSp( ud );
 	}
@@ -127,13 +127,13 @@ public class AIFightQuery
 	/// <summary>
 	/// True only when the predicted HP is exactly 0.
 	/// </summary>
-	public static bool IsGoingToDie( UNITDATA ud )
+	public static bool IsGoingToDie( BattleUnit ud )
 	{
 		int zlg = GetGoalHp( ud );
 		return ( zlg == 0 );
 	}
 	
-	public static bool IsTankGoingToDie( UNITDATA ud )
+	public static bool IsTankGoingToDie( BattleUnit ud )
 	{
 		// Units with no tank data are never reported as a tank about to die.
 		if( ud.m_charaData == null || ud.m_charaData.tankData == null ) return false;
@@ -195,13 +195,13 @@ public class AIFightQuery
 	}
 	
 	
-	public static void Ride( UNITDATA ud, bool bRide )
+	public static void Ride( BattleUnit ud, bool bRide )
 	{
 		if( m_fightCntl != null ) {
 			m_fightCntl.Ride( ud, bRide );
 		}
 	}
-	public static bool IsRide( UNITDATA ud )
+	public static bool IsRide( BattleUnit ud )
 	{
 		return ( m_fightCntl != null && m_fightCntl.IsRide( ud ) );
 	}
@@ -239,7 +239,7 @@ public class AIFightQuery
 	
 	
 	
-	public static	Dictionary<string,int>	Get_TankShellList( UNITDATA ud )
+	public static	Dictionary<string,int>	Get_TankShellList( BattleUnit ud )
 	{
 		return m_fightCntl == null ? null : m_fightCntl.Get_TankShellList( ud );
 	}
@@ -250,19 +250,19 @@ public class AIFightQuery
 	{
 		m_fightCntl.UpdateNumOfSkillToolShellToLocal();
 	}
-	public static int? GetSkillCount( UNITDATA ud, long user_skill_id )
+	public static int? GetSkillCount( BattleUnit ud, long user_skill_id )
 	{
 		if( m_fightCntl == null ) return null;
 		
 		return m_fightCntl.GetSkillCount( ud, user_skill_id );
 	}
-	public static int GetShellCount( UNITDATA ud, string shell_id )
+	public static int GetShellCount( BattleUnit ud, string shell_id )
 	{
 		if( m_fightCntl == null ) return 0;
 		
 		return m_fightCntl.GetShellCount( ud, shell_id );
 	}
-	public static int GetWeaponCount( UNITDATA ud, long user_weapon_id, bool bTank )
+	public static int GetWeaponCount( BattleUnit ud, long user_weapon_id, bool bTank = false )
 	{
 		if( m_fightCntl == null ) return 0;
 		
@@ -278,25 +278,25 @@ public class AIFightQuery
 	
 	
 	
-	public static long GetSelectWeapon( UNITDATA ud )
+	public static long GetSelectWeapon( BattleUnit ud )
 	{
 		if( m_fightCntl == null ) return 0;
 		
 		return m_fightCntl.GetSelectWeapon( ud );
 	}
-	public static long GetSelectWeapon( UNITDATA ud, int index )
+	public static long GetSelectWeapon( BattleUnit ud, int index )
 	{
 		if( m_fightCntl == null ) return 0;
 		
 		return m_fightCntl.GetSelectWeapon( ud, index );
 	}
-	public static long GetSelectTankWeapon( UNITDATA ud )
+	public static long GetSelectTankWeapon( BattleUnit ud )
 	{
 		if( m_fightCntl == null ) return 0;
 		
 		return m_fightCntl.GetSelectTankWeapon( ud );
 	}
-	public static long GetSelectCharaWeapon( UNITDATA ud )
+	public static long GetSelectCharaWeapon( BattleUnit ud )
 	{
 		if( m_fightCntl == null ) return 0;
 		
@@ -355,7 +355,7 @@ public class AIFightQuery
 	}
 
 
-	public static UNITDATA	GetUnitDataForAddingMonster( int engineIndex )
+	public static BattleUnit	GetUnitDataForAddingMonster( int engineIndex )
 	{
 		if( m_fightCntl != null ) {
 			return m_fightCntl.GetUnitDataForAddingMonster( engineIndex );

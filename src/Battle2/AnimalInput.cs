@@ -24,14 +24,14 @@ namespace Battle2
 
 		//Properties
 		static Battle2AIRoundControl m_rc{get{return Battle2Coordinator.V.m_roundcntl;}}
-		static Battle2AI.UNIT_DATA m_curUnit{get{return m_rc.m_curUnit;}}
+		static Battle2AI.BattleUnit m_curUnit{get{return m_rc.m_curUnit;}}
 		static string m_battle_id{
 			get{
 				return "BPL_0000";
 			}
 		}
 
-		public static Battle2DB.BATTLE_DATA_ATTACK m_db_action_param{
+		public static Battle2DB.BattleActionData m_db_action_param{
 			get {
 				return m_action_id != null ? Battle2DB.Get_BattleDataByNum(m_battle_id, (int)m_action_id) : null;
 			}
@@ -45,7 +45,7 @@ namespace Battle2
 			get{
 				return m_db_battle_action != null ? 
 					Battle2ST.ActionType.GetMotionMode(m_db_battle_action.battle_action_type) : 
-					Battle2ST.ActionType.MOTIONMODE.ERROR;
+					Battle2ST.ActionType.MOTIONMODE.NONE;
 			}
 		}
 		public static string m_battle_action_id{
@@ -155,7 +155,7 @@ namespace Battle2
 				//攻撃ボタン
 				GUILayout.BeginHorizontal();
 				if(GUILayout.Button("FIGHT" , optHeight_1unit)){
-					Battle2Info.inputcmd.command = Battle2.COMMAND_MODE.ATTACK;
+					Battle2Info.inputcmd.command = Battle2.COMMANDTYPE.ATTACK;
 					m_rc.JumpNext();
 					
 					//アニマル操作を切る
@@ -164,7 +164,7 @@ namespace Battle2
 
 				//スキップボタン
 				if(GUILayout.Button("SKIP\n(Auto Select)" , optHeight_1unit)){
-					Battle2Info.inputcmd.command = Battle2.COMMAND_MODE.AUTO;
+					Battle2Info.inputcmd.command = Battle2.COMMANDTYPE.AUTO;
 					// A null id makes m_isAnimalAttack true and makes the action data lookups
 					// return null.
 					m_action_id = null;
@@ -185,7 +185,7 @@ namespace Battle2
 		}
 
 		static void _updateUI(){
-			Battle2Info.roundData.units.ForEach(delegate(Battle2AI.UNIT_DATA i) {
+			Battle2Info.roundData.units.ForEach(delegate(Battle2AI.BattleUnit i) {
 				i.UpdatePlayerUI();
 			});
 		}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Network;
 
 
 namespace Battle2
@@ -41,7 +40,7 @@ namespace Battle2
 			string	parts_id_ = null;
 			string	encount_id_ = null;
 			int	try_ = 0;
-			switch( MLResumeControl.GetRecordScene() )
+			switch( MLResumeControl.GetRecordScene(0) )
 			{
 			case MLResumeControl.RECORDSCENE.DUNGEON	:
 				dungeon_id_ = Battle2DB.dungeon_detail_id;

@@ -2,8 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Battle2AI;
-using MLConstantEnum;
-using Developer;
+using static MLConstantEnum;
 
 namespace Battle2
 {
@@ -40,7 +39,7 @@ namespace Battle2
         [NonSerialized]
         private Battle2ControlChara 	_control;
 
-        public Battle2AI.ijijjiiijijijiji unit
+        public Battle2AI.BattleUnit unit
         {
             get
             {

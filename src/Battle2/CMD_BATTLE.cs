@@ -1,5 +1,4 @@
 using System;
-using root;
 
 //=============================================
 //  MLHelper:Battle2:Enum

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Battle2AI;
-using MaiLib;
 
 namespace Battle2
 {
@@ -63,13 +62,13 @@ namespace Battle2
 			return Battle2Util.GetUnitData( index ).m_monsterData;
 		}
 
-		public UnitData GetTargetUnit()
+		public BattleUnit GetTargetUnit()
 		{
 			MONSTERDATA monster = this.GetTargetMonster();
 			return ( monster == null ) ? null : monster.unit;
 		}
 
-		public UnitData GetAnyAliveUnit()
+		public BattleUnit GetAnyAliveUnit()
 		{
 			MONSTERDATA monster = this.monsters.Find( i => i.monsterAlive == ALIVEDEAD.ALIVE );
 			return ( monster == null ) ? null : monster.unit;
@@ -91,7 +90,7 @@ namespace Battle2
 			// rest are averaged.
 			foreach ( int index in targets )
 			{
-				UnitData unit = Battle2Util.GetUnitData( index );
+				BattleUnit unit = Battle2Util.GetUnitData( index );
 				if ( unit.bPlayerOrEnemy )
 					continue;
 				if ( unit.m_alive != ALIVEDEAD.ALIVE )

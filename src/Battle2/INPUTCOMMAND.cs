@@ -8,7 +8,7 @@ namespace Battle2
 	[System.Serializable]
 	public class INPUTCOMMAND
 	{
-		public Battle2.COMMAND_MODE command;
+		public Battle2.COMMANDTYPE command;
 
 		public COMMAND_SUB_MODE subcommad;
 
@@ -69,7 +69,7 @@ namespace Battle2
                 return targets_from_GetTargets;
         }
 
-        public Battle2AI.UNIT_DATA Get_TargetUnit()
+        public Battle2AI.BattleUnit Get_TargetUnit()
         {
             List<int> list = Get_Targets();
 
@@ -91,7 +91,7 @@ namespace Battle2
 		{
 			// Weapon ids are not reset here, because they live on the unit. They are only replaced
 			// below when they stopped being usable.
-			command = Battle2.COMMAND_MODE.NONE;
+			command = Battle2.COMMANDTYPE.NONE;
 			subcommad = COMMAND_SUB_MODE.DEFAULT;
 			user_character_skill_id = 0;
 			user_tool_id = 0;
@@ -100,7 +100,7 @@ namespace Battle2
 			target_skill_flag = false;
 
             // コマンドと武器のリストが違っていたときの処理
-            Battle2AI.UNIT_DATA ud = Battle2Info.roundData.GetCurUnit();
+            Battle2AI.BattleUnit ud = Battle2Info.roundData.GetCurUnit();
             // If the current weapon is no longer available to the unit, the first usable weapon in
             // the user's list is picked. The weapon id stays 0 when none is usable.
             int query_count = AIFightQuery.GetWeaponCount(ud, user_character_weapon_id, false);
@@ -352,7 +352,7 @@ namespace Battle2
 			return false;	
 		}
 		
-		Battle2.Battle2AI.UNIT_DATA curUnit{get{return Battle2Info.roundData.GetCurUnit();}}
+		Battle2AI.BattleUnit curUnit{get{return Battle2Info.roundData.GetCurUnit();}}
 		
 		public TARGETSELTYPE Get_TargetMode()
 		{
@@ -361,11 +361,11 @@ namespace Battle2
 			ret.targetMode=MLConstantEnum.TARGET_RANGE.ONE;
 			
 			// NONE uses the same weapon-based targeting as ATTACK.
-			if(command == COMMAND_MODE.ATTACK || command == COMMAND_MODE.NONE)
+			if(command == COMMANDTYPE.ATTACK || command == COMMANDTYPE.NONE)
 			{
 				return Get_TargetMode_byWeapon();
 			}
-			else if(command == COMMAND_MODE.ITEM)
+			else if(command == COMMANDTYPE.ITEM)
 			{
 				var mstTool = Get_mst_tool();
 				if(mstTool!=null)
@@ -390,7 +390,7 @@ namespace Battle2
 				return ret;
 				
 			}
-			else if(command == COMMAND_MODE.SKILL)
+			else if(command == COMMANDTYPE.SKILL)
 			{
 				NR_parts_mst_skill_detail mst = Get_mst_skill_detail();
 				if(mst!=null)
@@ -404,7 +404,7 @@ namespace Battle2
 				
 				return ret;				
 			}
-			else if (command == COMMAND_MODE.DIG)
+			else if (command == COMMANDTYPE.DIG)
 			{
 				return ret;
 			}

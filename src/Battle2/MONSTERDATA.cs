@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Battle2;
 using Battle2AI;
-using MaiLib;
 
 namespace Battle2
 {
@@ -24,7 +23,7 @@ namespace Battle2
 		/// Resolved through the round data on every access, so it throws if roundData is null or
 		/// unitIndex is out of range.
 		/// </summary>
-		public UnitData unit{ get { return Battle2Info.roundData.units[ this.unitIndex ]; } }
+		public BattleUnit unit{ get { return Battle2Info.roundData.units[ this.unitIndex ]; } }
 		public UNITMOTIONTYPE	motionType { get { return unit.motionType; } set { this.unit.motionType = value; } }
 		public string			sizePlace;			//現在配置している場所
 		public string			nodeName;
@@ -150,7 +149,7 @@ namespace Battle2
 
 		// 実行するバトルアクション
 		public int battle_action_select;
-		public Battle2DB.BattleActionParam battle_action_param { get { return Battle2DB.Get_BattleDataByNum( this.battle_id, this.battle_action_select ); } }
+		public Battle2DB.BattleActionData battle_action_param { get { return Battle2DB.Get_BattleDataByNum( this.battle_id, this.battle_action_select ); } }
 		public string battle_action_id { get { return (battle_action_param == null) ? null : battle_action_param.battle_action_id; } }
 		public Battle2ST.ACT_TYPE battle_action_type { 	get { return Battle2DB.Get_BattleActionType( this.battle_action_id ); } }
 		public Battle2ST.ActionType.MOTIONMODE battle_motion_mode { get { return Battle2ST.ActionType.GetMotionMode( this.battle_action_type ); } }

@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Battle2AI;
-using MLConstantEnum;
-using MLDebugPrimary;
+using static MLConstantEnum;
+using static MLDebugPrimary;
+using UnityEngine;
 
 namespace Battle2
 {
@@ -119,9 +120,9 @@ namespace Battle2
             return ALIVEDEAD.DEAD;
         }
 
-		public List<ijijjiiijijijiji> GetAllAliveUnits()
+		public List<BattleUnit> GetAllAliveUnits()
 		{
-			var units = new List<ijijjiiijijijiji> (); 
+			var units = new List<BattleUnit> (); 
 			foreach(var c1 in this.charas){
 				if( c1.charaAlive == ALIVEDEAD.ALIVE ){
 					units.Add (c1.unit);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UniExtensions;
 using UniLinq;
 using UnityEngine;
 
@@ -23,7 +22,7 @@ using Battle2AI;
 		Battle2UIManager	m_uiMan { get { return Battle2Coordinator.V.m_uiMan; } }
 		Battle2UITextPlay	m_uiTextPly { get { return Battle2Coordinator.V.m_uiTextPly; } }
 		Battle2SequencePlay	m_seqPlay { get { return Battle2Coordinator.V.m_seqPlay; } }
-		ijijjiiijijijiji		m_curUnit { get { return m_rc.m_curUnit; } }
+		BattleUnit		m_curUnit { get { return m_rc.m_curUnit; } }
 		//.............
 		public void Target_ON_w_callback(){
 			// Only acts while the round is waiting for the player's command; in any other state no
@@ -161,7 +160,7 @@ using Battle2AI;
 				Time.timeScale=Battle2Util.Get_CameraScenarioSetting().autoSpeed>0f ? Battle2Util.Get_CameraScenarioSetting().autoSpeed : 2.0f;//===
 				// Auto is committed directly as the input command and skips the target selection
 				// that the normal commands go through.
-				Battle2Info.inputcmd.command		=jjijjjijjiijij.AUTO;  m_rc.dbg_unitPlayerCommand	=DBG_UNITCOMMAND.FIRE;  m_rc.dbg_unitEnemyCommand	=DBG_UNITCOMMAND.NONE;
+				Battle2Info.inputcmd.command		=COMMANDTYPE.AUTO;  m_rc.dbg_unitPlayerCommand	=DBG_UNITCOMMAND.FIRE;  m_rc.dbg_unitEnemyCommand	=DBG_UNITCOMMAND.NONE;
 				{
 					m_uiMan.TargetOff();
 					m_rc.JumpNext();
@@ -216,28 +215,28 @@ using Battle2AI;
 					},UIModalGeneralPurposeFlags.Caution);
 				}else{
 					AudioManager.PlaySE("se_056");
-					Battle2Info.inputcmd.command		=jjijjjijjiijij.ATTACK;  m_rc.dbg_unitPlayerCommand	=DBG_UNITCOMMAND.FIRE;  m_rc.dbg_unitEnemyCommand	=DBG_UNITCOMMAND.NONE;
+					Battle2Info.inputcmd.command		=COMMANDTYPE.ATTACK;  m_rc.dbg_unitPlayerCommand	=DBG_UNITCOMMAND.FIRE;  m_rc.dbg_unitEnemyCommand	=DBG_UNITCOMMAND.NONE;
 					next=true;
 				}
 				break;
 			case "run":
-				Battle2Info.inputcmd.command		=jjijjjijjiijij.RUN;
+				Battle2Info.inputcmd.command		=COMMANDTYPE.RUN;
 				next=true;
 				AudioManager.PlaySE("se_037");
 				break;
 			case "guard":
-				Battle2Info.inputcmd.command		=jjijjjijjiijij.GUARD;
+				Battle2Info.inputcmd.command		=COMMANDTYPE.GUARD;
 				next=true;
 				AudioManager.PlaySE("se_035");
 				break;
 			case "skill":
-				Battle2Info.inputcmd.command		=jjijjjijjiijij.SKILL;
+				Battle2Info.inputcmd.command		=COMMANDTYPE.SKILL;
 				// Skill and item leave next false; their dialog callbacks advance the round later
 				// or cancel.
 				_skill();
 				break;
 			case "item":
-				Battle2Info.inputcmd.command		=jjijjjijjiijij.ITEM;
+				Battle2Info.inputcmd.command		=COMMANDTYPE.ITEM;
 				_item();
 				break;
 			}
@@ -328,7 +327,7 @@ using Battle2AI;
 						// These effects store the chosen weapon as a tank weapon id, while the
 						// next group stores it as a character weapon id.
 						Battle2Info.inputcmd.user_tank_weapon_id = r1.m_weapon_param.m_user_weapon_id;
-						_setTargets(skill, target_1, target_2, jjijjjijjiijij.SKILL);
+						_setTargets(skill, target_1, target_2, COMMANDTYPE.SKILL);
 					});
 					return;
 				}
@@ -345,18 +344,18 @@ using Battle2AI;
 							}
 
 							Battle2Info.inputcmd.user_character_weapon_id = r1.m_weapon_param.m_user_weapon_id;
-							_setTargets(skill, target_1, target_2, jjijjjijjiijij.SKILL);
+							_setTargets(skill, target_1, target_2, COMMANDTYPE.SKILL);
 						}
 						);
 					return;
 				}
 
-				_setTargets(skill, target_1, target_2,jjijjjijjiijij.SKILL);
+				_setTargets(skill, target_1, target_2,COMMANDTYPE.SKILL);
 			});
 		}
 		//スキルでここまで進んだら対象選択が終わったといってよい
 		//動的に対象指定する場合はここで[target_special_units]をセットしてやる
-		void _setTargets(object skill, MLConstantEnum.TARGET_SIDE target_1, MLConstantEnum.TARGET_RANGE target_2, jjijjjijjiijij cm = jjijjjijjiijij.ATTACK){
+		void _setTargets(object skill, MLConstantEnum.TARGET_SIDE target_1, MLConstantEnum.TARGET_RANGE target_2, COMMANDTYPE cm = COMMANDTYPE.ATTACK){
 			bool next = false;
 			//target_1は自分以外にも発動可能です
 			if(target_1 == MLConstantEnum.TARGET_SIDE.OWN){
@@ -423,9 +422,7 @@ using Battle2AI;
 				// FirstOrDefault on a dictionary gives a default pair when no tool matches, so
 				// data can be null here.
 				var data = Global.param.user.user_tool_list.Where(m => m.Value.item_id == e.sid).FirstOrDefault().Value;
-				var toolparma = new MetalToolParam(data,e.count);
-
-				var param = new BattleToolParam(toolparma);// 新アイテムの 
+				var param = new BattleToolParam(data,e.count);// 新アイテムの 
 				tool_list.Add(param);
 			});
 
@@ -463,7 +460,7 @@ using Battle2AI;
 						var mode = Battle2Info.inputcmd.Get_TargetMode_byWeapon();
 						target_2 = mode.targetMode;
 					}
-					_setTargets(item, target_1, target_2,jjijjjijjiijij.ITEM);
+					_setTargets(item, target_1, target_2,COMMANDTYPE.ITEM);
 					return;
 				}else if (ret.m_battle_shell_param != null)
 				{

@@ -1,6 +1,5 @@
 using System;
 
-using Battle2MapDefine;
 
 namespace Battle2
 {

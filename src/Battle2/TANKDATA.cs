@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Battle2AI;
-using Developer;
 
 namespace Battle2
 {
@@ -29,7 +28,7 @@ namespace Battle2
         /// Every proxy here goes through charaData, so pdata must be set or they throw
         /// NullReferenceException.
         /// </summary>
-        public Battle2AI.ijijjiiijijijiji unit { get { return charaData.unit; } }
+        public Battle2AI.BattleUnit unit { get { return charaData.unit; } }
         
 		public string 	name {
 			get {

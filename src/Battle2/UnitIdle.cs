@@ -8,7 +8,7 @@ namespace Battle2
     /// </summary>
     public class UnitIdle : UnitActionBase
     {
-        public override void ACTION(Battle2AI.UNITDATA ud, MonoBehaviour mono)
+        public override void ACTION(Battle2AI.BattleUnit ud, MonoBehaviour mono)
         {
             __start( );
 

@@ -6,7 +6,7 @@ namespace Battle2
 {
     public  class UnitItem : UnitActionBase
     {
-        public override void ACTION(Battle2AI.UNITDATA unit, MonoBehaviour mono)
+        public override void ACTION(Battle2AI.BattleUnit unit, MonoBehaviour mono)
         {
            __start();
 
@@ -16,7 +16,7 @@ namespace Battle2
         /// <summary>
         /// Only players act here; for a monster the coroutine reaches __end at once with no motion.
         /// </summary>
-        IEnumerator _item(Battle2AI.UNITDATA unit, MonoBehaviour mono) {
+        IEnumerator _item(Battle2AI.BattleUnit unit, MonoBehaviour mono) {
             if ( unit.bPlayerOrEnemy == true )
             {
                 // The tank check reads unit.m_bGetInTank, not chara.bGetInTank as UnitIdle does.

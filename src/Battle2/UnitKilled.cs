@@ -6,7 +6,7 @@ namespace Battle2
 {
     public class UnitKilled : UnitActionBase
     {
-        public override void ACTION(Battle2AI.UNITDATA unit, MonoBehaviour mono)
+        public override void ACTION(Battle2AI.BattleUnit unit, MonoBehaviour mono)
         {
             __start();
 
@@ -17,7 +17,7 @@ namespace Battle2
         /// The unit is marked DEAD before the motion starts, so code reading m_alive during the
         /// wait already sees it as dead.
         /// </summary>
-        IEnumerator _killed(Battle2AI.UNITDATA unit, MonoBehaviour mono) {
+        IEnumerator _killed(Battle2AI.BattleUnit unit, MonoBehaviour mono) {
 
             unit.m_alive = ALIVEDEAD.DEAD;
             if ( unit.bPlayerOrEnemy == true )

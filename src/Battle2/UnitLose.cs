@@ -6,7 +6,7 @@ namespace Battle2
 {
     public class UnitLose : UnitActionBase
     {
-        public override void ACTION(Battle2AI.UNITDATA unit, MonoBehaviour mono)
+        public override void ACTION(Battle2AI.BattleUnit unit, MonoBehaviour mono)
         {
             // A monster returns before __start, so no start or end is signalled for it.
             if ( unit.bPlayerOrEnemy == false ) return; // プレイヤー専用
@@ -19,7 +19,7 @@ namespace Battle2
         /// <summary>
         /// Ends one frame after LOSE, without waiting for the motion to finish.
         /// </summary>
-        IEnumerator _lose(Battle2AI.UNITDATA unit, MonoBehaviour mono)
+        IEnumerator _lose(Battle2AI.BattleUnit unit, MonoBehaviour mono)
         {
             Battle2ControlChara cnt = unit.m_charaData.control;
             cnt.LOSE();

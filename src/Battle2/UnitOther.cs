@@ -6,7 +6,7 @@ namespace Battle2
 {
     public class UnitOther : UnitActionBase
     {
-        public override void ACTION(Battle2AI.UNITDATA ud, MonoBehaviour mono)
+        public override void ACTION(Battle2AI.BattleUnit ud, MonoBehaviour mono)
         {
             __start();
 
@@ -16,7 +16,7 @@ namespace Battle2
         /// <summary>
         /// Only monsters play a motion here; a player ends at once.
         /// </summary>
-        IEnumerator _other(Battle2AI.UNITDATA ud, MonoBehaviour mono)
+        IEnumerator _other(Battle2AI.BattleUnit ud, MonoBehaviour mono)
         {
             if ( ud.bPlayerOrEnemy == false ) // モンスター
             {

@@ -10,7 +10,7 @@ namespace Battle2
         /// Not used in this class.
         /// </summary>
         const float awayLength = 100f;
-        public override void ACTION(Battle2AI.UNITDATA unit, MonoBehaviour mono)
+        public override void ACTION(Battle2AI.BattleUnit unit, MonoBehaviour mono)
         {
             if ( unit.bPlayerOrEnemy == true ) return; // モンスター専用
 

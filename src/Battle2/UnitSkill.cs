@@ -6,7 +6,7 @@ namespace Battle2
 {
     public class UnitSkill : UnitActionBase
     {
-        public override void ACTION(Battle2AI.UNITDATA unit, MonoBehaviour mono)
+        public override void ACTION(Battle2AI.BattleUnit unit, MonoBehaviour mono)
         {
             __start();
 
@@ -16,7 +16,7 @@ namespace Battle2
         /// <summary>
         /// A monster skips both branches and ends at once with no motion.
         /// </summary>
-        IEnumerator _skill(Battle2AI.UNITDATA unit, MonoBehaviour mono) {
+        IEnumerator _skill(Battle2AI.BattleUnit unit, MonoBehaviour mono) {
 
             if ( unit.bPlayerOrEnemy == true ) // 02.プレイヤ
             {

@@ -4,7 +4,7 @@ namespace Battle2
 {
     public class UnitWaitPosition : UnitActionBase
     {
-        public override void ACTION(Battle2AI.UNITDATA unit, MonoBehaviour mono)
+        public override void ACTION(Battle2AI.BattleUnit unit, MonoBehaviour mono)
         {
             if ( unit.bPlayerOrEnemy == false ) return; // プレイヤー用なので、即放り投げる
 

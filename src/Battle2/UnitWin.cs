@@ -6,7 +6,7 @@ namespace Battle2
 {
     public class UnitWin: UnitActionBase
     {
-        public override void ACTION(Battle2AI.UNITDATA unit, MonoBehaviour mono)
+        public override void ACTION(Battle2AI.BattleUnit unit, MonoBehaviour mono)
         {
             if ( unit.bPlayerOrEnemy == false ) return; // プレイヤー専用
 
@@ -18,7 +18,7 @@ namespace Battle2
         /// <summary>
         /// Ends one frame after WIN, without waiting for the motion to finish.
         /// </summary>
-        IEnumerator _win(Battle2AI.UNITDATA unit, MonoBehaviour mono)
+        IEnumerator _win(Battle2AI.BattleUnit unit, MonoBehaviour mono)
         {
             Battle2ControlChara cnt = unit.m_charaData.control;
             cnt.WIN();

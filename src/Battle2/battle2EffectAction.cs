@@ -36,7 +36,7 @@ namespace Battle2 {
 		/// but is not counted in the return value, so a row with only motion_effect or motion_se
 		/// still returns false.
 		/// </summary>
-		static public bool GetEffectAndSE_Monster( Battle2DB.jijiiiiiiijijj actionParam, out string act_st_eff , out string act_st_se , out string act_eff , out string act_se , out string effect , out string eff_se )
+		static public bool GetEffectAndSE_Monster( Battle2DB.BattleActionData actionParam, out string act_st_eff , out string act_st_se , out string act_eff , out string act_se , out string effect , out string eff_se )
 		{
 			act_eff = act_se = effect = null;
 			eff_se = null;

@@ -644,7 +644,7 @@ namespace Battle2AI
 			}
 			MLDebug.Action(eja);
 
-			LOCAL_SEXP lsexp = LocalFileManager.LoadBF<LOCAL_SEXP>(AIFightEngine.NAME);
+			BATTLEDATA_AI lsexp = LocalFileManager.LoadBF<BATTLEDATA_AI>(AIFightEngine.NAME);
 			if(lsexp != null){
 				playerList					= lsexp.playerList;
 				tankList					= lsexp.tankList;
@@ -705,7 +705,7 @@ namespace Battle2AI
 		//--------------------------------------------------
 		public static void SerializeNinja(long date, Action<System.IO.MemoryStream> collback)
 		{
-			LOCAL_SEXP data = new LOCAL_SEXP ();
+			BATTLEDATA_AI data = new BATTLEDATA_AI ();
 			data.playerList					= playerList;
 			data.tankList					= tankList;
 			data.enemyList					= enemyList;
@@ -764,7 +764,7 @@ namespace Battle2AI
 			}
 			MLDebug.Action(ejc);
 
-			LOCAL_SEXP data = new LOCAL_SEXP ();
+			BATTLEDATA_AI data = new BATTLEDATA_AI ();
 			data.date						= System.DateTime.Now.ToBinary();
 			data.playerList					= playerList;
 			data.tankList					= tankList;

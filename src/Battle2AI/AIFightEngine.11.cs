@@ -1116,7 +1116,7 @@ namespace Battle2AI
                 SKILL s;
 
                 int l = Global.param.user.user_character_armor_list[id].skill_level;
-                MLDebug.Action(() => Global.Log("TaroArmor action : " + l));
+                MLDebug.Action(() => UnityEngine.Debug.Log("TaroArmor action : " + l));
 
                 if (Global.param.user.user_character_armor_list[id].skill_id_1 != null)
                 {
@@ -1154,7 +1154,7 @@ namespace Battle2AI
                 SKILL s;
 
                 int l = Global.param.user.user_character_weapon_list[id].skill_level;
-                MLDebug.Action(() => Global.Log("TaroWeapon action : " + l));
+                MLDebug.Action(() => UnityEngine.Debug.Log("TaroWeapon action : " + l));
 
                 if (Global.param.user.user_character_weapon_list[id].skill_id_1 != null)
                 {
@@ -1185,7 +1185,7 @@ namespace Battle2AI
             {
                 if (n == 0)
                 {
-                    MLDebug.Action(() => Global.Log("TaroNothing : ROW "));
+                    MLDebug.Action(() => UnityEngine.Debug.Log("TaroNothing : ROW "));
                     return;
                 }
 
@@ -1193,7 +1193,7 @@ namespace Battle2AI
 
                 string t = Global.param.user.user_tank_base_list[n].item_id;
                 int l = Global.param.user.user_tank_base_list[n].skill_level;
-                MLDebug.Action(() => Global.Log("TaroBase :" + t + "LV :" + l));
+                MLDebug.Action(() => UnityEngine.Debug.Log("TaroBase :" + t + "LV :" + l));
 
                 // The whole master list is scanned with no break, so every entry whose
                 // tank_base_id matches adds its skills.
@@ -1226,7 +1226,7 @@ namespace Battle2AI
             {
                 if (n == 0)
                 {
-                    MLDebug.Action(() => Global.Log("TaroNothing : ROW "));
+                    MLDebug.Action(() => UnityEngine.Debug.Log("TaroNothing : ROW "));
                     return;
                 }
 
@@ -1234,7 +1234,7 @@ namespace Battle2AI
 
                 string t = Global.param.user.user_tank_parts_list[n].item_id;
                 int l = Global.param.user.user_tank_parts_list[n].skill_level;
-                MLDebug.Action(() => Global.Log("TaroMain :" + t + "LV :" + l));
+                MLDebug.Action(() => UnityEngine.Debug.Log("TaroMain :" + t + "LV :" + l));
 
                 foreach (KeyValuePair<string, NR_parts_mst_tank_parts> data in Global.param.master.mst_tank_parts_list)
                 {
@@ -1258,7 +1258,7 @@ namespace Battle2AI
                     }
                 }
 
-                MLDebug.Action(() => Global.Log("TaroMainType :" + Global.param.user.user_tank_parts_list[n].type));
+                MLDebug.Action(() => UnityEngine.Debug.Log("TaroMainType :" + Global.param.user.user_tank_parts_list[n].type));
 
                 // Type 1 parts become a weapon entry, with the current bullet_num passed as the
                 // bullet count; all other types add their stats straight into param.
@@ -1278,12 +1278,12 @@ namespace Battle2AI
             {
                 if (ls == null || ls.Length == 0)
                 {
-                    MLDebug.Action(() => Global.Log("TaroNothing : ROW "));
+                    MLDebug.Action(() => UnityEngine.Debug.Log("TaroNothing : ROW "));
                     return;
                 }
 
                 string[] sArrayDt = ls.Split(',');
-                MLDebug.Action(() => Global.Log("0 element : " + sArrayDt));
+                MLDebug.Action(() => UnityEngine.Debug.Log("0 element : " + sArrayDt));
 
                 foreach (string data in sArrayDt)
                 {
@@ -1298,7 +1298,7 @@ namespace Battle2AI
                     {
                         string t = Global.param.user.user_tank_parts_list[n].item_id;
                         int l = Global.param.user.user_tank_parts_list[n].skill_level;
-                        MLDebug.Action(() => Global.Log("TaroSub :" + t + "LV :" + l));
+                        MLDebug.Action(() => UnityEngine.Debug.Log("TaroSub :" + t + "LV :" + l));
 
                         foreach (KeyValuePair<string, NR_parts_mst_tank_parts> m in Global.param.master.mst_tank_parts_list)
                         {
@@ -1339,7 +1339,7 @@ namespace Battle2AI
                     }
                     else
                     {
-                        MLDebug.Action(() => Global.Log("TaroNothing : ROW"));
+                        MLDebug.Action(() => UnityEngine.Debug.Log("TaroNothing : ROW"));
                     }
                 }
             }

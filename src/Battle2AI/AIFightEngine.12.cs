@@ -337,6 +337,13 @@ namespace Battle2AI
 			public int								roundCount_bk;
 			public int								turnCount_bk;
 
+			public bool								jjiijiiiijjijijji;
+			public int								jjjjiijiiiiji;
+			public bool								ijijijjjjiijijji;
+			public bool								jjijijjijjiiijji;
+			public bool								jjijijjiijiiij;
+			public List<string>						jjijiiiijjjiijjj;
+
 			//	------------------------
 			//	再起動対象ため追加 ----
 			public bool restartFlag;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using LitJson;
-using MLDebug;
 
 
 namespace Battle2AI
@@ -21,7 +20,7 @@ namespace Battle2AI
                 {
                     ebm = (() => { });
                 }
-                MLDebug.MLDebug.Action(ebm);
+                MLDebug.Action(ebm);
                 return;
             }
 
@@ -40,7 +39,7 @@ namespace Battle2AI
                 bl.Sort(ebn);
             }
 
-            MLDebug.MLDebug.Action(delegate { });
+            MLDebug.Action(delegate { });
 
             //----- 戦闘参加キャラ情報初期化
             logClear();
@@ -60,7 +59,7 @@ namespace Battle2AI
             {
                 ebo = (() => { });
             }
-            MLDebug.MLDebug.Action(ebo);
+            MLDebug.Action(ebo);
 
             Get_mainTeamStatus();
 
@@ -68,7 +67,7 @@ namespace Battle2AI
             {
                 ebp = (() => { });
             }
-            MLDebug.MLDebug.Action(ebp);
+            MLDebug.Action(ebp);
 
             // Party slots 0..3 are always leader, member1, member2, helper in that order. tank_Set
             // for slot n reads playerList[n], so each character must be added before its tank.
@@ -87,7 +86,7 @@ namespace Battle2AI
             {
                 ebq = (() => { });
             }
-            MLDebug.MLDebug.Action(ebq);
+            MLDebug.Action(ebq);
 
             mc=player_Set(member1_id, 1, UNIT_TYPE.MEMBER1);
             setAbnormal(mc, MLLocalCharaData.m_mem1);
@@ -103,7 +102,7 @@ namespace Battle2AI
             {
                 ebr = (() => { });
             }
-            MLDebug.MLDebug.Action(ebr);
+            MLDebug.Action(ebr);
 
             mc=player_Set(member2_id, 2, UNIT_TYPE.MEMBER2);
             setAbnormal(mc, MLLocalCharaData.m_mem2);
@@ -119,7 +118,7 @@ namespace Battle2AI
             {
                 ebs = (() => { });
             }
-            MLDebug.MLDebug.Action(ebs);
+            MLDebug.Action(ebs);
 
             mc=player_Set(helper_id, 3,UNIT_TYPE.HELPER);
             setAbnormal(mc, MLLocalCharaData.m_helper);
@@ -145,7 +144,7 @@ namespace Battle2AI
             {
                 ebt = (() => { });
             }
-            MLDebug.MLDebug.Action(ebt);
+            MLDebug.Action(ebt);
 
 
             enemyArea = new List<AREA>();
@@ -156,7 +155,7 @@ namespace Battle2AI
             {
                 ebu = (() => { });
             }
-            MLDebug.MLDebug.Action(ebu);
+            MLDebug.Action(ebu);
 
             //エリア抽出
             foreach (string eps in el[0].encount_pattern_id.Split('_'))
@@ -250,7 +249,7 @@ namespace Battle2AI
             {
                 ebv = (() => { });
             }
-            MLDebug.MLDebug.Action(ebv);
+            MLDebug.Action(ebv);
 
 
             int dbctr = 0;
@@ -259,20 +258,20 @@ namespace Battle2AI
             {
                 ebw = (() => { });
             }
-            MLDebug.MLDebug.Action(ebw);
+            MLDebug.Action(ebw);
 
 
             //抽出した敵読込
             foreach (ENEMY_LIST eo in el)
             {
-                MLDebug.MLDebug.Action(delegate { });
+                MLDebug.Action(delegate { });
 
                 // If no free slot fits this enemy the whole init stops here, leaving skill_calc,
                 // averaging and turn order unset for this battle.
                 int ep = enemyGetFreeArea(eo.enemy_id);
                 if (ep == -1)
                 {
-                    MLDebug.MLDebug.Action(delegate { });
+                    MLDebug.Action(delegate { });
                     return;
                 }
 
@@ -280,10 +279,10 @@ namespace Battle2AI
 
                 enemyList[ep].groupArea = grp;
 
-                MLDebug.MLDebug.Action(delegate { });
+                MLDebug.Action(delegate { });
                 NR_parts_mst_enemy eay = Global.param.master.GetMstEnemyData(eo.enemy_id, true);
 
-                MLDebug.MLDebug.Action(delegate { });
+                MLDebug.Action(delegate { });
 
                 enemyList[ep].id = eay.no;
 
@@ -302,7 +301,7 @@ namespace Battle2AI
                 enemyList[ep].dead = false;
                 enemyList[ep].exp = eo.enemy_no;
 
-                MLDebug.MLDebug.Action(delegate { });
+                MLDebug.Action(delegate { });
 
                 enemyList[ep].battle_id = eay.battle_id;
                 enemyList[ep].bid = GetEntry_battle_id(enemyList[ep].battle_id);
@@ -321,7 +320,7 @@ namespace Battle2AI
                     {
                         string etq;
 
-                        MLDebug.MLDebug.Action(delegate { });
+                        MLDebug.Action(delegate { });
 
                         // ToString on a string never returns null, so this check always passes;
                         // each id is matched against every enemy skill in the master table.
@@ -333,7 +332,7 @@ namespace Battle2AI
                                 {
                                     if (s.Value.enemy_skill_id == wcx)
                                     {
-                                        MLDebug.MLDebug.Action(delegate { });
+                                        MLDebug.Action(delegate { });
                                         enemyList[ep].skillEntry.Add(new SKILL(s.Value.enemy_skill_id, 0, 0, s.Value.timing_1, s.Value.use_condition, s.Value.val, s.Value.use_max , s.Value.skill_effect_id, get_skilleffect_turn(s.Value.skill_effect_id), get_skilleffect_speed(s.Value.skill_effect_id), 0, 0, 0));
                                     }
                                 }
@@ -357,7 +356,7 @@ namespace Battle2AI
                     enemyList[ep].cparam.copy(enemyList[ep].param);
                 }
 
-                MLDebug.MLDebug.Action(delegate
+                MLDebug.Action(delegate
                 {
                     DebugParamPrint(enemyList[ep].name, enemyList[ep].param, enemyList[ep].hp, enemyList[ep].index, (int)enemyList[ep].id);
                 });
@@ -372,14 +371,14 @@ namespace Battle2AI
                     DebugParamPrint(enemyList[0].name + "at param :", enemyList[0].param, enemyList[0].hp, enemyList[0].index, (int)enemyList[0].id);
                 });
             }
-            MLDebug.MLDebug.Action(ebx);
+            MLDebug.Action(ebx);
 
 
             if ((object)eby == null)
             {
                 eby = (() => { });
             }
-            MLDebug.MLDebug.Action(eby);
+            MLDebug.Action(eby);
 
 
 
@@ -392,7 +391,7 @@ namespace Battle2AI
             {
                 ebz = (() => { });
             }
-            MLDebug.MLDebug.Action(ebz);
+            MLDebug.Action(ebz);
 
             float ptr = 0f;
             float mtr = 0f;
@@ -402,7 +401,7 @@ namespace Battle2AI
             {
                 eca = (() => { });
             }
-            MLDebug.MLDebug.Action(eca);
+            MLDebug.Action(eca);
 
             //--- プレイヤー側の知覚力集計(平均計算)
             {
@@ -412,7 +411,7 @@ namespace Battle2AI
                     {
                         qty++;
                         ptr += t.param.perception;
-                        MLDebug.MLDebug.Action(delegate { });
+                        MLDebug.Action(delegate { });
                     }
                 }
             }
@@ -421,7 +420,7 @@ namespace Battle2AI
             // below.
             ptr /= qty;
 
-            MLDebug.MLDebug.Action(delegate { });
+            MLDebug.Action(delegate { });
 
             qty = 0;
 
@@ -438,7 +437,7 @@ namespace Battle2AI
                                 qty++;
                                 mtr += t.param.perception;
 
-                                MLDebug.MLDebug.Action(delegate { });
+                                MLDebug.Action(delegate { });
                             }
                         }
                     }
@@ -446,10 +445,10 @@ namespace Battle2AI
                     // active, since placeholder slots start dead with id 0.
                     mtr /= qty;
                 }
-                MLDebug.MLDebug.Action(delegate { });
+                MLDebug.Action(delegate { });
             }
 
-            MLDebug.MLDebug.Action(delegate { });
+            MLDebug.Action(delegate { });
 
             //--- 不意打ち判定
             {
@@ -467,13 +466,13 @@ namespace Battle2AI
                                 {
                                     ecb = (() => { });
                                 }
-                                MLDebug.MLDebug.Action(ecb);
+                                MLDebug.Action(ecb);
 
                                 if ((object)ecc == null)
                                 {
                                     ecc = (() => { });
                                 }
-                                MLDebug.MLDebug.Action(ecc);
+                                MLDebug.Action(ecc);
 
                                 unexpectedly = 1;
                                 speedList = speed_calc(UNIT_TYPE.PLAYER);
@@ -493,7 +492,7 @@ namespace Battle2AI
                                     {
                                         ecd = (() => { });
                                     }
-                                    MLDebug.MLDebug.Action(ecd);
+                                    MLDebug.Action(ecd);
 
                                     supriseAttackCheck = true;
                                     logList.Add(new LOG_LIST() { unit_id = skl[0].pid, param = LP.SKILL, s1 = skl[0].sid, p1 = 1 });
@@ -505,7 +504,7 @@ namespace Battle2AI
                                     {
                                         ece = (() => { });
                                     }
-                                    MLDebug.MLDebug.Action(ece);
+                                    MLDebug.Action(ece);
 
                                     unexpectedly = 2;
                                     speedList = speed_calc(UNIT_TYPE.ENEMY);
@@ -516,7 +515,7 @@ namespace Battle2AI
                                     {
                                         ecf = (() => { });
                                     }
-                                    MLDebug.MLDebug.Action(ecf);
+                                    MLDebug.Action(ecf);
 
                                     unexpectedly = 0;
                                     speedList = speed_calc(UNIT_TYPE.ALL);
@@ -528,7 +527,7 @@ namespace Battle2AI
                                 {
                                     ecg = (() => { });
                                 }
-                                MLDebug.MLDebug.Action(ecg);
+                                MLDebug.Action(ecg);
 
                                 unexpectedly = 0;
                                 speedList = speed_calc(UNIT_TYPE.ALL);
@@ -592,14 +591,14 @@ namespace Battle2AI
 		/// <param name="wid">武器番号</param>
 		public static bool setWeapon(int n,UNIT_TYPE t,int wid)
 		{
-            MLDebug.MLDebug.Action(delegate { });
+            MLDebug.Action(delegate { });
             if (!playerList[n].active())
 			{
                 if ((object)ech == null)
                 {
                     ech = (() => { });
                 }
-                MLDebug.MLDebug.Action(ech);
+                MLDebug.Action(ech);
 				return false;
 			}
 
@@ -613,7 +612,7 @@ namespace Battle2AI
                     {
                         eci = (() => { });
                     }
-                    MLDebug.MLDebug.Action(eci);
+                    MLDebug.Action(eci);
 					return false;
 				}
 
@@ -644,7 +643,7 @@ namespace Battle2AI
                     {
                         ecj = (() => { });
                     }
-                    MLDebug.MLDebug.Action(ecj);
+                    MLDebug.Action(ecj);
 
 					return false;
 				}
@@ -763,13 +762,13 @@ namespace Battle2AI
             {
                 eck = (() => { });
             }
-            MLDebug.MLDebug.Action(eck);
+            MLDebug.Action(eck);
 
 			// Example: hp 80, lucky 20, attacker offense 100 gives 100/200*100 = 50, plus
 			// resistances; a result of 1.0 or more means a full resist.
 			float x = ((float)df.hp + (float)df.cparam.lucky) / ((float)df.hp + (float)df.cparam.lucky + at.cparam.offense)*100f + df.regist_abnormal + (float)regist;
 
-            MLDebug.MLDebug.Action(delegate { });
+            MLDebug.Action(delegate { });
 			
 			return x/100f;
 		}

@@ -1,5 +1,4 @@
 namespace Battle2AI {
-    using Dbg;
     using System;
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;

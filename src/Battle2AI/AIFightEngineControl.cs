@@ -3,7 +3,7 @@ using System.Collections;
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using static AIFightEngine;
+using static Battle2AI.AIFightEngine;
 
 namespace Battle2AI
 {
@@ -134,7 +134,7 @@ namespace Battle2AI
 					// Units that act from turnCount onward and are still alive, in speed order.
 					for(int i=turnCount;i<speedIndexes.Count;i++)
 					{
-						UnitData ud		= AIFightInterpreter.GetUnitByEngineIndex(speedIndexes[i]);
+						BattleUnit ud		= AIFightInterpreter.GetUnitByEngineIndex(speedIndexes[i]);
 						CHARADATA_AI cd			= AIFightInterpreter.GetEngineCharaDataByUnit(ud, false);
 						if(cd != null && !cd.dead)
 						{
@@ -142,7 +142,7 @@ namespace Battle2AI
 						}
 					}
 				}
-				UnitData ud2 = AIFightInterpreter.GetUnitByEngineIndex(nowPlayer);
+				BattleUnit ud2 = AIFightInterpreter.GetUnitByEngineIndex(nowPlayer);
 				curUnitIndex     = ud2 == null ? -1 : ud2.index;
 			}
 		}
@@ -171,7 +171,7 @@ namespace Battle2AI
 				i.unit_guid			= Battle2Info.plyrData.charas[i.index].guid;
 			});
 			AIFightEngine.enemyList.ForEach((i) => {
-				UnitData ud = Battle2Info.roundData.units.Find((u) => { return u.guid == i.unit_guid; });
+				BattleUnit ud = Battle2Info.roundData.units.Find((u) => { return u.guid == i.unit_guid; });
 				if(ud != null)
 				{
 					ud.engine_index	= i.index;
@@ -179,7 +179,7 @@ namespace Battle2AI
 				}
 			});
 			AIFightEngine.playerList.ForEach((i) => {
-				UnitData ud 	= Battle2Info.roundData.units.Find((u) => { return u.guid == i.unit_guid; });
+				BattleUnit ud 	= Battle2Info.roundData.units.Find((u) => { return u.guid == i.unit_guid; });
 				// A player whose guid is missing from the round data gives null here and throws.
 				ud.engine_index			= i.index;
 			});
@@ -195,11 +195,11 @@ namespace Battle2AI
 			RecordItemsForSync(true);
 		}
 #endregion
-		bool _fight_check(out AIFightScenario scenario, int actioncount)
+		bool _fight_check(out EngineLogParser scenario, int actioncount)
 		{
 			// This only logs a mismatch, unlike Fight, which throws on the same condition.
 			if(Battle2Info.roundData.GetCurUnit() != AIFightInterpreter.GetUnitByEngineIndex(AIFightEngine.now_player()))
-				MLDebug.LogError("入力されてきた順序と戦闘エンジンが持っている順序が一致していません:fightCheck");
+				Debug.LogError("入力されてきた順序と戦闘エンジンが持っている順序が一致していません:fightCheck");
 
 			action_id				= 0;
 			scenario				= null;
@@ -216,7 +216,7 @@ namespace Battle2AI
 			AIFightInterpreter.DumpLog(loglist);
 			
 			// 実際にありえるシナリオかをチェック
-			scenario			= new AIFightScenario(AIFightInterpreter.GetUnitByEngineIndex(action_id));
+			scenario			= new EngineLogParser(AIFightInterpreter.GetUnitByEngineIndex(action_id));
 			if(!scenario.Interpret_for_fightcheck(loglist, actioncount))
 				scenario		= null;
 
@@ -231,7 +231,7 @@ namespace Battle2AI
 			bool bIsDead = id >= 10 ? AIFightEngine.enemyList[id - 10].dead : AIFightEngine.playerList[id].dead;
 			return !bIsDead;
 		}
-		public bool Fight_check(out AIFightScenario scenario, int actioncount)
+		public bool Fight_check(out EngineLogParser scenario, int actioncount)
 		{
 			foreach(var i in Battle2Info.roundData.units)
 			{
@@ -262,7 +262,7 @@ namespace Battle2AI
 			return result;
 		}
 		
-		public AIFightScenario Fight()
+		public EngineLogParser Fight()
 		{
 			foreach(var i in Battle2Info.roundData.units)
 			{
@@ -273,8 +273,8 @@ namespace Battle2AI
 			// unit.
 			if(Battle2Info.roundData.GetCurUnit() != AIFightInterpreter.GetUnitByEngineIndex(AIFightEngine.now_player()))
 			{
-				UnitData curUnit		= Battle2Info.roundData.GetCurUnit();
-				UnitData engineUnit		= AIFightInterpreter.GetUnitByEngineIndex(AIFightEngine.now_player());
+				BattleUnit curUnit		= Battle2Info.roundData.GetCurUnit();
+				BattleUnit engineUnit		= AIFightInterpreter.GetUnitByEngineIndex(AIFightEngine.now_player());
 				MLDebug.Action(() => {
 				});
 				Battle2Coordinator.V.m_roundcntl.DumpOrders();
@@ -282,7 +282,7 @@ namespace Battle2AI
 				throw new Exception();
 			}
 
-			UnitData ud			= Battle2Info.roundData.GetCurUnit();
+			BattleUnit ud			= Battle2Info.roundData.GetCurUnit();
 			int engine_index			= AIFightInterpreter.GetEngineIndexByUnit(ud);
 			if(engine_index != AIFightEngine.now_player())
 				throw new Exception();
@@ -290,7 +290,7 @@ namespace Battle2AI
 			action_id		= 0;
 			int roundcnt	= 1;
 
-			AIFightScenario	retAction		= null;
+			EngineLogParser	retAction		= null;
 			// The body runs exactly once; the breaks below leave this loop.
 			for(int xxI=0;xxI<1;xxI++)
 			{
@@ -382,11 +382,11 @@ namespace Battle2AI
 							{
 							}
 						});
-						if(Battle2Info.inputcmd.command == Battle2.COMMAND.AUTO)
+						if(Battle2Info.inputcmd.command == Battle2.COMMANDTYPE.AUTO)
 						{
 							AIFightEngine.Fight_Attack(0, 0, 0);
 						}
-						else if(Battle2Info.inputcmd.command == Battle2.COMMAND.ATTACK)
+						else if(Battle2Info.inputcmd.command == Battle2.COMMANDTYPE.ATTACK)
 						{
 							// The target comes from the selected weapon's range. If the index is
 							// out of range, for example -1 from a failed lookup, enemy 0 is used
@@ -403,7 +403,7 @@ namespace Battle2AI
 								AIFightEngine.Fight_Attack(1, 0, targetEnemyIndex);
 							}
 						}
-						else if(Battle2Info.inputcmd.command == Battle2.COMMAND.SKILL)
+						else if(Battle2Info.inputcmd.command == Battle2.COMMANDTYPE.SKILL)
 						{
 							MLDebug.Action(() => {
 							});
@@ -447,14 +447,14 @@ namespace Battle2AI
 							
 							AIFightEngine.Fight_Attack(2, skillIndex, target);
 						}
-						else if(Battle2Info.inputcmd.command == Battle2.COMMAND.GUARD)
+						else if(Battle2Info.inputcmd.command == Battle2.COMMANDTYPE.GUARD)
 						{
 							MLDebug.Action(() => {
 							});
 							// Guard and run target the acting unit itself.
 							AIFightEngine.Fight_Attack(3, 0, action_id);
 						}
-						else if(Battle2Info.inputcmd.command == Battle2.COMMAND.ITEM)
+						else if(Battle2Info.inputcmd.command == Battle2.COMMANDTYPE.ITEM)
 						{
 							// アイテムは攻撃対象もアイテムのデータから直接取る
 							if(Battle2Info.inputcmd.user_tool_id != 0)
@@ -484,7 +484,7 @@ namespace Battle2AI
 								AIFightEngine.Fight_Attack(5, idx, target);
 							}
 						}
-						else if(Battle2Info.inputcmd.command == Battle2.COMMAND.RUN)
+						else if(Battle2Info.inputcmd.command == Battle2.COMMANDTYPE.RUN)
 						{
 							// 逃走
 							MLDebug.Action(() => {
@@ -518,7 +518,7 @@ namespace Battle2AI
 					AIFightInterpreter.DumpLog(loglist);
 					if(retAction == null)
 					{
-						retAction				= new AIFightScenario(AIFightInterpreter.GetUnitByEngineIndex(action_id));
+						retAction				= new EngineLogParser(AIFightInterpreter.GetUnitByEngineIndex(action_id));
 					}
 					// The action log and the turn-end log go into the same scenario under
 					// consecutive round numbers, so the order of these steps matters.
@@ -661,7 +661,7 @@ namespace Battle2AI
 			foreach(ABNORMAL el in list)
 			{
 				var ci	= (int)el.type;
-				if(ci >= (int)MLConstantEnum.STATUS_ABNORMAL.CONTINUOUS_POISON)			param.Set((MLConstantEnum.STATUS_ABNORMAL)ci, true);
+				if(ci >= (int)MLConstantEnum.STATUS_ABNORMAL.POISON)			param.Set((MLConstantEnum.STATUS_ABNORMAL)ci, true);
 			}
 			return param;
 		}
@@ -670,13 +670,13 @@ namespace Battle2AI
 		{
 			switch(Battle2Info.inputcmd.command)
 			{
-				case Battle2.COMMAND.NONE:		return 0;
-				case Battle2.COMMAND.ATTACK:		return 1;
+				case Battle2.COMMANDTYPE.NONE:		return 0;
+				case Battle2.COMMANDTYPE.ATTACK:		return 1;
 				// RUN maps to 5 here, while Fight sends 6 for RUN and 5 for tank shells.
-				case Battle2.COMMAND.RUN:		return 5;
-				case Battle2.COMMAND.GUARD:		return 3;
-				case Battle2.COMMAND.SKILL:		return 2;
-				case Battle2.COMMAND.ITEM:		return 4;
+				case Battle2.COMMANDTYPE.RUN:		return 5;
+				case Battle2.COMMANDTYPE.GUARD:		return 3;
+				case Battle2.COMMANDTYPE.SKILL:		return 2;
+				case Battle2.COMMANDTYPE.ITEM:		return 4;
 				default:								throw new Exception();
 			}
 		}
@@ -860,12 +860,12 @@ namespace Battle2AI
 			}
 		}
 
-		public UnitData GetCurUnit()
+		public BattleUnit GetCurUnit()
 		{
 			return m_saveData != null && m_saveData.Count > 0 ? Battle2Util.GetUnitData(m_saveData[0].curUnitIndex) : AIFightInterpreter.GetUnitByEngineIndex(AIFightEngine.now_player());
 		}
 
-		public UnitData GetNowUnit()
+		public BattleUnit GetNowUnit()
 		{
 			return GetCurUnit();
 		}
@@ -876,7 +876,7 @@ namespace Battle2AI
 				new List<int>() : m_saveData[0].orderList;
 		}
 
-		public int GetGoalHp(UnitData ud)
+		public int GetGoalHp(BattleUnit ud)
 		{
 			if(!ud.bPlayerOrEnemy && AIFightEngine.killEnemy.Find((i) => { return i.unit_guid == ud.guid; }) != null)
 			{
@@ -885,7 +885,7 @@ namespace Battle2AI
 			var cd		= ud.engine_charadata;
 			return cd != null ? (int)cd.hp : 0;
 		}
-		public int GetCurHp(UnitData ud)
+		public int GetCurHp(BattleUnit ud)
 		{
 			// This requires at least one snapshot; otherwise it throws.
 			SYNCITEM si = m_saveData[0];
@@ -900,7 +900,7 @@ namespace Battle2AI
 			return ui == null ? 0 : ui.param.hp;
 		}
 
-		public int GetGoalSp(UnitData ud)
+		public int GetGoalSp(BattleUnit ud)
 		{
 			if(!ud.bPlayerOrEnemy)
 				return -1;
@@ -909,7 +909,7 @@ namespace Battle2AI
 			return ui == null ? 0 : ui.param.sp;
 		}
 
-		public int GetCurSp(UnitData ud)
+		public int GetCurSp(BattleUnit ud)
 		{
 			if(!ud.bPlayerOrEnemy)
 				return -1;
@@ -920,7 +920,7 @@ namespace Battle2AI
 
 		}
 
-		public void CopyParameterToEngine(UnitData ud)
+		public void CopyParameterToEngine(BattleUnit ud)
 		{
 			CHARADATA_AI ecd		= AIFightInterpreter.GetEngineCharaDataByUnit(ud, false);
 			ecd.dead				= ud.m_unitParam._hp == 0;
@@ -1315,14 +1315,14 @@ namespace Battle2AI
 		/// <summary>
 		/// 乗り物に乗る
 		/// </summary>
-		public void Ride(UnitData ud, bool bRide)
+		public void Ride(BattleUnit ud, bool bRide)
 		{
 		    if(!ud.bPlayerOrEnemy)			throw new Exception();
 			if(ud.m_alive != Battle2.ALIVEDEAD.ALIVE)		return;
 			int ei			= AIFightInterpreter.GetEngineIndexByUnit(ud);
 			AIFightEngine.ride(ei, bRide);
 		}
-		public bool IsRide(UnitData ud)
+		public bool IsRide(BattleUnit ud)
 		{
 			if(!ud.bPlayerOrEnemy)			throw new Exception();
 			if(ud.m_alive != Battle2.ALIVEDEAD.ALIVE)		return false;
@@ -1351,7 +1351,7 @@ namespace Battle2AI
 		/// <summary>
 		/// フィールド上で戦車弾の取得
 		/// </summary>
-		public Dictionary<string,int> Get_TankShellList(UnitData ud)
+		public Dictionary<string,int> Get_TankShellList(BattleUnit ud)
 		{
 			CHARADATA_AI cd	= AIFightInterpreter.GetEngineCharaDataByUnit(ud, false);
 			if(cd == null)		return null;
@@ -1402,7 +1402,7 @@ namespace Battle2AI
 		/// <summary>
 		/// スキル、アイテム、戦車弾の現在値を返す
 		/// </summary>
-		public int? GetSkillCount(UnitData ud, long user_character_skill_id)
+		public int? GetSkillCount(BattleUnit ud, long user_character_skill_id)
 		{
 			// Enemies, units without chara data and a zero id give 0. null means the skill was not
 			// found in the engine list.
@@ -1418,7 +1418,7 @@ namespace Battle2AI
 				return fs.count;
 			return null;
 		}
-		public int GetShellCount(UnitData ud, string shell_id)
+		public int GetShellCount(BattleUnit ud, string shell_id)
 		{
 			int ei	= AIFightInterpreter.GetEngineIndexByUnit(ud);
 			List<SKILL> sl = AIFightEngine.getShellList(ei);
@@ -1428,7 +1428,7 @@ namespace Battle2AI
 			return 0;
 		}
 
-		public int GetWeaponCount(UnitData ud, long user_weapon_id, bool bTank)
+		public int GetWeaponCount(BattleUnit ud, long user_weapon_id, bool bTank)
 		{
 			CHARADATA_AI cd	= null;
 			int ei			= AIFightInterpreter.GetEngineIndexByUnit(ud);
@@ -1465,7 +1465,7 @@ namespace Battle2AI
 			return fs.count;
 		}
 
-		public long GetSelectWeapon(UnitData ud)
+		public long GetSelectWeapon(BattleUnit ud)
 		{
 			CHARADATA_AI cd = null;
 
@@ -1480,7 +1480,7 @@ namespace Battle2AI
 			return aiws.lid;
 		}
 
-		public long GetSelectWeapon(UnitData ud, int index)
+		public long GetSelectWeapon(BattleUnit ud, int index)
 		{
 			CHARADATA_AI cd	= null;
 
@@ -1497,7 +1497,7 @@ namespace Battle2AI
 			return aiws.lid;
 		}
 
-		public long GetSelectTankWeapon(UnitData ud)
+		public long GetSelectTankWeapon(BattleUnit ud)
 		{
 			CHARADATA_AI cd	= null;
 
@@ -1519,7 +1519,7 @@ namespace Battle2AI
 			return aiws.lid;
 		}
 
-		public long GetSelectCharaWeapon(UnitData ud)
+		public long GetSelectCharaWeapon(BattleUnit ud)
 		{
 			CHARADATA_AI cd	= null;
 			
@@ -1580,9 +1580,9 @@ namespace Battle2AI
 		{
 		}
 
-		public UnitData GetUnitDataForAddingMonster(int engineIndex)
+		public BattleUnit GetUnitDataForAddingMonster(int engineIndex)
 		{
-			UnitData i = Battle2Info.roundData.units.Find(
+			BattleUnit i = Battle2Info.roundData.units.Find(
 				(_i) => { return !_i.bPlayerOrEnemy && _i.m_alive != Battle2.ALIVEDEAD.ALIVE; });
 			if(i != null)
 			{

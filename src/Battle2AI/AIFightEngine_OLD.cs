@@ -4,7 +4,7 @@ using Battle2;
 
 namespace Battle2AI {
 /// <summary>
-/// Debug-only fight resolver: it builds a FIGHT_SCENARIO for the current unit from random rolls and
+/// Debug-only fight resolver: it builds a EngineLogParser for the current unit from random rolls and
 /// debug overrides, not from the fight engine.
 /// </summary>
 public class AIFightEngine_OLD
@@ -27,11 +27,11 @@ public class AIFightEngine_OLD
 
 	/// <summary>
 	/// Player units act on Battle2Info.inputcmd, enemies pick a random row of their battle table.
-	/// Every branch calls SetScenario_Targets_Limit_sub before the per-target SetScenario_* calls.
+	/// Every branch calls AddPlayerAction before the per-target SetScenario_* calls.
 	/// </summary>
-	public static FIGHT_SCENARIO		Fight()
+	public static EngineLogParser		Fight()
 	{
-		UNITDATA	selfunit = Battle2Coordinator.V.m_roundcntl.m_curUnit;
+		BattleUnit	selfunit = Battle2Coordinator.V.m_roundcntl.m_curUnit;
 		INPUTCOMMAND		cmd;
 		List<int> 			tgt_unitindexes;
 		
@@ -42,7 +42,7 @@ public class AIFightEngine_OLD
 		// its own list.
 		tgt_unitindexes = cmd.Get_Targets();
 		
-		FIGHT_SCENARIO	rv = new FIGHT_SCENARIO( selfunit );
+		EngineLogParser	rv = new EngineLogParser( selfunit );
 		
 		
 		if( selfunit.bPlayerOrEnemy == true ) {
@@ -62,9 +62,9 @@ public class AIFightEngine_OLD
 				});
 				// Registers the whole target list and a count of one before the per-target entries
 				// are added.
-				rv.SetScenario_Targets_Limit_sub( null, tgt_unitindexes_ALL, 1 );
+				rv.AddPlayerAction( null, tgt_unitindexes_ALL, 1 );
 				foreach( int unit_index in tgt_unitindexes_ALL ) {
-					rv.SetScenario_1_sub( null, unit_index, 1, 1000, false, false, MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN );
+					rv.AddDamage( null, unit_index, 1, 1000, false, false, MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN );
 				}
 			} else if( cmd.command == COMMANDTYPE.ATTACK ) {
 				int		tgtnumoftime=1;
@@ -102,7 +102,7 @@ public class AIFightEngine_OLD
 					numoftime = Battle2Coordinator.V.m_roundcntl.dbg_attackCount;
 				}
 				
-				rv.SetScenario_Targets_Limit_sub( null, tgt_unitindexes, numoftime );
+				rv.AddPlayerAction( null, tgt_unitindexes, numoftime );
 				// Each pass hits every selected target, so the number of entries is numoftime
 				// times the target count; for example 3 passes on 2 targets gives 6.
 				for( int j=0; j<numoftime; j++ ) {
@@ -113,20 +113,20 @@ public class AIFightEngine_OLD
 							// misses about one time in three on a GetMod(3) roll.
 							switch( Battle2Coordinator.V.m_roundcntl.dbg_playerOdds ) {
 							case 0:
-								rv.SetScenario_1_sub( null, unit_index, dmg, 0,   true,  false, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN );
+								rv.AddDamage( null, unit_index, dmg, 0,   true,  false, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN );
 								break;
 							case 100:
-								rv.SetScenario_1_sub( null, unit_index, dmg, 10, false,  true, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
+								rv.AddDamage( null, unit_index, dmg, 10, false,  true, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
 								break;
 							default:
 								bool	isMiss = ( Random.GetMod(3) == 0 );
 								if( isMiss ) {
-									rv.SetScenario_1_sub( null, unit_index, dmg, 0,   true,  false, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
+									rv.AddDamage( null, unit_index, dmg, 0,   true,  false, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
 								} else {
 									// The critical roll still consumes a random draw, so removing
 									// it shifts every roll that follows.
 									bool	isCritical = ( Random.GetMod(3) == 0 );
-									rv.SetScenario_1_sub( null, unit_index, dmg, 10, false,  true, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
+									rv.AddDamage( null, unit_index, dmg, 10, false,  true, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
 								}
 								break;
 							}
@@ -139,19 +139,19 @@ public class AIFightEngine_OLD
 				if( mst_skill != null ) {
 					TARGETSELTYPE	tgtsel = cmd.Get_TargetMode();
 					// Against enemies, skills and items deal damage. Otherwise they go through
-					// SetScenario_Skill_sub, which marks the effect.
+					// AddDamageLog, which marks the effect.
 					if( tgtsel.playerEnemy == PLAYERENEMY.ENEMY ) {
 						List<int>	tgt_units = cmd.Get_Targets();
 						int tgtnumoftime = 1;
-						rv.SetScenario_Targets_Limit_sub( null, tgt_units, tgtnumoftime );
+						rv.AddPlayerAction( null, tgt_units, tgtnumoftime );
 						foreach( int unit_index in tgt_units ) {
-							rv.SetScenario_1_sub( null, unit_index, 1, 10, false, false, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
+							rv.AddDamage( null, unit_index, 1, 10, false, false, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
 						}
 					} else {
 						List<int>	tgt_units = cmd.Get_Targets();
-						rv.SetScenario_Targets_Limit_sub( null, tgt_units, 1 );
+						rv.AddPlayerAction( null, tgt_units, 1 );
 						foreach( int unit_index in tgt_units ) {
-							rv.SetScenario_Skill_sub( null, unit_index, 1, false );
+							rv.AddDamageLog( null, unit_index, 1, false );
 						}
 					}
 				}
@@ -162,15 +162,15 @@ public class AIFightEngine_OLD
 					if( tgtsel.playerEnemy == PLAYERENEMY.ENEMY ) {
 						List<int>	tgt_units = cmd.Get_Targets();
 						int tgtnumoftime = 1;
-						rv.SetScenario_Targets_Limit_sub( null, tgt_units, tgtnumoftime );
+						rv.AddPlayerAction( null, tgt_units, tgtnumoftime );
 						foreach( int unit_index in tgt_units ) {
-							rv.SetScenario_1_sub( null, unit_index, 1, 10, false, false, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
+							rv.AddDamage( null, unit_index, 1, 10, false, false, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
 						}
 					} else {
 						List<int>	tgt_units = cmd.Get_Targets();
-						rv.SetScenario_Targets_Limit_sub( null, tgt_units, 1 );
+						rv.AddPlayerAction( null, tgt_units, 1 );
 						foreach( int unit_index in tgt_units ) {
-							rv.SetScenario_Skill_sub( null, unit_index, 1, false );
+							rv.AddDamageLog( null, unit_index, 1, false );
 						}
 					}
 				}
@@ -178,13 +178,13 @@ public class AIFightEngine_OLD
 				// Escape succeeds on about half of the rolls. The runner is its own single target.
 				bool	isSuccessful = ( Random.GetMod(2) == 0 );
 				int tgt_unit_index = Battle2Info.roundData.GetCurUnit().index;
-				rv.SetScenario_Targets_Limit_sub( null, new List<int>(){ tgt_unit_index }, 1 );
-				rv.SetScenario_Skill_sub( null, Battle2Info.roundData.GetCurUnit().index, 1, isSuccessful );
+				rv.AddPlayerAction( null, new List<int>(){ tgt_unit_index }, 1 );
+				rv.AddDamageLog( null, Battle2Info.roundData.GetCurUnit().index, 1, isSuccessful );
 			} else if( cmd.command == COMMANDTYPE.GUARD ) {
 				int tgt_unit_index = Battle2Info.roundData.GetCurUnit().index;
-				rv.SetScenario_Targets_Limit_sub( null, new List<int>(){ tgt_unit_index }, 1 );
+				rv.AddPlayerAction( null, new List<int>(){ tgt_unit_index }, 1 );
 				// Guard targets the acting unit with an effect value of 0, where run uses 1.
-				rv.SetScenario_Skill_sub( null, Battle2Info.roundData.GetCurUnit().index, 0, false );
+				rv.AddDamageLog( null, Battle2Info.roundData.GetCurUnit().index, 0, false );
 			}
 			
 		} else {
@@ -213,9 +213,9 @@ public class AIFightEngine_OLD
 						tgt_unitindexes_ALL.Add( i.index );
 					}
 				});
-				rv.SetScenario_Skill_sub_stop_dice( null, action_number, tgt_unitindexes_ALL, 1 );
+				rv.AddMonsterAction( null, action_number, tgt_unitindexes_ALL, 1 );
 				foreach( int unit_index in tgt_unitindexes_ALL ) {
-					rv.SetScenario_1_sub( null, unit_index, 1, 1000, false, false, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
+					rv.AddDamage( null, unit_index, 1, 1000, false, false, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
 				}
 			} else {
 				
@@ -229,7 +229,7 @@ public class AIFightEngine_OLD
 				var l_plydata = Battle2Info.plyrData.GetAllAliveUnits();
 				// One living player is picked at random. If none can be picked the enemy produces
 				// no hit entries.
-				List<UNITDATA>	tgt_players = Random.Select( l_plydata, 1 );
+				List<BattleUnit>	tgt_players = Random.Select( l_plydata, 1 );
 				if( tgt_players != null ) {
 					int tgtactionid=action_number;
 					// A debug action id replaces only the id passed to the scenario; the targets
@@ -239,7 +239,7 @@ public class AIFightEngine_OLD
 					}
 					
 					List<int>	tgt_units_foraction = new List<int>(){ tgt_players[0].index };
-					rv.SetScenario_Skill_sub_stop_dice( null, tgtactionid, tgt_units_foraction, tgtnumoftime );
+					rv.AddMonsterAction( null, tgtactionid, tgt_units_foraction, tgtnumoftime );
 					foreach( int unit_index in tgt_units_foraction )
 					{
 						// Hits are grouped per target here, while the player attack above loops
@@ -249,18 +249,18 @@ public class AIFightEngine_OLD
 							int		dmg = 1;
 							switch( Battle2Coordinator.V.m_roundcntl.dbg_enemyOdds ) {
 							case 0:
-								rv.SetScenario_1_sub( null, unit_index, dmg, 0,   true,  false, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
+								rv.AddDamage( null, unit_index, dmg, 0,   true,  false, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
 								break;
 							case 100:
-								rv.SetScenario_1_sub( null, unit_index, dmg, 10, false,  true, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
+								rv.AddDamage( null, unit_index, dmg, 10, false,  true, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
 								break;
 							default:
 								bool	isMiss = ( Random.GetMod(3) == 0 );
 								if( isMiss ) {
-									rv.SetScenario_1_sub( null, unit_index, dmg, 0,   true,  false, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
+									rv.AddDamage( null, unit_index, dmg, 0,   true,  false, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
 								} else {
 									bool	isCritical = ( Random.GetMod(3) == 0 );
-									rv.SetScenario_1_sub( null, unit_index, dmg, 10, false,  true, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
+									rv.AddDamage( null, unit_index, dmg, 10, false,  true, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
 								}
 								break;
 							}

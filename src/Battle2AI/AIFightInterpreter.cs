@@ -55,17 +55,17 @@ public static class AIFightInterpreter
 	}
 
 
-	public static UNITDATA	GetUnitByEngineIndex( int eid )
+	public static BattleUnit	GetUnitByEngineIndex( int eid )
 	{
 		return Battle2Info.roundData.units.Find( i=>{
 			return i.engine_index == eid;
 		});
 	}
-	public static int	GetEngineIndexByUnit( UNITDATA ud )
+	public static int	GetEngineIndexByUnit( BattleUnit ud )
 	{
 		return ud == null ? -1 : ud.engine_index;
 	}
-	public static AIFightEngine.CHARADATA_AI	GetEngineCharaDataByUnit( UNITDATA ud, bool bTank=false )
+	public static AIFightEngine.CHARADATA_AI	GetEngineCharaDataByUnit( BattleUnit ud, bool bTank=false )
 	{
 		if( ud == null ) return null;
 		
@@ -116,7 +116,7 @@ public static class AIFightInterpreter
 		List<int>	l = new List<int>();
 		if( turnCount >= 0 ) {
 			for( int i=turnCount; i<speedIndexes.Count; i++ ) {
-				UNITDATA	ud    = GetUnitByEngineIndex( speedIndexes[i] );
+				BattleUnit	ud    = GetUnitByEngineIndex( speedIndexes[i] );
 				AIFightEngine.CHARADATA_AI	cda = GetEngineCharaDataByUnit( ud );
 				if( cda == null ) continue;
 				if( cda.dead ) continue;

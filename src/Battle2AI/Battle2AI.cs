@@ -3,9 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using SimpleJSON;
-using MiniJSON;
-using AIFightEngine;
+using static Battle2AI.AIFightEngine;
 using JsonData = System.Collections.IDictionary;
 using Battle2;
 using Battle2ST;
@@ -30,7 +28,7 @@ namespace Battle2AI
         
         public List<AIFightEngine.LOG_LIST> m_engineLog { get; private set; }
         public int m_actionUnitIndex;
-        public ijijjiiijijijiji m_actionUnit
+        public BattleUnit m_actionUnit
         {
             get
             {
@@ -40,7 +38,7 @@ namespace Battle2AI
 
         public List<EngineLogParser.LogItem> m_list;
 
-        public EngineLogParser(ijijjiiijijijiji  ud)
+        public EngineLogParser(BattleUnit  ud)
         {
             this.m_list = new List<LogItem>();
             this.m_actionUnitIndex = ud.index;
@@ -560,7 +558,7 @@ namespace Battle2AI
             （仮対応）連続攻撃スキルは追加する → SKILL_00081[邪神の牙（通常）],SKILL_00023[アバター複数回攻撃＋単体]、SKILL_00024[アバター複数回攻撃＋敵全体]、SKILL_00025[アバター全体攻撃1状態異常コンボ5段階]
             そのほかは同一アクションならアクションセット追加しない
             */
-            if (Battle2Info.inputcmd.command == Battle2.jjijjjijjiijij.SKILL)
+            if (Battle2Info.inputcmd.command == Battle2.COMMANDTYPE.SKILL)
             {
                 var mst_skill = Battle2Info.inputcmd.Get_mst_skill();
                 if (mst_skill != null)
@@ -659,7 +657,7 @@ namespace Battle2AI
             public ApiType api;
             public LogParam param;
 
-            public ijijjiiijijijiji actionUnit
+            public BattleUnit actionUnit
             {
                 get
                 {
@@ -759,7 +757,7 @@ namespace Battle2AI
             /// エンジンのユニットIDから、モバビヘイビアのユニットデータを取り出す。
             /// </summary>
             /// <returns></returns>
-            public ijijjiiijijijiji GetUnitFromLog()
+            public BattleUnit GetUnitFromLog()
             {
                 if (log == null)
                 {
@@ -850,7 +848,7 @@ namespace Battle2AI
             }
 
             // リダイレクト用
-            public ijijjiiijijijiji  actionUnit
+            public BattleUnit  actionUnit
             {
                 get
                 {
@@ -883,7 +881,7 @@ namespace Battle2AI
             /// 実行コマンド種別取得
             /// </summary>
             [Obsolete("旧AI用")]
-            public jjijjjijjiijij command
+            public Battle2.COMMANDTYPE command
             {
                 get
                 {
@@ -905,7 +903,7 @@ namespace Battle2AI
             /// アクション決定結果参照用
             /// </summary>
             [Obsolete("旧AI用")]
-            public Battle2DB.jijiiiiiiijijj db_action_paran
+            public Battle2DB.BattleActionData db_action_paran
             {
                 get
                 {

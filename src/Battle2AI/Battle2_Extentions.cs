@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Battle2AI;
 using Battle2;
-using UniExtensions;
 
 namespace Battle2AI
 {
@@ -78,7 +77,7 @@ namespace Battle2AI
 		public int index;
 		public bool bPlayerOrEnemy = false;
 		public int charaMonsterDataIndex;
-		public UNITMOTIONTYPE motionType = UNITMOTIONTYPE.NONE; // 攻撃か動作(最終的には回避中とかも)
+		public UNITMOTIONTYPE motionType = UNITMOTIONTYPE.IDLE; // 攻撃か動作(最終的には回避中とかも)
 		public float attack_timestamp = 0f;				// 攻撃実行開始からの経過時間
 		public PLAYERPOSITIONMODE positioMode = PLAYERPOSITIONMODE.LEFT_ATTACKPOSITION;
 		public long user_character_weapon_id;
@@ -86,7 +85,7 @@ namespace Battle2AI
 		public int engine_index;
 		public bool bRegain_skill_count_max = false;
 		[NonSerialized]
-		public FightTurn.ActionSet actionset = null;
+		public EngineLogParser.LogParam actionset = null;
 		[NonSerialized]
 		public Battle2.UnitActionBase uact = null;
 		[NonSerialized]
@@ -353,21 +352,21 @@ public class Battle2WaitSetting : MonoBehaviour
 
 public class BattleToolParam
 {
-	private MetalToolParam m_base;
+	private int m_num;
 	private NR_parts_user_tool m_data;
 	private NR_parts_mst_tool m_master;
 
 	public BattleToolParam() { }
 
-	public BattleToolParam(MetalToolParam i)
+	public BattleToolParam(NR_parts_user_tool i_data, int i_num)
 	{
-		m_base = i;
-		m_data = i.data;
+		m_num = i_num;
+		m_data = i_data;
 	}
 	public int num
 	{
-		get { return m_base.num; }
-		set { m_base.num = value; }
+		get { return m_num; }
+		set { m_num = value; }
 	}
 	public NR_parts_user_tool data { get{ return m_data; } }
 	public NR_parts_mst_tool master { get{ return m_data.master_data; } }
@@ -504,8 +503,8 @@ namespace Battle2
 			{
 				if(unit.m_charaData.bGetInTank)
 				{
-					if(Battle2Info.inputcmd.command != COMMAND.ITEM
-					&& Battle2Info.inputcmd.command != COMMAND.SKILL)
+					if(Battle2Info.inputcmd.command != Battle2.COMMANDTYPE.ITEM
+					&& Battle2Info.inputcmd.command != Battle2.COMMANDTYPE.SKILL)
 					{
 						_show(unit.name + "の攻撃！");
 					}
@@ -519,8 +518,8 @@ namespace Battle2
 				}
 				else
 				{
-					if(Battle2Info.inputcmd.command != COMMAND.ITEM
-					&& Battle2Info.inputcmd.command != COMMAND.SKILL)
+					if(Battle2Info.inputcmd.command != Battle2.COMMANDTYPE.ITEM
+					&& Battle2Info.inputcmd.command != Battle2.COMMANDTYPE.SKILL)
 					{
 						if(AnimalInput.m_isAnimalAttack)
 						{
@@ -692,7 +691,7 @@ namespace Battle2
 					yield return null;
 				// The unit goes back to idle only if no other motion has taken over in the
 				// meantime.
-				if(unit.motionType == UNITMOTIONTYPE.NONE)
+				if(unit.motionType == UNITMOTIONTYPE.IDLE)
 					cnt.IDLE();
 			}
 			else
@@ -705,7 +704,7 @@ namespace Battle2
 					yield return null;
 					while(unit.m_monsterData.motionType == UNITMOTIONTYPE.DAMAGE)		// 「だめーじ」と呼べるものはAnimationEventによって終了判定されるハズだから、完了を待つ.
 						yield return null;
-					if(unit.motionType == UNITMOTIONTYPE.NONE)
+					if(unit.motionType == UNITMOTIONTYPE.IDLE)
 						cnt.IDLE();
 				}
 			}
@@ -757,13 +756,13 @@ namespace Battle2
 			}
 		}
 		
-		public void ACTION(Battle2AI.BattleUnit ud, Battle2AI.FightTurn.DamageResult dp, MonoBehaviour mono)
+		public void ACTION(Battle2AI.BattleUnit ud, Battle2AI.EngineLogParser.DamageParam dp, MonoBehaviour mono)
 		{
 			Semaphore++;
 			mono.StartCoroutine(_damage_numIcons(ud, dp, mono));
 		}
 
-		private System.Collections.IEnumerator _damage_numIcons(Battle2AI.BattleUnit unit, Battle2AI.FightTurn.DamageResult dp, MonoBehaviour mono)
+		private System.Collections.IEnumerator _damage_numIcons(Battle2AI.BattleUnit unit, Battle2AI.EngineLogParser.DamageParam dp, MonoBehaviour mono)
 		{
 			if(dp != null)
 			{	//hpを反映させる

@@ -1,4 +1,3 @@
-using root;
 
 namespace Battle2AI
 {

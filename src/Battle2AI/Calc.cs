@@ -1,4 +1,4 @@
-using MLConstantEnum;
+using static MLConstantEnum;
 using UnityEngine;
 namespace Battle2AI
 {
@@ -31,7 +31,7 @@ namespace Battle2AI
         /// 死亡判定を行う
         /// </summary>
         /// <param name="ud">Ud.</param>
-        public static void Killed(BattleUnitData ud)
+        public static void Killed(BattleUnit ud)
         {
             // Sets hp only. sp, lives and the alive state are left as they are.
             ud.m_unitParam. hp=0;
@@ -41,7 +41,7 @@ namespace Battle2AI
         /// </summary>
         /// <param name="ud">Ud.</param>
         /// <param name="consumption">消費したい分</param>
-        public static void Consume(BattleUnitData ud, double consumption)
+        public static void Consume(BattleUnit ud, double consumption)
         {
             // Damage goes to one meter only: sp while in the vehicle, otherwise hp. It never
             // carries over from one to the other.
@@ -54,7 +54,7 @@ namespace Battle2AI
                 ConsumeHP(ud, consumption);
             }
         }
-        static void ConsumeHP(BattleUnitData ud, double consumption)
+        static void ConsumeHP(BattleUnit ud, double consumption)
         {
             // The guard repeats the ride check, so this never touches hp while riding even if
             // called directly.
@@ -64,7 +64,7 @@ namespace Battle2AI
             ud.m_unitParam._hp = Mathf.Clamp((float)ud.m_unitParam._hp - (float)consumption, 0, float.MaxValue);
         }
 
-        static void ConsumeSP(BattleUnitData ud, double consumption)
+        static void ConsumeSP(BattleUnit ud, double consumption)
         {
             if (null == ud || null == ud.m_unitParam || !ud.m_bGetInTank) return;
             ud.m_unitParam._sp = Mathf.Clamp((float)ud.m_unitParam._sp - (float)consumption, 0, float.MaxValue);

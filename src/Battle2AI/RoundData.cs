@@ -17,7 +17,7 @@ namespace Battle2AI
 		public bool suprise_PlayerOrEnemy;
 		public bool playerRunAway;
 		public WINLOSE winlosing;
-		public List<IUnitData> units;
+		public List<BattleUnit> units;
 		public int latestActionPlayerUnitIndex;
 		public int latestDeadPlayerUnitIndex;
 		/// <summary>
@@ -29,7 +29,7 @@ namespace Battle2AI
 		public RoundData()
 		{
 			bReady = false;
-			units = new List<IUnitData>();
+			units = new List<BattleUnit>();
 		}
 		public bool bReady { get; private set; }
 
@@ -62,18 +62,18 @@ namespace Battle2AI
 
 			Battle2Info.plyrData.charas.ForEach(i =>
 			{
-				units.Add(new IUnitData(this, units.Count, true, i.charaIndex));
+				units.Add(new BattleUnit(this, units.Count, true, i.charaIndex));
 			});
 			Battle2Info.enemyData.monsters.ForEach(i =>
 			{
-				units.Add(new IUnitData(this, units.Count, false, i.monstersIndex));
+				units.Add(new BattleUnit(this, units.Count, false, i.monstersIndex));
 			});
 
 			// Each character or monster record stores its own position in units so that it can be
 			// mapped back to its unit.
 			for (int iii = 0; iii < units.Count; ++iii)
 			{
-				IUnitData unitD = units[iii];
+				BattleUnit unitD = units[iii];
 				if (unitD.bPlayerOrEnemy)
 				{
 					unitD.m_charaData.unitIndex = iii;
@@ -101,7 +101,7 @@ namespace Battle2AI
 			bReady = true;
 		}
 
-		public IUnitData GetCurUnit()
+		public BattleUnit GetCurUnit()
 		{
 			return AIFightQuery.GetCurUnit();
 		}
@@ -113,7 +113,7 @@ namespace Battle2AI
 				return -1;
 			}
 
-			IUnitData ret = units.Find(i => i.m_charaData == cd);
+			BattleUnit ret = units.Find(i => i.m_charaData == cd);
 			if(ret != null) return ret.index;
 			return -1;
 		}
@@ -143,7 +143,7 @@ namespace Battle2AI
 			return ord;
 		}
 
-		public IUnitData GetLeader()
+		public BattleUnit GetLeader()
 		{
 			return
 				units.Find(i => i.m_charaData != null && i.m_charaData.memberType == MEMBERTYPE.LEADER);
@@ -152,7 +152,7 @@ namespace Battle2AI
 		/// <summary>
 		/// 現在順番の人がプレイヤーで、１番目だったら現在の人を返し、以外Nullを返す
 		/// </summary>
-		public IUnitData GetPlayerUnitIfFirstInOrder()
+		public BattleUnit GetPlayerUnitIfFirstInOrder()
 		{
 			if(order == null)
 			{
@@ -164,7 +164,7 @@ namespace Battle2AI
 				return null;
 			}
 
-			IUnitData unitData = Battle2Util.GetUnitData(order[0]);
+			BattleUnit unitData = Battle2Util.GetUnitData(order[0]);
 			if (unitData != null && unitData.bPlayerOrEnemy)
 			{
 				return unitData;
@@ -176,7 +176,7 @@ namespace Battle2AI
 		/// Uses the first living character's memberType to find its unit, so two characters sharing
 		/// one memberType resolve to the first such unit.
 		/// </summary>
-		public IUnitData GetAliveWinner()
+		public BattleUnit GetAliveWinner()
 		{
 			CHARADATA ch = Battle2Info.plyrData.charas.Find(i => i.charaAlive == Battle2.ALIVEDEAD.ALIVE);
 			if (ch == null)

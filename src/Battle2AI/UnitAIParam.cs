@@ -1,4 +1,4 @@
-using MLConstantEnum;
+using static MLConstantEnum;
 namespace Battle2AI
 {
     /// <summary>

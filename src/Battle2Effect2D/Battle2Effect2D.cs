@@ -22,7 +22,7 @@ namespace Battle2Effect2D
 		/// <summary>
 		/// This is looked up again on every access, so it reflects the unit's current data.
 		/// </summary>
-		public Battle2AI.ijijjiiijijijiji unit {
+		public Battle2AI.BattleUnit unit {
 			get {
 				return Battle2Util.GetUnitData( unit_index );
 			}

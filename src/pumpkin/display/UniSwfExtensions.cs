@@ -36,7 +36,7 @@ namespace pumpkin.display
                 }
                 if (mc == null)
                 {
-                    return null;
+                    return default(T);
                 }
             }
             return mc as T;

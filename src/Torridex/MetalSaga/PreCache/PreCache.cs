@@ -10,6 +10,7 @@ using AssetBundlePreCacheFile;
 /// </summary>
 namespace Torridex.MetalSaga.PreCache
 {
+    using SaveData = AssetBundleVersionFileData.SaveData;
     /// <summary>
     /// Pre-loads the asset bundles of the folders named in the priority list. Call Create once,
     /// then run LoadStart as a coroutine; isPreCacheFinished turns true when it ends.

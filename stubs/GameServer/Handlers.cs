@@ -1,0 +1,949 @@
+// Stand-in for the game's server: what each request checks and changes in the state, and the values it computes.
+using System.Text.Json;
+
+static partial class Api
+{
+    static Rec Detail => Me("user_detail");
+    static Rec Param => Me("user_param");
+    static Rec State => Me("user_state");
+    static Rec MainTeam => Need("user_team", Detail["user_team_id"]);
+    static long LpMax => L(Cfg["lp_max"]);
+    static List<Rec> Mst(string t, string k, object? v) => Where("mst_" + t, k, v).ToList();
+    static string Json(object o) => JsonSerializer.Serialize(o);
+
+    static readonly Dictionary<string, Action<Ctx>> H = new()
+    {
+        // ---- base / user / tutorial / title ----
+        ["base/start"] = c => c.Out["resource_url"] = c.Host + "resources/",
+        ["base/get_master_data"] = c =>
+        {
+            var names = c.S("name_list") == "" ? Masters.Split(' ').ToList() : Ids(c.S("name_list"));
+            foreach (var n in names) c.Out[n] = Tab("mst_" + n);
+        },
+        ["base/login"] = c =>
+        {
+            var u = Me("user");
+            var dev = c.S("device_id");
+            if (dev == "") throw new Ng(1, "no device_id");
+            if (Str(u["device_id"]) != "" && Str(u["device_id"]) != dev && c.L("is_create") == 0) throw new Ng(20, "unknown device");
+            u["device_id"] = dev; u["os_type"] = c.L("os_type"); u["os_info"] = c.S("os"); u["device_model"] = c.S("device_model");
+            if (c.S("device_token") != "") Me("user_push")["device_token"] = c.S("device_token");
+            c.Out["token"] = Cfg["token"] = Guid.NewGuid().ToString("N");
+        },
+        ["base/finalize_transition"] = c =>
+        {
+            var t = Tab("user_transition").FirstOrDefault(r => Str(r["transition_code"]) == c.S("transition_code") && Str(r["password"]) == c.S("password") && L(r["is_complete"]) == 0 && !Past(r["limit_date"]))
+                ?? throw new Ng(20, "unknown transition code");
+            t["is_complete"] = 1L;
+            Me("user")["device_id"] = c.S("device_id");
+        },
+        ["user/begin_transition"] = c => c.Out["user_transition"] = New("user_transition", Pack(("device_id", Me("user")["device_id"]), ("transition_code", Guid.NewGuid().ToString("N")[..10]),
+            ("password", Guid.NewGuid().ToString("N")[..8]), ("limit_date", Now(7 * 24 * 60)), ("is_complete", 0L), ("pre_user_id", MyId))),
+        ["user/set_push"] = c =>
+        {
+            var p = Me("user_push");
+            p["device_token"] = c.S("device_token"); p["os_type"] = c.L("os_type"); p["permission_status"] = "1";
+            p["flag_status"] = $"{c.L("is_push_friend")}{c.L("is_push_event")}";
+            p["flag_friend_requested"] = p["flag_friend_request_accepted"] = c.L("is_push_friend");
+        },
+        ["user/set_comment"] = c =>
+        {
+            if (c.S("comment") != "") CheckText(c.S("comment"), 100);
+            if (c.S("appeal_comment") != "") CheckText(c.S("appeal_comment"), 100);
+            Detail["comment"] = c.S("comment"); Detail["appeal_comment"] = c.S("appeal_comment");
+        },
+        ["user/set_user_name"] = c => { CheckText(c.S("name"), 12); Me("user")["name"] = c.S("name").Trim(); },
+        ["user/set_birthday"] = c =>
+        {
+            if (!DateTime.TryParse(c.S("birthday"), out var d) || d > DateTime.Now) throw new Ng(1, "bad birthday");
+            if (Str(Me("user")["birthday"]) != "") throw new Ng(1, "birthday already set");
+            Me("user")["birthday"] = d.ToString("yyyy-MM-dd");
+        },
+        ["user/set_operator"] = c => Detail["operator_id"] = Need("mst_operator", c.S("operator_id"))["operator_id"],
+        ["user/reset_operator"] = c =>
+        {
+            var op = Need("mst_operator", c.S("operator_id"));
+            UseTool(c.L("user_tool_id"));
+            Detail["operator_id"] = op["operator_id"];
+        },
+        ["user/check"] = c =>
+        {
+            foreach (var (param, t, k) in new[] { ("map_id_list", "user_map", "map_id"), ("dungeon_detail_id_list", "user_dungeon_detail", "dungeon_detail_id"), ("shop_item_id_list", "user_shop_item", "shop_item_id"),
+                ("user_character_skill_id_list", "user_character_skill", "user_character_skill_id"), ("user_get_item_id_list", "user_get_item", "user_get_item_id"), ("user_quest_id_list", "user_quest", "user_quest_id"),
+                ("user_title_id_list", "user_title", "user_title_id"), ("user_enemy_id_list", "user_enemy", "user_enemy_id"), ("user_friend_id_list", "user_friend", "user_friend_id") })
+                foreach (var id in Ids(c.S(param)))
+                    foreach (var r in Where(t, k, id)) r["is_check"] = 1L;
+        },
+        ["tutorial/update_tutorial"] = c => Detail["tutorial_progress"] = c.L("tutorial_progress"),
+        ["tutorial/complete_tutorial"] = c => { Me("user")["status"] = 1L; Detail["tutorial_progress"] = Math.Max(L(Detail["tutorial_progress"]), 4300000); },
+        ["title/check_title"] = c => c.Out["result"] = Tab("user_title").Any(r => L(r["is_check"]) == 0) ? 1 : 0,
+        ["title/get_title"] = c => { c.Out["user_title"] = Tab("user_title").Select(Copy).ToList(); foreach (var r in Tab("user_title")) r["is_check"] = 1L; },
+        ["title/set_title"] = c =>
+        {
+            if (c.S("title_id") != "" && !Where("user_title", "title_id", c.S("title_id")).Any()) throw new Ng(20, "title not owned");
+            Detail["title_id"] = c.S("title_id");
+        },
+        ["mypage/top"] = c =>
+        {
+            c.Out["uncheck_friend_num"] = Where("user_friend", "status", 3).Count(r => L(r["is_check"]) == 0);
+            c.Out["uncheck_mail_num"] = Where("user_mail", "status", 0).Count();
+            c.Out["uncheck_present_num"] = Where("user_present", "status", 0).Count();
+        },
+        ["loginbonus/get_login_bonus"] = c =>
+        {
+            c.Out["user_login_bonus_history"] = Tab("user_login_bonus_history").Select(Copy).ToList();
+            foreach (var r in Tab("user_login_bonus_history")) r["is_check"] = 1L;
+        },
+        ["system/cr"] = c => New("crash_report", Pack(("details", c.S("details")), ("date", Now()))),
+        ["thumbnailapi/save_image"] = c =>
+        {
+            var ch = Need("user_character", c.L("user_character_id"));
+            Thumbs[$"{MyId}/{ch["user_character_id"]}"] = c.S("thumbnail");
+            c.Out["file_name"] = $"{MyId}/{ch["user_character_id"]}";
+        },
+
+        // ---- billing: nothing is ever bought ----
+        ["charge/check_birth"] = c => c.Out["is_set"] = Str(Me("user")["birthday"]) == "" ? 0 : 1,
+        ["charge/check_purchase"] = c =>
+        {
+            var mt = Need("mst_metal_ticket", c.S("mt_id"));
+            int age = DateTime.TryParse(Str(Me("user")["birthday"]), out var b) ? (int)((DateTime.Now - b).TotalDays / 365.25) : -1;
+            int type = age < 0 ? 0 : age < 16 ? 1 : age < 20 ? 2 : 3;
+            long spent = Where("user_purchase", "status", 1).Sum(r => L(Get("mst_metal_ticket", r["mt_id"])?["price"]));
+            c.Out["age_type"] = type;
+            c.Out["is_limit"] = (type == 1 && spent + L(mt["price"]) > 5000) || (type == 2 && spent + L(mt["price"]) > 10000) ? 1 : 0;
+        },
+        ["charge/prepare_purchase"] = c =>
+        {
+            var mt = Need("mst_metal_ticket", c.S("mt_id"));
+            var trn = Tab("user_purchase").Select(r => L(r["trn_purchase_id"])).DefaultIfEmpty(0).Max() + 1;
+            New("user_purchase", Pack(("trn_purchase_id", trn), ("product_id", mt["product_id"]), ("mt_id", mt["mt_id"]), ("status", 0L)));
+            c.Out["transaction_id"] = trn;
+        },
+        ["charge/complete_purchase"] = c => throw new Ng(503, "purchase not completed: the stand-in sells nothing"),
+        ["debugapi/sql"] = c => throw new Ng(1, "no database here"),
+        ["debugapi/starter_kit"] = c => throw new Ng(1, "no starter kit here"),
+
+        // ---- gacha ----
+        ["gacha/get_gacha_list"] = c =>
+        {
+            var g = Tab("mst_gacha").Where(r => L(r["is_valid"]) != 0 && (c.L("gacha_type") == 0 || L(r["type"]) == c.L("gacha_type"))).ToList();
+            c.Out["gacha"] = g;
+            c.Out["gacha_price"] = Tab("mst_gacha_price").Where(p => g.Any(r => Str(r["gacha_id"]) == Str(p["gacha_id"]))).ToList();
+        },
+        ["gacha/get_gacha_lineup"] = c =>
+        {
+            c.Out["gacha"] = Need("mst_gacha", c.S("gacha_id"));
+            var d = Mst("gacha_detail", "gacha_id", c.S("gacha_id")).FirstOrDefault() ?? throw new Ng(20, "gacha has no lineup");
+            c.Out["gacha_detail"] = d;
+            string[] names = ["c", "uc", "r", "sr", "ur"];
+            for (int i = 0; i < 5; i++) c.Out["rarity_" + names[i]] = Mst("gacha_item", "gacha_detail_id", d["gacha_detail_id"]).Where(r => L(r["rarity"]) == i + 1 && L(r["is_valid"]) != 0).ToList();
+        },
+        ["gacha/get_gacha_history"] = c => c.Out["gacha_history"] = Where("user_gacha_history", "gacha_id", c.S("gacha_id")).ToList(),
+        ["gacha/exec_gacha"] = c =>
+        {
+            var gp = Mst("gacha_price", "gacha_id", c.S("gacha_id")).FirstOrDefault(p => L(p["draw_num"]) == c.L("draw_num")) ?? throw new Ng(20, "no such draw");
+            var items = Mst("gacha_item", "gacha_detail_id", gp["gacha_detail_id"]).Where(r => L(r["is_valid"]) != 0).ToList();
+            if (items.Count == 0) throw new Ng(20, "gacha is empty");
+            Pay(L(gp["type"]) == 1 ? "gold" : "mt", L(gp["price"]));
+            var got = new List<Rec>();
+            for (long i = 0; i < L(gp["draw_num"]); i++) { var it = Pick(items); var d = Give(Str(it["item_id"]), 1); d["rarity"] = it["rarity"]; got.Add(d); }
+            New("user_gacha_history", Pack(("created_at", Now()), ("gacha_id", c.S("gacha_id")), ("item_json", Json(got.Select(g => new { item_id = Str(g["item_id"]), item_num = L(g["item_num"]) })))));
+            c.Out["draw_items"] = got;
+        },
+
+        // ---- bar / talk ----
+        ["bar/exec_odaijin"] = c => Pay("gold", L((Mst("odaijin", "course", c.L("odaijin_type")).FirstOrDefault() ?? throw new Ng(20, "unknown course"))["price"])),
+        ["bar/order_bar_menu"] = c =>
+        {
+            var m = Need("mst_bar_menu", c.S("bar_menu_id"));
+            Pay("gold", L(m["price"]));
+            var d = Me("user_doping");
+            d["is_valid"] = 1L; d["bar_menu_id"] = m["bar_menu_id"];
+            foreach (var kv in m.Where(kv => kv.Key.EndsWith("_range"))) d[kv.Key[..^6] + "_per"] = Range(kv.Value);
+            c.Out["bar_menu"] = new List<Rec> { m };
+        },
+        ["bar/sell_topic_item"] = c =>
+        {
+            var got = Ids(c.S("user_tool_ids")).Select(id => Need("user_tool", id)).ToList();
+            foreach (var u in got) { Add(Param, "gold", L(Need("mst_tool", u["tool_id"])["sale_price"]) * L(u["num"])); Take("tool", u["user_tool_id"], L(u["num"])); }
+        },
+        ["talk/exec_talk"] = c =>
+        {
+            var t = Need("mst_talk", c.S("talk_id"));
+            if (Str(t["guest_id"]) != c.S("guest_id")) throw new Ng(20, "talk of another guest");
+            if (!Where("user_guest", "guest_id", c.S("guest_id")).Any()) New("user_guest", Pack(("guest_id", c.S("guest_id")), ("is_close", 0L)));
+            var ut = Tab("user_talk").FirstOrDefault(r => Str(r["talk_id"]) == c.S("talk_id")) ?? New("user_talk", Pack(("guest_id", c.S("guest_id")), ("talk_id", c.S("talk_id"))));
+            ut["is_check"] = 1L;
+        },
+
+        // ---- battle / map / dungeon ----
+        ["battle/start_battle"] = c =>
+        {
+            string enc = c.S("debug_encount_id");
+            Rec? wanted = c.S("wanted_id") == "" ? null : Need("mst_wanted", c.S("wanted_id"));
+            if (enc == "" && wanted != null) enc = Str(wanted["encount_id"]);
+            if (enc == "" && c.S("dungeon_detail_id") != "") enc = OneOf(Need("mst_dungeon_detail", c.S("dungeon_detail_id"))["encount_id_list"]);
+            if (enc == "") enc = OneOf((Tab("mst_map_encount").FirstOrDefault(r => Str(r["map_id"]) == c.S("map_id") && (c.S("area_id") == "" || Str(r["area_id"]) == c.S("area_id")))
+                ?? throw new Ng(20, "no encounter here"))["encount_id_list"]);
+            var enemies = new List<Rec>();
+            int group = 0;
+            foreach (var d in Mst("encount_detail", "encount_id", enc))
+            {
+                group++;
+                for (long i = Range(d["enemy_num_range"]); i > 0; i--)
+                    enemies.Add(Pack(("enemy_no", enemies.Count + 1L), ("enemy_id", d["enemy_id"]), ("group_id", (long)group),
+                        ("enemy_lv", Random.Shared.NextInt64(L(d["enemy_lv_min"]), L(d["enemy_lv_max"]) + 1)), ("encount_pattern_id", d["encount_pattern_id"])));
+            }
+            if (enemies.Count == 0) throw new Ng(20, $"no enemies in encounter '{enc}'");
+            var s = State;
+            s["is_battle"] = 1L; s["battle_token"] = Guid.NewGuid().ToString("N"); s["encount_id"] = enc; s["battle_start_date"] = Now();
+            s["map_id"] = c.S("map_id"); s["dungeon_detail_id"] = c.S("dungeon_detail_id"); s["battle_wanted_id"] = c.S("wanted_id"); s["enemy_json"] = Json(enemies);
+            if (wanted != null)
+            {
+                var uw = Where("user_wanted", "wanted_id", wanted["wanted_id"]).FirstOrDefault() ?? New("user_wanted", Pack(("wanted_id", wanted["wanted_id"]), ("wanted_type", wanted["type"]), ("wanted_date", Now())));
+                Add(uw, "meet_count", 1);
+                c.Out["wanted"] = new List<Rec> { wanted };
+            }
+            c.Out["battle_token"] = s["battle_token"]; c.Out["encount_id"] = enc; c.Out["encount_enemy"] = enemies;
+        },
+        ["battle/end_battle"] = c =>
+        {
+            var s = InBattle(c);
+            var team = MainTeam;
+            var rent = TeamTanks(team).Select(t => Get("mst_rental_tank", t["rental_tank_id"])).Sum(r => L(r?["rental_rate"]));
+            var drops = new List<Rec>();
+            var ups = new List<Rec>();
+            if (c.L("result") == 1)
+            {
+                Add(Param, "gold", c.L("get_gold"));
+                foreach (var e in (List<object?>)FromJson(JsonDocument.Parse(Str(s["enemy_json"])).RootElement)!)
+                {
+                    var m = Need("mst_enemy", ((Rec)e!)["enemy_id"]);
+                    var ue = Where("user_enemy", "enemy_id", m["enemy_id"]).FirstOrDefault() ?? New("user_enemy", Pack(("enemy_id", m["enemy_id"]), ("enemy_type", m["type"])));
+                    Add(ue, "win_count", 1);
+                    if (Str(m.GetValueOrDefault("drop_item_id_c")) != "") drops.Add(Give(Str(m["drop_item_id_c"]), 1));
+                }
+                if (Str(s["battle_wanted_id"]) != "") Add(Where("user_wanted", "wanted_id", s["battle_wanted_id"]).First(), "win_count", 1);
+                foreach (var cid in new[] { "leader", "member1", "member2" }.Select(k => L(team[k + "_user_character_id"])).Where(id => id != 0))
+                {
+                    var p = Where("user_character_param", "user_character_id", cid).First();
+                    long before = L(p["level"]);
+                    Add(p, "exp", c.L("get_exp"));
+                    p["level"] = Tab("mst_character_level").Where(r => L(r["exp"]) <= L(p["exp"])).Select(r => L(r["level"])).DefaultIfEmpty(before).Max();
+                    Add(p, "skill_point", L(p["level"]) - before);
+                    ups.Add(Pack(("user_character_id", cid), ("get_exp", c.L("get_exp")), ("up_level", L(p["level"]) - before)));
+                }
+            }
+            rent = Math.Min(rent, L(Param["gold"]));
+            Add(Param, "gold", -rent);
+            foreach (var kv in Counts(c.S("result_tool_json"))) if (Get("user_tool", kv.Key) != null) { var u = Need("user_tool", kv.Key); u["num"] = Math.Max(0, L(u["num"]) - kv.Value); if (L(u["num"]) == 0) Tab("user_tool").Remove(u); }
+            s["is_battle"] = 0L; s["battle_end_date"] = Now();
+            c.Out["rental_tank_gold"] = rent;
+            c.Out["character_level_max"] = Tab("mst_character_level").Select(r => L(r["level"])).DefaultIfEmpty(1).Max();
+            c.Out["drop_item"] = drops; c.Out["dig_item"] = new List<Rec>(); c.Out["up_character"] = ups;
+        },
+        ["battle/start_continue"] = c => { InBattle(c); Pay("mt", c.L("mt")); New("user_continue_history", Pack(("battle_token", c.S("battle_token")), ("status", 1L))); },
+        ["battle/end_continue"] = c => InBattle(c),
+        ["map/get_map_info"] = c => MapInfo(c, Need("mst_map", c.S("map_id"))),
+        ["map/start_map"] = c =>
+        {
+            var m = Need("mst_map", c.S("map_id"));
+            if (L(m["is_lock"]) != 0 && L(Param["hr"]) < L(m["unlock_hr"]) && !Where("user_map", "map_id", m["map_id"]).Any()) throw new Ng(1, "map is locked");
+            if (!Where("user_map", "map_id", m["map_id"]).Any()) New("user_map", Pack(("map_id", m["map_id"]), ("is_check", 0L)));
+            State["map_id"] = m["map_id"]; State["map_start_date"] = Now();
+            MapInfo(c, m);
+        },
+        ["map/end_map"] = c => { State["map_id"] = ""; State["map_end_date"] = Now(); },
+        ["map/ride_tank"] = c =>
+        {
+            var team = MainTeam;
+            foreach (var k in new[] { "leader", "member1", "member2", "helper" })
+            {
+                var id = c.L(k + "_user_tank_id");
+                if (id != 0) Need("user_tank", id);
+                team[k + "_user_tank_id"] = id;
+            }
+            c.Out["user_team"] = team;
+        },
+        ["map/use_map_tool"] = c => { foreach (var kv in Counts(c.S("result_tool_json"))) UseTool(kv.Key, kv.Value); },
+        ["dungeon/start_dungeon"] = c =>
+        {
+            var d = Need("mst_dungeon_detail", c.S("dungeon_detail_id"));
+            var u = Where("user_dungeon_detail", "dungeon_detail_id", d["dungeon_detail_id"]).FirstOrDefault()
+                ?? New("user_dungeon_detail", Pack(("map_id", d["map_id"]), ("dungeon_id", d["dungeon_id"]), ("dungeon_detail_id", d["dungeon_detail_id"])));
+            Add(u, "enter_count", 1);
+            State["dungeon_detail_id"] = d["dungeon_detail_id"]; State["dungeon_start_date"] = Now();
+        },
+        ["dungeon/end_dungeon"] = c => { State["dungeon_detail_id"] = ""; State["dungeon_end_date"] = Now(); },
+        ["dungeon/get_dungeon"] = c => c.Out["user_dungeon_detail"] = Tab("user_dungeon_detail").Where(r => c.S("dungeon_id") == "" || Str(r["dungeon_id"]) == c.S("dungeon_id")).ToList(),
+        ["dungeon/get_treasure"] = c => Loot(c, c.L("is_deposit") != 0 ? "deposit_treasure_id_list" : "treasure_id_list"),
+        ["dungeon/get_deposit"] = c => Loot(c, "deposit_id_list"),
+        ["dungeon/buy_machine_item"] = c =>
+        {
+            var mi = Need("mst_machine_item", c.S("machine_item_id"));
+            if (Str(mi["machine_id"]) != c.S("machine_id")) throw new Ng(20, "item of another machine");
+            var hit = Pick(Mst("machine", "machine_id", mi["machine_id"]));
+            Pay("gold", L(mi["price"]));
+            var d = Give(Str(hit["item_id"]), L(hit["item_num"]));
+            c.Out["hit_item"] = Pack(("item_id", d["item_id"]), ("item_num", d["item_num"]));
+        },
+        ["debugapi/get_master_data"] = c => c.Out["encount_detail"] = Tab("mst_encount_detail").Where(r => c.S("name") == "" || Str(r["encount_id"]) == c.S("name")).ToList(),
+
+        // ---- friends / helpers ----
+        ["friend/get_friend"] = c => Friends(c, 1),
+        ["friend/get_friend_requests"] = c => Friends(c, 3),
+        ["friend/get_my_friend_requests"] = c => Friends(c, 2),
+        ["friend/send_friend_request"] = c =>
+        {
+            var s = Need("user_summary", c.L("friend_user_id"));
+            if (L(s["user_id"]) == MyId) throw new Ng(1, "that is you");
+            if (Where("user_friend", "friend_user_id", s["user_id"]).Any()) throw new Ng(201, "already a friend or asked");
+            if (Where("user_friend", "status", 1).Count() >= L(Detail["friend_max"])) throw new Ng(203, "friend list full");
+            c.Out["user_friend_id"] = New("user_friend", Pack(("friend_user_id", s["user_id"]), ("status", 2L), ("request_date", Now()), ("is_check", 1L)))["user_friend_id"];
+            Friends(c, 2);
+        },
+        ["friend/accept_friend_request"] = c =>
+        {
+            var f = FriendRow(c, 3);
+            if (Where("user_friend", "status", 1).Count() >= L(Detail["friend_max"])) throw new Ng(203, "friend list full");
+            f["status"] = 1L; f["is_check"] = 1L;
+            c.Out["new_user_friend"] = new List<Rec> { f };
+            Friends(c, 1);
+        },
+        ["friend/cancel_friend_request"] = c => { Tab("user_friend").Remove(FriendRow(c, 2)); Friends(c, 2); },
+        ["friend/decline_friend_request"] = c => { Tab("user_friend").Remove(FriendRow(c, 3)); Friends(c, 3); },
+        ["friend/delete_friend"] = c => { Tab("user_friend").Remove(FriendRow(c, 1)); Friends(c, 1); },
+        ["friend/get_user"] = c =>
+        {
+            var s = Need("user_summary", c.L("target_user_id"));
+            c.Out["user_summary"] = s;
+            c.Out["user_character"] = OtherChar(s);
+            c.Out["user_character_param"] = OtherParam(s);
+            foreach (var k in "user_character_skill user_character_weapon user_character_armor user_tank_base user_tank_parts user_tank_other user_tank_shell".Split(' ')) c.Out[k] = new List<Rec>();
+        },
+        ["friend/search_user"] = c =>
+        {
+            var s = Where("user_summary", "player_id", c.S("player_id")).FirstOrDefault() ?? throw new Ng(20, "no such player");
+            c.Out["user_summary"] = s;
+            c.Out["searched_user_status"] = L(Where("user_friend", "friend_user_id", s["user_id"]).FirstOrDefault()?["status"]);
+        },
+        ["salon/search_helper"] = c =>
+        {
+            var l = Tab("user_summary").Where(s => L(s["user_id"]) != MyId && L(s["level"]) >= c.L("min_level") && (c.L("max_level") == 0 || L(s["level"]) <= c.L("max_level")))
+                .Where(s => c.L("target_type") != 1 || Where("user_friend", "friend_user_id", s["user_id"]).Any(f => L(f["status"]) == 1));
+            l = c.L("order_type") == 1 ? l.OrderBy(s => L(s["level"])) : l.OrderByDescending(s => L(s["level"]));
+            c.Out["total"] = l.Count();
+            c.Out["user_summary"] = l.Skip(c.I("offset")).Take(c.L("limit") > 0 ? c.I("limit") : 20).ToList();
+        },
+        ["salon/employ_helper"] = c =>
+        {
+            var s = Need("user_summary", c.L("helper_user_id"));
+            if (L(Detail["helper_user_id"]) == L(s["user_id"])) throw new Ng(1, "already employed");
+            foreach (var old in Where("user_character", "helper_user_id", Detail["helper_user_id"]).Where(r => L(r["helper_user_id"]) != 0).ToList()) DropChar(old);
+            var ch = New("user_character", OtherChar(s));
+            var p = New("user_character_param", Pack(("user_character_id", ch["user_character_id"])));
+            foreach (var kv in OtherParam(s).Where(kv => kv.Key != "user_character_param_id" && kv.Key != "user_character_id")) p[kv.Key] = kv.Value;
+            Detail["helper_user_id"] = s["user_id"];
+            c.Out["user_character"] = ch; c.Out["user_character_param"] = p;
+        },
+        ["salon/get_employ_history"] = c =>
+        {
+            c.Out["employed_count"] = Tab("user_employed_history").Count;
+            c.Out["helped_win_count"] = Tab("user_help_count").Sum(r => L(r["win_count"]));
+            c.Out["user_employed_history_extended"] = Tab("user_employed_history").Select(h => Pack(("user_employed_history", h), ("user_summary", Get("user_summary", h["employed_user_id"])))).Where(x => x["user_summary"] != null).ToList();
+        },
+        ["salon/get_employ_ranking"] = c =>
+        {
+            var rows = Tab("ranking_employ").OrderBy(r => L(r["rank"])).ToList();
+            c.Out["total"] = rows.Count;
+            var mine = rows.FirstOrDefault(r => L(r["user_id"]) == MyId);
+            if (mine != null) c.Out["rank"] = mine;
+            c.Out["ranking_employ_extended"] = rows.Skip(c.I("offset")).Take(c.L("limit") > 0 ? c.I("limit") : 20)
+                .Select(r => Pack(("ranking_employ", r), ("user_summary", Get("user_summary", r["user_id"])))).Where(x => x["user_summary"] != null).ToList();
+            if (Tab("mst_employ_ranking_term").Count > 0) c.Out["employ_ranking_term"] = Tab("mst_employ_ranking_term")[0];
+        },
+        ["salon/get_employ_ranking_reward"] = c => c.Out["employ_ranking_term"] = Tab("mst_employ_ranking_term").FirstOrDefault() ?? throw new Ng(20, "no ranking term"),
+
+        // ---- quests ----
+        ["hunteroffice/get_quest"] = c =>
+        {
+            var qs = Tab("mst_quest").Where(q => c.S("dungeon_id") == "" || new[] { "dungeon_id", "dungeon_id_2", "dungeon_id_3" }.Any(k => Str(q.GetValueOrDefault(k)) == c.S("dungeon_id"))).ToList();
+            c.Out["quest"] = qs;
+            c.Out["dungeon_quest"] = Tab("user_quest").Where(u => qs.Any(q => Str(q["quest_id"]) == Str(u["quest_id"])))
+                .GroupBy(u => L(Need("mst_quest", u["quest_id"])["rank"])).Select(g => Pack(("rank", g.Key), ("quest_id_array", g.Select(u => L(u["user_quest_id"])).ToList()))).ToList();
+        },
+        ["hunteroffice/get_receive_quest"] = c => c.Out["user_quest"] = Tab("user_quest").Where(u => L(u["status"]) >= 3).ToList(),
+        ["hunteroffice/begin_quest"] = c => Quest(c, 2, 3),
+        ["hunteroffice/cancel_quest"] = c => Quest(c, 3, 2),
+        ["hunteroffice/complete_quest"] = c =>
+        {
+            if (c.S("quest_id") != "" && Str(Need("user_quest", c.L("user_quest_id"))["quest_id"]) != c.S("quest_id")) throw new Ng(20, "quest id mismatch");
+            Quest(c, 3, 4);
+        },
+        ["hunteroffice/receive_quest_reward"] = c =>
+        {
+            var u = Need("user_quest", c.L("user_quest_id"));
+            if (L(u["status"]) != 4) throw new Ng(1, "quest not complete");
+            Reward(c, u);
+            c.Out["user_team"] = MainTeam;
+        },
+        ["hunteroffice/receive_reward"] = c =>
+        {
+            var done = Tab("user_quest").Where(u => L(u["status"]) == 4).ToList();
+            var targets = Tab("user_target").Where(t => L(t["status"]) == 1).ToList();
+            if (done.Count == 0 && targets.Count == 0) throw new Ng(1, "nothing to receive");
+            foreach (var u in done) Reward(c, u);
+            foreach (var t in targets) { Add(Param, "gold", L(Get("mst_target", t["target_id"])?["gold"])); t["status"] = 2L; }
+            c.Out["user_team"] = MainTeam;
+        },
+
+        // ---- labo ----
+        ["labo/recovery_character_lp"] = c => { var lr = Need("mst_lp_recovery", c.S("lp_recovery_id")); var p = CharParam(c); Lp(p, L(lr["num"])); Pay("mt", L(lr["price"])); c.Out["user_character_param"] = p; },
+        ["labo/recovery_character_lp_by_pt"] = c => { var p = CharParam(c); Lp(p, c.L("recovery_pt")); Pay("recovery_pt", c.L("recovery_pt")); c.Out["user_character_param"] = p; },
+        ["labo/recovery_tank_lp"] = c => { var lr = Need("mst_lp_recovery", c.S("lp_recovery_id")); var t = Need("user_tank", c.L("user_tank_id")); Lp(t, L(lr["num"])); Pay("mt", L(lr["price"])); c.Out["user_tank"] = t; },
+        ["labo/recovery_tank_lp_by_pt"] = c => { var t = Need("user_tank", c.L("user_tank_id")); Lp(t, c.L("recovery_pt")); Pay("recovery_pt", c.L("recovery_pt")); c.Out["user_tank"] = t; },
+        ["labo/repair_tank"] = c =>
+        {
+            var t = Need("user_tank", c.L("user_tank_id"));
+            if (L(t["state"]) == 0 && L(t["lp"]) >= LpMax) throw new Ng(1, "tank needs no repair");
+            Pay("gold", c.L("gold"));
+            t["state"] = 0L; t["lp"] = LpMax;
+            c.Out["user_tank"] = t;
+        },
+        ["labo/revive_character"] = c =>
+        {
+            var p = CharParam(c);
+            if (L(p["state"]) == 0) throw new Ng(1, "character is not down");
+            p["state"] = 0L; p["lp"] = Math.Max(1, L(p["lp"]));
+            c.Out["user_character_param"] = p;
+        },
+        ["skill/resurrect_sp"] = c =>
+        {
+            var t = Need("user_tank", c.L("user_tank_id"));
+            if (!Where("user_character_skill", "user_character_id", c.L("user_character_id")).Any(s => Str(s["skill_id"]) == c.S("skill_id"))) throw new Ng(20, "skill not learnt");
+            t["state"] = 0L; t["lp"] = Math.Max(1, L(t["lp"]));
+            c.Out["user_tank"] = t;
+        },
+
+        // ---- mail / presents / serial code ----
+        ["mail/get_mail"] = c => Mails(c),
+        ["mail/get_mail_detail"] = c => { var m = Need("user_mail", c.L("user_mail_id")); if (L(m["status"]) == 0) m["status"] = 1L; c.Out["user_mail"] = m; },
+        ["mail/protect_mail"] = c => { var m = Need("user_mail", c.L("user_mail_id")); m["is_protect"] = 1L; c.Out["user_mail"] = m; },
+        ["mail/unprotect_mail"] = c => { var m = Need("user_mail", c.L("user_mail_id")); m["is_protect"] = 0L; c.Out["user_mail"] = m; },
+        ["mail/receive_mail"] = c =>
+        {
+            var m = Need("user_mail", c.L("user_mail_id"));
+            var items = Items(Str(m["item_json"]));
+            if (items.Count == 0) throw new Ng(1, "nothing to receive");
+            foreach (var (id, n) in items) Give(id, n);
+            m["item_json"] = ""; m["status"] = 1L;
+            c.Out["user_mail"] = m;
+        },
+        ["mail/delete_mail"] = c => { DelMail(c.L("user_mail_id")); Mails(c); },
+        ["mail/delete_collect_mail"] = c => { foreach (var id in Ids(c.S("user_mail_ids"))) DelMail(id); Mails(c); },
+        ["presents/get_present"] = c => Presents(c),
+        ["presents/receive_present"] = c =>
+        {
+            var list = c.L("user_present_id") != 0 ? new List<Rec> { Need("user_present", c.L("user_present_id")) }
+                : Where("user_present", "status", 0).Where(p => c.L("type") == 0 || L(p["type"]) == c.L("type")).ToList();
+            if (list.Count == 0 || list.Any(p => L(p["status"]) != 0)) throw new Ng(1, "nothing to receive");
+            foreach (var p in list)
+            {
+                var id = L(p["type"]) switch { 5 => "gold", 6 => "hpt", 7 => "mt", _ => Str(p["item_id"]) };
+                Give(id, Math.Max(1, L(p["num"])));
+                p["status"] = 1L;
+            }
+            Presents(c);
+        },
+        ["serialcode/input_serial_code"] = c =>
+        {
+            var s = Tab("serial_code").FirstOrDefault(r => Str(r["serial_code"]) == c.S("serial_code").Trim()) ?? throw new Ng(404, "unknown serial code");
+            if (L(s["is_enable"]) == 0) throw new Ng(405, "serial code not enabled");
+            if (Where("user_serial_code", "serial_code", s["serial_code"]).Any()) throw new Ng(403, "serial code already used");
+            New("user_serial_code", Pack(("serial_code_reward", s["reward"]), ("serial_code", s["serial_code"]), ("serial_code_series", s["serial_code_series"])));
+            foreach (var (id, n) in Items(Str(s["reward"])))
+                New("user_present", Pack(("send_date", Now()), ("title", "Serial code"), ("status", 0L), ("type", id switch { "gold" => 5L, "hpt" => 6L, "mt" => 7L, _ => 1L }), ("item_id", id), ("num", n)));
+            c.Out["serial_code"] = s;
+        },
+
+        // ---- characters ----
+        ["organizechar/create_character"] = c =>
+        {
+            if (Tab("user_character").Count(r => L(r["helper_user_id"]) == 0) >= L(Detail["character_max"])) throw new Ng(1, "character list full");
+            CheckText(c.S("name"), 12);
+            var ic = Tab("mst_init_character").FirstOrDefault(r => L(r["character_class"]) == c.L("character_class") && L(r["gender"]) == c.L("gender")) ?? throw new Ng(20, "no such class");
+            var ch = New("user_character", Pack(("name", c.S("name")), ("character_class", c.L("character_class")), ("gender", c.L("gender")), ("body", c.L("body")), ("body_color", c.L("body_color")),
+                ("face", c.L("face")), ("hair", c.L("hair")), ("hair_color", c.S("hair_color"))));
+            New("user_character_param", Pack(("user_character_id", ch["user_character_id"]), ("level", ic["level"]), ("exp", ic["exp"]), ("skill_point", ic["skill_pts"]), ("state", ic["state"]), ("lp", ic["lp"]),
+                ("hp_max", ic["hp"]), ("perception", ic["perception"]), ("combat", ic["combat"]), ("operation", ic["operation"]), ("lucky", ic["lucky"]), ("gloss", ic["gloss"])));
+            foreach (var slot in "weapon_id_1 weapon_id_2 weapon_id_3 head_id upper_body_id hand_id lower_body_id foot_id upper_accessory_id lower_accessory_id face_accessory_id".Split(' '))
+            {
+                var id = Str(ic.GetValueOrDefault("init_" + slot));
+                if (id == "") continue;
+                var k = slot.StartsWith("weapon") ? "character_weapon" : "character_armor";
+                ch["user_" + slot] = New("user_" + k, Pack((k + "_id", id), ("user_character_id", ch["user_character_id"]), ("skill_level", 1L)))["user_" + k + "_id"];
+            }
+            c.Out["add_user_character_id"] = ch["user_character_id"];
+        },
+        ["organizechar/delete_character"] = c =>
+        {
+            var ch = Need("user_character", c.L("user_character_id"));
+            if (Tab("user_team").Any(t => new[] { "leader", "member1", "member2" }.Any(k => L(t[k + "_user_character_id"]) == L(ch["user_character_id"])))) throw new Ng(1, "character is in a team");
+            DropChar(ch);
+        },
+        ["organizechar/equip_character"] = c =>
+        {
+            var ch = Need("user_character", c.L("user_character_id"));
+            var cid = ch["user_character_id"];
+            var slots = "weapon_id_1 weapon_id_2 weapon_id_3 head_id upper_body_id lower_body_id hand_id foot_id face_accessory_id upper_accessory_id lower_accessory_id other_id".Split(' ');
+            foreach (var s in slots)
+            {
+                var id = c.L("user_" + s);
+                var u = id == 0 ? null : Need(s.StartsWith("weapon") ? "user_character_weapon" : "user_character_armor", id);
+                if (u != null && L(u["user_character_id"]) != 0 && L(u["user_character_id"]) != L(cid)) throw new Ng(31, "item is fitted to another character");
+            }
+            foreach (var k in new[] { "user_character_weapon", "user_character_armor" }) foreach (var u in Where(k, "user_character_id", cid)) u["user_character_id"] = null;
+            foreach (var s in slots)
+            {
+                var id = c.L("user_" + s);
+                ch["user_" + s] = id;
+                if (id != 0) Need(s.StartsWith("weapon") ? "user_character_weapon" : "user_character_armor", id)["user_character_id"] = cid;
+            }
+            Thumb(c, cid);
+            c.Out["user_character"] = ch;
+        },
+        ["organizechar/reset_character"] = c =>
+        {
+            var ch = Need("user_character", c.L("user_character_id"));
+            CheckText(c.S("name"), 12);
+            Need("user_tool", c.L("user_tool_id"));
+            foreach (var k in "gender body body_color face hair".Split(' ')) ch[k] = c.L(k);
+            ch["name"] = c.S("name"); ch["hair_color"] = c.S("hair_color");
+            Thumb(c, ch["user_character_id"]);
+            c.Out["user_tool"] = UseTool(c.L("user_tool_id"));
+        },
+        ["organizechar/reset_character_skill"] = c =>
+        {
+            var p = CharParam(c);
+            var tool = UseTool(c.L("user_tool_id"));
+            var skills = Where("user_character_skill", "user_character_id", c.L("user_character_id")).ToList();
+            Add(p, "skill_point", skills.Sum(s => L(s["total_skill_point"])));
+            foreach (var s in skills) Tab("user_character_skill").Remove(s);
+            c.Out["user_character_param"] = p; c.Out["user_tool"] = tool;
+        },
+        ["organizechar/acquire_character_skill"] = c =>
+        {
+            var p = CharParam(c);
+            Need("mst_skill", c.S("skill_id"));
+            if (c.L("skill_point") <= 0 || L(p["skill_point"]) < c.L("skill_point")) throw new Ng(21, "not enough skill points");
+            Add(p, "skill_point", -c.L("skill_point"));
+            var s = Where("user_character_skill", "user_character_id", c.L("user_character_id")).FirstOrDefault(r => Str(r["skill_id"]) == c.S("skill_id"))
+                ?? New("user_character_skill", Pack(("user_character_id", c.L("user_character_id")), ("skill_id", c.S("skill_id")), ("skill_level", 0L), ("is_check", 0L)));
+            Add(s, "skill_level", 1); Add(s, "total_skill_point", c.L("skill_point"));
+            c.Out["user_character_param"] = p;
+        },
+        ["organizechar/check_character_skill"] = c => { c.Out["user_character_skill"] = Tab("user_character_skill").Select(Copy).ToList(); foreach (var s in Tab("user_character_skill")) s["is_check"] = 1L; },
+        ["organizechar/set_character_voice"] = c =>
+        {
+            var ch = Need("user_character", c.L("user_character_id"));
+            foreach (var kv in c.P.Where(kv => kv.Key.EndsWith("voice_id") || kv.Key.Contains("_voice_id_"))) ch[kv.Key] = Str(kv.Value);
+            c.Out["user_character"] = ch;
+        },
+        ["organizechar/update_character_param"] = c =>
+        {
+            var p = CharParam(c);
+            foreach (var k in "hp_max perception combat operation lucky".Split(' ')) { p[k] = c.L(k); p["sort_" + k] = c.L(k); }
+            foreach (var k in "hit offense avoidance defense speed".Split(' ')) p["sort_" + k] = c.L(k);
+            c.Out["user_character_param"] = p;
+        },
+
+        // ---- tanks / teams ----
+        ["organizetank/equip_tank"] = c =>
+        {
+            var t = Need("user_tank", c.L("user_tank_id"));
+            var tid = t["user_tank_id"];
+            var want = new List<(string tab, string slot, long id)>();
+            foreach (var s in new[] { "chassis_id", "turret_id", "wheel_id" }) want.Add(("user_tank_base", s, c.L("user_" + s)));
+            foreach (var s in new[] { "chassis_weapon_id_1", "chassis_weapon_id_2", "chassis_weapon_id_3", "turret_weapon_id_1", "turret_weapon_id_2", "turret_weapon_id_3" }) want.Add(("user_tank_parts", s, c.L("user_" + s)));
+            foreach (var s in new[] { "cunit", "engine", "accessory" }) foreach (var id in Ids(c.S($"user_{s}_id_list"))) want.Add(("user_tank_parts", "", L(id)));
+            foreach (var id in Ids(c.S("user_other_id_list"))) want.Add(("user_tank_other", "", L(id)));
+            foreach (var w in want.Where(w => w.id != 0))
+            {
+                var u = Need(w.tab, w.id);
+                if (L(u["user_tank_id"]) != 0 && L(u["user_tank_id"]) != L(tid)) throw new Ng(31, "part is fitted to another tank");
+            }
+            foreach (var k in new[] { "user_tank_base", "user_tank_parts", "user_tank_other" }) foreach (var u in Where(k, "user_tank_id", tid)) u["user_tank_id"] = null;
+            foreach (var w in want)
+            {
+                if (w.slot != "") t["user_" + w.slot] = w.id;
+                if (w.id != 0) Need(w.tab, w.id)["user_tank_id"] = tid;
+            }
+            foreach (var s in new[] { "cunit", "engine", "accessory", "other" }) t[$"user_{s}_id_list"] = c.S($"user_{s}_id_list");
+            foreach (var kv in Counts(c.S("user_shell_json"))) Need("user_tank_shell", kv.Key);
+            t["user_shell_json"] = c.S("user_shell_json");
+            c.Out["user_tank"] = t;
+            c.Out["user_base"] = Tab("user_tank_base"); c.Out["user_parts"] = Tab("user_tank_parts"); c.Out["user_other"] = Tab("user_tank_other");
+        },
+        ["organizetank/rename_tank"] = c => { var t = Need("user_tank", c.L("user_tank_id")); CheckText(c.S("name"), 12); t["name"] = c.S("name"); c.Out["user_tank"] = t; },
+        ["organizetank/set_tank_color"] = c =>
+        {
+            var t = Need("user_tank", c.L("user_tank_id"));
+            if (c.S("tank_decal_id") != "" && !Where("user_tank_decal", "tank_decal_id", c.S("tank_decal_id")).Any()) throw new Ng(20, "decal not owned");
+            t["color"] = c.S("color"); t["tank_decal_id"] = c.S("tank_decal_id");
+            c.Out["user_tank"] = t;
+        },
+        ["organizetank/unlock_tank_decal"] = c =>
+        {
+            var d = Need("mst_tank_decal", c.S("tank_decal_id"));
+            if (Where("user_tank_decal", "tank_decal_id", d["tank_decal_id"]).Any()) throw new Ng(1, "decal already owned");
+            UseTool(c.L("user_tool_id"));
+            New("user_tank_decal", Pack(("tank_decal_id", d["tank_decal_id"])));
+        },
+        ["organizeteam/add_frame"] = c =>
+        {
+            var sp = Where("mst_service_price", "key", "add_frame").FirstOrDefault();
+            if (sp != null) Pay("mt", L(sp["price"]));
+            Add(Detail, "team_max", 1);
+            New("user_team", Pack(("no", Tab("user_team").Select(t => L(t["no"])).DefaultIfEmpty(0).Max() + 1), ("name", "Team " + L(Detail["team_max"]))));
+        },
+        ["organizeteam/set_main_team"] = c => { Detail["user_team_id"] = Need("user_team", c.L("user_team_id"))["user_team_id"]; Thumb(c, MainTeam["leader_user_character_id"]); },
+        ["organizeteam/set_team"] = c =>
+        {
+            var t = Where("user_team", "no", c.L("no")).FirstOrDefault();
+            if (t == null && (c.L("no") < 1 || c.L("no") > L(Detail["team_max"]))) throw new Ng(20, "no such team");
+            foreach (var k in new[] { "leader", "member1", "member2" })
+            {
+                if (c.L(k + "_user_character_id") != 0) Need("user_character", c.L(k + "_user_character_id"));
+                if (c.L(k + "_user_tank_id") != 0) Need("user_tank", c.L(k + "_user_tank_id"));
+            }
+            if (c.L("leader_user_character_id") == 0) throw new Ng(1, "a team needs a leader");
+            t ??= New("user_team", Pack(("no", c.L("no")), ("name", "Team " + c.L("no"))));
+            foreach (var k in "leader_user_character_id leader_user_tank_id member1_user_character_id member1_user_tank_id member2_user_character_id member2_user_tank_id helper_flag helper_user_tank_id".Split(' ')) t[k] = c.L(k);
+            Thumb(c, t["leader_user_character_id"]);
+            c.Out["user_team"] = t;
+        },
+        ["organizeteam/set_team_name"] = c => { var t = Need("user_team", c.L("user_team_id")); CheckText(c.S("team_name"), 12); t["name"] = c.S("team_name"); c.Out["user_team"] = t; },
+
+        // ---- shop / store / garage ----
+        ["shop/get_shop_item"] = c => c.Out["shop_item"] = Tab("mst_shop_item").Where(s => L(s["is_valid"]) != 0 && (c.L("type") == 0 || L(s["type"]) == c.L("type")) && (c.S("camp_id") == "" || Str(s["camp_id"]) == c.S("camp_id"))).ToList(),
+        ["shop/buy_shop_item"] = c =>
+        {
+            var s = Need("mst_shop_item", c.S("shop_item_id"));
+            if (L(s["is_valid"]) == 0 || c.L("num") < 1) throw new Ng(1, "not on sale");
+            Pay(L(s["type"]) switch { 2 => "mt", 3 => "hpt", _ => "gold" }, L(s["price"]) * c.L("num"));
+            Give(Str(s["item_id"]), Math.Max(1, L(s["num"])) * c.L("num"));
+            if (!Where("user_shop_item", "shop_item_id", s["shop_item_id"]).Any()) New("user_shop_item", Pack(("shop_item_id", s["shop_item_id"]), ("item_id", s["item_id"]), ("is_check", 0L)));
+        },
+        ["shop/sell_item"] = c => TakeItems(c, true),
+        ["store/delete_item"] = c => TakeItems(c, false),
+        ["shop/get_rental_tank"] = c => c.Out["user_tank"] = Tab("user_tank").Where(t => Str(t.GetValueOrDefault("rental_tank_id")) != "").ToList(),
+        ["shop/rental_tank"] = c =>
+        {
+            var r = Need("mst_rental_tank", c.S("rental_tank_id"));
+            if (L(Param["hr"]) < L(r["unlock_hr"])) throw new Ng(1, "rental tank is locked");
+            if (Where("user_tank", "rental_tank_id", r["rental_tank_id"]).Any()) throw new Ng(1, "already rented");
+            var it = Need("mst_init_tank", r["init_tank_id"]);
+            var t = New("user_tank", Pack(("name", it["name"]), ("lp", LpMax), ("color", it["color"]), ("tank_decal_id", it.GetValueOrDefault("tank_decal_id") ?? ""), ("init_tank_id", it["init_tank_id"]),
+                ("rental_tank_id", r["rental_tank_id"]), ("rental_status", 1L), ("rental_date", Now())));
+            foreach (var s in new[] { "chassis_id", "turret_id", "wheel_id" })
+                if (Str(it.GetValueOrDefault(s)) != "") t["user_" + s] = New("user_tank_base", Pack(("tank_base_id", it[s]), ("user_tank_id", t["user_tank_id"]), ("skill_level", 1L), ("is_protect", 1L)))["user_tank_base_id"];
+            foreach (var s in new[] { "chassis_weapon_id_1", "chassis_weapon_id_2", "chassis_weapon_id_3", "turret_weapon_id_1", "turret_weapon_id_2", "turret_weapon_id_3" })
+                if (Str(it.GetValueOrDefault(s)) != "")
+                {
+                    var m = Need("mst_tank_parts", it[s]);
+                    t["user_" + s] = New("user_tank_parts", Pack(("tank_parts_id", it[s]), ("user_tank_id", t["user_tank_id"]), ("skill_level", 1L), ("is_protect", 1L), ("bullet_num", m["bullet_num_max"]), ("bullet_num_max", m["bullet_num_max"])))["user_tank_parts_id"];
+                }
+            c.Out["user_tank"] = t;
+        },
+        ["shop/add_bullet"] = c =>
+        {
+            var p = Need("user_tank_parts", c.L("user_tank_parts_id"));
+            if (c.L("num") <= 0 || L(p["bullet_num"]) >= L(p["bullet_num_max"])) throw new Ng(1, "no room for bullets");
+            Pay("gold", c.L("gold"));
+            p["bullet_num"] = Math.Min(L(p["bullet_num_max"]), L(p["bullet_num"]) + c.L("num"));
+            c.Out["user_tank_parts"] = p;
+        },
+        ["shop/add_bullet_all"] = c =>
+        {
+            Need("user_tank", c.L("user_tank_id"));
+            var parts = Where("user_tank_parts", "user_tank_id", c.L("user_tank_id")).ToList();
+            Pay("gold", c.L("gold"));
+            foreach (var p in parts) p["bullet_num"] = p["bullet_num_max"];
+            c.Out["user_tank_parts"] = parts;
+        },
+        ["store/increase_character_param"] = c =>
+        {
+            var p = CharParam(c);
+            var u = UseTool(c.L("user_tool_id"));
+            Add(p, "gloss", Math.Max(1, L(Need("mst_tool", u["tool_id"])["val"])));
+            c.Out["user_character_param"] = p; c.Out["user_tool"] = u;
+        },
+        ["store/protect_item"] = c =>
+        {
+            foreach (var k in Kinds)
+                if (c.L($"user_{k}_id") != 0)
+                {
+                    var u = Need("user_" + k, c.L($"user_{k}_id"));
+                    u["is_protect"] = c.L("is_protect");
+                    c.Out["user_" + k] = u;
+                }
+        },
+        ["store/use_boost_tool"] = c =>
+        {
+            var u = Need("user_tool", c.L("user_tool_id"));
+            var m = Need("mst_tool", u["tool_id"]);
+            var f = Str(m["tool_effect_id"]);
+            if (!f.Contains("boost") && f != "drop_plus" || !Param.ContainsKey(f)) throw new Ng(1, "not a boost tool");
+            UseTool(u["user_tool_id"]);
+            Add(Param, f, Math.Max(1, L(m["val"])));
+            c.Out["user_tool"] = u;
+        },
+        ["garagedevelop/exec_develop"] = c =>
+        {
+            Slot("user_develop", c.L("no"), L(Detail["develop_max"]));
+            var tools = new List<(Rec u, long n)>();
+            for (int i = 1; i <= 3; i++)
+                if (c.S($"tool_id_{i}") != "")
+                {
+                    var u = Where("user_tool", "tool_id", c.S($"tool_id_{i}")).FirstOrDefault() ?? throw new Ng(22, "not enough items");
+                    if (L(u["num"]) < c.L($"user_tool_num_{i}")) throw new Ng(22, "not enough items");
+                    tools.Add((u, c.L($"user_tool_num_{i}")));
+                }
+            var recipe = Tab("mst_develop").FirstOrDefault(r => Str(r["item_id_1"]) == c.S("tool_id_1") && L(r["unlock_hr"]) <= L(Param["hr"])) ?? throw new Ng(20, "no such recipe");
+            var item = Str(recipe[c.L("develop_type") switch { 1 => "human_item_id", 2 => "tank_item_id", _ => "animal_item_id" }]);
+            if (item == "") throw new Ng(20, "recipe makes nothing of that type");
+            Pay("gold", c.L("gold"));
+            foreach (var (u, n) in tools) UseTool(u["user_tool_id"], n);
+            New("user_develop", Pack(("no", c.L("no")), ("develop_type", c.L("develop_type")), ("item_id", item), ("item_num", 1L), ("complete_date", Now(L(Cfg["minutes"]))), ("status", 0L)));
+        },
+        ["garagedevelop/receive_develop"] = c => Finish(c, "user_develop", false),
+        ["garagedevelop/complete_develop"] = c => Finish(c, "user_develop", true),
+        ["garagedismantle/exec_dismantle"] = c =>
+        {
+            Slot("user_dismantle", c.L("no"), L(Detail["dismantle_max"]));
+            if (c.L("user_item_type") < 1 || c.L("user_item_type") > 7) throw new Ng(1, "bad item type");
+            var k = Kinds[c.I("user_item_type") - 1];
+            var mstId = Need("user_" + k, c.L("user_item_id"))[k + "_id"];
+            if (!Where("mst_dismantle", "dismantle_item_id", mstId).Any()) throw new Ng(20, "cannot be dismantled");
+            Take(k, c.L("user_item_id"));
+            Pay("gold", c.L("gold"));
+            New("user_dismantle", Pack(("no", c.L("no")), ("item_id", mstId), ("item_num", 1L), ("complete_date", Now(L(Cfg["minutes"]))), ("status", 0L)));
+        },
+        ["garagedismantle/receive_dismantle"] = c => Finish(c, "user_dismantle", false),
+        ["garagedismantle/complete_dismantle"] = c => Finish(c, "user_dismantle", true),
+        ["garageenhance/enhance_equip"] = c => Enhance(c, "enhance_num"),
+        ["garageenhance/enhance_skill"] = c => Enhance(c, "skill_level"),
+        ["garageporting/porting_equip"] = c =>
+        {
+            var k = new[] { "character_weapon", "character_armor", "tank_parts" }.FirstOrDefault(k => c.L($"src_user_{k}_id") != 0 && c.L($"dst_user_{k}_id") != 0) ?? throw new Ng(1, "nothing to port");
+            var src = Need("user_" + k, c.L($"src_user_{k}_id"));
+            var dst = Need("user_" + k, c.L($"dst_user_{k}_id"));
+            if (src == dst) throw new Ng(1, "same item");
+            Take(k, src[$"user_{k}_id"]);
+            Pay("gold", c.L("gold"));
+            dst[$"porting_{k}_id"] = src[k + "_id"];
+            Add(dst, "porting_count", 1);
+        },
+    };
+
+    // ---- helpers of the handlers ----
+    static string OneOf(object? list)
+    {
+        var l = Ids(Str(list));
+        return l.Count == 0 ? "" : l[Random.Shared.Next(l.Count)];
+    }
+
+    static Rec InBattle(Ctx c)
+    {
+        var s = State;
+        if (L(s["is_battle"]) == 0 || Str(s["battle_token"]) != c.S("battle_token")) throw new Ng(20, "no such battle");
+        return s;
+    }
+
+    static IEnumerable<Rec> TeamTanks(Rec team) => new[] { "leader", "member1", "member2" }.Select(k => Get("user_tank", team[k + "_user_tank_id"])).OfType<Rec>();
+
+    static void MapInfo(Ctx c, Rec map)
+    {
+        var id = map["map_id"];
+        var dungeons = Mst("dungeon", "map_id", id).Select(d => Str(d["dungeon_id"])).ToHashSet();
+        var active = Tab("user_quest").Where(u => L(u["status"]) == 3).Select(u => Get("mst_quest", u["quest_id"])).OfType<Rec>().ToList();
+        var wanted = Mst("wanted", "map_id", id);
+        c.Out["user_map_flag"] = Where("user_map_flag", "map_id", id).ToList();
+        c.Out["wanted"] = wanted;
+        c.Out["dungeon_quest_mark"] = active.Where(q => dungeons.Contains(Str(q.GetValueOrDefault("dungeon_id")))).Select(q => Pack(("dungeon_id", q["dungeon_id"]), ("quest_id", q["quest_id"]))).ToList();
+        c.Out["wanted_quest_mark"] = active.SelectMany(q => wanted.Where(w => Str(w["enemy_id"]) == Str(q.GetValueOrDefault("val_1"))).Select(w => Pack(("wanted_id", w["wanted_id"]), ("quest_id", q["quest_id"])))).ToList();
+    }
+
+    static void Loot(Ctx c, string listKey)
+    {
+        var d = Need("mst_dungeon_detail", c.S("dungeon_detail_id"));
+        if (Str(State["dungeon_detail_id"]) != Str(d["dungeon_detail_id"])) throw new Ng(1, "not in that dungeon");
+        var got = new List<Rec>();
+        var msg = new List<string>();
+        foreach (var obj in Ids(Str(d[listKey])))
+        {
+            var rows = Mst("object_detail", "object_id", obj).Where(r => L(r["limit_count"]) == 0 || L(Get("user_object_detail", r["object_detail_id"])?["get_count"]) < L(r["limit_count"])).ToList();
+            if (rows.Count == 0) continue;
+            var r = Pick(rows);
+            var u = Where("user_object_detail", "object_detail_id", r["object_detail_id"]).FirstOrDefault() ?? New("user_object_detail", Pack(("object_detail_id", r["object_detail_id"]), ("get_count", 0L)));
+            Add(u, "get_count", 1);
+            if (Str(r["item_id"]) != "") { var g = Give(Str(r["item_id"]), Range(r["item_num_range"])); got.Add(Pack(("item_id", g["item_id"]), ("item_num", g["item_num"]))); }
+            msg.Add(Str(r["message"]));
+        }
+        c.Out["message"] = string.Join("\n", msg);
+        c.Out["get_item"] = got;
+    }
+
+    static void Friends(Ctx c, long status)
+    {
+        var l = Where("user_friend", "status", status).ToList();
+        c.Out["user_friend"] = l;
+        c.Out["user_summary"] = l.Select(f => Get("user_summary", f["friend_user_id"])).OfType<Rec>().ToList();
+    }
+
+    static Rec FriendRow(Ctx c, long status) =>
+        Tab("user_friend").FirstOrDefault(f => L(f["friend_user_id"]) == c.L("friend_user_id") && L(f["status"]) == status) ?? throw new Ng(20, "no such friend entry");
+
+    static Rec OtherChar(Rec s) => Merge("user_character", Pack(("user_character_id", s["user_character_id"]), ("user_id", s["user_id"]), ("helper_user_id", s["user_id"]), ("name", s["character_name"]),
+        ("character_class", s["character_class"]), ("gender", 1L), ("body", 1L), ("body_color", 1L), ("face", 1L), ("hair", 1L), ("hair_color", "1")));
+
+    static Rec OtherParam(Rec s)
+    {
+        var p = Merge("user_character_param", Pack(("user_character_param_id", s["user_character_id"]), ("user_id", s["user_id"]), ("helper_user_id", s["user_id"]), ("user_character_id", s["user_character_id"])));
+        foreach (var k in "level lp hp_max perception combat operation lucky".Split(' ')) p[k] = s[k];
+        foreach (var k in "hp_max hit offense avoidance defense speed perception combat operation lucky".Split(' ')) p["sort_" + k] = s[k];
+        return p;
+    }
+
+    static void DropChar(Rec ch)
+    {
+        var cid = ch["user_character_id"];
+        Tab("user_character").Remove(ch);
+        Tab("user_character_param").RemoveAll(r => Str(r["user_character_id"]) == Str(cid));
+        Tab("user_character_skill").RemoveAll(r => Str(r["user_character_id"]) == Str(cid));
+        foreach (var k in new[] { "user_character_weapon", "user_character_armor" }) foreach (var u in Where(k, "user_character_id", cid)) u["user_character_id"] = null;
+    }
+
+    static Rec CharParam(Ctx c) => Where("user_character_param", "user_character_id", c.L("user_character_id")).FirstOrDefault() ?? throw new Ng(20, "unknown user_character_id");
+
+    static void Lp(Rec r, long n)
+    {
+        if (n <= 0 || L(r["lp"]) >= LpMax) throw new Ng(1, "lp is full");
+        r["lp"] = Math.Min(LpMax, L(r["lp"]) + n);
+    }
+
+    static void Quest(Ctx c, long from, long to)
+    {
+        var u = Need("user_quest", c.L("user_quest_id"));
+        if (L(u["status"]) != from) throw new Ng(1, $"quest status is {u["status"]}");
+        u["status"] = to;
+        c.Out["user_quest"] = u;
+    }
+
+    static void Reward(Ctx c, Rec u)
+    {
+        var q = Need("mst_quest", u["quest_id"]);
+        long hr = L(Param["hr"]);
+        Add(Param, "gold", L(q["gold"]));
+        Add(Param, "exp", L(q["hr_exp"]));
+        Param["hr"] = Tab("mst_hunter_rank").Where(r => L(r["exp"]) <= L(Param["exp"])).Select(r => L(r["hr"])).DefaultIfEmpty(hr).Max();
+        if (L(Param["hr"]) > hr) c.Out["levelup_hr"] = L(Param["hr"]);
+        for (int i = 1; i <= 5; i++) if (Str(q.GetValueOrDefault($"item_id_{i}")) != "") Give(Str(q[$"item_id_{i}"]), L(q[$"item_num_{i}"]));
+        Add(u, "clear_count", 1);
+        u["status"] = L(q["is_repeat"]) != 0 ? 2L : 5L;
+        var opened = Tab("user_quest").Where(o => L(o["status"]) == 1 && Str(Get("mst_quest", o["quest_id"])?.GetValueOrDefault("open_quest_id")) == Str(q["quest_id"])).ToList();
+        foreach (var o in opened) o["status"] = 2L;
+        c.Out["unlock_id_list"] = Pack(("quest_id_list", string.Join(",", opened.Select(o => Str(o["quest_id"])))));
+    }
+
+    static List<(string id, long n)> Items(string json)
+    {
+        if (string.IsNullOrWhiteSpace(json)) return new();
+        return ((List<object?>)FromJson(JsonDocument.Parse(json).RootElement)!).Select(o => (Rec)o!).Select(r => (Str(r["item_id"]), L(r["item_num"]))).ToList();
+    }
+
+    static void Mails(Ctx c)
+    {
+        var l = Tab("user_mail").OrderByDescending(m => Str(m["send_date"])).ToList();
+        c.Out["total"] = l.Count;
+        c.Out["new_date"] = l.Count > 0 ? Str(l[0]["send_date"]) : Now();
+        c.Out["last_date"] = l.Count > 0 ? Str(l[^1]["send_date"]) : Now();
+        c.Out["user_mail"] = l.Skip(c.I("offset")).Take(20).ToList();
+    }
+
+    static void DelMail(object? id)
+    {
+        var m = Need("user_mail", id);
+        if (L(m["is_protect"]) != 0) throw new Ng(30, "mail is protected");
+        Tab("user_mail").Remove(m);
+    }
+
+    static void Presents(Ctx c)
+    {
+        var all = Where("user_present", "status", 0).ToList();
+        var mine = all.Where(p => c.L("type") == 0 || L(p["type"]) == c.L("type")).ToList();
+        c.Out["total"] = all.Count;
+        c.Out["this_type_total"] = mine.Count;
+        c.Out["user_present"] = mine.Skip(c.I("offset")).Take(20).ToList();
+        c.Out["presents_by_type"] = all.GroupBy(p => L(p["type"])).Select(g => Pack(("type", g.Key), ("number", (long)g.Count()))).ToList();
+    }
+
+    static void Thumb(Ctx c, object? cid)
+    {
+        if (c.S("thumbnail") != "") Thumbs[$"{MyId}/{Str(cid)}"] = c.S("thumbnail");
+    }
+
+    static void Slot(string t, long no, long max)
+    {
+        if (no < 1 || no > max) throw new Ng(1, "no such line");
+        if (Where(t, "no", no).Any()) throw new Ng(1, "line is busy");
+    }
+
+    // Takes a finished develop/dismantle line: early (paying mt) or when its time is up (else error 10).
+    static void Finish(Ctx c, string t, bool now)
+    {
+        var r = Where(t, "no", c.L("no")).FirstOrDefault() ?? throw new Ng(20, "line is empty");
+        if (!now && !Past(r["complete_date"])) throw new Ng(10, "not finished yet");
+        if (now) Pay("mt", c.L("mt"));
+        Tab(t).Remove(r);
+        if (t == "user_develop") { Give(Str(r["item_id"]), L(r["item_num"])); c.Out["item_id"] = r["item_id"]; return; }
+        var m = Where("mst_dismantle", "dismantle_item_id", r["item_id"]).First();
+        var got = new List<Rec>();
+        for (int i = 1; i <= 5; i++) if (Str(m.GetValueOrDefault($"item_id_{i}")) != "") got.Add(Give(Str(m[$"item_id_{i}"]), L(m[$"item_num_{i}"])));
+        c.Out["item_json"] = Json(got.Select(g => new { item_id = Str(g["item_id"]), item_num = L(g["item_num"]) }));
+    }
+
+    static void Enhance(Ctx c, string field)
+    {
+        var k = new[] { "character_weapon", "character_armor", "tank_base", "tank_parts" }.FirstOrDefault(k => c.L($"user_{k}_id") != 0) ?? throw new Ng(1, "nothing to enhance");
+        var u = Need("user_" + k, c.L($"user_{k}_id"));
+        var use = Counts(c.S("item_json"));
+        foreach (var kv in use) if (L(Need("user_tool", kv.Key)["num"]) < kv.Value) throw new Ng(22, "not enough items");
+        Pay("gold", c.L("gold"));
+        foreach (var kv in use) UseTool(kv.Key, kv.Value);
+        Add(u, field, 1);
+        c.Out["levelup"] = 1;
+        c.Out["user_" + k] = u;
+    }
+
+    // shop/sell_item (gold for each) and store/delete_item: every id is checked before anything goes.
+    static void TakeItems(Ctx c, bool sell)
+    {
+        var take = new List<(string k, string id, long n)>();
+        foreach (var k in new[] { "character_weapon", "character_armor", "tank_base", "tank_parts", "tank_other" }) foreach (var id in Ids(c.S($"user_{k}_id_list"))) take.Add((k, id, 1));
+        foreach (var k in new[] { "tank_shell", "tool" }) foreach (var kv in Counts(c.S($"user_{k}_id_json"))) take.Add((k, kv.Key, kv.Value));
+        foreach (var (k, id, n) in take)
+        {
+            var u = Need("user_" + k, id);
+            if (L(u.GetValueOrDefault("is_protect")) != 0) throw new Ng(30, "item is protected");
+            if (L(u.GetValueOrDefault("user_character_id")) != 0 || L(u.GetValueOrDefault("user_tank_id")) != 0) throw new Ng(31, "item is fitted");
+            if (u.ContainsKey("num") && L(u["num"]) < n) throw new Ng(22, "not enough items");
+        }
+        foreach (var (k, id, n) in take)
+        {
+            var u = Take(k, id, n);
+            if (sell) Add(Param, "gold", L(Need("mst_" + k, u[k + "_id"])["sale_price"]) * n);
+        }
+    }
+}
