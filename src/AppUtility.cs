@@ -498,6 +498,11 @@ public static class AppUtility
 	{
 		return Global.param.user.user_tank_list.Values.FirstOrDefault( t => IsEquipTankParts( t, i_parts ) );
 	}
+
+	public static NR_parts_user_tank GetEquipTank( NR_parts_user_tank_other i_other )
+	{
+		return Global.param.user.user_tank_list.Values.FirstOrDefault( t => IsEquipTankOther( t, i_other ) );
+	}
 	#endregion
 
 	//=================================================================

@@ -589,7 +589,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 			// NONE ends the step at once; the other phases update the state and then hold the
 			// queue for one second.
 			if( t==0f ){
-				if( phase==Battle2AI.ABNORMAL_PHASE.NONE ){
+				if( phase==Battle2AI.ABNORMAL_PHASE.UNKNOWN ){
 					m_seq.TerminateSelf();
 				} else if( phase==Battle2AI.ABNORMAL_PHASE.ATTACKED ){
 					if( ud.m_bGetInTank ){
@@ -624,7 +624,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		var phase = iphase;
 		var action = new Action<float,object> ( (float t,object o) => {
 			if( t==0f ){
-				if( phase==Battle2AI.ABNORMAL_PHASE.NONE ){
+				if( phase==Battle2AI.ABNORMAL_PHASE.UNKNOWN ){
 					m_seq.TerminateSelf();
 				} else if( phase==Battle2AI.ABNORMAL_PHASE.ATTACKED ){
 					ud.m_unitParam.abn.Set( istate, true );

@@ -225,7 +225,7 @@ public class Battle2TargetControl : MonoBehaviour
 				return;
 			}
 
-			if (m_seltype.targetMode == MLConstantEnum.TARGET_RANGE.OFF)
+			if (m_seltype.targetMode == MLConstantEnum.TARGET_RANGE.NONE)
 			{
 				// OFF
 				m_sm.Goto(S_IDLE);

@@ -138,7 +138,7 @@ public class Battle2UI : MonoBehaviour
 						m_close_wait = 5;
 					};
 
-					UIModalPassingDataForWebView tmp_webview = m_ng_root.m_manager.Open<UIModalPassingDataForWebView> (UIStaticRoot.GetUIStaticObjectPool ().m_ModalWebView)
+					UIModalPassingData tmp_webview = m_ng_root.m_manager.Open<UIModalPassingDataForWebView> (UIStaticRoot.GetUIStaticObjectPool ().m_ModalWebView)
 						.Args (m_WebViewManager, data)
 						.Callback (() => {
 							if (m_WebViewManager != null) {
@@ -373,7 +373,7 @@ public class Battle2UI : MonoBehaviour
 		
 		UIBattleCharacterParam chara = m_status_ctrl.GetParam (user_character_id);
 		if (null != chara) {
-			m_command.ChangeAttackButton (chara.m_is_ride);
+			m_command.ChangeAttackButton (chara.m_is_ride, false);
 			EnableCommand (true);
 			updateWeapon (chara);
 		} else {
@@ -499,7 +499,7 @@ public class Battle2UI : MonoBehaviour
 			// Turning auto on closes the weapon list and the ride mode and hides the tutorial
 			// hint. Turning it off restores none of these.
 			WeaponListCancel ();
-			m_ride.Mode (BattleUIRide.MODE.NONE);
+			m_ride.Mode (BattleUIRide.MODE.NONE, false);
 
 			m_sp_auto_hint.enabled = false;
 		}

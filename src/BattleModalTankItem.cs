@@ -57,7 +57,7 @@ public class BattleModalTankItem : BattleModalItemBase
 				// already skipped above.
 				if (item2.bullet_num != 0)
 				{
-					AddItem2(item2);
+					AddItem2(item2, true);
 				}
 			}
 		}
@@ -67,7 +67,7 @@ public class BattleModalTankItem : BattleModalItemBase
 			MLTutorialManager.SetActiveBtn(m_bt_back);
 		}
 		// With no tank part of kind 11 equipped, the shell tab cannot be opened.
-		if (!haveWeapon(weapon_list, MLConstantEnum.TABLE_TYPE.TANK_PARTS, 11))
+		if (!haveWeapon(weapon_list, MLConstantEnum.TABLE_TYPE.TANK_PARTS, 11, BULLET_CHECK.NONE))
 		{
 			m_bt_shell.isEnabled = false;
 		}

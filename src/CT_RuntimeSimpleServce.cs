@@ -58,8 +58,7 @@ public class CT_RuntimeSimpleServce
                 var seq = rd.m_seqData;
                 // The second action argument holds the clip name; a non-string argument gives a
                 // null name.
-                string ret = seq.m_argsAct[1].useType == CT_ARGTYPE.STRING ? seq.m_argsAct[1].s : null;
-                return ret;
+                return seq.m_argsAct[1].useType == CT_ARGTYPE.STRING ? seq.m_argsAct[1].s : null;
             }
             return null;
         };

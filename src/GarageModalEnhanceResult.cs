@@ -9,6 +9,13 @@ public class GarageModalEnhanceResult : UIModalPassingData {
     public UIScrollView m_scrollview;
     public GameObject m_obj_top;
 
+    public GarageModalEnhanceResult Args(string msg)
+    {
+        m_tx_msg.text = msg;
+        reposition();
+        return this;
+    }
+
     /// <summary>
     /// Expects the grid on the scroll view's first child; the collider is added after layout so it
     /// fits the final size.

@@ -225,7 +225,7 @@ public static class HierarchyUtility
 		TraverseMaterial(root, m => { m.shader = shader; });
 	}
 
-	public static void TraverseSetLayerMask(Transform root, int layer)
+	public static void TraverseSetLayerMask(this Transform root, int layer)
 	{
 		TraverseGameObject(root, t => { t.gameObject.layer = layer; });
 	}

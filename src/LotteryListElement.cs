@@ -32,6 +32,18 @@ public class LotteryListElement : MonoBehaviour
 		enhance.enabled = false;
 	}
 
+	/// <summary>
+	/// Plays the element's tweens from their start, so it pops into view.
+	/// </summary>
+	public void StartPopUp()
+	{
+		foreach ( var tween in GetComponentsInChildren<UITweener>() )
+		{
+			tween.ResetToBeginning();
+			tween.PlayForward();
+		}
+	}
+
 	public void OnClickDetail()
 	{
 		if ( itemProperty != null && detailModalManager != null )

@@ -45,14 +45,13 @@ public class LotteryResultAll : PanelManagerConnectorForCoroutine
 			yield return null;
 		}
 		advManager.Initialize();
-		string cond;
+		MLConstantEnum.SERIF cond;
 		string condVal;
-		// Type 1 and type 2 get their own line; any other type passes empty condition strings to
-		// the character.
+		// Type 1 and type 2 get their own line; any other type has no line to speak.
 		switch (res.mst_gacha.type)
 		{
 		case 1:
-			cond = MLConstantEnum.SERIF.METALSHOP_RESULT_METAL_LOTTERY_ALL;
+			cond = MLConstantEnum.SERIF.METALSHOP_RESULT_METAL_LOTTERY;
 			condVal = string.Empty;
 			break;
 		case 2:
@@ -62,9 +61,7 @@ public class LotteryResultAll : PanelManagerConnectorForCoroutine
 			condVal = parent.voiceIds.Split(',')[0];
 			break;
 		default:
-			cond = string.Empty;
-			condVal = string.Empty;
-			break;
+			yield break;
 		}
 		advManager.CreateChara(cond, condVal);
 		advManager.SendLines(cond, condVal);

@@ -695,6 +695,9 @@ public static class MLConstantEnum
         TCAMP_SUPPLY_DONE = 161, //テンアマ　補給確定
         TCAMP_MENU_TALKING = 162, //テンアマメニュー　おしゃべり
         TCAMP_GO_MAP = 163, //テンアマからマップに戻ったときの会話
+        SCENE_608_020 = 164,
+        TALK_METALSHOPPER = 165,
+        TALK_METALSHOPPER_TOP_TALK = 166,
     }
     public enum WEEK
     {

@@ -10,7 +10,7 @@ public class MLMovieClipBehaviour : MovieClipBehaviour
 	/// <summary>
 	/// This clears the stage but does not add the new clip to it.
 	/// </summary>
-	public MovieClip loadMovieClip(UniSwfCustomShaderResourceLoader customLoader, string linkage)
+	public MovieClip loadMovieClip(ISwfResourceLoader customLoader, string linkage)
 	{
 
 		stage.removeAllChildren();

@@ -171,7 +171,7 @@ public class MLUIGarageLineListItem : MonoBehaviour {
         {
             // Once time has run out the row switches to the receive button, and stays there
             // because Update stops ticking.
-            m_tx_time.text = TextGet.GetText(m_kind == KIND.DEVELOP ? StringTableKeys.KEY.develop_line_complete_waiting : StringTableKeys.KEY.decompose_line_complete_waiting);
+            m_tx_time.text = TextGet.GetText(m_kind == KIND.DEVELOP ? StringTableKeys.KEY.develop_line_time_finished : StringTableKeys.KEY.decompose_line_time_finished);
             updateButton(BTN_TYPE.RECEIVE);
         }
         else

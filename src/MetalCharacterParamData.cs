@@ -27,7 +27,7 @@ public class MetalCharacterParamData
 	/// Defaults to ALIVE, so a freshly created instance counts as having no ailment until battle
 	/// code sets another state.
 	/// </summary>
-	public Battle2AI.ABNSTATE	abnormal_state		= Battle2AI.ABNSTATE.ALIVE;						// 敵の状態異常情報
+	public Battle2AI.ABNSTATE	abnormal_state		= new Battle2AI.ABNSTATE();						// 敵の状態異常情報
 			
 	/// <summary>
 	/// Passing false keeps use of these fields a compiler warning, not an error, so existing

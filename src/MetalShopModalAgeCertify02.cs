@@ -105,6 +105,19 @@ public partial class MetalShopModalAgeCertify02 : UIModalPassingData
 			month.label.text == string.Empty );
 	}
 
+	/// <summary>
+	/// Takes the typed year and month as the 1st of that month; false when they make no date or a
+	/// date after today.
+	/// </summary>
+	private bool CheckInputDate( ref System.DateTime birthDate, System.DateTime today )
+	{
+		int y, m;
+		if ( !int.TryParse( year.value, out y ) || !int.TryParse( month.value, out m ) ) return false;
+		if ( y < 1 || y > 9999 || m < 1 || m > 12 ) return false;
+		birthDate = new System.DateTime( y, m, 1 );
+		return birthDate <= today;
+	}
+
 	private int GetAge( System.DateTime birthDate, System.DateTime today )
 	{
 		// Compares dates packed as yyyymmdd; e.g. 20240601 minus 20040715 is 199886, and integer

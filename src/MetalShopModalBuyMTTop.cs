@@ -149,10 +149,10 @@ public class MetalShopModalBuyMTTop : UIModalPassingData<bool>
 		
 		while(!req.isDone()) yield return null;
 
-		var res			= req.getResponseData();
-		if(ErrorCheck.ResponceErrorCheck(res.header)){ yield break; }
+		var resBirth	= req.getResponseData();
+		if(ErrorCheck.ResponceErrorCheck(resBirth.header)){ yield break; }
 
-		bool	isSet	= res.is_set == 1;
+		bool	isSet	= resBirth.is_set == 1;
 				
 		if(!isSet){
 			manager.Open<MetalShopModalAgeCertify01>( ageCheck ).Args( Unauthenticated );

@@ -46,7 +46,7 @@ public class MyPageScene : MLSceneBase
 			}
 			
 			MoviePlayerController.Pause(true);
-			UIModalGeneralPurpose modal = UIStaticRoot.instance.m_ObjectPool.m_ModalManager.GetComponent<UIModalGeneralPurpose>().Confirm(
+			UIModal modal = UIStaticRoot.instance.m_ObjectPool.m_ModalManager.GetComponent<UIModalGeneralPurpose>().Confirm(
 				"ムービーをスキップしますか？",
 				(res) => {
 					if( res == true )

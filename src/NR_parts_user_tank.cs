@@ -113,6 +113,7 @@ public class NR_parts_user_tank : NR_Base_parts {
 	private string p_rental_date { get {return f_rental_date != null ? System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(f_rental_date)) : null;} set {f_rental_date = value != null ? System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(value)) : null;} }
 	private string m_rental_date { get { return p_rental_date; } set { p_rental_date = value; } } /** レンタル日時 */
 	public string rental_date { get { return p_rental_date; } } /** レンタル日時 */
+	public System.DateTime rental_status_date { get { return string.IsNullOrEmpty(rental_date) ? System.DateTime.MinValue : NRequestTimeUtil.getDateTimeFromString(rental_date); } }
 	
 	/// <summary>
 	/// Fields without an initializer here start at 0, which decodes to a nonzero value for the

@@ -79,7 +79,7 @@ public class NetaSellList : MLUIListTool
 		if(m_SellTypeToggle.value)
 		{
 			m_ModalItemDetalPack.m_kind = ModalItemDetailBase.KIND.OK;
-			m_ModalItemDetalPack.SetItemId(detailNetaData.m_MstTool.item_id, false);
+			m_ModalItemDetalPack.SetItemId(detailNetaData.m_MstTool.item_id, false, null);
 		}
 		else
 		{

@@ -36,7 +36,7 @@ public class OperSelectModalController : MonoBehaviour
 		m_ModalManager.Open<UIModalPassingDataForSelectOper>( m_ModalSelectOper ).Args( m_OperId, m_UserToolId ).Callback(
 			( ModalSelectOperator.SelectResult res ) =>
 			{
-				if( res == ModalSelectOperator.SelectResult.DECIDE )
+				if( res == ModalSelectOperator.SelectResult.Select )
 				{
 					if( -1 != m_UserToolId )
 					{
@@ -53,9 +53,9 @@ public class OperSelectModalController : MonoBehaviour
 							};
 
 							// 一言
-							LinesSelecter getliens = new LinesSelecter();
-							getliens.SelectLines( MLConstantEnum.SERIF.CHANGE_OPR_IN, m_OperId );
-							m_CharaVoicePlayer.PlayVoice( getliens.MstSerif.voice_file );
+							LinesSelecter getliensIn = new LinesSelecter();
+							getliensIn.SelectLines( MLConstantEnum.SERIF.CHANGE_OPR_IN, m_OperId );
+							m_CharaVoicePlayer.PlayVoice( getliensIn.MstSerif.voice_file );
 							
 						};
 

@@ -50,6 +50,11 @@ public class PanelManagerConnectorOfLottery : PanelManagerConnectorForCoroutine
     public MasterGachaData master;
 
     /// <summary>
+    /// Comma-separated voice pack ids won by the last draw; empty when it won none.
+    /// </summary>
+    public string voiceIds = string.Empty;
+
+    /// <summary>
     /// WebView関連.
     /// </summary>
     WebViewManager m_WebViewManager;
@@ -260,6 +265,7 @@ public class PanelManagerConnectorOfLottery : PanelManagerConnectorForCoroutine
     /// </summary>
     public void GotoMoviePanel(NReq_gacha_exec_gacha.ResponseData res)
     {
+        voiceIds = res.user_voice_pack == null ? string.Empty : string.Join(",", res.user_voice_pack.Select(v => v.voice_pack_id).ToArray());
         moviePanel.SetParamBeforeStartPanel(res, resultViewPanel);
         subPanelManager.PanelChangeByGameObject(moviePanel.gameObject);
     }
@@ -280,6 +286,19 @@ public class PanelManagerConnectorOfLottery : PanelManagerConnectorForCoroutine
     {
         resultAllPanel.SetParamBeforeStartPanel(res);
         subPanelManager.PanelChangeByGameObject(resultAllPanel.gameObject);
+    }
+
+    /// <summary>
+    /// The all-results panel has no back button of its own, so one is bound by hand: the back key
+    /// then takes the prizes as the panel's accept button does.
+    /// </summary>
+    public void AddManualBackButton()
+    {
+        if (resultAllPanel.GetComponent<UIBackKeyBinding>() == null)
+        {
+            var binding = resultAllPanel.gameObject.AddComponent<UIBackKeyBinding>();
+            NGUIEventDelegate.Add(binding.actions, resultAllPanel.OnClickGet);
+        }
     }
 
     /// <summary>

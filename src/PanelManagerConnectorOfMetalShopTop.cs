@@ -26,7 +26,7 @@ public class PanelManagerConnectorOfMetalShopTop : PanelManagerConnectorForCorou
 		{
 			bool gate = true;
 			// The trader shop and the normal shop use different greeting lines.
-			MLConstantEnum.SERIF serif = (!ShopScene.isTraderShop) ? MLConstantEnum.SERIF.TALK_METALSHOP : MLConstantEnum.SERIF.TALK_METALSHOPPER;
+			MLConstantEnum.SERIF serif = (!ShopScene.isTraderShop) ? MLConstantEnum.SERIF.METALSHOP_INTO_TOP : MLConstantEnum.SERIF.TALK_METALSHOPPER;
 			this.advManager.Initialize();
 			this.advManager.CreateChara(serif, string.Empty, delegate
 			{
@@ -118,7 +118,7 @@ public class PanelManagerConnectorOfMetalShopTop : PanelManagerConnectorForCorou
 	{
 		this.TrueAction(UIButton.current.GetComponent<UIToggle>().value, delegate
 		{
-			this.advManager.SendLines((!ShopScene.isTraderShop) ? MLConstantEnum.SERIF.TALK_METALSHOP_TOP_TALK : MLConstantEnum.SERIF.TALK_METALSHOPPER_TOP_TALK, string.Empty, null, true, false, false, true);
+			this.advManager.SendLines((!ShopScene.isTraderShop) ? MLConstantEnum.SERIF.METALSHOP_MENU_TALKING : MLConstantEnum.SERIF.TALK_METALSHOPPER_TOP_TALK, string.Empty, null, true, false, false, true);
 		});
 	}
 

@@ -97,12 +97,12 @@ public class PanelManagerConnectorOfRentalTop : PanelManagerConnectorForCoroutin
 				elementQueue.Dequeue());
 
 			// Pairs each master rental tank with the user's matching tank, or null when not owned.
-			elem.SetData(mstRentalTank, usertank.FirstOrDefault(e => e.rental_tank_id == mstRentalTank.rental_tank_id));
+			elem.SetParam(mstRentalTank, usertank.FirstOrDefault(e => e.rental_tank_id == mstRentalTank.rental_tank_id));
 			// Enabled only for an owned tank currently in rental status with a set status date.
 			elem.isEnable =
-				(elem.data != null &&
-				elem.data.rental_status_date != DateTime.MinValue &&
-				elem.data.rental_status == (int)ShopContents.RentalStatus.RENTAL);
+				(elem.userTank != null &&
+				elem.userTank.rental_status_date != DateTime.MinValue &&
+				elem.userTank.rental_status == (int)ShopContents.RentalStatus.RENTAL);
 
 			yield return null;
 		}

@@ -52,7 +52,7 @@ public class PanelManagerConnectorOfShopTop : PanelManagerConnectorForCoroutine
         {
             // Trader camps and the normal shop use different greeting lines, chosen from whether a
             // camp id is set.
-            MLConstantEnum.SERIF reChara = ShopScene.isTraderShop ? MLConstantEnum.SERIF.TCAMP_RE_CHARA : MLConstantEnum.SERIF.PX_MENU;
+            MLConstantEnum.SERIF reChara = ShopScene.isTraderShop ? MLConstantEnum.SERIF.TCAMP_INTO_TOP : MLConstantEnum.SERIF.PX_INTO_TOP;
             bool flag = true;
             advManager.Initialize();
             advManager.CreateChara(reChara, ShopScene.campId, () =>
@@ -262,7 +262,7 @@ public class PanelManagerConnectorOfShopTop : PanelManagerConnectorForCoroutine
         // Talking speaks a line only and never changes panel.
         TrueAction(UIButton.current.GetComponent<UIToggle>().value, () =>
         {
-            MLConstantEnum.SERIF serif = ShopScene.isTraderShop ? MLConstantEnum.SERIF.TCAMP_RE_1 : MLConstantEnum.SERIF.PX_RE_1;
+            MLConstantEnum.SERIF serif = ShopScene.isTraderShop ? MLConstantEnum.SERIF.TCAMP_MENU_TALKING : MLConstantEnum.SERIF.PX_MENU_TALKING;
             advManager.SendLines(serif, ShopScene.campId, null, true, false, false, true);
         });
     }

@@ -432,7 +432,7 @@ public class Panel_ControlRoom : ML_UIPanelBase
                 delegate (ModalItemOver.ItemOverResult res)
                 {
 
-                    if (res == ModalItemOver.ItemOverResult.Purchase)		// 購入処理
+                    if (res == ModalItemOver.ItemOverResult.Sell)		// 購入処理
                     {
                         MLSceneManager.ChangeScene("ShopScene");
                     }

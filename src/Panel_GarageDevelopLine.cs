@@ -50,7 +50,7 @@ public class Panel_GarageDevelopLine : Panel_GarageBase
 						this.m_StateMachine.Goto(new Action<bool>(this._wait));
 					}
 				});
-				InteractionBlocker.Start(0f);
+				InteractionBlocker.Start();
 			}
 			else
 			{
@@ -163,6 +163,6 @@ public class Panel_GarageDevelopLine : Panel_GarageBase
 				panel_GarageBase.ShowWait();
 			}
 		});
-		InteractionBlocker.Start(0f);
+		InteractionBlocker.Start();
 	}
 }

@@ -198,7 +198,7 @@ public class Panel_GarageDevelopWorking : Panel_GarageBase
 							this.m_is_finish = true;
 						}
 					});
-					InteractionBlocker.Start(0f);
+					InteractionBlocker.Start();
 				}
 				this.m_tx_timer.text = "00:00:00";
 			}
@@ -243,9 +243,9 @@ public class Panel_GarageDevelopWorking : Panel_GarageBase
 				// Compared with the ticket count taken when the dialog opened, not a fresh value.
 				if (this.m_mt <= mt_all)
 				{
-					InteractionBlocker.Start(0f);
+					InteractionBlocker.Start();
 					NReq_garagedevelop_complete_develop nReq_garagedevelop_complete_develop = new NReq_garagedevelop_complete_develop();
-					nReq_garagedevelop_complete_develop.start(base.m_scene.m_param.line_no, (long)this.m_mt, delegate(NReq_garagedevelop_complete_develop.ResponseData res)
+					nReq_garagedevelop_complete_develop.start(base.m_scene.m_param.line_no, (int)this.m_mt, delegate(NReq_garagedevelop_complete_develop.ResponseData res)
 					{
 						InteractionBlocker.End();
 						if (!ErrorCheck.ResponceErrorCheck(res.header, true))

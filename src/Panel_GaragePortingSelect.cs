@@ -109,7 +109,7 @@ public class Panel_GaragePortingSelect : Panel_GarageBase
 		{
 			// Only reached for the source frame, so the is_equip checks below always require an
 			// unequipped item; table types not listed leave the list empty.
-			switch (sel_item.table_type)
+			switch ((MLConstantEnum.TABLE_TYPE)sel_item.table_type)
 			{
 			case MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON:
 				Global.param.user.user_character_weapon_list.Do (e =>

@@ -154,7 +154,7 @@ public class Panel_GaragePortingTop : Panel_GarageBase
 				}
 				else
 				{
-					switch (m_sel_item_from.table_type)
+					switch ((MLConstantEnum.TABLE_TYPE)m_sel_item_from.table_type)
 					{
 					case MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR:
 						if (m_sel_item_from.type != m_sel_item_to.type)

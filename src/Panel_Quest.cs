@@ -150,7 +150,7 @@ public class Panel_Quest : ML_UIPanelBase
 		if (i_bFirst) {
 			MLTutorialManager.SendSerifOfSerialNumber(MLTutorialSerifEnum.Serial.serif_01038, () => {
 				setTutorialButton (Arrow.Up, m_bt_back);
-			});
+			}, 0f);
 		} else {
 			//待機に戻る
 			m_StateMachine.Goto(_wait);
@@ -426,7 +426,7 @@ public class Panel_Quest : ML_UIPanelBase
 	{
 		// The tab object's id name must parse as an integer, otherwise int.Parse throws. Id 2 maps
 		// to type 1, id 3 to type 2, and any other id to type 3.
-		int id = int.Parse(obj.name.GetIdName());
+		int id = int.Parse(ML_NguiUtility.GetIdName(obj.name));
 
 		if (id == 2) {
 			m_type = 1;
@@ -566,7 +566,7 @@ public class Panel_Quest : ML_UIPanelBase
 									setTutorialButton (Arrow.Up, modal.Buttons [0], () => {
 										m_StateMachine.Goto(_tutorialEnd);
 									});
-								});
+								}, 0f);
 							}
 						});
 					}

@@ -875,7 +875,7 @@ public class Panel_Warehouse : ML_UIPanelBase
 	public void onClickItem(MLUIPartsListItem.CMD cmd, UserItemParam item)
 	{
 		m_item = item;
-		if(cmd ==  MLUIPartsListItem.CMD.CHECK) {
+		if(cmd ==  MLUIPartsListItem.CMD.SELECT) {
 			UIButton btn = UIButton.current;
 			if( btn != null )
 			{	// ボタン押してたら(トグルのオート枠外し)

@@ -106,7 +106,7 @@ public class ProfileUi : ML_UIPanelBase
             levelLabel.text = leaderParam.level.ToString();
 
             // クラス画像.
-            classMarkSprite.spriteName = AppUtility.GetCharaClassImageName((CHARACTER_CLASS)leader.character_class);
+            classMarkSprite.spriteName = AppUtility.GetCharaClassImageName((MLConstantEnum.CHARACTER_CLASS)leader.character_class);
 
             // ユーザーキャラ画像.
             AvatarModelData _avatarData = AvatarAssemblerAPI.GetAvatarData(leader.user_character_id);

@@ -104,7 +104,7 @@ public class QuestList : MLMonoBehaviour
 				MLTutorialGUI.HideArrowAll();
 				MLTutorialGUI.RemoveBallon();
 			});
-        });
+        }, 0f);
 	}
 	
 	public void Reposition()

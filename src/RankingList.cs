@@ -176,11 +176,11 @@ public class RankingList : MLUIListTool
 			List<GameObject> list;
 			if (3 >= this.m_TotalRankingNumber)
 			{
-				list = base.gameObject.GetComponent<UIGrid>().CreateScrollItem(this.m_Prefab, 1).ToList<GameObject>();
+				list = ML_NguiUtility.CreateScrollItem(base.gameObject.GetComponent<UIGrid>(), this.m_Prefab, 1).ToList<GameObject>();
 			}
 			else
 			{
-				list = base.gameObject.GetComponent<UIGrid>().CreateScrollItem(this.m_SubPrefab, 1).ToList<GameObject>();
+				list = ML_NguiUtility.CreateScrollItem(base.gameObject.GetComponent<UIGrid>(), this.m_SubPrefab, 1).ToList<GameObject>();
 			}
 			this._settingMaterial(list, this.m_TotalRankingNumber);
 			this.m_Materials.Add(list[0]);

@@ -38,6 +38,7 @@ public class RentalListElement : MonoBehaviour
 
 	public NR_parts_user_tank userTank { get; private set; }
 	public NR_parts_mst_rental_tank mstTank { get; private set; }
+	public bool isEnable { get; set; }
 
 	private Action state;
 	DateTime? rentalDate;

@@ -58,7 +58,7 @@ public class ShopModalRentalChkW : UIModalPassingData<bool>
 			openAlert("レンタル制限中です。");
 			yield break;
 		}
-		ErrorCheck.ResponceErrorCheck(res.header, enableRetry:true);
+		ErrorCheck.ResponceErrorCheck(res.header, true);
 		
 		// One frame passes after the error check before the user data is updated.
 		yield return null;

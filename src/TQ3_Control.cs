@@ -50,7 +50,7 @@ public class TQ3_Control : MonoBehaviour
 			return;
 		}
 
-		int status = MLTutorialManager.GetTutorialStatus();
+		var status = MLTutorialManager.GetTutorialStatus();
 		// A status other than TP_TQ3_GO_MAP after the script means the tutorial was left partway,
 		// so the machine falls back to S_WAIT instead of moving on.
 		if(status != MLConstantEnum.Tutorial.TP_TQ3_GO_MAP) {
@@ -71,7 +71,7 @@ public class TQ3_Control : MonoBehaviour
 			REQ_TQ3_GO_DUNGEON();
 		}
 
-		int status = MLTutorialManager.GetTutorialStatus();
+		var status = MLTutorialManager.GetTutorialStatus();
 		if(status != MLConstantEnum.Tutorial.TP_TQ3_GO_MAP) {
 			m_sm.Goto(S_WAIT);	// チュートリアル強制中断
 			return;
@@ -86,7 +86,7 @@ public class TQ3_Control : MonoBehaviour
 			REQ_TQ3_DUNGEON();
 		}
 
-		int status = MLTutorialManager.GetTutorialStatus();
+		var status = MLTutorialManager.GetTutorialStatus();
 		if(status != MLConstantEnum.Tutorial.TP_TQ3_GO_MAP) {
 			m_sm.Goto(S_WAIT);	// チュートリアル強制中断
 			return;
@@ -104,7 +104,7 @@ public class TQ3_Control : MonoBehaviour
 		// This is the last state and has no onward transition. When REQ_TQ3_DUNGEON2 sets
 		// TP_TQ3_GO_HUNTER_OFFICE at its end, this check sends the machine back to S_WAIT and
 		// clears the TQ_MainControl flags.
-		int status = MLTutorialManager.GetTutorialStatus();
+		var status = MLTutorialManager.GetTutorialStatus();
 		if(status != MLConstantEnum.Tutorial.TP_TQ3_GO_MAP) {
 			TQ_MainControl.ResetFlags();
 			m_sm.Goto(S_WAIT);	// チュートリアル強制中断

@@ -5,9 +5,19 @@ using UnityEngine;
 /// </summary>
 public static class VectorUtil
 {
+	public static Vector3 Zero_X(this Vector3 v)
+	{
+		return new Vector3(0f, v.y, v.z);
+	}
+
 	public static Vector3 Zero_Y(this Vector3 v)
 	{
 		return new Vector3(v.x, 0f, v.z);
+	}
+
+	public static Vector3 Zero_XZ(this Vector3 v)
+	{
+		return new Vector3(0f, v.y, 0f);
 	}
 
 	public static Vector3 Zero_Z(this Vector3 v)
@@ -25,9 +35,34 @@ public static class VectorUtil
 		return new Vector3(v.x, v.y, z);
 	}
 
+	public static Vector3 Set_X(this Vector3 v, float x)
+	{
+		return new Vector3(x, v.y, v.z);
+	}
+
 	public static Vector3 Set_Y(this Vector3 v, float y)
 	{
 		return new Vector3(v.x, y, v.z);
+	}
+
+	public static Vector3 Set_Z(this Vector3 v, float z)
+	{
+		return new Vector3(v.x, v.y, z);
+	}
+
+	public static Vector3 Minus_X(this Vector3 v)
+	{
+		return new Vector3(-v.x, v.y, v.z);
+	}
+
+	public static Vector3 Minus_Y(this Vector3 v)
+	{
+		return new Vector3(v.x, -v.y, v.z);
+	}
+
+	public static Vector3 Minus_YZ(this Vector3 v)
+	{
+		return new Vector3(v.x, -v.y, -v.z);
 	}
 
 	/// <summary>

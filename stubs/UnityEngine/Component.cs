@@ -14,6 +14,7 @@ namespace UnityEngine
         internal override string GetName() { return m_gameObject != null ? m_gameObject.name : base.GetName(); }
         internal override void SetName(string value) { if (m_gameObject != null) m_gameObject.name = value; else base.SetName(value); }
         public bool CompareTag(string tag) { return m_gameObject.CompareTag(tag); }
+        public bool active { get { return m_gameObject.activeSelf; } set { m_gameObject.SetActive(value); } }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }

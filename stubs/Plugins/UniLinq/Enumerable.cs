@@ -15,6 +15,8 @@ namespace UniLinq
 
 		public static IEnumerable<T> Where<T>(this IEnumerable<T> source, Func<T, bool> predicate) { return L.Where(source, predicate); }
 		public static IEnumerable<R> Select<T, R>(this IEnumerable<T> source, Func<T, R> selector) { return L.Select(source, selector); }
+		public static IEnumerable<R> Select<T, R>(this IEnumerable<T> source, Func<T, int, R> selector) { return L.Select(source, selector); }
+		public static Dictionary<K, V> ToDictionary<T, K, V>(this IEnumerable<T> source, Func<T, K> keySelector, Func<T, V> elementSelector) { return L.ToDictionary(source, keySelector, elementSelector); }
 		public static IEnumerable<R> SelectMany<T, R>(this IEnumerable<T> source, Func<T, IEnumerable<R>> selector) { return L.SelectMany(source, selector); }
 		public static IEnumerable<R> Cast<R>(this IEnumerable source) { return L.Cast<R>(source); }
 		public static IEnumerable<R> OfType<R>(this IEnumerable source) { return L.OfType<R>(source); }
