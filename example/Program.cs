@@ -67,7 +67,13 @@ public static class GameHost
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:8080/");
         Setup(Path.Combine(RepositoryFolder(), "data"));
         EngineHost.LoadScene(first);
-        int ran = EngineHost.RunUntilQuit(frames);
+        EngineHost.RunFrames(1);
+        var roots = new List<string>();
+        foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>())
+            if (t.parent == null)
+                roots.Add(t.name);
+        Console.WriteLine("host: after the first frame: " + string.Join(", ", roots));
+        int ran = 1 + EngineHost.RunUntilQuit(frames - 1);
         Console.WriteLine("host: " + ran + " frames run" + (EngineHost.QuitRequested ? ", the game quit" : ""));
         return 0;
     }

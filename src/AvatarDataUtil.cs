@@ -1409,7 +1409,7 @@ public class AvatarDataUtil : AssembleyUtil
 
 		foreach (var subData in _userData)
 		{
-			NR_parts_user_character_armor work = Global.param.user.GetUserCharacterArmorData(subData);
+			NR_parts_user_character_armor work = Global.param.user.GetUserCharacterArmorData(subData, false);
 			if (null != work)
 			{
 				wk_parts_user_character_armor.Add(work);
@@ -1428,7 +1428,7 @@ public class AvatarDataUtil : AssembleyUtil
 
 		foreach (var subData in _userData)
 		{
-			NR_parts_user_character_weapon work = Global.param.user.GetUserCharacterWeaponData(subData);
+			NR_parts_user_character_weapon work = Global.param.user.GetUserCharacterWeaponData(subData, false);
 			if (null != work)
 			{
 				wk_parts_user_character_weapon.Add(work);
@@ -1484,7 +1484,7 @@ public class AvatarDataUtil : AssembleyUtil
 
 		foreach (var subData in _userData)
 		{
-			NR_parts_user_character_armor work = Global.param.user.GetUserCharacterArmorData(subData);
+			NR_parts_user_character_armor work = Global.param.user.GetUserCharacterArmorData(subData, false);
 			if (null != work)
 			{
 				wk_parts_user_character_armor.Add(work);
@@ -1498,7 +1498,7 @@ public class AvatarDataUtil : AssembleyUtil
 
 		foreach (var subData in data.user_weapon_id)
 		{
-			NR_parts_user_character_weapon work = Global.param.user.GetUserCharacterWeaponData(subData);
+			NR_parts_user_character_weapon work = Global.param.user.GetUserCharacterWeaponData(subData, false);
 			if (null != work)
 			{
 				wk_parts_user_character_weapon.Add(work);

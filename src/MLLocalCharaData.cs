@@ -364,9 +364,9 @@ public static class MLLocalCharaData
 		   Global.param.user.user_tank_list == null)
 			    return param;
 
-		NR_parts_user_character usr = Global.param.user.GetUserCharacterData(param.user_character_id);
-		NR_parts_user_character_param user_param = Global.param.user.GetUserCharacterParamData(param.user_character_id);
-		NR_parts_user_tank user_tank = Global.param.user.GetUserTankData(param.user_tank_id);
+		NR_parts_user_character usr = Global.param.user.GetUserCharacterData(param.user_character_id, false);
+		NR_parts_user_character_param user_param = Global.param.user.GetUserCharacterParamData(param.user_character_id, false);
+		NR_parts_user_tank user_tank = Global.param.user.GetUserTankData(param.user_tank_id, false);
 		param.character_class = (usr==null) ? 0 : usr.character_class;
 		// A character with param state 0 starts at 0 HP; others start at full current max.
 		param.hp = (user_param == null || user_param.state == 0) ? 0 : MLMaxHpSp.Get_current_max_hp(param.memberType);
@@ -395,7 +395,7 @@ public static class MLLocalCharaData
 			param.SetRideTank(false);
 		}else{
 			// 兵科
-			NR_parts_user_tank tank = Global.param.user.GetUserTankData(param.user_tank_id);
+			NR_parts_user_tank tank = Global.param.user.GetUserTankData(param.user_tank_id, false);
 			if( tank == null ){
 				param.SetRideTank(false);
 			}else if(tank.state==0){

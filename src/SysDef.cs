@@ -81,10 +81,10 @@ public static class SysDef
 	// モンスターのサイズ / 生息地: mst_enemy size and place, as in MLConstantEnum.ENEMY_SIZE / ENEMY_PLACE.
 	public enum MonsterSize
 	{
-		S = 1,
-		M = 2,
-		L = 3,
-		H = 4,
+		s = 1,
+		m = 2,
+		l = 3,
+		h = 4,
 	}
 
 	public enum MonsterPlace

@@ -25,7 +25,7 @@ static partial class Api
             var u = Me("user");
             var dev = c.S("device_id");
             if (dev == "") throw new Ng(1, "no device_id");
-            if (Str(u["device_id"]) != "" && Str(u["device_id"]) != dev && c.L("is_create") == 0) throw new Ng(20, "unknown device");
+            if (Str(u["device_id"]) != "" && Str(u["device_id"]) != dev && c.L("is_create") == 0) throw new Ng(102, "device id no longer holds this account");
             u["device_id"] = dev; u["os_type"] = c.L("os_type"); u["os_info"] = c.S("os"); u["device_model"] = c.S("device_model");
             if (c.S("device_token") != "") Me("user_push")["device_token"] = c.S("device_token");
             c.Out["token"] = Cfg["token"] = Guid.NewGuid().ToString("N");
@@ -33,7 +33,7 @@ static partial class Api
         ["base/finalize_transition"] = c =>
         {
             var t = Tab("user_transition").FirstOrDefault(r => Str(r["transition_code"]) == c.S("transition_code") && Str(r["password"]) == c.S("password") && L(r["is_complete"]) == 0 && !Past(r["limit_date"]))
-                ?? throw new Ng(20, "unknown transition code");
+                ?? throw new Ng(111, "unknown transition code or password");
             t["is_complete"] = 1L;
             Me("user")["device_id"] = c.S("device_id");
         },

@@ -128,6 +128,26 @@ namespace UnityEngine
             return r;
         }
 
+        // As the engine's serializer does for a new script component: serialized lists, arrays and plain
+        // [Serializable] class fields are empty values, never null.
+        internal static void InitSerialized(object o, int depth = 0)
+        {
+            if (!(o is MonoBehaviour) && depth == 0) return;
+            foreach (FieldInfo f in Fields(o.GetType(), false))
+            {
+                Type t = f.FieldType;
+                if (f.GetValue(o) != null || typeof(Object).IsAssignableFrom(t) || t.IsValueType || t == typeof(string)) continue;
+                if (t.IsArray) f.SetValue(o, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsGenericType) f.SetValue(o, Activator.CreateInstance(t));
+                else if (depth < 3 && t.GetConstructor(Type.EmptyTypes) != null)
+                {
+                    object v = Activator.CreateInstance(t);
+                    f.SetValue(o, v);
+                    InitSerialized(v, depth + 1);
+                }
+            }
+        }
+
         internal static bool Serializable(Type t)
         {
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal)) return true;

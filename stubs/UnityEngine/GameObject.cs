@@ -111,6 +111,7 @@ namespace UnityEngine
                 foreach (Type rt in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
                     if (rt != null && rt != componentType && GetComponent(rt) == null && !rt.IsAbstract) AddComponent(rt);
             Component c = (Component)Activator.CreateInstance(componentType, true);
+            Cloner.InitSerialized(c);
             AttachComponent(c);
             Engine.ComponentAdded(c);
             return c;

@@ -331,7 +331,7 @@ namespace UnityEngine
                     if (ct == null || !typeof(Component).IsAssignableFrom(ct)) throw new InvalidDataException("unknown component type " + typeName);
                     Component comp;
                     if (ct == typeof(Transform)) comp = t;
-                    else { comp = (Component)Activator.CreateInstance(ct, true); go.AttachComponent(comp); }
+                    else { comp = (Component)Activator.CreateInstance(ct, true); Cloner.InitSerialized(comp); go.AttachComponent(comp); }
                     JsonElement en;
                     if (c.TryGetProperty("enabled", out en) && comp is Behaviour) ((Behaviour)comp).m_enabled = en.GetBoolean();
                     JsonElement f;

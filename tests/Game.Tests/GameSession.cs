@@ -39,12 +39,18 @@ public sealed class GameServer : IDisposable
 public sealed class GameSession : IDisposable
 {
     public readonly GameServer Server = new GameServer();
+    public readonly System.Collections.Generic.List<string> Scenes = new System.Collections.Generic.List<string>();
     public readonly string DataFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
     public GameSession()
     {
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.Url);
         GameHost.Setup(DataFolder);
+        Application.logMessageReceived += (message, stack, type) =>
+        {
+            if (message.StartsWith("scene: ", StringComparison.Ordinal))
+                Scenes.Add(message.Substring(7));
+        };
         EngineHost.LoadScene("BootScene");
     }
 
