@@ -776,9 +776,11 @@ public class LocalFileManager
             return;
         }
 
+        // The device id lives in a file whose name does not contain it; that file is kept.
+        string deviceIdFile = ServerParam.APP_PARAMFOLDER + "/" + ServerParam.APP_PARAMFILE;
         foreach (var filename in m_filenameList.Keys)
         {
-            if (!filename.Contains(Global.param.GetDeviceId()))
+            if (filename != deviceIdFile && !filename.Contains(Global.param.GetDeviceId()))
             {
                 Delete(m_filenameList[filename]);
             }

@@ -554,12 +554,12 @@ public static class MLLocalCharaData
 	}
 
 	private static int _getLP( long user_character_id ){
-		NR_parts_user_character_param user_character_param = Global.param.user.GetUserCharacterParamData( user_character_id );
+		NR_parts_user_character_param user_character_param = Global.param.user.GetUserCharacterParamData( user_character_id, false );
 		if(user_character_param == null) return 0;
 		return user_character_param.lp;
 	}
 	private static int _getLP_tank( long user_tank_id ){
-		NR_parts_user_tank user_tank = Global.param.user.GetUserTankData( user_tank_id );
+		NR_parts_user_tank user_tank = Global.param.user.GetUserTankData( user_tank_id, false );
 		if(user_tank == null) return 0;
 		return user_tank.lp;
 	}

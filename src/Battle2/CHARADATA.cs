@@ -102,7 +102,7 @@ namespace Battle2
 		/// </summary>
 		public void BATTLE_BEGIN() 
 		{
-			if (this.charaAlive == ALIVEDEAD.DEAD) {
+			if (this.charaAlive != ALIVEDEAD.ALIVE) {
 				return;
 			}
 			

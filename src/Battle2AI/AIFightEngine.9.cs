@@ -137,7 +137,7 @@ namespace Battle2AI
 					}
 					MLDebug.Action(AIFightEngine.eiv);
 					List<AIFightEngine.LOG_LIST> logList = AIFightEngine.logList;
-					AIFightEngine.LOG_LIST item = default(AIFightEngine.LOG_LIST);
+					AIFightEngine.LOG_LIST item = new AIFightEngine.LOG_LIST();
 					item.unit_id = -1;
 					item.param = AIFightEngine.LP.TURNEND;
 					logList.Add(item);
@@ -156,7 +156,7 @@ namespace Battle2AI
 							if (tankList[j].bAbnr_exclusion > 0 && --tankList[j].bAbnr_exclusion == 0)
 							{
 								List<AIFightEngine.LOG_LIST> logList2 = AIFightEngine.logList;
-								item = default(AIFightEngine.LOG_LIST);
+								item = new AIFightEngine.LOG_LIST();
 								item.unit_id = tankList[j].index;
 								item.param = AIFightEngine.LP.EXCLUSION;
 								logList2.Add(item);
@@ -165,7 +165,7 @@ namespace Battle2AI
 						else if (playerList[j].bAbnr_exclusion > 0 && --playerList[j].bAbnr_exclusion == 0)
 						{
 							List<AIFightEngine.LOG_LIST> logList3 = AIFightEngine.logList;
-							item = default(AIFightEngine.LOG_LIST);
+							item = new AIFightEngine.LOG_LIST();
 							item.unit_id = playerList[j].index;
 							item.param = AIFightEngine.LP.EXCLUSION;
 							logList3.Add(item);
@@ -180,7 +180,7 @@ namespace Battle2AI
 							if (cHARADATA_AI.active() && !cHARADATA_AI.dead && cHARADATA_AI.bAbnr_exclusion > 0 && --cHARADATA_AI.bAbnr_exclusion == 0)
 							{
 								List<AIFightEngine.LOG_LIST> logList4 = AIFightEngine.logList;
-								item = default(AIFightEngine.LOG_LIST);
+								item = new AIFightEngine.LOG_LIST();
 								item.unit_id = cHARADATA_AI.index;
 								item.param = AIFightEngine.LP.EXCLUSION;
 								logList4.Add(item);
@@ -213,7 +213,7 @@ namespace Battle2AI
 							if (index2 != 0)
 							{
 								List<AIFightEngine.LOG_LIST> logList5 = AIFightEngine.logList;
-								item = default(AIFightEngine.LOG_LIST);
+								item = new AIFightEngine.LOG_LIST();
 								item.unit_id = j;
 								item.param = AIFightEngine.LP.SKILL;
 								item.s1 = list[0].sid;
@@ -236,14 +236,14 @@ namespace Battle2AI
 								playerList[index].hp = playerList[index].hp_max;
 							}
 							List<AIFightEngine.LOG_LIST> logList6 = AIFightEngine.logList;
-							item = default(AIFightEngine.LOG_LIST);
+							item = new AIFightEngine.LOG_LIST();
 							item.unit_id = index;
 							item.param = AIFightEngine.LP.SKILL;
 							item.s1 = list[0].sid;
 							item.p1 = 1;
 							logList6.Add(item);
 							List<AIFightEngine.LOG_LIST> logList7 = AIFightEngine.logList;
-							item = default(AIFightEngine.LOG_LIST);
+							item = new AIFightEngine.LOG_LIST();
 							item.unit_id = index;
 							item.param = AIFightEngine.LP.RECOVERY;
 							logList7.Add(item);
@@ -261,7 +261,7 @@ namespace Battle2AI
 							{
 								playerList[index].bAbnr_state = new List<AIFightEngine.ABNORMAL>();
 								List<AIFightEngine.LOG_LIST> logList8 = AIFightEngine.logList;
-								item = default(AIFightEngine.LOG_LIST);
+								item = new AIFightEngine.LOG_LIST();
 								item.unit_id = index;
 								item.param = AIFightEngine.LP.SKILL;
 								item.s1 = list[0].sid;
@@ -285,19 +285,19 @@ namespace Battle2AI
 								playerList[index].dead = false;
 								playerList[index].hp = Math.Round(playerList[index].hp_max * (list[j].val / 100f));
 								List<AIFightEngine.LOG_LIST> logList9 = AIFightEngine.logList;
-								item = default(AIFightEngine.LOG_LIST);
+								item = new AIFightEngine.LOG_LIST();
 								item.unit_id = index;
 								item.param = AIFightEngine.LP.SKILL;
 								item.s1 = list[0].sid;
 								item.p1 = 1;
 								logList9.Add(item);
 								List<AIFightEngine.LOG_LIST> logList10 = AIFightEngine.logList;
-								item = default(AIFightEngine.LOG_LIST);
+								item = new AIFightEngine.LOG_LIST();
 								item.unit_id = index;
 								item.param = AIFightEngine.LP.RESURECT;
 								logList10.Add(item);
 								List<AIFightEngine.LOG_LIST> logList11 = AIFightEngine.logList;
-								item = default(AIFightEngine.LOG_LIST);
+								item = new AIFightEngine.LOG_LIST();
 								item.unit_id = index;
 								item.param = AIFightEngine.LP.RECOVERY;
 								logList11.Add(item);
@@ -602,7 +602,7 @@ namespace Battle2AI
 			}
 			foreach (AIFightEngine.WEAPON_STAT weaponStat in cHARADATA_AI.weaponStat)
 			{
-				AIFightEngine.WEAPON_LIST item = default(AIFightEngine.WEAPON_LIST);
+				AIFightEngine.WEAPON_LIST item = new AIFightEngine.WEAPON_LIST();
 				item.setData(weaponStat, uNIT_TYPE);
 				list.Add(item);
 			}
@@ -774,7 +774,7 @@ namespace Battle2AI
 			{
 				num5 = list[0].val;
 				List<AIFightEngine.LOG_LIST> logList = AIFightEngine.logList;
-				AIFightEngine.LOG_LIST item = default(AIFightEngine.LOG_LIST);
+				AIFightEngine.LOG_LIST item = new AIFightEngine.LOG_LIST();
 				item.unit_id = -1;
 				item.param = AIFightEngine.LP.SKILL;
 				item.s1 = list[0].sid;
@@ -788,7 +788,7 @@ namespace Battle2AI
 				// up_gold val is a percentage bonus, so val 20 gives a multiplier of 1.2.
 				num6 += list[0].val / 100f;
 				List<AIFightEngine.LOG_LIST> logList2 = AIFightEngine.logList;
-				AIFightEngine.LOG_LIST item = default(AIFightEngine.LOG_LIST);
+				AIFightEngine.LOG_LIST item = new AIFightEngine.LOG_LIST();
 				item.unit_id = -1;
 				item.param = AIFightEngine.LP.SKILL;
 				item.s1 = list[0].sid;
@@ -809,7 +809,7 @@ namespace Battle2AI
 					{
 						num8++;
 						List<AIFightEngine.LOG_LIST> logList3 = AIFightEngine.logList;
-						AIFightEngine.LOG_LIST item = default(AIFightEngine.LOG_LIST);
+						AIFightEngine.LOG_LIST item = new AIFightEngine.LOG_LIST();
 						item.unit_id = -1;
 						item.param = AIFightEngine.LP.SKILL;
 						item.s1 = list[0].sid;
@@ -853,7 +853,7 @@ namespace Battle2AI
 							AIFightEngine.playerList[k].hp = AIFightEngine.playerList[k].hp_max;
 						}
 						List<AIFightEngine.LOG_LIST> logList4 = AIFightEngine.logList;
-						AIFightEngine.LOG_LIST item = default(AIFightEngine.LOG_LIST);
+						AIFightEngine.LOG_LIST item = new AIFightEngine.LOG_LIST();
 						item.unit_id = AIFightEngine.playerList[k].index;
 						item.param = AIFightEngine.LP.SKILL;
 						item.s1 = list[0].sid;
@@ -890,7 +890,7 @@ namespace Battle2AI
 			{
 				num5 = list[0].val;
 				List<AIFightEngine.LOG_LIST> logList = AIFightEngine.logList;
-				AIFightEngine.LOG_LIST item = default(AIFightEngine.LOG_LIST);
+				AIFightEngine.LOG_LIST item = new AIFightEngine.LOG_LIST();
 				item.unit_id = -1;
 				item.param = AIFightEngine.LP.SKILL;
 				item.s1 = list[0].sid;
@@ -909,7 +909,7 @@ namespace Battle2AI
 					{
 						num7++;
 						List<AIFightEngine.LOG_LIST> logList2 = AIFightEngine.logList;
-						AIFightEngine.LOG_LIST item = default(AIFightEngine.LOG_LIST);
+						AIFightEngine.LOG_LIST item = new AIFightEngine.LOG_LIST();
 						item.unit_id = -1;
 						item.param = AIFightEngine.LP.SKILL;
 						item.s1 = list[0].sid;

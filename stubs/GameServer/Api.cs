@@ -231,8 +231,10 @@ static partial class Api
     static Dictionary<string, long> Counts(string json)
     {
         if (string.IsNullOrWhiteSpace(json)) return new();
-        var o = FromJson(JsonDocument.Parse(json).RootElement) as Rec ?? throw new Ng(1, "bad json");
-        return o.ToDictionary(k => k.Key, k => L(k.Value));
+        // A map {"id":n}, or the client's list of one-field maps [{"id":"n"}, ...].
+        var root = FromJson(JsonDocument.Parse(json).RootElement);
+        var maps = root is List<object?> list ? list.OfType<Rec>() : root is Rec r ? new[] { r } : throw new Ng(1, "bad json");
+        return maps.SelectMany(m => m).ToDictionary(k => k.Key, k => L(k.Value));
     }
 
     static void CheckText(string s, int max)

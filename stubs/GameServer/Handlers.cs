@@ -406,23 +406,23 @@ static partial class Api
         ["labo/repair_tank"] = c =>
         {
             var t = Need("user_tank", c.L("user_tank_id"));
-            if (L(t["state"]) == 0 && L(t["lp"]) >= LpMax) throw new Ng(1, "tank needs no repair");
+            if (L(t["state"]) != 0 && L(t["lp"]) >= LpMax) throw new Ng(1, "tank needs no repair");
             Pay("gold", c.L("gold"));
-            t["state"] = 0L; t["lp"] = LpMax;
+            t["state"] = 1L; t["lp"] = LpMax;
             c.Out["user_tank"] = t;
         },
         ["labo/revive_character"] = c =>
         {
             var p = CharParam(c);
-            if (L(p["state"]) == 0) throw new Ng(1, "character is not down");
-            p["state"] = 0L; p["lp"] = Math.Max(1, L(p["lp"]));
+            if (L(p["state"]) != 0) throw new Ng(1, "character is not down");
+            p["state"] = 1L; p["lp"] = Math.Max(1, L(p["lp"]));
             c.Out["user_character_param"] = p;
         },
         ["skill/resurrect_sp"] = c =>
         {
             var t = Need("user_tank", c.L("user_tank_id"));
             if (!Where("user_character_skill", "user_character_id", c.L("user_character_id")).Any(s => Str(s["skill_id"]) == c.S("skill_id"))) throw new Ng(20, "skill not learnt");
-            t["state"] = 0L; t["lp"] = Math.Max(1, L(t["lp"]));
+            t["state"] = 1L; t["lp"] = Math.Max(1, L(t["lp"]));
             c.Out["user_tank"] = t;
         },
 
@@ -475,7 +475,7 @@ static partial class Api
             var ic = Tab("mst_init_character").FirstOrDefault(r => L(r["character_class"]) == c.L("character_class") && L(r["gender"]) == c.L("gender")) ?? throw new Ng(20, "no such class");
             var ch = New("user_character", Pack(("name", c.S("name")), ("character_class", c.L("character_class")), ("gender", c.L("gender")), ("body", c.L("body")), ("body_color", c.L("body_color")),
                 ("face", c.L("face")), ("hair", c.L("hair")), ("hair_color", c.S("hair_color"))));
-            New("user_character_param", Pack(("user_character_id", ch["user_character_id"]), ("level", ic["level"]), ("exp", ic["exp"]), ("skill_point", ic["skill_pts"]), ("state", ic["state"]), ("lp", ic["lp"]),
+            New("user_character_param", Pack(("user_character_id", ch["user_character_id"]), ("level", ic["level"]), ("exp", ic["exp"]), ("skill_point", ic["skill_pts"]), ("state", 1L), ("lp", ic["lp"]),
                 ("hp_max", ic["hp"]), ("perception", ic["perception"]), ("combat", ic["combat"]), ("operation", ic["operation"]), ("lucky", ic["lucky"]), ("gloss", ic["gloss"])));
             foreach (var slot in "weapon_id_1 weapon_id_2 weapon_id_3 head_id upper_body_id hand_id lower_body_id foot_id upper_accessory_id lower_accessory_id face_accessory_id".Split(' '))
             {
@@ -581,7 +581,7 @@ static partial class Api
             }
             foreach (var s in new[] { "cunit", "engine", "accessory", "other" }) t[$"user_{s}_id_list"] = c.S($"user_{s}_id_list");
             foreach (var kv in Counts(c.S("user_shell_json"))) Need("user_tank_shell", kv.Key);
-            t["user_shell_json"] = c.S("user_shell_json");
+            t["user_shell_json"] = Json(Counts(c.S("user_shell_json")));
             c.Out["user_tank"] = t;
             c.Out["user_base"] = Tab("user_tank_base"); c.Out["user_parts"] = Tab("user_tank_parts"); c.Out["user_other"] = Tab("user_tank_other");
         },

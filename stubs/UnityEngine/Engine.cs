@@ -51,6 +51,8 @@ namespace UnityEngine
         public static void Reset() { Engine.ResetAll(); }
 
         // Requests meant for other hosts go to GAME_SERVER_URL; without it nothing leaves this machine.
+        // A plug-in's HTTP transfer finishes before the next frame, as the engine's own do.
+        public static void WaitBeforeNextFrame(System.Threading.Tasks.Task task) { Engine.AddWait(task); }
         public static string RedirectUrl(string url)
         {
             Uri u;
@@ -643,8 +645,16 @@ namespace UnityEngine
             s_transfers.Add(new KeyValuePair<System.Threading.Tasks.Task<HttpResult>, Action<HttpResult>>(task, done));
         }
 
+        // Transfers of the plug-in stand-ins (UniWeb), waited for in the same way.
+        static readonly List<System.Threading.Tasks.Task> s_waits = new List<System.Threading.Tasks.Task>();
+        internal static void AddWait(System.Threading.Tasks.Task task) { lock (s_waits) s_waits.Add(task); }
+
         static void FinishTransfers()
         {
+            System.Threading.Tasks.Task[] waits;
+            lock (s_waits) { waits = s_waits.ToArray(); s_waits.Clear(); }
+            foreach (var w in waits)
+                try { w.Wait(TimeSpan.FromSeconds(90)); } catch (Exception) { }
             if (s_transfers.Count == 0) return;
             var list = s_transfers.ToArray();
             s_transfers.Clear();

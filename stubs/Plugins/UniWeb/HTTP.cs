@@ -73,7 +73,7 @@ namespace HTTP
 				done = true;
 				return;
 			}
-			System.Threading.Tasks.Task.Run(async () =>
+			EngineHost.WaitBeforeNextFrame(System.Threading.Tasks.Task.Run(async () =>
 			{
 				try
 				{
@@ -110,7 +110,7 @@ namespace HTTP
 					error = e;
 				}
 				done = true;
-			});
+			}));
 		}
 
 		static void AddHeaders(Response res, HttpHeaders h)

@@ -1,0 +1,123 @@
+// J23-J26 shop: buy with gold, sell, tank rental and the full service (ammo refill), through the shop's own requests,
+// user-data setters and modals, answered by the game server stand-in.
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[Collection("game")]
+public class J23ShopTests
+{
+    readonly GameSession s;
+    public J23ShopTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
+
+    static int Gold => (int)Global.param.user.user_param.gold;
+    static int Tools(string id) => Global.param.user.user_tool_list.Values.Where(t => t.tool_id == id).Sum(t => t.num);
+
+    // As CategoryItemListOfShopBuy: the shop's list, kept as the shop master.
+    NR_parts_mst_shop_item ShopItem(string itemId)
+    {
+        var req = new NReq_shop_get_shop_item();
+        req.start((int)MLConstantEnum.SHOP_TYPE.G, null, null);
+        FacilityLogin.Wait(s, req.isDone);
+        Global.param.master.SetMstShopItemList(req.getResponseData().shop_item);
+        return req.getResponseData().shop_item.First(e => e.item_id == itemId);
+    }
+
+    // As ShopModal.OnClickYesCoroutine: the price in the shop's currency is fix_price x number.
+    NReq_shop_buy_shop_item.ResponseData Buy(NR_parts_mst_shop_item item, int num)
+    {
+        var req = new NReq_shop_buy_shop_item();
+        req.start(item.shop_item_id, num, item.fix_price * num, 0, 0, null);
+        FacilityLogin.Wait(s, req.isDone);
+        var res = req.getResponseData();
+        if (!ErrorCheck.ResponceErrorCheck(res.header))
+        {
+            Global.param.user.SetUserParam(res.user_param);
+            Global.param.user.SetUserItems(res);
+        }
+        return res;
+    }
+
+    [Fact]
+    public void BuyingTakesPriceTimesNumberAndAddsTheItems()
+    {
+        var kit = ShopItem("HI_00001");
+        int gold = Gold, had = Tools("HI_00001");
+        Assert.True(kit.canBuyOne);
+        Buy(kit, 2);
+        Assert.Equal(gold - 2 * kit.fix_price, Gold);
+        Assert.Equal(had + 2, Tools("HI_00001"));
+    }
+
+    [Fact]
+    public void BuyingMoreThanTheGoldCoversIsRefusedWithShortMoney()
+    {
+        var gun = ShopItem("HW_00001");
+        int gold = Gold, max = gun.GetMaxBuyNum();
+        Assert.Equal(gold / gun.fix_price, max);
+        var res = Buy(gun, max + 1);
+        bool alerted = false;
+        Assert.True(ErrorCheck.ResponceErrorCheck(res.header, new Dictionary<int, System.Action> { { (int)ErrorCheck.NR_parts_header_code.SHORT_MONEY, () => alerted = true } }));
+        Assert.True(alerted);
+        Assert.Equal(gold, Gold);
+    }
+
+    [Fact]
+    public void SellingPaysTheSalePriceAndTakesTheItem()
+    {
+        var tool = Global.param.user.user_tool_list.Values.First(t => t.tool_id == "HI_00001");
+        int gold = Gold, had = Tools("HI_00001");
+        int price = AppUtility.CalcItemSalePriceJustOne(tool.master_data.sale_price, 1, false);
+        var req = new NReq_shop_sell_item();
+        req.start("", "", "", "", "", "{}", "{\"" + tool.user_tool_id + "\":1}", price);
+        FacilityLogin.Wait(s, req.isDone);
+        var res = req.getResponseData();
+        Assert.False(ErrorCheck.ResponceErrorCheck(res.header));
+        Global.param.user.SetUserParam(res.user_param);
+        Global.param.user.SetUserToolList(res.user_tool);
+        Assert.Equal(gold + price, Gold);
+        Assert.Equal(had - 1, Tools("HI_00001"));
+    }
+
+    [Fact]
+    public void RentingATankAddsItToTheTankList()
+    {
+        var list = new NReq_shop_get_rental_tank();
+        list.start(null);
+        FacilityLogin.Wait(s, list.isDone);
+        var rental = list.getResponseData().rental_tank.First();
+        var req = new NReq_shop_rental_tank();
+        req.start(rental.rental_tank_id, null);
+        FacilityLogin.Wait(s, req.isDone);
+        var res = req.getResponseData();
+        Assert.False(ErrorCheck.ResponceErrorCheck(res.header, true));
+        Global.param.user.SetUserTankList(new[] { res.user_tank }, false);
+        Global.param.user.SetUserTankPartsList(res.user_tank_parts, true);
+        Assert.Contains(Global.param.user.user_tank_list.Values, t => t.rental_tank_id == rental.rental_tank_id);
+    }
+
+    [Fact]
+    public void FullServiceChargesMissingRoundsTimesPriceAndFillsTheTank()
+    {
+        // Rounds fired in a battle: the client's record of the main tank's cannon holds 6 rounds fewer.
+        var part = Global.param.user.user_tank_parts_list.Values.First(p => p.user_tank_id == AppUtility.GetMainTeam().leader_user_tank_id && p.bullet_num_max > 0);
+        typeof(NR_parts_user_tank_parts).GetProperty("m_bullet_num", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(part, part.bullet_num_max - 6);
+        int gold = Gold;
+        FacilityLogin.ModalManager();
+        var go = new GameObject("ModalFullService");
+        var modal = go.AddComponent<ModalFullService>();
+        modal.m_BtnOK = go.AddComponent<UIButton>();
+        modal.m_TxPrice = go.AddComponent<UILabel>();
+        var open = (System.Collections.IEnumerator)typeof(ModalFullService).GetMethod("Processing", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(modal, null);
+        while (open.MoveNext()) { }
+        Assert.Equal((6 * PanelManagerConnectorOfFullService.Price).ToString(), modal.m_TxPrice.text);
+        modal.OnYesClick();
+        FacilityLogin.Wait(s, () => Gold != gold);
+        Assert.Equal(gold - 6 * PanelManagerConnectorOfFullService.Price, Gold);
+        var after = Global.param.user.user_tank_parts_list[part.user_tank_parts_id];
+        Assert.Equal(after.bullet_num_max, after.bullet_num);
+        Object.Destroy(go);
+    }
+}

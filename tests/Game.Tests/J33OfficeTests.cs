@@ -1,0 +1,54 @@
+// J33-J36 hunter office (quest order, reward) and the operator choice, through the office's own requests and setters.
+using System.Linq;
+using Xunit;
+
+[Collection("game")]
+public class J33OfficeTests
+{
+    readonly GameSession s;
+    public J33OfficeTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
+
+    [Fact]
+    public void AnOrderedQuestOnceClearedPaysItsRewardGold()
+    {
+        var get = new NReq_hunteroffice_get_quest();
+        get.start("", null);
+        FacilityLogin.Wait(s, get.isDone);
+        Global.param.master.SetMstQuestList(get.getResponseData().quest);
+        Global.param.user.SetUserQuestList(get.getResponseData().user_quest);
+        var quest = Global.param.user.user_quest_list.Values.First(q => q.status == 2);
+
+        var order = new NReq_hunteroffice_begin_quest();   // as Panel_Quest
+        order.start(quest.user_quest_id, null);
+        FacilityLogin.Wait(s, order.isDone);
+        Assert.False(ErrorCheck.ResponceErrorCheck(order.getResponseData().header));
+        Global.param.user.SetUserQuestList(new[] { order.getResponseData().user_quest });
+        Assert.Equal(3, Global.param.user.user_quest_list[quest.user_quest_id].status);
+
+        var clear = new NReq_hunteroffice_complete_quest();   // what the field reports when the quest's goal is met
+        clear.start(quest.user_quest_id, quest.quest_id, null);
+        FacilityLogin.Wait(s, clear.isDone);
+        long gold = Global.param.user.user_param.gold;
+        var reward = new NReq_hunteroffice_receive_reward();   // as HunterOfficeScene.ReqReceiveRewaed
+        reward.start(null);
+        FacilityLogin.Wait(s, reward.isDone);
+        var res = reward.getResponseData();
+        Assert.False(ErrorCheck.ResponceErrorCheck(res.header, true));
+        Global.param.user.SetUserQuestList(res.user_quest);
+        Global.param.user.SetUserParam(res.user_param);
+        Assert.Equal(gold + Global.param.master.GetMstQuestData(quest.quest_id).gold, Global.param.user.user_param.gold);
+        Assert.NotEqual(4, Global.param.user.user_quest_list[quest.user_quest_id].status);
+    }
+
+    [Fact]
+    public void ChoosingAnOperatorChangesTheUsersOperator()
+    {
+        string other = Global.param.user.user_detail.operator_id == "oprid_00002" ? "oprid_00001" : "oprid_00002";
+        var req = new NReq_user_set_operator();   // as ModalSelectOperator
+        req.start(other, null);
+        FacilityLogin.Wait(s, req.isDone);
+        Assert.False(ErrorCheck.ResponceErrorCheck(req.getResponseData().header));
+        Global.param.user.SetUserDetail(req.getResponseData().user_detail);
+        Assert.Equal(other, Global.param.user.user_detail.operator_id);
+    }
+}
