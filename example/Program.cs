@@ -14,8 +14,9 @@ public static class GameHost
     {
         { "BootScene", new[] { "Boot", "BootScene" } },
         { "MenuScene", new[] { "MenuMain" } },
+        { "DungeonPreScene", new[] { "DungeonPreScene", "DungeonInit" } },
         { "Atavar_Tank_Make", new[] { "PartyScene" } },
-        { "DBViewerScene", new[] { "DBViewerScene", "DBViewerSetup" } },
+        { "DBViewerScene", new[] { "DBViewerScene", "DBViewerSetup", "DBViewerViewTable", "DBViewerTestAPI" } },
         { "DebugEnv", new[] { "DebubEnvScene" } },
         { "BelsarixTestTop", new[] { "BelsarixTestScene" } },
         { "SceneChangeTest02", new[] { "BelsarixSceneChangeTest02" } },

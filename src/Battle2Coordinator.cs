@@ -62,7 +62,7 @@ public class Battle2Coordinator : MonoBehaviour {
         var bLoaded = false;
         // Resume needs a restore file; without one the battle starts as new even in RESUME mode.
         if(Battle2Info.m_startMode==Battle2.STARTMODE.RESUME){
-            if(Battle2Restore.ExistsFile() ){
+            if(Battle2Restore.Restore() ){
                 bLoaded = true;
                 Battle2Info.InitAfterLoad();
                 m_sm.Goto(S_WAIT_MANAGERS_READY,0);

@@ -42,7 +42,8 @@ public static class DBViewerUtil
 		// Master tables are looked up with the string key directly. User tables store long keys,
 		// so the string is parsed back to long before the lookup.
 		if( isMaster == true ) {
-			return dic[ key ];
+			// Some master tables have int keys: the key goes in the table's own key type.
+			return dic[ Convert.ChangeType( key, obj.GetType().GetGenericArguments()[0] ) ];
 		} else {
 			long uniqID;
 			if( long.TryParse( key, out uniqID ) == true ) {

@@ -176,7 +176,7 @@ public class MetalSkillTotalData
 	List<int>	m_values		= new List<int>();
 
 	/// <summary>
-	/// Multiplier for value 0. It starts at 1 and is changed only by Update.
+	/// Multiplier for value 0. It starts at 1; Init sets it from the first row and Update merges later rows.
 	/// </summary>
 	float	m_fvalue		= 1;
 	
@@ -199,7 +199,7 @@ public class MetalSkillTotalData
 		this.Init(mst_skill , mst_skill_detail);
 	}
 	/// <summary>
-	/// Only parses the comma-separated values; m_fvalue stays 1 here.
+	/// Parses the comma-separated values; value 0 also sets the multiplier (20 gives 1.2).
 	/// </summary>
 	public void Init(NR_parts_mst_skill mst_skill , NR_parts_mst_skill_detail mst_skill_detail)
 	{
@@ -212,6 +212,10 @@ public class MetalSkillTotalData
 			{
 				int intVal = ParseUtil.ParseInt(val);
 				m_values.Add(intVal);
+			}
+			// 乗算（0番目のみ適用
+			if( m_values[0] != 0 ) {
+				m_fvalue = 1 + m_values[0] / 100.0f;
 			}
 		}
 	}

@@ -172,7 +172,7 @@ public class MetalTankOtherEffectData
 	/// </summary>
 	public void Init(NR_parts_mst_tank_other mst_data)
 	{
-		// Parses the values only; the multiplier stays 1 until a second row arrives.
+		// Parses the values; value 0 also sets the multiplier (20 gives 1.2).
 		m_effect_id = mst_data.tank_other_effect_id;
 		if( !string.IsNullOrEmpty(mst_data.val) )
 		{
@@ -181,6 +181,9 @@ public class MetalTankOtherEffectData
 			{
 				int intVal = ParseUtil.ParseInt(val);
 				m_values.Add(intVal);
+			}
+			if( m_values[0] != 0 ) {
+				m_fvalue = 1 + m_values[0] / 100.0f;
 			}
 		}
 	}

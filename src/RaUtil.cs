@@ -757,6 +757,10 @@ public static class RaLogUtil
 	{
 		get
         {
+			// Nothing else sets the folder: it is made under persistentDataPath on first use.
+			if( LogFileDir == null ){
+				LogFileDir = Directory.CreateDirectory( Application.persistentDataPath + "/log" ).FullName;
+			}
 			return LogFileDir;
 		}
 	}

@@ -10,7 +10,7 @@ class Rec : Dictionary<string, object?>
 }
 
 // A refused request: answered with status "ng" and this error code.
-class Ng(int code, string msg) : Exception(msg) { public readonly int Code = code; }
+class Ng(int code, string msg, bool ok = false) : Exception(msg) { public readonly int Code = code; public readonly bool Ok = ok; }
 
 class Ctx(Rec p, string host)
 {
@@ -75,7 +75,7 @@ static partial class Api
         }
         catch (Exception e)
         {
-            res["header"] = Header("ng", e is Ng ng ? ng.Code : 1, e.Message);
+            res["header"] = Header(e is Ng { Ok: true } ? "ok" : "ng", e is Ng ng ? ng.Code : 1, e.Message);
         }
         return res;
     }
@@ -236,6 +236,12 @@ static partial class Api
         var maps = root is List<object?> list ? list.OfType<Rec>() : root is Rec r ? new[] { r } : throw new Ng(1, "bad json");
         return maps.SelectMany(m => m).ToDictionary(k => k.Key, k => L(k.Value));
     }
+
+    // The client's result lists: a JSON list, or a map of index to record (RaJsonUtil.encode of a Hashtable).
+    static IEnumerable<Rec> Entries(string json) => string.IsNullOrWhiteSpace(json) ? [] : FromJson(JsonDocument.Parse(json).RootElement) switch
+    {
+        List<object?> l => l.OfType<Rec>(), Rec r => r.Values.OfType<Rec>(), _ => [],
+    };
 
     static void CheckText(string s, int max)
     {

@@ -29,6 +29,7 @@ static partial class Api
             u["device_id"] = dev; u["os_type"] = c.L("os_type"); u["os_info"] = c.S("os"); u["device_model"] = c.S("device_model");
             if (c.S("device_token") != "") Me("user_push")["device_token"] = c.S("device_token");
             c.Out["token"] = Cfg["token"] = Guid.NewGuid().ToString("N");
+            LoginBonus();
         },
         ["base/finalize_transition"] = c =>
         {
@@ -85,6 +86,8 @@ static partial class Api
         },
         ["mypage/top"] = c =>
         {
+            c.Out["user_login_bonus_history"] = Tab("user_login_bonus_history").Select(Copy).ToList();
+            foreach (var r in Tab("user_login_bonus_history")) r["is_check"] = 1L;
             c.Out["uncheck_friend_num"] = Where("user_friend", "status", 3).Count(r => L(r["is_check"]) == 0);
             c.Out["uncheck_mail_num"] = Where("user_mail", "status", 0).Count();
             c.Out["uncheck_present_num"] = Where("user_present", "status", 0).Count();
@@ -222,6 +225,13 @@ static partial class Api
                     var m = Need("mst_enemy", ((Rec)e!)["enemy_id"]);
                     var ue = Where("user_enemy", "enemy_id", m["enemy_id"]).FirstOrDefault() ?? New("user_enemy", Pack(("enemy_id", m["enemy_id"]), ("enemy_type", m["type"])));
                     Add(ue, "win_count", 1);
+                    // The running targets on this enemy count the win; reaching the number makes the reward receivable (status 1).
+                    foreach (var tg in Tab("mst_target").Where(t => Past(t["start_date"]) && !Past(t["end_date"]) && Str(t["enemy_id"]) == Str(m["enemy_id"])))
+                    {
+                        var ut = Where("user_target", "target_id", tg["target_id"]).FirstOrDefault() ?? New("user_target", Pack(("target_id", tg["target_id"]), ("target_type", tg["type"]), ("target_date", Now())));
+                        Add(ut, "win_count", 1);
+                        if (L(ut["status"]) == 0 && L(ut["win_count"]) >= L(tg["num"])) ut["status"] = 1L;
+                    }
                     if (Str(m.GetValueOrDefault("drop_item_id_c")) != "") drops.Add(Give(Str(m["drop_item_id_c"]), 1));
                 }
                 if (Str(s["battle_wanted_id"]) != "") Add(Where("user_wanted", "wanted_id", s["battle_wanted_id"]).First(), "win_count", 1);
@@ -237,7 +247,11 @@ static partial class Api
             }
             rent = Math.Min(rent, L(Param["gold"]));
             Add(Param, "gold", -rent);
-            foreach (var kv in Counts(c.S("result_tool_json"))) if (Get("user_tool", kv.Key) != null) { var u = Need("user_tool", kv.Key); u["num"] = Math.Max(0, L(u["num"]) - kv.Value); if (L(u["num"]) == 0) Tab("user_tool").Remove(u); }
+            // The state the client sends: each character's and tank's LP and down state, rounds left and tools left.
+            foreach (var e in Entries(c.S("result_character_json"))) if (Where("user_character_param", "user_character_id", e["user_character_id"]).FirstOrDefault() is Rec p) { p["lp"] = Math.Clamp(L(e["lp"]), 0, LpMax); p["state"] = L(e["state"]); }
+            foreach (var e in Entries(c.S("result_tank_json"))) if (Get("user_tank", e["user_tank_id"]) is Rec t) { t["lp"] = Math.Clamp(L(e["lp"]), 0, LpMax); t["state"] = L(e["state"]); }
+            foreach (var e in Entries(c.S("result_tank_parts_json"))) if (Get("user_tank_parts", e["user_tank_parts_id"]) is Rec u) u["bullet_num"] = Math.Clamp(L(e["bullet_num"]), 0, L(u["bullet_num_max"]));
+            foreach (var e in Entries(c.S("result_tool_json"))) if (Get("user_tool", e["user_tool_id"]) is Rec u) { u["num"] = Math.Max(0, L(e["num"])); if (L(u["num"]) == 0) Tab("user_tool").Remove(u); }
             s["is_battle"] = 0L; s["battle_end_date"] = Now();
             c.Out["rental_tank_gold"] = rent;
             c.Out["character_level_max"] = Tab("mst_character_level").Select(r => L(r["level"])).DefaultIfEmpty(1).Max();
@@ -298,7 +312,7 @@ static partial class Api
         {
             var s = Need("user_summary", c.L("friend_user_id"));
             if (L(s["user_id"]) == MyId) throw new Ng(1, "that is you");
-            if (Where("user_friend", "friend_user_id", s["user_id"]).Any()) throw new Ng(201, "already a friend or asked");
+            if (Where("user_friend", "friend_user_id", s["user_id"]).Any()) throw new Ng(202, "already a friend or asked");
             if (Where("user_friend", "status", 1).Count() >= L(Detail["friend_max"])) throw new Ng(203, "friend list full");
             c.Out["user_friend_id"] = New("user_friend", Pack(("friend_user_id", s["user_id"]), ("status", 2L), ("request_date", Now()), ("is_check", 1L)))["user_friend_id"];
             Friends(c, 2);
@@ -309,7 +323,7 @@ static partial class Api
             if (Where("user_friend", "status", 1).Count() >= L(Detail["friend_max"])) throw new Ng(203, "friend list full");
             f["status"] = 1L; f["is_check"] = 1L;
             c.Out["new_user_friend"] = new List<Rec> { f };
-            Friends(c, 1);
+            Friends(c, 3);
         },
         ["friend/cancel_friend_request"] = c => { Tab("user_friend").Remove(FriendRow(c, 2)); Friends(c, 2); },
         ["friend/decline_friend_request"] = c => { Tab("user_friend").Remove(FriendRow(c, 3)); Friends(c, 3); },
@@ -345,6 +359,10 @@ static partial class Api
             var p = New("user_character_param", Pack(("user_character_id", ch["user_character_id"])));
             foreach (var kv in OtherParam(s).Where(kv => kv.Key != "user_character_param_id" && kv.Key != "user_character_id")) p[kv.Key] = kv.Value;
             Detail["helper_user_id"] = s["user_id"];
+            // The helper's owner counts one more hire in the running ranking term.
+            Add(Where("ranking_employ", "user_id", s["user_id"]).FirstOrDefault() ?? New("ranking_employ", Pack(("user_id", s["user_id"]), ("employ_ranking_term_id", Tab("mst_employ_ranking_term").FirstOrDefault()?["employ_ranking_term_id"]))), "employ_count", 1);
+            long rank = 0;
+            foreach (var r in Tab("ranking_employ").OrderByDescending(r => L(r["employ_count"])).ToList()) r["rank"] = ++rank;
             c.Out["user_character"] = ch; c.Out["user_character_param"] = p;
         },
         ["salon/get_employ_history"] = c =>
@@ -460,7 +478,7 @@ static partial class Api
         {
             var s = Tab("serial_code").FirstOrDefault(r => Str(r["serial_code"]) == c.S("serial_code").Trim()) ?? throw new Ng(404, "unknown serial code");
             if (L(s["is_enable"]) == 0) throw new Ng(405, "serial code not enabled");
-            if (Where("user_serial_code", "serial_code", s["serial_code"]).Any()) throw new Ng(403, "serial code already used");
+            if (Where("user_serial_code", "serial_code", s["serial_code"]).Any()) throw new Ng(402, "serial code already used", ok: true);
             New("user_serial_code", Pack(("serial_code_reward", s["reward"]), ("serial_code", s["serial_code"]), ("serial_code_series", s["serial_code_series"])));
             foreach (var (id, n) in Items(Str(s["reward"])))
                 New("user_present", Pack(("send_date", Now()), ("title", "Serial code"), ("status", 0L), ("type", id switch { "gold" => 5L, "hpt" => 6L, "mt" => 7L, _ => 1L }), ("item_id", id), ("num", n)));
@@ -795,10 +813,26 @@ static partial class Api
         c.Out["get_item"] = got;
     }
 
+    // The login bonus (a login counts as a day): the next day of each running campaign (by type), its items given.
+    static void LoginBonus()
+    {
+        foreach (var g in Tab("mst_login_bonus").Where(m => Past(m["start_date"]) && !Past(m["end_date"])).GroupBy(m => L(m["type"])))
+        {
+            var had = Where("user_login_bonus_history", "login_bonus_type", g.Key).ToList();
+            long day = had.Select(h => L(h["days"])).DefaultIfEmpty(0).Max() % g.Max(m => L(m["days"])) + 1;
+            var m = g.FirstOrDefault(m => L(m["days"]) == day) ?? g.First();
+            var items = new[] { "", "_2", "_3" }.Where(i => Str(m.GetValueOrDefault("item_id" + i)) != "").Select(i => new { item_id = Str(m["item_id" + i]), item_num = L(m["item_num" + i]) }).ToList();
+            foreach (var i in items) Give(i.item_id, i.item_num);
+            New("user_login_bonus_history", Pack(("login_bonus_id", m["login_bonus_id"]), ("login_bonus_type", g.Key), ("days", day), ("item_json", Json(items)), ("is_check", 0L),
+                ("start_date", m["start_date"]), ("end_date", m["end_date"])));
+        }
+    }
+
     static void Friends(Ctx c, long status)
     {
         var l = Where("user_friend", "status", status).ToList();
-        c.Out["user_friend"] = l;
+        // A request to the user (status 3) reads as the client reads it: from the asking user (user_id) to the user.
+        c.Out["user_friend"] = status != 3 ? l : l.Select(f => new Rec(f) { ["user_id"] = f["friend_user_id"], ["friend_user_id"] = MyId }).ToList();
         c.Out["user_summary"] = l.Select(f => Get("user_summary", f["friend_user_id"])).OfType<Rec>().ToList();
     }
 
@@ -918,10 +952,10 @@ static partial class Api
     {
         var k = new[] { "character_weapon", "character_armor", "tank_base", "tank_parts" }.FirstOrDefault(k => c.L($"user_{k}_id") != 0) ?? throw new Ng(1, "nothing to enhance");
         var u = Need("user_" + k, c.L($"user_{k}_id"));
-        var use = Counts(c.S("item_json"));
-        foreach (var kv in use) if (L(Need("user_tool", kv.Key)["num"]) < kv.Value) throw new Ng(22, "not enough items");
+        // The client's list of {item_id, item_num}: materials by their tool id.
+        var use = Items(c.S("item_json")).Select(x => (t: Where("user_tool", "tool_id", x.id).FirstOrDefault(t => L(t["num"]) >= x.n) ?? throw new Ng(22, "not enough items"), x.n)).ToList();
         Pay("gold", c.L("gold"));
-        foreach (var kv in use) UseTool(kv.Key, kv.Value);
+        foreach (var (t, n) in use) UseTool(t["user_tool_id"], n);
         Add(u, field, 1);
         c.Out["levelup"] = 1;
         c.Out["user_" + k] = u;

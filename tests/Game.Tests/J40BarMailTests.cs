@@ -1,4 +1,4 @@
-// J40 bar, J41 mail, J42 presents, J44 profile comment, J45 options and J46 serial code, through the panels' own
+// J40 bar, J41 mail, J42 presents, J44 profile comment and J46 serial code, through the panels' own
 // requests, setters and option store.
 using System.Linq;
 using UnityEngine;
@@ -81,24 +81,5 @@ public class J40BarMailTests
         Assert.False(ErrorCheck.ResponceErrorCheck(req.getResponseData().header));
         Global.param.user.SetUserDetail(req.getResponseData().user_detail);
         Assert.Equal("Looking for a crew", Global.param.user.user_detail.appeal_comment);
-    }
-
-    [Fact]
-    public void OptionsAreSavedAndReadBack()
-    {
-        var go = new GameObject("Options");
-        var options = go.AddComponent<OptionInnerUi>();
-        options.soundButtons = new[] { go.AddComponent<UIToggle>(), go.AddComponent<UIToggle>(), go.AddComponent<UIToggle>() };
-        options.soundSlaiders = new[] { go.AddComponent<UISlider>(), go.AddComponent<UISlider>(), go.AddComponent<UISlider>() };
-        options.noticeButtons = new[] { go.AddComponent<UIToggle>(), go.AddComponent<UIToggle>(), go.AddComponent<UIToggle>(), go.AddComponent<UIToggle>() };
-        options.Init();
-        options.BgmValue(0.25f);
-        options.SeUse(false);
-        options.FlendNotification(false);
-        options.Save();
-        Assert.Equal(0.25f, AudioManager.LoadSoundData().soundVlaues[0]);
-        Assert.False(AudioManager.LoadSoundData().soundUseFlgs[1]);
-        Assert.False(LocalFileManager.LoadBF<NoticeData>("MyNoticeData").notificationFlgs[0]);
-        Object.Destroy(go);
     }
 }

@@ -1,0 +1,245 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// J2 title start, J4 tutorial, J5 my page, J45 options, J50 operator lines; and the tutorial-quest and volume rules they rest on.
+[Collection("game")]
+public class BootJobTests
+{
+    readonly GameSession game;
+    public BootJobTests(GameSession game) { this.game = game; BootTitleStart.Run(game); }
+
+    [Fact]
+    public void J2_StartLoadsMasterDataLogsInAndDownloadsAudioAndMovie()
+    {
+        Assert.Equal(Global.param.user.user_detail.operator_id, Global.param.master.GetMstOperatorData(Global.param.user.user_detail.operator_id, false).operator_id);
+        Assert.Equal(Global.param.user.user.player_id, Global.param.GetPlayerId());
+        Assert.True(Global.param.user.user.player_id > 0);
+        Assert.True(File.Exists(LocalFileManager.getPath() + "BGM_0.awb"));
+        Assert.True(AudioDownLoader.Instance.IsVersionCached("BGM_1", AudioManager.AUDIO_TYPE.BGM));
+        Assert.True(File.Exists(MovieDownloader.Instance.GetMoviewPath("MetalSagaPv")));
+    }
+
+    [Fact]
+    public void J4_TutorialStatusIsStoredByTheServerAndCompletionEndsTheTutorial()
+    {
+        bool stored = false;
+        MLTutorialManager.SetStatusForce(MLConstantEnum.Tutorial.TP_TQ2_END, () => stored = true);
+        Assert.True(BootTitleStart.Wait(game, () => stored));
+        Assert.Equal(2900000, Global.param.user.user_detail.tutorial_progress);
+        Assert.Equal(MLConstantEnum.Tutorial.TP_TQ2_END, MLTutorialManager.GetTutorialStatus());
+        Assert.False(MLTutorialManager.IsFinishedMainTutorial());
+
+        bool done = false;
+        MLTutorialManager.SetStatusForce(MLConstantEnum.Tutorial.TP_END, () => MLTutorialManager.MainTutorialComplete(() => done = true));
+        Assert.True(BootTitleStart.Wait(game, () => done));
+        Assert.True(MLTutorialManager.IsFinishedMainTutorial());
+        Assert.False(MLTutorialManager.IsTutorial());
+        Assert.False(MLTutorialManager.IsBusy());
+        Assert.Equal(1, Global.param.user.user.status);
+    }
+
+    [Fact]
+    public void TutorialQuestAdvancesLocallyAndTheSkipJumpsToQuestsComplete()
+    {
+        MLTutorialManager.StartTutorialQuest(MLConstantEnum.Tutorial.TP_TQ3_START);
+        Assert.True(MLTutorialManager.IsTutorial());
+        Assert.Equal(TutotialQuest.TQ_3, MLTutorialManager.GetTutorialQuest());
+        for (int i = 0; i < 3; i++) MLTutorialManager.CompleteStatus();
+        // TP_TQ3_DUNGEON2 (355) lies between DUNGEON and GO_HUNTER_OFFICE in the enum's order.
+        Assert.Equal(MLConstantEnum.Tutorial.TP_TQ3_DUNGEON, MLTutorialManager.GetTutorialStatus());
+        MLTutorialManager.CompleteStatus();
+        Assert.Equal(MLConstantEnum.Tutorial.TP_TQ3_DUNGEON2, MLTutorialManager.GetTutorialStatus());
+        Assert.True(MLTutorialManager.ShouldRunStatus(MLConstantEnum.Tutorial.TP_TQ3_DUNGEON2));
+        Assert.False(MLTutorialManager.ShouldRunStatus(MLConstantEnum.Tutorial.TP_TQ3_DUNGEON));
+
+        // MyPageScene's skip answer: SetStatus(TP_TQ_COMP), which outside the main tutorial stays local.
+        int progress = Global.param.user.user_detail.tutorial_progress;
+        bool skipped = false;
+        MLTutorialManager.SetStatus(MLConstantEnum.Tutorial.TP_TQ_COMP, () => skipped = true);
+        Assert.True(skipped);
+        Assert.Equal(MLConstantEnum.Tutorial.TP_TQ_COMP, MLTutorialManager.GetTutorialStatus());
+        Assert.Equal(TutotialQuest.NONE, MLTutorialManager.GetTutorialQuest());
+        Assert.Equal(progress, Global.param.user.user_detail.tutorial_progress);
+
+        MLTutorialManager.EndTutorialQuest(MLConstantEnum.Tutorial.TP_TQ3_END);
+        Assert.False(MLTutorialManager.IsTutorial());
+    }
+
+    [Fact]
+    public void J5_MyPageTopStoresTheUserDataAndChoosesTheTopPanel()
+    {
+        NReq_mypage_top.ResponseData top = null;
+        int next = -2;
+        MypageTopUtility.ExecMyPageTop((res, n) => { top = res; next = n; });
+        Assert.True(BootTitleStart.Wait(game, () => top != null));
+        Assert.Contains(next, new[] { 0, 5, 6 });
+        Assert.Same(top.sys_information, Global.commParam.systemInformations);
+        Assert.NotEmpty(top.sys_information);
+        Assert.Equal(top.user_param.gold, Global.param.user.user_param.gold);
+    }
+
+    [Fact]
+    public void J45_OptionsSaveSoundAndNoticeSettingsThatTheNextOpeningShows()
+    {
+        OptionInnerUi ui = BootTitleStart.Options();
+        ui.Init();
+        ui.SeUse(false);
+        ui.VoiceValue(0.9f);
+        ui.CampaignNotification(false);
+        ui.Save();
+        Assert.True(BootTitleStart.Wait(game, () => ui.GetComponent<InteractionServerNotification>() == null));
+
+        OptionInnerUi again = BootTitleStart.Options();
+        again.Init();
+        Assert.False(again.soundButtons[1].value);
+        Assert.True(again.soundButtons[0].value);
+        Assert.Equal(0.9f, again.soundSlaiders[2].value, 3);
+        Assert.False(again.noticeButtons[3].value);
+        Assert.True(again.noticeButtons[0].value);
+        Assert.False(AudioManager.LoadSoundData().soundUseFlgs[1]);
+        again.SeUse(true);
+        again.VoiceValue(0.5f);
+        again.CampaignNotification(true);
+        again.Save();
+        Assert.True(BootTitleStart.Wait(game, () => again.GetComponent<InteractionServerNotification>() == null));
+        UnityEngine.Object.Destroy(ui.gameObject);
+        UnityEngine.Object.Destroy(again.gameObject);
+    }
+
+    [Fact]
+    public void SoundVolumeRules_BgmAtSeventyPercentSilentWhenOffAndDuckedUnderVoices()
+    {
+        OptionInnerUi ui = BootTitleStart.Options();
+        ui.Init();
+        ui.BgmValue(0.8f);
+        Assert.Equal(0.56f, AudioManager.BGM.volume, 3);
+        AudioManager.SetVolume_atVoicePlaying(true);
+        Assert.Equal(0.32f, AudioManager.BGM.volume, 3);
+        AudioManager.SetVolume_atVoicePlaying(false);
+        Assert.Equal(0.56f, AudioManager.BGM.volume, 3);
+
+        ui.BgmUse(false);
+        ui.BgmValue(0.6f);
+        Assert.Equal(0f, AudioManager.BGM.volume);
+        AudioManager.SetVolume_atVoicePlaying(false);
+        Assert.Equal(0f, AudioManager.BGM.volume);
+        ui.BgmUse(true);
+        Assert.Equal(0.42f, AudioManager.BGM.volume, 3);
+
+        ui.SeUse(false);
+        Assert.Equal(0f, AudioManager.SE.volume);
+        ui.SeUse(true);
+        Assert.Equal(AudioManager.GetVolume(AudioManager.AUDIO_TYPE.SE), AudioManager.SE.volume);
+        AudioManager.SetAudioOption(AudioManager.LoadSoundData());
+        UnityEngine.Object.Destroy(ui.gameObject);
+    }
+
+    [Fact]
+    public void J50_OperatorLinesAreTypedWithoutCuesAndTapsStepThroughThem()
+    {
+        var serif = new List<NR_parts_mst_serif>();
+        foreach (var (id, no, message) in new[] { ("srf_t1", 1L, "[happy]Hello~ hunter*!"), ("srf_t2", 2L, "Ready[shy]?") })
+        {
+            var s = new NR_parts_mst_serif();
+            s.initialize(new Dictionary<object, object> {
+                { "serif_id", id }, { "type", 1L }, { "relate_id", "oprid_00001" }, { "timing_id", "MYPAGE_TOP" }, { "no", no },
+                { "start_hour", null }, { "end_hour", null }, { "name", "Ope" }, { "message", message }, { "voice_file", "" },
+                { "face", "normal" }, { "start_date", "2000-01-01 00:00:00" }, { "end_date", "2099-12-31 23:59:59" } });
+            serif.Add(s);
+        }
+        Global.param.master.SetMstSerifList(serif.ToArray());
+
+        var root = new GameObject("AdvTest");
+        root.SetActive(false);
+        var adv = root.AddComponent<MLAdvManager>();
+        var window = new GameObject("Window");
+        window.transform.parent = root.transform;
+        var ctrl = window.AddComponent<AdvWindowController>();
+        ctrl.m_tx_message = BootTitleStart.Child<UILabel>(ctrl, "Message");
+        ctrl.m_tx_name = BootTitleStart.Child<UILabel>(ctrl, "Name");
+        ctrl.m_sp_bg = BootTitleStart.Child<UISprite>(ctrl, "Bg");
+        adv.m_AdvWindowController = ctrl;
+        root.SetActive(true);
+        adv.Initialize();
+
+        bool finished = false;
+        Assert.Equal("srf_t1", adv.SendLines(MLConstantEnum.SERIF.MYPAGE_TOP, "oprid_00001", () => finished = true));
+        var shown = new List<string>();
+        Assert.True(game.RunUntil(() => { shown.Add(ctrl.m_tx_message.text); return ctrl.PageWait; }, 600));
+        Assert.Equal("Hello hunter!", ctrl.m_tx_message.text);
+        Assert.Equal("Ope", ctrl.m_tx_name.text);
+        // The typing pauses where the cues were: '~' (1 s) after "Hello", '*' (0.5 s) after "Hello hunter".
+        Func<string, int> frames = text => shown.FindAll(t => t == text).Count;
+        Assert.True(frames("Hello") > frames("Hello hunter") + 10);
+        Assert.True(frames("Hello hunter") > frames("Hello hunte") + 10);
+
+        Assert.False(finished);
+        ctrl.SendMessage("OnClick");
+        // The last line ends the talk by itself once typed (no voice playing): the callback runs, no page wait.
+        Assert.True(game.RunUntil(() => finished, 600));
+        Assert.Equal("Ready?", ctrl.m_tx_message.text);
+        UnityEngine.Object.Destroy(root);
+    }
+}
+
+static class BootTitleStart
+{
+    static bool done;
+
+    // Runs frames until the condition holds, giving the game server stand-in time to answer (at most ~20 s).
+    public static bool Wait(GameSession game, Func<bool> cond)
+    {
+        return game.RunUntil(() => { if (cond()) return true; Thread.Sleep(2); return false; }, 8000);
+    }
+
+    // The option panel's controls, as its prefab carries them: BGM/SE/voice switches and volumes, four notice switches.
+    public static OptionInnerUi Options()
+    {
+        var ui = new GameObject("Option").AddComponent<OptionInnerUi>();
+        ui.soundButtons = new UIToggle[3];
+        ui.soundSlaiders = new UISlider[3];
+        ui.noticeButtons = new UIToggle[4];
+        for (int i = 0; i < 3; i++)
+        {
+            ui.soundButtons[i] = Child<UIToggle>(ui, "Sound" + i);
+            ui.soundSlaiders[i] = Child<UISlider>(ui, "Volume" + i);
+        }
+        for (int i = 0; i < 4; i++) ui.noticeButtons[i] = Child<UIToggle>(ui, "Notice" + i);
+        return ui;
+    }
+
+    public static T Child<T>(Component parent, string name) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go.AddComponent<T>();
+    }
+
+    // TitleScene's steps from BEFORE_OPENTITLE through END_INIT_SP, as the scene calls them.
+    public static void Run(GameSession game)
+    {
+        if (done) return;
+        Assert.True(game.RunUntil(() => game.Scenes.Contains("LogoScene"), 300));
+        Global.param.CreateDeviceId();
+        Global.param.Init();
+        bool master = false;
+        RequestMasterData.StartRequest(() => master = true);
+        Assert.True(Wait(game, () => master));
+        NReq_base_login.ResponseData login = null;
+        int create = Global.param.GetPlayerId() == -1 ? 1 : 0;
+        Global.param.CreateDeviceToken();
+        Global.param.RequestLogin(create, res => login = res);
+        Assert.True(Wait(game, () => login != null));
+        if (create == 1) Global.param.SavePlayerId(login.user.player_id);
+        AudioManager.Init();
+        bool loaded = false;
+        AudioManager.LoadDatas(() => MoviePlayerController.LoadDatas(() => loaded = true));
+        Assert.True(Wait(game, () => loaded));
+        Boot.mst_bParamInitialize = true;
+        done = true;
+    }
+}

@@ -1,0 +1,198 @@
+// Jobs J12-J17 (characters, equipment, tanks, skills, teams, status) through the game's own request, data and status
+// classes, answered by the game server stand-in after the game's own start and a login.
+using System;
+using System.Linq;
+using Xunit;
+
+[Collection("game")]
+public class PartyJobTests
+{
+    readonly GameSession s;
+    public PartyJobTests(GameSession s) { this.s = s; }
+
+    // The title's own start steps and login (FacilityLogin), then what the party scene does as it begins: the user's
+    // avatars and tanks loaded into the data utilities.
+    void EnterParty()
+    {
+        FacilityLogin.Ensure(s);
+        AvatarDataUtil.Instance.LoadAllUserData();
+        TankDataUtil.Instance.IndexDataClean();
+        TankDataUtil.Instance.LoadAllUserData();
+    }
+
+    void Wait(Func<bool> done) => FacilityLogin.Wait(s, done);
+
+    // A request the game sends with a completion callback, run until it calls back.
+    void Call(Action<Action> request) { bool called = false; request(() => called = true); Wait(() => called); }
+
+    static MLUserData User => Global.param.user;
+
+    static MetalTeamParam MainTeamStatus()
+    {
+        var team = new MetalTeamParam();
+        team.Init(User.GetUserMainTeam());
+        return team;
+    }
+
+    [Fact]
+    public void J12_CreateThenDeleteCharacter()
+    {
+        EnterParty();
+        int count = User.user_character_list.Count;
+        var make = new AvatarMakeData();
+        make.Init();
+        make.character_class = 110; make.gender = 2;
+        bool ok = false, err = false;
+        make.endCollback = () => ok = true; make.endErrorCallback = () => err = true;
+        // A name the server refuses (error 40) ends on the error callback and adds no one.
+        make.name = "NameFarTooLongForIt";
+        make.CreateCharacter();
+        Wait(() => ok || err);
+        Assert.True(err && !ok);
+        Assert.Equal(count, User.user_character_list.Count);
+
+        make.name = "Newbie"; err = false;
+        make.CreateCharacter();
+        Wait(() => ok || err);
+        Assert.False(err);
+        var made = User.GetUserCharacterData(make.userCharacterId, false);
+        Assert.Equal("Newbie", made.name);
+        var init = Global.param.master.GetMstInitCharacterDataByGenderAndClass(2, 110, true);
+        Assert.Equal(init.hp, User.GetUserCharacterParamData(made.user_character_id, true).hp_max);
+
+        // CharacterDalete's delete: the request, then the character lists refilled from its answer.
+        NReq_organizechar_delete_character.ResponseData res = null;
+        new NReq_organizechar_delete_character().start(made.user_character_id, r => res = r);
+        Wait(() => res != null);
+        Assert.False(ErrorCheck.ResponceErrorCheck(res.header, false));
+        User.user_character_list.Clear();
+        User.SetUserCharacterList(res.user_character, true);
+        Assert.Null(User.GetUserCharacterData(made.user_character_id, false));
+        Assert.NotNull(User.GetLeaderCharacterByMainTeam());
+    }
+
+    void Equip(AvatarEquipData equip, long weapon)
+    {
+        equip.user_weapon_id[0] = weapon;
+        Call(d => { equip.endCollback = d; equip.UpdateDB(); });
+    }
+
+    [Fact]
+    public void J13_EquipWeaponChangesEquipmentAndStats()
+    {
+        EnterParty();
+        var leader = User.GetLeaderCharacterByMainTeam();
+        long gun = leader.user_weapon_id_1;
+        int gunOffense = User.GetUserCharacterWeaponData(gun, true).master_data.offense;
+        int offense = MainTeamStatus().leaderParam.offense;
+        var equip = new AvatarEquipData();
+        equip.Init(leader);
+
+        Equip(equip, 0);
+        Assert.Equal(0, User.GetUserCharacterData(leader.user_character_id, true).user_weapon_id_1);
+        Assert.Equal(offense - gunOffense, MainTeamStatus().leaderParam.offense);
+        // The weapon list the equip screen offers: the free gun, not the animal-only weapon the user also holds.
+        AvatarDataUtil.Instance.DeleteEquipChath();
+        var offered = AvatarDataUtil.Instance.GetNoEquipedWeaponDatas(equip, 0);
+        Assert.Contains(offered, w => w.user_character_weapon_id == gun);
+        Assert.DoesNotContain(offered, w => w.master_data.type != 1);
+
+        Equip(equip, gun);
+        Assert.Equal(gun, User.GetUserCharacterData(leader.user_character_id, true).user_weapon_id_1);
+        Assert.Equal(offense, MainTeamStatus().leaderParam.offense);
+    }
+
+    [Fact]
+    public void J14_TankEquipRenameAndColour()
+    {
+        EnterParty();
+        var tank = User.GetUserMainTeam().leader_user_tank_id;
+        var other = User.user_tank_other_list.Values.First().user_tank_other_id;
+        string name = User.GetUserTankData(tank, true).name;
+        void Fit(long id)
+        {
+            var equip = new TankEquipData(TankAssemblerAPI.GetTankData(tank).tankParam);
+            equip.SetParts(id, MLConstantEnum.ITEM_TYPE_TANK_EQUIPMENT.ETC, 0);
+            Call(d => { equip.endCollback = d; equip.UpdateDB(); });
+        }
+
+        Fit(other);
+        Assert.Equal(other.ToString(), User.GetUserTankData(tank, true).user_other_id_list);
+        Call(d => NReqWRAP.organizetank_rename_tank(tank, "Wolf", d));
+        Assert.Equal("Wolf", User.GetUserTankData(tank, true).name);
+        var decal = User.user_tank_decal_list.Values.First().tank_decal_id;
+        string red = TankDataUtil.Instance.ColorConvarter(new UnityEngine.Color32(200, 10, 10, 255));
+        Call(d => NReqWRAP.organizetank_set_tank_color(tank, red, decal, d));
+        Assert.Equal((red, decal), (User.GetUserTankData(tank, true).color, User.GetUserTankData(tank, true).tank_decal_id));
+
+        Fit(0);
+        Call(d => NReqWRAP.organizetank_rename_tank(tank, name, d));
+    }
+
+    [Fact]
+    public void J15_LearnSkillGivesLevel()
+    {
+        EnterParty();
+        long id = User.GetLeaderCharacterByMainTeam().user_character_id;
+        var known = User.GetUserCharacterSkillListByCharacterId(id).Select(k => k.skill_id).ToList();
+        var skill = Global.param.master.mst_skill_list.Values.First(m => !known.Contains(m.skill_id));
+        // The skill modal's cost: the points of the skill's next level in the master.
+        int cost = Global.param.master.GetMstSkillDetailDataByLevel(skill.skill_id, 1, true).skill_point;
+        int points = User.GetUserCharacterParamData(id, true).skill_point;
+        Call(d => NReqWRAP.organizechar_acquire_character_skill(id, skill.skill_id, cost, d));
+        Assert.Equal(points - cost, User.GetUserCharacterParamData(id, true).skill_point);
+        Call(d => NReqWRAP.organizechar_check_character_skill(d));
+        Assert.Equal(1, User.GetUserCharacterSkillListByCharacterId(id).Single(k => k.skill_id == skill.skill_id).skill_level);
+    }
+
+    [Fact]
+    public void J16_TeamSetNameAndMain()
+    {
+        EnterParty();
+        var main = User.GetUserMainTeam();
+        int no = User.user_team_list.Values.Max(t => t.no) + 1;
+        var team = new TeamingData();
+        team.Init(no);
+        team.teamMembers[0] = main.leader_user_character_id;
+        team.teamTanks[0] = main.leader_user_tank_id;
+        Call(d => { team.endCollback = d; team.UpdateDB(); });
+        var made = User.user_team_list.Values.Single(t => t.no == no);
+        Assert.Equal(main.leader_user_character_id, made.leader_user_character_id);
+
+        team.Init(no);
+        team.name = "Bravo";
+        Call(d => { team.endCollback = d; team.ChangeName(); });
+        Assert.Equal("Bravo", User.GetUserTeamData(made.user_team_id, true).name);
+
+        Call(d => NReqWRAP.organizeteam_set_main_team(made.user_team_id, "", d));
+        Assert.Equal(made.user_team_id, User.GetUserMainTeam().user_team_id);
+        Call(d => NReqWRAP.organizeteam_set_main_team(main.user_team_id, "", d));
+    }
+
+    [Fact]
+    public void J17_StatusFromMasterAndUserRecords()
+    {
+        EnterParty();
+        var status = MainTeamStatus();
+        var c = User.GetLeaderCharacterByMainTeam();
+        var p = User.GetUserCharacterParamData(c.user_character_id, true);
+        var weapon = User.GetUserCharacterWeaponData(c.user_weapon_id_1, true).master_data;
+        var armor = User.GetUserCharacterArmorData(c.user_upper_body_id, true).master_data;
+        var chara = status.leaderParam;
+        Assert.Equal(p.hp_max + weapon.hp + armor.hp, chara.hp_max);
+        Assert.Equal(p.combat + weapon.offense + armor.offense, chara.offense);
+        Assert.Equal(p.combat + weapon.defense + armor.defense, chara.defense);
+        Assert.Equal(p.perception + p.combat + weapon.speed + armor.speed, chara.speed);
+
+        var t = User.GetUserTankData(User.GetUserMainTeam().leader_user_tank_id, true);
+        var cannon = User.GetUserTankPartsData(t.user_turret_weapon_id_1, true).master_data;
+        Assert.Equal(chara.operation + cannon.offense, status.leaderTank.offense);
+        int sp = new[] { t.user_chassis_id, t.user_turret_id, t.user_wheel_id }.Sum(b => User.GetUserTankBaseData(b, true).master_data.sp);
+        Assert.Equal(sp, status.leaderTank.sp_max);
+
+        // The roster as the character list shows it, by the game's own list and sort.
+        var rows = PartyDataUtil.Instance.GetParamList(AvatarAssemblerAPI.AvatarsDatas.avatars);
+        PartyDataUtil.Instance.SortDataItems(ref rows, (int)PartyDataUtil.SortType_Avatar.作成順, (int)PartyDataUtil.SortType_UpBot.降順);
+        Assert.Equal(User.user_character_list.Keys.Where(k => User.user_character_list[k].helper_user_id == 0).OrderByDescending(k => k), rows.Select(r => r.l_id));
+    }
+}
