@@ -1,0 +1,248 @@
+// J11 battle and issue 8 (the battle engine): a battle started and ended through the game's own requests against the
+// game server stand-in, its rounds computed by Battle2AI's engine the way Battle2AIRoundControl's states call it.
+using System.Collections.Generic;
+using System.Linq;
+using Battle2;
+using Battle2AI;
+using UnityEngine;
+using Xunit;
+
+[Collection("game")]
+public class J11BattleTests
+{
+    readonly GameSession game;
+    public J11BattleTests(GameSession game) { this.game = game; }
+
+    // The title's login (base/start, master data, base/login), then MyPage's reset of the local party data.
+    void Login()
+    {
+        game.RunUntil(MLDelayFunc.IsReady, 100);
+        bool done = false;
+        new NReq_base_start().start(r => RequestMasterData.StartRequest(() =>
+        {
+            Global.param.CreateDeviceToken();
+            int create = string.IsNullOrEmpty(Global.param.GetDeviceId()) ? 1 : 0;
+            if (create == 1) Global.param.CreateDeviceId();
+            Global.param.RequestLogin(create, res => done = true);
+        }));
+        Assert.True(game.RunUntil(() => done));
+        MLLocalCharaData.Reset();
+    }
+
+    // What Battle2Coordinator.Start, the team/enemy managers and the round control's S_START do for a new battle.
+    void StartBattle(string encountId)
+    {
+        var go = new GameObject("Battle2Coordinator");
+        go.SetActive(false);
+        Battle2Coordinator.V = go.AddComponent<Battle2Coordinator>();
+        Battle2Coordinator.V.m_roundcntl = go.AddComponent<Battle2AIRoundControl>();
+        Battle2Info.m_startMode = STARTMODE.NORMAL;
+        Battle2Info.m_encount_id = encountId;
+        MLLocalCharaData.StartFromNewBattle();
+        Battle2Info.Init();
+        Com.BATTLESTART();
+        Assert.True(game.RunUntil(() => Com.BATTLESTART_bOk));
+        Battle2Info.Init2();
+        AIFightQuery.Reset_Tutorial();
+        Battle2Info.enemyData.Init();
+        Battle2Info.plyrData.Init();
+        Battle2Info.roundData.Init();
+        AIFightQuery.Init(false);
+        Battle2Info.plyrData.charas.ForEach(i => i.BATTLE_BEGIN());
+        Battle2Info.enemyData.monsters.ForEach(i => i.BATTLE_BEGIN());
+        AIFightQuery.UpdateParameters();
+    }
+
+    static List<BattleUnit> Monsters { get { return Battle2Info.roundData.units.Where(u => !u.bPlayerOrEnemy && u.m_monsterData.monsterAlive != ALIVEDEAD.NONE).ToList(); } }
+
+    // One unit's turn (S_ACTIONVALUE_CONFIRM → S_PLAYER_ACTION / S_ENEMY_ACTION → ..._PROCESS → ..._END); the player
+    // attacks the given monster (the first one still standing by default). Null when the round ended instead.
+    static EngineLogParser Turn(BattleUnit target = null)
+    {
+        AIFightQuery.UpdateParameters();
+        if (AIFightQuery.IsRoundEnd())
+            return null;
+        BattleUnit cur = Battle2Info.roundData.GetCurUnit();
+        if (cur.bPlayerOrEnemy)
+            Battle2Info.inputcmd.Clear();
+        EngineLogParser scenario;
+        if (AIFightQuery.Fight_check(out scenario, 0))
+        {
+            if (cur.bPlayerOrEnemy)
+            {
+                Battle2Info.inputcmd.command = COMMANDTYPE.ATTACK;
+                Battle2Info.inputcmd.targets_from_GetTargets = new List<int> { (target ?? Monsters.First(m => m.m_unitParam.hp > 0)).index };
+            }
+            scenario = AIFightQuery.Fight();
+        }
+        AIFightQuery.Renew();
+        AIFightQuery.UpdateParameters();
+        return scenario;
+    }
+
+    static EngineLogParser PlayerTurn(BattleUnit target)
+    {
+        for (int i = 0; i < 20; i++)
+        {
+            BattleUnit cur = AIFightQuery.IsRoundEnd() ? null : Battle2Info.roundData.GetCurUnit();
+            EngineLogParser s = Turn(target);
+            if (cur != null && cur.bPlayerOrEnemy && s != null)
+                return s;
+        }
+        throw new Xunit.Sdk.XunitException("the player never got a turn");
+    }
+
+    static WINLOSE FightToEnd()
+    {
+        for (int i = 0; i < 200 && AIFightQuery.CheckWinLose() == WINLOSE.UNDECIDED; i++)
+            Turn();
+        return AIFightQuery.CheckWinLose();
+    }
+
+    static double Damage(EngineLogParser s, BattleUnit to)
+    {
+        return s.m_list.Select(i => i.param).OfType<EngineLogParser.DamageParam>()
+            .Where(d => d.IsLogDamageNoIncludeMiss() && d.unit_index == to.index).Sum(d => d.damage_hp);
+    }
+
+    // Issue 8: AIFightQuery → AIFightEngineControl → AIFightEngine fight a party (a character, in or out of its tank)
+    // against ants built from the master records the server sent.
+    [Fact]
+    public void EngineComputesTheRoundFromMasterRecords()
+    {
+        Login();
+        StartBattle("EN_00001");
+        BattleUnit leader = Battle2Info.roundData.GetLeader();
+        List<BattleUnit> ants = Monsters;
+        Assert.Equal(2, ants.Count);
+        Assert.All(ants, a => Assert.Equal(AIFightEngine.enemyList[a.engine_index - 10].hp, a.m_unitParam.hp));
+        Assert.True(leader.m_bGetInTank);
+
+        // On foot the leader fires the handgun (offense 10), in the tank the cannon (offense 30).
+        AIFightQuery.Ride(leader, false);
+        int hp0 = ants[0].m_unitParam.hp;
+        double onFoot = Damage(PlayerTurn(ants[0]), ants[0]);
+        Assert.Equal(hp0 - onFoot, ants[0].m_unitParam.hp);
+
+        AIFightQuery.Ride(leader, true);
+        int hp1 = ants[1].m_unitParam.hp;
+        double inTank = Damage(PlayerTurn(ants[1]), ants[1]);
+        Assert.True(inTank > onFoot && onFoot > 0, "cannon " + inTank + " vs handgun " + onFoot);
+        Assert.Equal(System.Math.Max(0, hp1 - inTank), ants[1].m_unitParam.hp);
+
+        Assert.Equal(WINLOSE.WIN, FightToEnd());
+        Assert.All(Monsters, a => Assert.Equal(0, a.m_unitParam.hp));
+        Assert.True(AIFightEngine.enemyList.Where(e => e.active()).All(e => e.dead));
+        Assert.True(AIFightQuery.RESULT_GetTotalGold() > 0 && AIFightQuery.RESULT_GetTotalExp() > 0);
+    }
+
+    // J11: battle/start_battle (Com.BATTLESTART) → rounds → battle/end_battle (Com.BATTLEEND) → gold and exp in the user data.
+    [Fact]
+    public void StartAndEndBattleBringTheRewardsToTheUser()
+    {
+        Login();
+        long gold = Global.param.user.user_param.gold;
+        long charaId = MLLocalCharaData.m_leader.user_character_id;
+        int exp = Global.param.user.GetUserCharacterParamData(charaId).exp;
+        StartBattle("EN_00001");
+        Assert.False(string.IsNullOrEmpty(Battle2Info.comData.token));
+        Assert.Equal(2, Battle2Info.comData.encount_enemies.Length);
+        Assert.Equal(WINLOSE.WIN, FightToEnd());
+        Battle2Info.roundData.winlosing = WINLOSE.WIN;   // S_BATTLE_END on a win
+
+        int getGold = AIFightQuery.RESULT_GetTotalGold(), getExp = AIFightQuery.RESULT_GetTotalExp();
+        Assert.True(getGold > 0 && getExp > 0);
+        Com.BATTLEEND();
+        Assert.True(game.RunUntil(() => Com.BATTLEEND_bOk));
+        Assert.Equal(gold + getGold, Global.param.user.user_param.gold);
+        Assert.Equal(exp + getExp, Global.param.user.GetUserCharacterParamData(charaId).exp);
+        Assert.False(Battle2Restore.ExistsFile());
+    }
+
+    // battleCalc: a hit lands when hit² / (hit² + avoidance²/2) rounds to 1; a critical (critical / perception / 100)
+    // doubles the damage and is flagged in the log.
+    [Fact]
+    public void HitMissAndCriticalFollowTheStats()
+    {
+        Login();
+        StartBattle("EN_00001");
+        List<BattleUnit> ants = Monsters;
+        AIFightEngine.CHARADATA_AI tank = AIFightEngine.tankList[Battle2Info.roundData.GetLeader().engine_index];
+        AIFightEngine.CHARADATA_AI antA = AIFightEngine.enemyList[ants[0].engine_index - 10], antB = AIFightEngine.enemyList[ants[1].engine_index - 10];
+        antA.hp = antA.hp_max = 1000;
+
+        tank.param.critical = 0;
+        var normal = PlayerTurn(ants[0]).m_list.Select(i => i.param).OfType<EngineLogParser.DamageParam>().Single(d => d.IsLogDamageOnly());
+        Assert.False(normal.bMiss || normal.bCritical);
+
+        tank.param.critical = 100 * antA.cparam.perception;
+        var critical = PlayerTurn(ants[0]).m_list.Select(i => i.param).OfType<EngineLogParser.DamageParam>().Single(d => d.IsLogDamageOnly());
+        Assert.True(critical.bCritical);
+        Assert.Equal(2 * normal.damage_hp, critical.damage_hp);
+
+        int hpB = ants[1].m_unitParam.hp;
+        antB.param.avoidance = 2 * tank.cparam.hit;
+        AIFightEngine.param_set(antB);
+        var miss = PlayerTurn(ants[1]).m_list.Select(i => i.param).OfType<EngineLogParser.DamageParam>().Single(d => d.IsLogDamageOnly());
+        Assert.True(miss.bMiss);
+        Assert.Equal(hpB, ants[1].m_unitParam.hp);
+    }
+
+    // Fight_Attack(6) / escapePC: the party's speed over the fastest enemy's is its escape chance in percent.
+    [Fact]
+    public void FastPartyRunsAwayWithoutRewards()
+    {
+        Login();
+        StartBattle("EN_00001");
+        BattleUnit leader = Battle2Info.roundData.GetLeader();
+        AIFightEngine.CHARADATA_AI tank = AIFightEngine.tankList[leader.engine_index];
+        tank.param.speed = 1000;
+        AIFightEngine.param_set(tank);
+        EngineLogParser s = null;
+        for (int i = 0; i < 20 && s == null; i++)
+        {
+            BattleUnit cur = AIFightQuery.IsRoundEnd() ? null : Battle2Info.roundData.GetCurUnit();
+            if (cur == null || !cur.bPlayerOrEnemy) { Turn(); continue; }
+            Battle2Info.inputcmd.Clear();
+            Assert.True(AIFightQuery.Fight_check(out s, 0));
+            Battle2Info.inputcmd.command = COMMANDTYPE.RUN;
+            s = AIFightQuery.Fight();
+        }
+        Assert.Contains(s.m_list, i => i.param.IsLogParam(AIFightEngine.LP.ESCAPE) && !((EngineLogParser.DamageParam)i.param).bMiss);
+        Assert.Equal(WINLOSE.UNDECIDED, AIFightQuery.CheckWinLose());
+        Assert.All(Monsters, a => Assert.True(a.m_unitParam.hp > 0));
+        Assert.Equal(0, AIFightQuery.RESULT_GetTotalGold());
+    }
+
+    // S_START's save (Battle2Restore) and the resume path (Battle2Coordinator.Start in RESUME mode, S_START's Init(true)).
+    [Fact]
+    public void SavedBattleIsRestoredAndFoughtOn()
+    {
+        Login();
+        StartBattle("EN_00001");
+        PlayerTurn(Monsters[0]);
+        Battle2Restore.SaveAsync();
+        var hps = Battle2Info.roundData.units.Select(u => u.m_unitParam == null ? -1 : u.m_unitParam.hp).ToList();
+        int round = AIFightEngine.roundCount, turn = AIFightEngine.turnCount;
+
+        Battle2Info.Destroy();
+        AIFightQuery.Destroy();
+        AIFightEngine.enemyList = null;
+        Battle2Info.m_startMode = STARTMODE.RESUME;
+        Assert.True(Battle2Restore.Restore());
+        Battle2Info.InitAfterLoad();
+        Battle2Info.enemyData.InitAfterLoad();
+        Battle2Info.plyrData.InitAfterLoad();
+        AIFightQuery.Init(true);
+        Battle2Info.plyrData.charas.ForEach(i => i.BATTLE_BEGIN());
+        Battle2Info.enemyData.monsters.ForEach(i => i.BATTLE_BEGIN());
+        AIFightQuery.UpdateParameters();
+
+        Assert.Equal(hps, Battle2Info.roundData.units.Select(u => u.m_unitParam == null ? -1 : u.m_unitParam.hp).ToList());
+        Assert.Equal(round, AIFightEngine.roundCount);
+        Assert.Equal(turn, AIFightEngine.turnCount);
+        Assert.Equal(WINLOSE.WIN, FightToEnd());
+        Battle2Restore.DeleteRestoreFile();
+    }
+}
+
