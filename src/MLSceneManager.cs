@@ -49,6 +49,7 @@ public class MLSceneManager : MonoBehaviour
 			// The one-second countdown holds activation back so the loading screen is always
 			// shown, even when loading finishes at once.
 			m_sm.SetCdTimer(1.0f);// これが無いと、ローディング画面にならずに「引きこもる」人が発生してしまう。理由不明。
+			m_bEndChangeScene = false;
 			StartCoroutine(_LoadNextLevel());
 		}
 		if (m_bEndChangeScene)

@@ -844,7 +844,7 @@ static partial class Api
 
     static Rec OtherParam(Rec s)
     {
-        var p = Merge("user_character_param", Pack(("user_character_param_id", s["user_character_id"]), ("user_id", s["user_id"]), ("helper_user_id", s["user_id"]), ("user_character_id", s["user_character_id"])));
+        var p = Merge("user_character_param", Pack(("user_character_param_id", s["user_character_id"]), ("user_id", s["user_id"]), ("helper_user_id", s["user_id"]), ("user_character_id", s["user_character_id"]), ("state", 1L)));
         foreach (var k in "level lp hp_max perception combat operation lucky".Split(' ')) p[k] = s[k];
         foreach (var k in "hp_max hit offense avoidance defense speed perception combat operation lucky".Split(' ')) p["sort_" + k] = s[k];
         return p;
