@@ -1,0 +1,78 @@
+// J34 hunter office targets and wanted list after won battles, and J43 the login bonus chosen by the my-page top, through
+// the game's own requests and MypageTopUtility, answered by the game server stand-in.
+using System.Linq;
+using Xunit;
+
+[Collection("game")]
+public class J34OfficeTargetsLoginBonusTests
+{
+    readonly GameSession s;
+    public J34OfficeTargetsLoginBonusTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
+
+    // A won battle, started and ended with the battle's own requests (as Battle2.Com); the field sends the wanted id when
+    // it meets a wanted monster.
+    void Win(string mapId, string areaId, string wantedId)
+    {
+        var start = new NReq_battle_start_battle();
+        start.start(mapId, null, areaId, wantedId, 0, null, null);
+        FacilityLogin.Wait(s, start.isDone);
+        Global.param.master.SetMstWantedList(start.getResponseData().wanted);
+        var end = new NReq_battle_end_battle();
+        end.start(start.getResponseData().battle_token, 1, 0, 0, 0, "{}", "{}", "{}", "{}", "{}", "", "{}");
+        FacilityLogin.Wait(s, end.isDone);
+        Assert.False(ErrorCheck.ResponceErrorCheck(end.getResponseData().header));
+    }
+
+    [Fact]
+    public void WinsCountTowardsTheTargetsAndTheWantedList()
+    {
+        var targets = new NReq_hunteroffice_get_target();   // as Panel_Target
+        targets.start();
+        FacilityLogin.Wait(s, targets.isDone);
+        Global.param.master.SetMstTargetList(targets.getResponseData().target);
+        Global.param.user.SetUserTargetList(targets.getResponseData().user_target);
+        var target = targets.getResponseData().target.First();
+        int wins = Global.param.user.user_target_list.Values.Where(t => t.target_id == target.target_id).Select(t => t.win_count).DefaultIfEmpty(0).Single();
+        var encounter = Global.param.master.mst_map_encount_list.Values.First();
+        Win(encounter.map_id, encounter.area_id, null);
+        targets = new NReq_hunteroffice_get_target();
+        targets.start();
+        FacilityLogin.Wait(s, targets.isDone);
+        Global.param.user.SetUserTargetList(targets.getResponseData().user_target);
+        Assert.True(Global.param.user.user_target_list.Values.Single(t => t.target_id == target.target_id).win_count > wins);
+
+        var wanted = new NReq_hunteroffice_get_wanted();   // as Panel_MonsterWanted
+        wanted.start();
+        FacilityLogin.Wait(s, wanted.isDone);
+        var bounty = wanted.getResponseData().wanted.First();
+        int beaten = wanted.getResponseData().user_wanted.Where(w => w.wanted_id == bounty.wanted_id).Select(w => w.win_count).DefaultIfEmpty(0).Single();
+        Win(bounty.map_id, null, bounty.wanted_id);
+        wanted = new NReq_hunteroffice_get_wanted();
+        wanted.start();
+        FacilityLogin.Wait(s, wanted.isDone);
+        Global.param.user.SetUserWantedList(wanted.getResponseData().user_wanted);
+        Assert.Equal(beaten + 1, Global.param.user.user_wanted_list.Values.Single(w => w.wanted_id == bounty.wanted_id).win_count);
+    }
+
+    [Fact]
+    public void ALoginsBonusOpensTheBonusPanelOnceAndPaysOut()
+    {
+        long gold = Global.param.user.user_param.gold;
+        bool in_ = false;
+        Global.param.RequestLogin(0, r => in_ = true);   // as the title's start
+        FacilityLogin.Wait(s, () => in_);
+        NReq_mypage_top.ResponseData top = null;
+        int next = -1;
+        MypageTopUtility.ExecMyPageTop((res, n) => { top = res; next = n; });
+        FacilityLogin.Wait(s, () => top != null);
+        Assert.Equal(5, next);
+        var bonus = top.user_login_bonus_history.Where(h => h.is_check <= 0).OrderBy(h => h.user_login_bonus_history_id).Last();   // this login's
+        var row = top.login_bonus.Single(b => b.login_bonus_id == bonus.login_bonus_id);
+        Assert.Equal(gold + (row.item_id == "gold" ? row.item_num : 0), Global.param.user.user_param.gold);
+
+        top = null;
+        MypageTopUtility.ExecMyPageTop((res, n) => { top = res; next = n; });
+        FacilityLogin.Wait(s, () => top != null);
+        Assert.Equal(0, next);
+    }
+}
