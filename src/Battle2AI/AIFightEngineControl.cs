@@ -1344,7 +1344,7 @@ namespace Battle2AI
 
         internal void ResetTutorial()
         {
-			AIFightEngine.setTutorial(false, true, true);
+			AIFightEngine.setTutorial(false, false, false);
         }
 		#endregion
 
