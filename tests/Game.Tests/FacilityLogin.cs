@@ -33,11 +33,7 @@ static class FacilityLogin
     {
         var go = GameObject.Find("Modal Manager");
         if (go == null)
-        {
-            go = new GameObject("Modal Manager");
-            go.AddComponent<UIModalManager>();
-            go.AddComponent<UIModalGeneralPurpose>();
-        }
+            go = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Common/NGUI/UIModalRoot"))).transform.Find("Modal Manager").gameObject;
         return go;
     }
 }
