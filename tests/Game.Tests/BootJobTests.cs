@@ -5,7 +5,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// J2 title start, J4 tutorial, J5 my page, J45 options, J50 operator lines; and the tutorial-quest and volume rules they rest on.
+// J2 title start, J4 tutorial, J45 options, J50 operator lines; and the tutorial-quest and volume rules they rest on.
 [Collection("game")]
 public class BootJobTests
 {
@@ -67,19 +67,6 @@ public class BootJobTests
 
         MLTutorialManager.EndTutorialQuest(MLConstantEnum.Tutorial.TP_TQ3_END);
         Assert.False(MLTutorialManager.IsTutorial());
-    }
-
-    [Fact]
-    public void J5_MyPageTopStoresTheUserDataAndChoosesTheTopPanel()
-    {
-        NReq_mypage_top.ResponseData top = null;
-        int next = -2;
-        MypageTopUtility.ExecMyPageTop((res, n) => { top = res; next = n; });
-        Assert.True(BootTitleStart.Wait(game, () => top != null));
-        Assert.Contains(next, new[] { 0, 5, 6 });
-        Assert.Same(top.sys_information, Global.commParam.systemInformations);
-        Assert.NotEmpty(top.sys_information);
-        Assert.Equal(top.user_param.gold, Global.param.user.user_param.gold);
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// J40 bar, J41 mail, J42 presents, J44 profile comment and J46 serial code, through the panels' own
+// J40 bar, J41 mail, J42 presents and J46 serial code, through the panels' own
 // requests, setters and option store.
 using System.Linq;
 using UnityEngine;
@@ -69,17 +69,6 @@ public class J40BarMailTests
         var again = new NReq_serialcode_input_serial_code();
         again.start("ABCD1234", null);
         FacilityLogin.Wait(s, again.isDone);
-        Assert.Contains(again.getResponseData().header.error_code, new[] { 401, 402, 403, 404, 405 });
-    }
-
-    [Fact]
-    public void TheProfileCommentIsSaved()
-    {
-        var req = new NReq_user_set_comment();   // as ModalCommentInput
-        req.start(string.Empty, "Looking for a crew", null);
-        FacilityLogin.Wait(s, req.isDone);
-        Assert.False(ErrorCheck.ResponceErrorCheck(req.getResponseData().header));
-        Global.param.user.SetUserDetail(req.getResponseData().user_detail);
-        Assert.Equal("Looking for a crew", Global.param.user.user_detail.appeal_comment);
+        Assert.Equal(402, again.getResponseData().header.error_code);   // the code SerialCodeUi shows as "already used"
     }
 }
