@@ -586,7 +586,7 @@ public class Battle2SequencePlay : MonoBehaviour {
 		var state = istate;
 		var phase = iphase;
 		var action = new Action<float,object> ( (float t,object o) => {
-			// NONE ends the step at once; the other phases update the state and then hold the
+			// UNKNOWN ends the step at once; the other phases update the state and then hold the
 			// queue for one second.
 			if( t==0f ){
 				if( phase==Battle2AI.ABNORMAL_PHASE.UNKNOWN ){

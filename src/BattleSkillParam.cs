@@ -171,7 +171,7 @@ public class BattleSkillParam
     }
 
     /// <summary>
-    /// The user record is looked up only when an id is given (helper and equipment skills pass 0 and have none).
+    /// The user record is looked up without an assert: helper and equipment skills pass 0 and get none.
     /// </summary>
     public void Init(string i_skill_id, int i_level, long i_user_character_skill_id = 0)
     {

@@ -110,7 +110,7 @@ public abstract class CategoryItemList<T> : MonoBehaviour where T : CategoryItem
 			yield return null;
 		}
 
-		// Every initialization opens on the human_equip tab.
+		// Every initialization opens on the Chara (human equipment) tab.
 		category = (int)ItemCategory.Chara;
 		// Setting the toggle value fires ClickCategoryToggle, which refreshes the list before the
 		// item data below is loaded.

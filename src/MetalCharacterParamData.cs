@@ -24,8 +24,8 @@ public class MetalCharacterParamData
 	
 	
 	/// <summary>
-	/// Defaults to ALIVE, so a freshly created instance counts as having no ailment until battle
-	/// code sets another state.
+	/// Defaults to an empty state (every slot NONE), so a new instance counts as having no ailment
+	/// until battle code sets another state.
 	/// </summary>
 	public Battle2AI.ABNSTATE	abnormal_state		= new Battle2AI.ABNSTATE();						// 敵の状態異常情報
 			

@@ -545,7 +545,7 @@ public class MetalTankParamBase {
 
 	/// <summary>
 	/// Sorts a copy of the weapon list and returns its first entry. SUB weapons come first, ordered
-	/// by ascending unique_id. MAIN weapons follow, also by unique_id, then BUNKER. The result is
+	/// by ascending unique_id. MAIN weapons follow, also by unique_id, then SE. The result is
 	/// null only when the list is empty.
 	/// </summary>
 	public MetalTankWeaponParam GetDefaultSelectWeaponData()

@@ -101,7 +101,7 @@ public class NR_parts_mst_tank_decal : NR_Base_parts {
 		m_name = work_name;
 		var work_is_unlock = m_is_unlock;
 		// Unlike the id, name and code fields, is_unlock and decal_type_id are passed without
-		// isMust.
+		// i_bNeed.
 		if(! _parse (ref work_is_unlock, i_Data, "is_unlock")) {
 			return false;
 		}

@@ -191,7 +191,7 @@ public class NR_parts_mst_tank_slot : NR_Base_parts {
 		get { return m_shell_max; }
 	}
 	/// <summary>
-	/// Only tank_base_id is required. Every other field is passed without isMust and keeps the
+	/// Only tank_base_id is required. Every other field is passed without i_bNeed and keeps the
 	/// value fed in through ref, such as a max of 0, if _parse leaves it unchanged. Reading stops
 	/// at the first failure and keeps the fields already stored.
 	/// </summary>

@@ -2844,7 +2844,7 @@ public class TankDataUtil : AssembleyUtil
                 }
                 break;
             case (int)skill_eff.up_weapon_all:
-                // B_ attack effects raise offense whatever weapon kind is selected.
+                // These all-weapon effects raise offense whatever weapon kind is selected.
                 param.offense += Mathf.RoundToInt(param.offense * skill.val * 0.01f); ;
                 break;
             case (int)skill_eff.up_offense_weapon_all:

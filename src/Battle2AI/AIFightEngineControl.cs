@@ -647,7 +647,7 @@ namespace Battle2AI
 		}
 
 		/// <summary>
-		/// Only abnormal types at or above CONTINUOUS_POISON are carried over; lower types are
+		/// Only abnormal types at or above POISON are carried over; lower types are
 		/// dropped. An empty or null list gives a cleared state.
 		/// </summary>
 		private static ABNSTATE _getAbnormal(CHARADATA_AI ed)

@@ -4,7 +4,7 @@ using Battle2;
 
 namespace Battle2AI {
 /// <summary>
-/// Debug-only fight resolver: it builds a EngineLogParser for the current unit from random rolls and
+/// Debug-only fight resolver: it builds an EngineLogParser for the current unit from random rolls and
 /// debug overrides, not from the fight engine.
 /// </summary>
 public class AIFightEngine_OLD
@@ -27,7 +27,7 @@ public class AIFightEngine_OLD
 
 	/// <summary>
 	/// Player units act on Battle2Info.inputcmd, enemies pick a random row of their battle table.
-	/// Every branch calls AddPlayerAction before the per-target SetScenario_* calls.
+	/// Every branch calls AddPlayerAction before the per-target AddDamage/AddDamageLog calls.
 	/// </summary>
 	public static EngineLogParser		Fight()
 	{
