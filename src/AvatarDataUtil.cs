@@ -1691,6 +1691,9 @@ public class AvatarDataUtil : AssembleyUtil
 
 		// Percentage buffs use this one armor's enhanced defense, not the running total.
 		SetSkillBuff(ai, e, enhance_num, isRide);
+		// The values the status views show (cparam, hp_max) follow, as SelectWeapon does for a weapon.
+		AddSkillParam(ai, isRide, null);
+		ai.hp_max = ai.cparam.e_hp;
 	}
 
 	// 武器選択

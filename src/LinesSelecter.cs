@@ -167,6 +167,11 @@ public class LinesSelecter
 		}
 		
 		List<NR_parts_mst_serif> SerifList =  Global.param.master.GetMstSerifListByReleteId( i_selectedSerif.relate_id, false );
+		if( null != SerifList )
+		{
+			// The operator's lines of this timing only (the relate id groups all of an operator's lines).
+			SerifList = SerifList.FindAll( serif => serif.timing_id == i_selectedSerif.timing_id );
+		}
 		if( null == SerifList )
 		{
 			SerifList = new List<NR_parts_mst_serif>();

@@ -1,0 +1,112 @@
+// J6 facilities (Panel_Facilities: the operator's line, then the facility's scene) and J27 try-on (the fitting
+// panel's before/after stats for a shop item the user doesn't own, against the character stat model).
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[Collection("game")]
+public class J06J27Tests
+{
+    readonly GameSession s;
+    public J06J27Tests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
+
+    static T Child<T>(Component parent, string name) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go.AddComponent<T>();
+    }
+
+    [Theory]
+    [InlineData("OnBarClick", "MYPAGE_GO_BAR_BTN", "BarScene")]
+    [InlineData("OnSalonClick", "MYPAGE_GO_SALOON_BTN", "SalonScene")]
+    [InlineData("OnOfficeClick", "MYPAGE_GO_OFFICE_BTN", "HunterOfficeScene")]
+    [InlineData("OnGarageClick", "MYPAGE_GO_GARAGE_BTN", "GarageScene")]
+    [InlineData("OnShopClick", "MYPAGE_GO_PX_BTN", "ShopScene")]
+    [InlineData("OnLaboClick", "MYPAGE_GO_LABO_BTN", "LaboScene")]
+    public void AFacilityButtonHasTheOperatorSpeakThenChangesToItsScene(string handler, string timing, string scene)
+    {
+        var mst = new NReq_base_get_master_data();   // the lines as the title's master data load sets them
+        mst.start("serif");
+        FacilityLogin.Wait(s, mst.isDone);
+        Global.param.master.SetMstSerifList(mst.getResponseData().serif);
+        Boot.mst_bParamInitialize = true;   // as TitleScene's END_INIT_SP once master data and login are in
+        string op = Global.param.user.user_detail.operator_id;
+        var line = mst.getResponseData().serif.Single(r => r.timing_id == timing && r.relate_id == op);
+        s.RunUntil(() => !MLSceneManager.isChangingScene() && Object.FindObjectsOfType<MLSceneBase>().Any(b => b.name == Application.loadedLevelName), 3000);
+
+        // The panel's parts as its prefab wires them: the operator's dialogue manager and window, a facility toggle button.
+        var root = new GameObject("Panel_Facilities");
+        root.SetActive(false);
+        var panel = root.AddComponent<Panel_Facilities>();
+        var adv = panel.m_AdvManager = root.AddComponent<MLAdvManager>();
+        var window = Child<AdvWindowController>(adv, "Window");
+        window.m_tx_message = Child<UILabel>(window, "Message");
+        window.m_tx_name = Child<UILabel>(window, "Name");
+        window.m_sp_bg = Child<UISprite>(window, "Bg");
+        adv.m_AdvWindowController = window;
+        var button = Child<UIButton>(panel, "Button");
+        button.gameObject.AddComponent<UIToggle>().value = true;
+        button.onClick.Add(new NGUIEventDelegate(panel, handler));
+        Object.DontDestroyOnLoad(root);
+        root.SetActive(true);
+        adv.Initialize();
+
+        int built = s.Scenes.Count;
+        button.SendMessage("OnClick");
+        try
+        {
+            Assert.True(s.RunUntil(() => s.Scenes.Count > built, 3000), "no scene change");
+            Assert.Equal(scene, s.Scenes[built]);
+            Assert.Equal(line.message, window.m_tx_message.text);
+            Assert.Equal(line.name, window.m_tx_name.text);
+        }
+        finally { Object.Destroy(root); }
+    }
+
+    // The character stat model with one more armour worn.
+    class Worn : MetalCharacterParam
+    {
+        public Worn(NR_parts_user_character c, NR_parts_user_character_armor extra) : base(c, Global.param.user.GetUserCharacterParamData(c.user_character_id), 0)
+        {
+            Init();
+            if (extra != null) _UpdateParamEquipArmor(extra);
+        }
+    }
+
+    [Fact]
+    public void TryingOnAShopArmourShowsTheStatsTheCharacterWouldHaveWearingIt()
+    {
+        var list = new NReq_shop_get_shop_item();   // as CategoryItemListOfShopBuy
+        list.start((int)MLConstantEnum.SHOP_TYPE.G, null, null);
+        FacilityLogin.Wait(s, list.isDone);
+        var armor = list.getResponseData().shop_item.Select(e => Global.param.master.GetMstCharacterArmorData(e.item_id, false))
+            .First(a => a != null && Global.param.user.user_character_armor_list.Values.All(u => u.character_armor_id != a.character_armor_id));
+        var ch = Global.param.user.user_character_list.Values.First();
+
+        // As AvatarFittingUi.Init_Armor: the slot emptied, then the shop item's stats added to the "after" side.
+        var util = AvatarDataUtil.Instance;
+        var avatar = new AvatarEquipData();
+        avatar.Init(ch);
+        avatar.SetArmorData(0, armor.type);
+        var before = util.GetWorkStatus(avatar);
+        var after = util.GetWorkStatus(avatar);
+        util.AddStatus(after, armor, 0, false);
+
+        var dict = new Dictionary<object, object> { { "user_character_armor_id", 0L }, { "user_id", 0L }, { "user_character_id", ch.user_character_id },
+            { "character_armor_id", armor.character_armor_id }, { "porting_character_armor_id", null } };
+        foreach (var k in new[] { "porting_count", "helper_user_id", "enhance_num", "skill_level", "is_protect", "add_hit", "add_offense", "add_avoidance", "add_defense", "add_speed", "add_hp" })
+            dict[k] = 0;
+        var item = new NR_parts_user_character_armor();
+        Assert.True(item.initialize(dict));
+        var bare = new Worn(ch, null);
+        var worn = new Worn(ch, item);
+
+        // What StatusViewUi shows (hp_max, cparam) moves by what wearing the item adds in the stat model (bar doping aside).
+        Assert.Equal(worn.hp_max - bare.hp_max, (int)(after.hp_max - before.hp_max));
+        Assert.Equal(worn.defense - bare.defense, after.cparam.defense - before.cparam.defense);
+        Assert.Equal(worn.perception - bare.perception, after.cparam.perception - before.cparam.perception);
+        Assert.NotEqual(0, worn.defense - bare.defense);
+    }
+}
