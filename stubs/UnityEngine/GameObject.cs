@@ -16,13 +16,8 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, null) { }
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name, params Type[] components) : this(name, false)
         {
-            this.name = name;
-            m_transform = new Transform();
-            m_transform.m_gameObject = this;
-            m_components.Add(m_transform);
-            Engine.Register(this);
             if (components != null)
                 foreach (Type t in components) AddComponent(t);
         }

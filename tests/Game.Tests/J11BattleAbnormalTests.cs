@@ -1,12 +1,13 @@
 // J11 battle abnormal states: the moths' actions (mst_battle_action type 5 carrying an mst_battle_abnormal id) put the
 // leader's tank to sleep and poison it; at the tank's own turn AIFightEngine takes the poison's share of its hp and the
-// sleeping tank doesn't fight. Battle set up and rounds run as in J11BattleTests (Battle2AIRoundControl's states).
+// sleeping tank doesn't fight. Battle set up and rounds run by BattleRun.
 using System.Collections.Generic;
 using System.Linq;
 using Battle2;
 using Battle2AI;
 using UnityEngine;
 using Xunit;
+using static BattleRun;
 
 [Collection("game")]
 public class J11BattleAbnormalTests
@@ -14,62 +15,15 @@ public class J11BattleAbnormalTests
     readonly GameSession game;
     public J11BattleAbnormalTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
 
-    void StartBattle(string encountId)
-    {
-        MLLocalCharaData.Reset();
-        var go = new GameObject("Battle2Coordinator");
-        go.SetActive(false);
-        Battle2Coordinator.V = go.AddComponent<Battle2Coordinator>();
-        Battle2Coordinator.V.m_roundcntl = go.AddComponent<Battle2AIRoundControl>();
-        Battle2Info.m_startMode = STARTMODE.NORMAL;
-        Battle2Info.m_encount_id = encountId;
-        MLLocalCharaData.StartFromNewBattle();
-        Battle2Info.Init();
-        Com.BATTLESTART();
-        FacilityLogin.Wait(game, () => Com.BATTLESTART_bOk);
-        Battle2Info.Init2();
-        AIFightQuery.Reset_Tutorial();
-        Battle2Info.enemyData.Init();
-        Battle2Info.plyrData.Init();
-        Battle2Info.roundData.Init();
-        AIFightQuery.Init(false);
-        Battle2Info.plyrData.charas.ForEach(i => i.BATTLE_BEGIN());
-        Battle2Info.enemyData.monsters.ForEach(i => i.BATTLE_BEGIN());
-        AIFightQuery.UpdateParameters();
-    }
-
-    // One unit's turn as the round control runs it; the player attacks the given unit.
-    static EngineLogParser Turn(BattleUnit target)
-    {
-        AIFightQuery.UpdateParameters();
-        if (AIFightQuery.IsRoundEnd())
-            return null;
-        BattleUnit cur = Battle2Info.roundData.GetCurUnit();
-        if (cur.bPlayerOrEnemy)
-            Battle2Info.inputcmd.Clear();
-        EngineLogParser scenario;
-        if (AIFightQuery.Fight_check(out scenario, 0))
-        {
-            if (cur.bPlayerOrEnemy)
-            {
-                Battle2Info.inputcmd.command = COMMANDTYPE.ATTACK;
-                Battle2Info.inputcmd.targets_from_GetTargets = new List<int> { target.index };
-            }
-            scenario = AIFightQuery.Fight();
-        }
-        AIFightQuery.Renew();
-        AIFightQuery.UpdateParameters();
-        return scenario;
-    }
-
     [Fact]
     public void SleepAndPoisonFromTheMothsActAtTheTanksTurn()
     {
-        StartBattle("EN_00003");
+        MLLocalCharaData.Reset();
+        StartBattle(game, "EN_00003");
         BattleUnit leader = Battle2Info.roundData.GetLeader();
         Assert.True(leader.m_bGetInTank);
         AIFightEngine.CHARADATA_AI tank = AIFightEngine.tankList[leader.engine_index];
-        List<BattleUnit> moths = Battle2Info.roundData.units.Where(u => !u.bPlayerOrEnemy && u.m_monsterData.monsterAlive != ALIVEDEAD.NONE).ToList();
+        List<BattleUnit> moths = Monsters;
         Assert.Equal(2, moths.Count);
 
         // The moths (perception far above the party's) strike by surprise before the leader can act; their

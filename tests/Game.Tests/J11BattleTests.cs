@@ -6,6 +6,7 @@ using Battle2;
 using Battle2AI;
 using UnityEngine;
 using Xunit;
+using static BattleRun;
 
 [Collection("game")]
 public class J11BattleTests
@@ -27,57 +28,6 @@ public class J11BattleTests
         }));
         Assert.True(game.RunUntil(() => done));
         MLLocalCharaData.Reset();
-    }
-
-    // What Battle2Coordinator.Start, the team/enemy managers and the round control's S_START do for a new battle.
-    void StartBattle(string encountId)
-    {
-        var go = new GameObject("Battle2Coordinator");
-        go.SetActive(false);
-        Battle2Coordinator.V = go.AddComponent<Battle2Coordinator>();
-        Battle2Coordinator.V.m_roundcntl = go.AddComponent<Battle2AIRoundControl>();
-        Battle2Info.m_startMode = STARTMODE.NORMAL;
-        Battle2Info.m_encount_id = encountId;
-        MLLocalCharaData.StartFromNewBattle();
-        Battle2Info.Init();
-        Com.BATTLESTART();
-        Assert.True(game.RunUntil(() => Com.BATTLESTART_bOk));
-        Battle2Info.Init2();
-        AIFightQuery.Reset_Tutorial();
-        Battle2Info.enemyData.Init();
-        Battle2Info.plyrData.Init();
-        Battle2Info.roundData.Init();
-        AIFightQuery.Init(false);
-        Battle2Info.plyrData.charas.ForEach(i => i.BATTLE_BEGIN());
-        Battle2Info.enemyData.monsters.ForEach(i => i.BATTLE_BEGIN());
-        AIFightQuery.UpdateParameters();
-    }
-
-    static List<BattleUnit> Monsters { get { return Battle2Info.roundData.units.Where(u => !u.bPlayerOrEnemy && u.m_monsterData.monsterAlive != ALIVEDEAD.NONE).ToList(); } }
-
-    // One unit's turn (S_ACTIONVALUE_CONFIRM → S_PLAYER_ACTION / S_ENEMY_ACTION → ..._PROCESS → ..._END); the player
-    // attacks the given monster (the first one still standing by default). Null when the round ended instead.
-    static EngineLogParser Turn(BattleUnit target = null)
-    {
-        AIFightQuery.UpdateParameters();
-        if (AIFightQuery.IsRoundEnd())
-            return null;
-        BattleUnit cur = Battle2Info.roundData.GetCurUnit();
-        if (cur.bPlayerOrEnemy)
-            Battle2Info.inputcmd.Clear();
-        EngineLogParser scenario;
-        if (AIFightQuery.Fight_check(out scenario, 0))
-        {
-            if (cur.bPlayerOrEnemy)
-            {
-                Battle2Info.inputcmd.command = COMMANDTYPE.ATTACK;
-                Battle2Info.inputcmd.targets_from_GetTargets = new List<int> { (target ?? Monsters.First(m => m.m_unitParam.hp > 0)).index };
-            }
-            scenario = AIFightQuery.Fight();
-        }
-        AIFightQuery.Renew();
-        AIFightQuery.UpdateParameters();
-        return scenario;
     }
 
     static EngineLogParser PlayerTurn(BattleUnit target)
@@ -111,7 +61,7 @@ public class J11BattleTests
     public void EngineComputesTheRoundFromMasterRecords()
     {
         Login();
-        StartBattle("EN_00001");
+        StartBattle(game, "EN_00001");
         BattleUnit leader = Battle2Info.roundData.GetLeader();
         List<BattleUnit> ants = Monsters;
         Assert.Equal(2, ants.Count);
@@ -144,7 +94,7 @@ public class J11BattleTests
         long gold = Global.param.user.user_param.gold;
         long charaId = MLLocalCharaData.m_leader.user_character_id;
         int exp = Global.param.user.GetUserCharacterParamData(charaId).exp;
-        StartBattle("EN_00001");
+        StartBattle(game, "EN_00001");
         Assert.False(string.IsNullOrEmpty(Battle2Info.comData.token));
         Assert.Equal(2, Battle2Info.comData.encount_enemies.Length);
         Assert.Equal(WINLOSE.WIN, FightToEnd());
@@ -165,7 +115,7 @@ public class J11BattleTests
     public void HitMissAndCriticalFollowTheStats()
     {
         Login();
-        StartBattle("EN_00001");
+        StartBattle(game, "EN_00001");
         List<BattleUnit> ants = Monsters;
         AIFightEngine.CHARADATA_AI tank = AIFightEngine.tankList[Battle2Info.roundData.GetLeader().engine_index];
         AIFightEngine.CHARADATA_AI antA = AIFightEngine.enemyList[ants[0].engine_index - 10], antB = AIFightEngine.enemyList[ants[1].engine_index - 10];
@@ -193,7 +143,7 @@ public class J11BattleTests
     public void FastPartyRunsAwayWithoutRewards()
     {
         Login();
-        StartBattle("EN_00001");
+        StartBattle(game, "EN_00001");
         BattleUnit leader = Battle2Info.roundData.GetLeader();
         AIFightEngine.CHARADATA_AI tank = AIFightEngine.tankList[leader.engine_index];
         tank.param.speed = 1000;
@@ -219,7 +169,7 @@ public class J11BattleTests
     public void SavedBattleIsRestoredAndFoughtOn()
     {
         Login();
-        StartBattle("EN_00001");
+        StartBattle(game, "EN_00001");
         PlayerTurn(Monsters[0]);
         Battle2Restore.SaveAsync();
         var hps = Battle2Info.roundData.units.Select(u => u.m_unitParam == null ? -1 : u.m_unitParam.hp).ToList();
