@@ -395,7 +395,7 @@ public class MapDataManager : MonoBehaviour
 		else
 		{
 		
-			Dictionary<long, NR_parts_user_map_flag>.ValueCollection list = Global.param.user.user_map_flag_list != null ? Global.param.user.user_map_flag_list.Values : null;
+			Dictionary<long, NR_parts_user_map_flag>.ValueCollection list = Global.param.user.user_map_flag_list.Values;
 			
 			if (list != null)
 			{

@@ -45,7 +45,8 @@ static class Program
         string type = "text/plain; charset=utf-8";
         int code = 200;
         var ri = path.IndexOf("resources/");
-        if (ri >= 0 || !Api.Known(Route(path)))
+        if (MapCsv.File(path) is byte[] map) body = map;
+        else if (ri >= 0 || !Api.Known(Route(path)))
         {
             // The resource host and the app host's pages: what the stand-in holds, else 404.
             var file = ri >= 0 ? path[ri..] : path;

@@ -1,53 +1,85 @@
-// J8 field map: map/start_map and map/end_map as MapSetup4 sends them, a route over the map points from the map
-// data (MapDataManager + MapPathFinder), and the encounter walk count and enemy roll for the area walked into.
+// J8 field map: MapSetup4's set-up in MapScene (map/get_map and map/start_map, then the map CSV from the resource host), the
+// points it builds against the map masters, a route over them (MapDataManager + MapPathFinder), the encounter walk count
+// and enemy roll for the area walked into, and map/end_map.
+using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 [Collection("game")]
 public class J08FieldMapTests
 {
-    // index,guid,x,y,z,type,name,next,property,comment,append_id,area_id (the map data's own form)
-    const string Csv =
-        "0,ship,0,0,0,UNIQUEPOINT,Landship,p1;p4,LANDSHIP,,,1\n" +
-        "1,p1,10,0,0,POINT,,ship;p2,,,,1\n" +
-        "2,p2,20,0,0,POINT,,p1;p3,,,,1\n" +
-        "3,p3,30,0,0,POINT,,p2;goal,,,,1\n" +
-        "4,p4,0,0,10,POINT,,ship;goal,,,,1\n" +
-        "5,goal,30,0,10,POINT,,p3;p4,,,,1\n";
+    const BindingFlags Own = BindingFlags.Instance | BindingFlags.NonPublic;
 
     readonly GameSession game;
     public J08FieldMapTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
 
     [Fact]
-    public void StartMapThenWalkARouteRollsTheAreasEncounterThenEndMap()
+    public void SetUpLoadsTheMapsPointsThenWalkARouteRollsTheAreasEncounterThenEndMap()
     {
-        NReq_map_get_map.ResponseData got = null;
-        new NReq_map_get_map().start(res => { Global.param.user.SetUserMapList(res.user_map); got = res; });
-        FacilityLogin.Wait(game, () => got != null);
+        // As the world map's area button leaves for MapScene; master data and login are in (TitleScene's END_INIT_SP).
+        Boot.mst_bParamInitialize = true;
         DungeonInfo.m_bMapInside = false;
-        NReq_map_start_map.ResponseData started = null;
-        var map = Global.param.user.user_map_list.Values.First();
-        new NReq_map_start_map().start(map.map_id, res =>
-        {
-            if (!ErrorCheck.ResponceErrorCheck(res.header))
-            {
-                Global.param.user.SetUserMapFlagList(res.user_map_flag);
-                DungeonInfo.m_bMapInside = true;
-            }
-            started = res;
-        });
-        FacilityLogin.Wait(game, () => started != null);
-        Assert.True(DungeonInfo.m_bMapInside);
+        DungeonInfo.m_MapStartMode = Battle2.STARTMODE.NORMAL;
+        game.RunUntil(() => !MLSceneManager.isChangingScene() && UnityEngine.Object.FindObjectsOfType<MLSceneBase>().Any(b => b.name == Application.loadedLevelName));
+        int built = game.Scenes.Count;
+        MLSceneManager.ChangeScene("MapScene", null);
+        Assert.True(game.RunUntil(() => game.Scenes.Count > built && !MLSceneManager.isChangingScene()), "no scene change");
+        Assert.Equal("MapScene", game.Scenes[built]);
 
+        // The scene's field map object, with the components MapSetup4 looks up.
         var field = new GameObject("MapField");
+        field.SetActive(false);
         var data = field.AddComponent<MapDataManager>();
         var finder = field.AddComponent<MapPathFinder>();
         var move = field.AddComponent<MapModelMove>();
+        var setup = field.AddComponent<MapSetup4>();
+        setup.m_bgCamera = new GameObject("Camera_BG").AddComponent<Camera>();
+        setup.m_fogCamera = new GameObject("Camera_Fog").AddComponent<Camera>();
+        field.SetActive(true);
         EngineHost.RunFrames(1);
-        data.Setup(Csv);
-        var path = finder.CreatePath(data.FindLandship().guid, "goal");
-        Assert.Equal(new[] { "ship", "p4", "goal" }, path.Select(p => p.guid));
+        var sm = (SimpleStateMachineWaitCnt)typeof(MapSetup4).GetField("m_sm", Own).GetValue(setup);
+
+        // MapSetup4 gets the user's maps and starts them: the user's map flags come with start_map.
+        FacilityLogin.Wait(game, () => sm.GetNowFuncName() == "S_LOADMODELS");
+        Assert.True(DungeonInfo.m_bMapInside);
+        string mapId = DungeonDB.Get_map_id();
+        var flag = Global.param.master.mst_map_flag_list.Values.Single(f => f.map_id == mapId);
+        Assert.Contains(Global.param.user.user_map_flag_list.Values, u => u.map_id == mapId && u.map_flag_id == flag.map_flag_id);
+
+        // The map and party models (S_LOADMODELS to S_LOAD_HELPER_TANK) have no bundles here; the set-up goes on where
+        // S_LOAD_HELPER_TANK hands over: the CSV from the resource host, decoded, then the map model (S_SETUPMAP).
+        sm.Goto((Action<bool>)Delegate.CreateDelegate(typeof(Action<bool>), setup, "S_LOADCSV"));
+        FacilityLogin.Wait(game, () => sm.GetNowFuncName() is "S_SETUPMAP" or "S_ERROR");
+        Assert.Equal("S_SETUPMAP", sm.GetNowFuncName());
+
+        // The points, as S_LOCATEMARKER reads them once the map model stands.
+        data.Setup((string)typeof(MapSetup4).GetField("m_rawCsv", Own).GetValue(setup));
+        var points = data.GetOrgMapDataList();
+        Assert.All(points, p => Assert.True(p.IsValidPathId(), p.ToString()));
+        Assert.All(points, p => Assert.Contains(Global.param.master.mst_map_encount_list.Values, e => e.map_id == p.map_id && e.area_id == p.area_id.ToString()));
+        var ship = data.FindLandship();
+        Assert.Equal(MapMarkerType.UNIQUEPOINT, ship.type);
+        // The trader camp and the dungeon stand at their masters' position_id, and a tap on them reads their id from append_id
+        // (MapModelMove takes an id holding "TC_" for a trader camp).
+        var camp = data.Find(Global.param.master.mst_camp_list.Values.Single(c => c.map_id == mapId).position_id);
+        Assert.Equal(MapMarkerType.UNIQUEPOINT, camp.type);
+        Assert.Equal(DungeonDB.Get_camp_id(mapId, camp.guid), camp.append_id);
+        Assert.StartsWith("TC_", camp.append_id);
+        var cave = data.Find(Global.param.master.mst_dungeon_list.Values.Single(d => d.map_id == mapId).position_id);
+        Assert.Equal(MapMarkerType.UNIQUEPOINT, cave.type);
+        Assert.Equal(DungeonDB.Get_dungeon_id_by_position_id(cave.guid), cave.append_id);
+        Assert.Equal(Global.param.master.mst_dungeon_list[cave.append_id].name, DungeonDB.Get_uniquePointName(cave.guid));
+        // The map flag's gate is closed to those without it; the user's flag keeps it and what lies behind it open.
+        var gate = data.Find(flag.position_id);
+        Assert.True(gate.hasBlockSign);
+        Assert.Empty(data.GetBlockedMapDataList());
+        Assert.Equal(points.Count, data.GetValidMapDataList().Count);
+
+        var path = finder.CreatePath(ship.guid, cave.guid);
+        Assert.Equal(3, path.Count);
+        Assert.Equal(new[] { ship.guid, cave.guid }, new[] { path.First().guid, path.Last().guid });
 
         // Arriving in the area: its encounter rate from the master records decides the walk count.
         DungeonInfo.m_areaId = path.Last().area_id;
@@ -64,9 +96,16 @@ public class J08FieldMapTests
         Assert.All(provision.m_modelDatas, m => Assert.Equal(encount, m.encount_detail.encount_id));
 
         NReq_map_end_map.ResponseData ended = null;
-        new NReq_map_end_map().start(map.map_id, res => ended = res);
+        new NReq_map_end_map().start(mapId, res =>
+        {
+            if (!ErrorCheck.ResponceErrorCheck(res.header, true))
+                DungeonInfo.m_bMapInside = false;
+            ended = res;
+        });
         FacilityLogin.Wait(game, () => ended != null);
-        Assert.False(ErrorCheck.ResponceErrorCheck(ended.header, true));
-        Object.Destroy(field);
+        Assert.False(DungeonInfo.m_bMapInside);
+        UnityEngine.Object.Destroy(field);
+        UnityEngine.Object.Destroy(setup.m_bgCamera.gameObject);
+        UnityEngine.Object.Destroy(setup.m_fogCamera.gameObject);
     }
 }

@@ -78,7 +78,11 @@ public class MapRestoreTests
         data.Setup(csv);
         Assert.Empty(data.GetBlockedMapDataList());
 
-        // With a map flag at the gate that the user has not earned, the gate and what lies behind it close.
+        // With a map flag at the gate that the user has not earned (the user's flags as the field map gets them), the
+        // gate and what lies behind it close.
+        bool got = false;
+        NReqWRAP.map_get_map_info(DungeonDB.Get_map_id(), () => got = true);
+        FacilityLogin.Wait(game, () => got);
         var flag = new NR_parts_mst_map_flag();
         Assert.True(flag.initialize(new Dictionary<object, object> { { "map_flag_id", "MF_TEST" }, { "map_id", DungeonDB.Get_map_id() },
             { "position_id", "gate" }, { "is_lock", 1 }, { "unlock_hr", 0 }, { "regist_date", "2016-01-01 00:00:00" } }));
