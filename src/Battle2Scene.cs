@@ -118,7 +118,7 @@ System.Collections.IEnumerator _backtopreviousscene( BACKTO backto )
 			if ( MapRestore.ExistsFile() ) { MLSceneManager.ChangeScene("MapScene"); yield break; }
 		}
 
-		switch( MLResumeControl.GetRecordScene(0) )
+		switch( MLResumeControl.GetRecordScene(-1) )
 		{
 		case MLResumeControl.RECORDSCENE.DUNGEON: MLSceneManager.ChangeScene("DungeonPreScene"); yield break;
 		case MLResumeControl.RECORDSCENE.MAP: MLSceneManager.ChangeScene("MapScene"); yield break;

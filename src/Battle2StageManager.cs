@@ -41,9 +41,9 @@ public class Battle2StageManager : MonoBehaviour
             // ルール処理
             if (Battle2Info.m_startMode == Battle2.STARTMODE.NORMAL) {
                 // 無通信戦闘（通常）
-                MLResumeControl.RECORDSCENE _scene = MLResumeControl.GetRecordScene(0);
-                // The recorded scene picks the room type: dungeon type in a dungeon, the area's
-                // encounter room on the map, otherwise dbg_room.
+                MLResumeControl.RECORDSCENE _scene = MLResumeControl.GetRecordScene(-1);
+                // The scene recorded before the battle picks the room type: dungeon type in a
+                // dungeon, the area's encounter room on the map, otherwise dbg_room.
                 if (_scene == MLResumeControl.RECORDSCENE.DUNGEON) {
                     Battle2Info.stageData.Init(DungeonInfo.m_dungeonType);
                 }

@@ -40,7 +40,7 @@ namespace Battle2
 			string	parts_id_ = null;
 			string	encount_id_ = null;
 			int	try_ = 0;
-			switch( MLResumeControl.GetRecordScene(0) )
+			switch( MLResumeControl.GetRecordScene(-1) )
 			{
 			case MLResumeControl.RECORDSCENE.DUNGEON	:
 				dungeon_id_ = Battle2DB.dungeon_detail_id;

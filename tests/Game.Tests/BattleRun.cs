@@ -8,9 +8,14 @@ using UnityEngine;
 
 static class BattleRun
 {
-    // What Battle2Coordinator.Start, the team/enemy managers and the round control's S_START do for a new battle.
-    public static void StartBattle(GameSession game, string encountId)
+    // What Battle2Coordinator.Start, the team/enemy managers and the round control's S_START do for a new battle, after
+    // MLSceneManager recorded the change to Battle2Scene from the given scene (none: from a debug scene, which leaves
+    // the battle the chosen encounter). encountId is what Battle2Info.m_encount_id holds when the battle starts.
+    public static void StartBattle(GameSession game, string encountId, string from = null)
     {
+        MLResumeControl.m_recordScenes.Clear();
+        if (from != null) MLResumeControl.RecordScene(from);
+        MLResumeControl.RecordScene("Battle2Scene");
         var go = new GameObject("Battle2Coordinator");
         go.SetActive(false);
         Battle2Coordinator.V = go.AddComponent<Battle2Coordinator>();

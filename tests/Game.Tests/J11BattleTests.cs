@@ -86,15 +86,31 @@ public class J11BattleTests
         Assert.True(AIFightQuery.RESULT_GetTotalGold() > 0 && AIFightQuery.RESULT_GetTotalExp() > 0);
     }
 
-    // J11: battle/start_battle (Com.BATTLESTART) → rounds → battle/end_battle (Com.BATTLEEND) → gold and exp in the user data.
-    [Fact]
-    public void StartAndEndBattleBringTheRewardsToTheUser()
+    // J11 from a map encounter (J7/J8) or a dungeon room (J10): the map or DungeonScene changes to Battle2Scene;
+    // battle/start_battle (Com.BATTLESTART) sends the area or the dungeon rank it came from, and the server rolls that
+    // place's encounter, not the last battle's still in Battle2Info.m_encount_id → rounds → battle/end_battle
+    // (Com.BATTLEEND) → gold and exp in the user data → the battle's exit (BACKTOPREVIOUSSCENE) goes back where it came from.
+    [Theory]
+    [InlineData("MapScene", "MapScene")]
+    [InlineData("DungeonScene", "DungeonPreScene")]
+    public void StartAndEndBattleBringTheRewardsToTheUser(string from, string back)
     {
         Login();
         long gold = Global.param.user.user_param.gold;
         long charaId = MLLocalCharaData.m_leader.user_character_id;
         int exp = Global.param.user.GetUserCharacterParamData(charaId).exp;
-        StartBattle(game, "EN_00001");
+        Battle2DB.isEncountOnMap = from == "MapScene";   // as MapSetup4.S_ENCOUNT_END and DungeonScene.LoadBattle set it
+        DungeonInfo.m_areaId = 1;
+        DungeonInfo.m_dungeon_detail_id = "DD_00001";
+        string rolled = from == "MapScene" ? Global.param.master.mst_map_encount_list.Values.Single(e => e.area_id == "1").encount_id_list
+            : Global.param.master.GetMstDungeonDetailData("DD_00001").encount_id_list;
+        game.RunUntil(() => !MLSceneManager.isChangingScene());
+        int built = game.Scenes.Count;
+        MLSceneManager.ChangeScene("Battle2Scene");
+        Assert.True(game.RunUntil(() => game.Scenes.Count > built && !MLSceneManager.isChangingScene()));
+        Battle2Scene scene = Object.FindObjectOfType<Battle2Scene>();
+        StartBattle(game, "EN_00003", from);
+        Assert.Equal(rolled, Battle2DB.encount_id);
         Assert.False(string.IsNullOrEmpty(Battle2Info.comData.token));
         Assert.Equal(2, Battle2Info.comData.encount_enemies.Length);
         Assert.Equal(WINLOSE.WIN, FightToEnd());
@@ -107,6 +123,12 @@ public class J11BattleTests
         Assert.Equal(gold + getGold, Global.param.user.user_param.gold);
         Assert.Equal(exp + getExp, Global.param.user.GetUserCharacterParamData(charaId).exp);
         Assert.False(Battle2Restore.ExistsFile());
+
+        Assert.NotNull(TankAssemblerAPI.TankDatas);   // opened by Battle2TeamSetup's LoadData for the party's tanks
+        built = game.Scenes.Count;
+        scene.SendMessage("BACKTOPREVIOUSSCENE");
+        Assert.True(game.RunUntil(() => game.Scenes.Count > built));
+        Assert.Equal(back, game.Scenes[built]);
     }
 
     // battleCalc: a hit lands when hit² / (hit² + avoidance²/2) rounds to 1; a critical (critical / perception / 100)
