@@ -736,23 +736,25 @@ public static class AppUtility
 	}
 
 	/// <summary>
-	/// Deletes the downloaded resource cache (the temporary cache folder's contents).
+	/// Deletes the downloaded resources: the audio (.acb/.awb) and movies (.usm) that AudioDownLoader
+	/// and MovieDownloader save under LocalFileManager.getPath(), and the asset bundle cache. The
+	/// device id and the save files there stay; the next login downloads the audio and movies again.
 	/// </summary>
 	public static void DeleteResources()
 	{
-		string l_path = Application.temporaryCachePath;
-		if( string.IsNullOrEmpty( l_path ) || !System.IO.Directory.Exists( l_path ) )
+		string l_path = LocalFileManager.getPath();
+		if( System.IO.Directory.Exists( l_path ) )
 		{
-			return;
+			foreach( string l_file in System.IO.Directory.GetFiles( l_path ) )
+			{
+				string l_ext = System.IO.Path.GetExtension( l_file );
+				if( l_ext == ".acb" || l_ext == ".awb" || l_ext == ".usm" )
+				{
+					System.IO.File.Delete( l_file );
+				}
+			}
 		}
-		foreach( string l_file in System.IO.Directory.GetFiles( l_path ) )
-		{
-			System.IO.File.Delete( l_file );
-		}
-		foreach( string l_dir in System.IO.Directory.GetDirectories( l_path ) )
-		{
-			System.IO.Directory.Delete( l_dir, true );
-		}
+		Caching.CleanCache();
 	}
 
 	private static Stopwatch mst_stopwatch = new Stopwatch();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -20,6 +21,35 @@ public class BootJobTests
         Assert.True(Global.param.user.user.player_id > 0);
         Assert.True(File.Exists(LocalFileManager.getPath() + "BGM_0.awb"));
         Assert.True(AudioDownLoader.Instance.IsVersionCached("BGM_1", AudioManager.AUDIO_TYPE.BGM));
+        Assert.True(File.Exists(MovieDownloader.Instance.GetMoviewPath("MetalSagaPv")));
+    }
+
+    // J2 repair (Panel_Title.OnRepairClick, OK on its confirm): the downloaded audio and movie go, the device id and
+    // the saved files stay, and a new start's downloads (AudioDownLoader/MovieDownloader, as AudioManager.LoadDatas
+    // and MoviePlayerController.LoadDatas call them) fetch them again.
+    [Fact]
+    public void J2_RepairDeletesTheDownloadsAndTheNextStartFetchesThemAgain()
+    {
+        string path = LocalFileManager.getPath();
+        Predicate<string> download = f => f.EndsWith(".acb") || f.EndsWith(".awb") || f.EndsWith(".usm");
+        var kept = Directory.GetFiles(path, "*", SearchOption.AllDirectories).Where(f => !download(f)).ToList();
+        Assert.Contains(Directory.GetFiles(path), download);
+        var root = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Common/NGUI/UIModalRoot"));
+        var title = root.AddComponent<Panel_Title>();
+        title.m_ModalManager = root.GetComponentInChildren<UIModalManager>();
+        title.m_BtnRepair = BootTitleStart.Child<UIButton>(title, "Repair");
+        title.OnRepairClick();
+        game.RunUntil(() => false, 1);
+        UICamera.SimulateClick(root.GetComponentInChildren<UIModalPassingDataForGeneralConfirm>().transform.Find("OK").gameObject);
+        Assert.DoesNotContain(Directory.GetFiles(path), download);
+        Assert.All(kept, f => Assert.True(File.Exists(f), f));
+        UnityEngine.Object.Destroy(root);
+
+        bool audio = false, movie = false;
+        AudioDownLoader.Instance.GetFiles(Global.param.user.user_voice_pack_list.Values.Select(v => v.voice_pack_id.Replace("VP_", "")).ToList(), e => audio = true);
+        MovieDownloader.Instance.GetFiles(e => movie = true);
+        Assert.True(BootTitleStart.Wait(game, () => audio && movie));
+        Assert.True(File.Exists(path + "BGM_0.awb"));
         Assert.True(File.Exists(MovieDownloader.Instance.GetMoviewPath("MetalSagaPv")));
     }
 
