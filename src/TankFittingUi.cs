@@ -169,8 +169,21 @@ public class TankFittingUi : EquipChengeUiBase
         // chassis or turret.
         partIndex = setUp.baseDataIndex;
         viewType = ViewType.Base;
+        // Both sides start from the tank with the tried-on base's slot emptied; after adds the
+        // tried-on base.
+        TankEquipData tankParam = new TankEquipData();
+        tankParam.Init(myTank.tankParam);
+        tankParam.SetParts(0, (MLConstantEnum.ITEM_TYPE_TANK_BASE)itemMaster.type);
+        _beforeParam = util.GetWorkStatus(tankParam);
+        _afterParam = util.GetWorkStatus(tankParam);
+        util.AddStatus(afterParam, itemMaster, 0, false);
+        // The values the views show (cparam, hp_max) follow param, as SelectWeapon does.
+        afterParam.cparam.copy(afterParam.param);
+        util.AddSkillParam(afterParam, true);
+        afterParam.hp_max = afterParam.param.e_hp;
         beforeStatusView.Init(beforeParam, StatusViewUi.ViewType.Tank);
         afterStatusView.Init(afterParam, StatusViewUi.ViewType.Tank);
+        afterStatusView.SetColors(beforeParam, StatusViewUi.ViewType.Tank);
         //需要アイテムの生成
         MakeEquipList((MLConstantEnum.ITEM_TYPE_TANK_BASE)itemMaster.type);
     }

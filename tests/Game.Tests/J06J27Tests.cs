@@ -1,7 +1,9 @@
 // J6 facilities (Panel_Facilities: the operator's line, then the facility's scene) and J27 try-on (the fitting
-// panel's before/after stats for a shop item the user doesn't own, against the character stat model).
+// panels' before/after stats: a shop armour the user doesn't own against the character stat model, a chassis against
+// the tank's status).
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -108,5 +110,34 @@ public class J06J27Tests
         Assert.Equal(worn.defense - bare.defense, after.cparam.defense - before.cparam.defense);
         Assert.Equal(worn.perception - bare.perception, after.cparam.perception - before.cparam.perception);
         Assert.NotEqual(0, worn.defense - bare.defense);
+    }
+
+    // J27 tank try-on: TankFittingUi's step for a chassis (Init_Base, which the panel's show step runs once the tank is
+    // loaded), here for the tank's own chassis: "before" is the tank with its chassis slot emptied, "after" the tank as it
+    // stands. The show step and the list rows and model built after the stats need tank model data and prefabs the
+    // stand-ins don't hold, so the step runs on the fields the show step sets.
+    [Fact]
+    public void TryingOnAChassisShowsTheTankWithThatChassis()
+    {
+        TankDataUtil.Instance.IndexDataClean();
+        TankDataUtil.Instance.LoadAllUserData();
+        long tank = Global.param.user.GetUserMainTeam().leader_user_tank_id;
+        var chassis = Global.param.user.GetUserTankBaseData(Global.param.user.GetUserTankData(tank, true).user_chassis_id, true).master_data;
+        var ui = new GameObject("TankFitting").AddComponent<TankFittingUi>();
+        ui.beforeStatusView = Child<StatusViewUi>(ui, "Before");
+        ui.afterStatusView = Child<StatusViewUi>(ui, "After");
+        var model = TankAssemblerAPI.GetTankData(tank);
+        const BindingFlags own = BindingFlags.NonPublic | BindingFlags.Instance;
+        foreach (var (field, value) in new (string, object)[] { ("util", TankDataUtil.Instance), ("myTank", model), ("myParam", model.tankParam.userDataCache), ("setUp", new TankSetUp()) })
+            typeof(TankFittingUi).GetField(field, own).SetValue(ui, value);
+        try { typeof(TankFittingUi).GetMethod("Init_Base", own).Invoke(ui, new object[] { chassis }); }
+        catch (TargetInvocationException e) when (e.InnerException.StackTrace.Contains("MakeEquip")) { }   // the list rows and the model
+
+        // What the tank's status shows (TankDataUtil.GetWorkStatus), and the same less what the chassis gives.
+        var status = TankDataUtil.Instance.GetWorkStatus(tank);
+        Assert.Equal(status.hp_max, ui.afterStatusView.myParam.hp_max);
+        Assert.Equal(status.hp_max - chassis.sp, ui.beforeStatusView.myParam.hp_max);
+        Assert.NotEqual(0, chassis.sp);
+        Object.Destroy(ui.gameObject);
     }
 }
