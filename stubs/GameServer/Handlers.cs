@@ -56,9 +56,10 @@ static partial class Api
         ["user/set_user_name"] = c => { CheckText(c.S("name"), 12); Me("user")["name"] = c.S("name").Trim(); },
         ["user/set_birthday"] = c =>
         {
-            if (!DateTime.TryParse(c.S("birthday"), out var d) || d > DateTime.Now) throw new Ng(1, "bad birthday");
+            // MetalShopModalAgeChk02 sends the year and month as "yyyymm"; it is kept in that form.
+            if (Birth(c.S("birthday")) is not DateTime d || d > DateTime.Now) throw new Ng(1, "bad birthday");
             if (Str(Me("user")["birthday"]) != "") throw new Ng(1, "birthday already set");
-            Me("user")["birthday"] = d.ToString("yyyy-MM-dd");
+            Me("user")["birthday"] = d.ToString("yyyyMM");
         },
         ["user/set_operator"] = c => Detail["operator_id"] = Need("mst_operator", c.S("operator_id"))["operator_id"],
         ["user/reset_operator"] = c =>
@@ -110,7 +111,7 @@ static partial class Api
         ["charge/check_purchase"] = c =>
         {
             var mt = Need("mst_metal_ticket", c.S("mt_id"));
-            int age = DateTime.TryParse(Str(Me("user")["birthday"]), out var b) ? (int)((DateTime.Now - b).TotalDays / 365.25) : -1;
+            int age = Birth(Str(Me("user")["birthday"])) is DateTime b ? (int)((DateTime.Now - b).TotalDays / 365.25) : -1;
             int type = age < 0 ? 0 : age < 16 ? 1 : age < 20 ? 2 : 3;
             long spent = Where("user_purchase", "status", 1).Sum(r => L(Get("mst_metal_ticket", r["mt_id"])?["price"]));
             c.Out["age_type"] = type;
@@ -145,10 +146,11 @@ static partial class Api
         ["gacha/get_gacha_history"] = c => c.Out["gacha_history"] = Where("user_gacha_history", "gacha_id", c.S("gacha_id")).ToList(),
         ["gacha/exec_gacha"] = c =>
         {
-            var gp = Mst("gacha_price", "gacha_id", c.S("gacha_id")).FirstOrDefault(p => L(p["draw_num"]) == c.L("draw_num")) ?? throw new Ng(20, "no such draw");
+            var gp = Mst("gacha_price", "gacha_id", c.S("gacha_id")).FirstOrDefault(p => L(p["draw_num"]) == c.L("draw_num") && L(p["type"]) == c.L("type")) ?? throw new Ng(20, "no such draw");
             var items = Mst("gacha_item", "gacha_detail_id", gp["gacha_detail_id"]).Where(r => L(r["is_valid"]) != 0).ToList();
             if (items.Count == 0) throw new Ng(20, "gacha is empty");
-            Pay(L(gp["type"]) == 1 ? "gold" : "mt", L(gp["price"]));
+            // As the lottery panel: type 1 is the ticket draw (gacha01/gacha11, checked against mt_all), type 2 the voice-ticket draw.
+            Pay(L(gp["type"]) switch { 1 => "mt", 2 => "voice_ticket", _ => throw new Ng(20, "no such price type") }, L(gp["price"]));
             var got = new List<Rec>();
             for (long i = 0; i < L(gp["draw_num"]); i++) { var it = Pick(items); var d = Give(Str(it["item_id"]), 1); d["rarity"] = it["rarity"]; got.Add(d); }
             New("user_gacha_history", Pack(("created_at", Now()), ("gacha_id", c.S("gacha_id")), ("item_json", Json(got.Select(g => new { item_id = Str(g["item_id"]), item_num = L(g["item_num"]) })))));
@@ -168,8 +170,16 @@ static partial class Api
         },
         ["bar/sell_topic_item"] = c =>
         {
-            var got = Ids(c.S("user_tool_ids")).Select(id => Need("user_tool", id)).ToList();
-            foreach (var u in got) { Add(Param, "gold", L(Need("mst_tool", u["tool_id"])["sale_price"]) * L(u["num"])); Take("tool", u["user_tool_id"], L(u["num"])); }
+            // NetaSellList's map {user_tool_id: count}; its multi-sell sends count 0 for the whole stack. Refused with the codes it alerts on.
+            var sell = Counts(c.S("user_tool_ids")).Select(kv => (u: Get("user_tool", kv.Key) ?? throw new Ng(61, "tool not held"), n: kv.Value)).ToList();
+            if (sell.Count == 0) throw new Ng(61, "nothing to sell");
+            sell = sell.Select(x => (x.u, x.n == 0 ? L(x.u["num"]) : x.n)).ToList();
+            if (sell.Any(x => L(x.u["is_protect"]) != 0)) throw new Ng(405, "tool is locked");
+            if (sell.Any(x => x.n < 0 || L(x.u["num"]) < x.n)) throw new Ng(60, "not enough tools");
+            long gold = sell.Sum(x => L(Need("mst_tool", x.u["tool_id"])["sale_price"]) * x.n);
+            if (gold != c.L("gold")) throw new Ng(50, "gold does not match");
+            foreach (var (u, n) in sell) Take("tool", u["user_tool_id"], n);
+            Add(Param, "gold", gold);
         },
         ["talk/exec_talk"] = c =>
         {
@@ -232,7 +242,15 @@ static partial class Api
                         Add(ut, "win_count", 1);
                         if (L(ut["status"]) == 0 && L(ut["win_count"]) >= L(tg["num"])) ut["status"] = 1L;
                     }
-                    if (Str(m.GetValueOrDefault("drop_item_id_c")) != "") drops.Add(Give(Str(m["drop_item_id_c"]), 1));
+                }
+                // The kills the client sends (result 2) with the drops its engine rolled for each (a chance from the party's luck and
+                // the enemy's level); each drop is one of the enemy's rarity items, picked by the rates in config.drop_rate.
+                var left = ((List<object?>)FromJson(JsonDocument.Parse(Str(s["enemy_json"])).RootElement)!).Select(e => Str(((Rec)e!)["enemy_id"])).ToList();
+                foreach (var e in Entries(c.S("result_enemy_json")).Where(e => L(e["result"]) == 2 && left.Remove(Str(e["enemy_id"]))))
+                {
+                    var m = Need("mst_enemy", e["enemy_id"]);
+                    var slots = ((Rec)Cfg["drop_rate"]!).Where(r => Str(m.GetValueOrDefault("drop_item_id_" + r.Key)) != "").Select(r => Pack(("item_id", m["drop_item_id_" + r.Key]), ("rate", r.Value))).ToList();
+                    for (long i = 0; i < L(e["drop_item_num"]) && slots.Count > 0; i++) drops.Add(Give(Str(Pick(slots)["item_id"]), 1));
                 }
                 if (Str(s["battle_wanted_id"]) != "") Add(Where("user_wanted", "wanted_id", s["battle_wanted_id"]).First(), "win_count", 1);
                 foreach (var cid in new[] { "leader", "member1", "member2" }.Select(k => L(team[k + "_user_character_id"])).Where(id => id != 0))
@@ -257,7 +275,16 @@ static partial class Api
             c.Out["character_level_max"] = Tab("mst_character_level").Select(r => L(r["level"])).DefaultIfEmpty(1).Max();
             c.Out["drop_item"] = drops; c.Out["dig_item"] = new List<Rec>(); c.Out["up_character"] = ups;
         },
-        ["battle/start_continue"] = c => { InBattle(c); Pay("mt", c.L("mt")); New("user_continue_history", Pack(("battle_token", c.S("battle_token")), ("status", 1L))); },
+        ["battle/start_continue"] = c =>
+        {
+            InBattle(c);
+            // Battle2UI's price by the number of party slots out of LP; the client's figure must be the same.
+            var cost = ((List<object?>)Cfg["continue_cost"]!).Select(L).ToList();
+            if (c.L("no_lp_num") < 0 || c.L("no_lp_num") >= cost.Count) throw new Ng(1, "bad no_lp_num");
+            if (c.L("mt") != cost[c.I("no_lp_num")]) throw new Ng(50, "price does not match");
+            Pay("mt", cost[c.I("no_lp_num")]);
+            New("user_continue_history", Pack(("battle_token", c.S("battle_token")), ("status", 1L)));
+        },
         ["battle/end_continue"] = c => InBattle(c),
         ["map/get_map_info"] = c => MapInfo(c, Need("mst_map", c.S("map_id"))),
         ["map/start_map"] = c =>
@@ -344,16 +371,23 @@ static partial class Api
         },
         ["salon/search_helper"] = c =>
         {
+            // HelperList's display kinds 1-5 (as UIFilterModal numbers the classes) and its sorts 1-12 (login, level, HP, attack, defence, hit, action, avoidance, combat, driving, sense, luck).
+            long[] classes = [0, 110, 130, 120, 140, 210];
+            string[] sorts = ["login_date", "level", "hp_max", "offense", "defense", "hit", "speed", "avoidance", "combat", "operation", "perception", "lucky"];
+            if (c.L("filter_type") < 0 || c.L("filter_type") >= classes.Length || c.L("sort_type") < 0 || c.L("sort_type") > sorts.Length) throw new Ng(1, "no such filter or sort");
             var l = Tab("user_summary").Where(s => L(s["user_id"]) != MyId && L(s["level"]) >= c.L("min_level") && (c.L("max_level") == 0 || L(s["level"]) <= c.L("max_level")))
+                .Where(s => c.L("filter_type") == 0 || L(s["character_class"]) == classes[c.L("filter_type")])
                 .Where(s => c.L("target_type") != 1 || Where("user_friend", "friend_user_id", s["user_id"]).Any(f => L(f["status"]) == 1));
-            l = c.L("order_type") == 1 ? l.OrderBy(s => L(s["level"])) : l.OrderByDescending(s => L(s["level"]));
+            var key = sorts[Math.Max(0, c.I("sort_type") - 1)];
+            Func<Rec, object> by = key == "login_date" ? s => Str(s[key]) : s => L(s[key]);
+            l = c.L("order_type") == 1 ? l.OrderBy(by) : l.OrderByDescending(by);
             c.Out["total"] = l.Count();
             c.Out["user_summary"] = l.Skip(c.I("offset")).Take(c.L("limit") > 0 ? c.I("limit") : 20).ToList();
         },
         ["salon/employ_helper"] = c =>
         {
             var s = Need("user_summary", c.L("helper_user_id"));
-            if (L(Detail["helper_user_id"]) == L(s["user_id"])) throw new Ng(1, "already employed");
+            if (L(Detail["helper_user_id"]) == L(s["user_id"])) throw new Ng(301, "already employed");   // the code MLReqCompEmploy alerts on
             foreach (var old in Where("user_character", "helper_user_id", Detail["helper_user_id"]).Where(r => L(r["helper_user_id"]) != 0).ToList()) DropChar(old);
             var ch = New("user_character", OtherChar(s));
             var p = New("user_character_param", Pack(("user_character_id", ch["user_character_id"])));
@@ -620,8 +654,7 @@ static partial class Api
         },
         ["organizeteam/add_frame"] = c =>
         {
-            var sp = Where("mst_service_price", "key", "add_frame").FirstOrDefault();
-            if (sp != null) Pay("mt", L(sp["price"]));
+            Pay("mt", L((Where("mst_service_price", "key", "add_frame").FirstOrDefault() ?? throw new Ng(20, "no price for a frame"))["price"]));
             Add(Detail, "team_max", 1);
             New("user_team", Pack(("no", Tab("user_team").Select(t => L(t["no"])).DefaultIfEmpty(0).Max() + 1), ("name", "Team " + L(Detail["team_max"]))));
         },
@@ -677,17 +710,21 @@ static partial class Api
         ["shop/add_bullet"] = c =>
         {
             var p = Need("user_tank_parts", c.L("user_tank_parts_id"));
-            if (c.L("num") <= 0 || L(p["bullet_num"]) >= L(p["bullet_num_max"])) throw new Ng(1, "no room for bullets");
-            Pay("gold", c.L("gold"));
-            p["bullet_num"] = Math.Min(L(p["bullet_num_max"]), L(p["bullet_num"]) + c.L("num"));
+            if (c.L("num") <= 0 || L(p["bullet_num"]) + c.L("num") > L(p["bullet_num_max"])) throw new Ng(1, "no room for bullets");
+            Bullets(c, c.L("num"));
+            p["bullet_num"] = L(p["bullet_num"]) + c.L("num");
             c.Out["user_tank_parts"] = p;
         },
         ["shop/add_bullet_all"] = c =>
         {
-            Need("user_tank", c.L("user_tank_id"));
-            var parts = Where("user_tank_parts", "user_tank_id", c.L("user_tank_id")).ToList();
-            Pay("gold", c.L("gold"));
-            foreach (var p in parts) p["bullet_num"] = p["bullet_num_max"];
+            // The tank's weapons, as the full service lists them.
+            var t = Need("user_tank", c.L("user_tank_id"));
+            var parts = "chassis_weapon_id_1 chassis_weapon_id_2 chassis_weapon_id_3 turret_weapon_id_1 turret_weapon_id_2 turret_weapon_id_3".Split(' ')
+                .Select(k => Get("user_tank_parts", t["user_" + k])).OfType<Rec>().Distinct().ToList();
+            long missing = parts.Sum(p => Math.Max(0, L(p["bullet_num_max"]) - L(p["bullet_num"])));
+            if (missing == 0) throw new Ng(1, "no rounds missing");
+            Bullets(c, missing);
+            foreach (var p in parts) p["bullet_num"] = Math.Max(L(p["bullet_num"]), L(p["bullet_num_max"]));
             c.Out["user_tank_parts"] = parts;
         },
         ["store/increase_character_param"] = c =>
@@ -750,7 +787,26 @@ static partial class Api
         },
         ["garagedismantle/receive_dismantle"] = c => Finish(c, "user_dismantle", false),
         ["garagedismantle/complete_dismantle"] = c => Finish(c, "user_dismantle", true),
-        ["garageenhance/enhance_equip"] = c => Enhance(c, "enhance_num"),
+        ["garageenhance/enhance_equip"] = c =>
+        {
+            var k = new[] { "character_weapon", "character_armor", "tank_base", "tank_parts" }.FirstOrDefault(k => c.L($"user_{k}_id") != 0) ?? throw new Ng(1, "nothing to enhance");
+            var u = Need("user_" + k, c.L($"user_{k}_id"));
+            // As Panel_GarageEnhanceTop: the item's (or its ported trait's) master, the enhance row for the next level by the id's first
+            // two parts, its materials, and a tenth of the price x1.2 per level reached, rounded up at each step.
+            var m = Need("mst_" + k, Str(u.GetValueOrDefault($"porting_{k}_id")) is var pid && pid != "" ? pid : u[k + "_id"]);
+            var key = string.Join("_", Str(m[k + "_id"]).Split('_').Take(2));
+            var row = Tab("mst_enhance").FirstOrDefault(r => Str(r["enhance_item_id"]) == key && L(r["enhance_num"]) == L(u["enhance_num"]) + 1) ?? throw new Ng(20, "no enhance row for the next level");
+            double gold = Math.Ceiling(Math.Round(L(m["price"]) * (double)0.1f, 2));
+            for (long i = 1; i <= L(u["enhance_num"]); i++) gold = Math.Ceiling(Math.Round(gold * (double)1.2f, 2));
+            if (c.L("gold") != (long)gold) throw new Ng(50, "gold does not match");
+            var use = Enumerable.Range(1, 5).Where(i => Str(row.GetValueOrDefault($"item_id_{i}")) != "").Select(i => (id: Str(row[$"item_id_{i}"]), n: L(row[$"item_num_{i}"])))
+                .Select(x => (t: Where("user_tool", "tool_id", x.id).FirstOrDefault(t => L(t["num"]) >= x.n && L(t["is_protect"]) == 0) ?? throw new Ng(22, "not enough items"), x.n)).ToList();
+            Pay("gold", (long)gold);
+            foreach (var (t, n) in use) UseTool(t["user_tool_id"], n);
+            c.Out["levelup"] = L(row["enhance_num"]) - L(u["enhance_num"]);
+            u["enhance_num"] = row["enhance_num"];
+            c.Out["user_" + k] = u;
+        },
         ["garageenhance/enhance_skill"] = c => Enhance(c, "skill_level"),
         ["garageporting/porting_equip"] = c =>
         {
@@ -827,6 +883,9 @@ static partial class Api
                 ("start_date", m["start_date"]), ("end_date", m["end_date"])));
         }
     }
+
+    // A birth month as the client sends it ("yyyymm"), taken as its first day.
+    static DateTime? Birth(string s) => DateTime.TryParseExact(s, "yyyyMM", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var d) ? d : null;
 
     static void Friends(Ctx c, long status)
     {
@@ -959,6 +1018,13 @@ static partial class Api
         Add(u, field, 1);
         c.Out["levelup"] = 1;
         c.Out["user_" + k] = u;
+    }
+
+    // Rounds bought at the price per round; the client's figure must be the same.
+    static void Bullets(Ctx c, long rounds)
+    {
+        if (c.L("gold") != rounds * L(Cfg["bullet_price"])) throw new Ng(50, "gold does not match");
+        Pay("gold", c.L("gold"));
     }
 
     // shop/sell_item (gold for each) and store/delete_item: every id is checked before anything goes.

@@ -102,8 +102,14 @@ public class J11BattleTests
 
         int getGold = AIFightQuery.RESULT_GetTotalGold(), getExp = AIFightQuery.RESULT_GetTotalExp();
         Assert.True(getGold > 0 && getExp > 0);
+        // The engine's drop rolls at the battle's end, set here: none for the first ant, one for the second.
+        var kills = AIFightEngine.killEnemy.Where(k => k.dropitem >= 0).ToList();
+        kills.ForEach(k => k.dropitem = 0);
+        kills.Last().dropitem = 1;
+        var ant = Global.param.master.GetMstEnemyData(kills.Last().enemy_id);
         Com.BATTLEEND();
         Assert.True(game.RunUntil(() => Com.BATTLEEND_bOk));
+        Assert.Contains(Com.BATTLEEND_RES.drop_item.Single().item_id, new[] { ant.drop_item_id_ur, ant.drop_item_id_sr, ant.drop_item_id_r, ant.drop_item_id_uc, ant.drop_item_id_c });
         Assert.Equal(gold + getGold, Global.param.user.user_param.gold);
         Assert.Equal(exp + getExp, Global.param.user.GetUserCharacterParamData(charaId).exp);
         Assert.False(Battle2Restore.ExistsFile());

@@ -101,9 +101,18 @@ public class J23ShopTests
     [Fact]
     public void FullServiceChargesMissingRoundsTimesPriceAndFillsTheTank()
     {
-        // Rounds fired in a battle: the client's record of the main tank's cannon holds 6 rounds fewer.
+        // Rounds fired in a battle: its end (as Battle2.Com sends it) leaves the main tank's cannon 6 rounds short.
         var part = Global.param.user.user_tank_parts_list.Values.First(p => p.user_tank_id == AppUtility.GetMainTeam().leader_user_tank_id && p.bullet_num_max > 0);
-        typeof(NR_parts_user_tank_parts).GetProperty("m_bullet_num", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(part, part.bullet_num_max - 6);
+        var encounter = Global.param.master.mst_map_encount_list.Values.First();
+        var start = new NReq_battle_start_battle();
+        start.start(encounter.map_id, null, encounter.area_id, null, 0, null, null);
+        FacilityLogin.Wait(s, start.isDone);
+        var end = new NReq_battle_end_battle();
+        end.start(start.getResponseData().battle_token, 2, 0, 0, 0, "{}", "{}", "{}", "{}",
+            "{\"0\":{\"user_tank_parts_id\":" + part.user_tank_parts_id + ",\"bullet_num\":" + (part.bullet_num_max - 6) + "}}", "", "{}");
+        FacilityLogin.Wait(s, end.isDone);
+        Global.param.user.SetUserParam(end.getResponseData().user_param);
+        Global.param.user.SetUserTankPartsList(end.getResponseData().user_tank_parts, true);
         int gold = Gold;
         FacilityLogin.ModalManager();
         var go = new GameObject("ModalFullService");

@@ -15,10 +15,27 @@ public class J28PremiumShopTests
     [Fact]
     public void AnUnpaidTicketPurchaseFailsAndAddsNoTickets()
     {
+        // The age check first: MetalShopModalAgeChk02 sends the birth month the player confirms.
+        var root = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Common/NGUI/UIModalRoot"));
+        Object.DontDestroyOnLoad(root);
+        var prefab = new GameObject("AgeChk02");
+        prefab.AddComponent<UIModal>();
+        prefab.AddComponent<MetalShopModalAgeChk02>().birthDateLabel = prefab.AddComponent<UILabel>();
+        root.GetComponentInChildren<UIModalManager>().Open<MetalShopModalAgeChk02>(prefab.GetComponent<MetalShopModalAgeChk02>()).Args(new System.DateTime(1990, 7, 1)).OnClickYes();
+        FacilityLogin.Wait(s, () => root.GetComponentInChildren<MetalShopModalAgeChk02>() == null);   // closed on the answer
+        var birth = new NReq_charge_check_birth();   // as MetalShopModalBuyMTTop
+        birth.start(null);
+        FacilityLogin.Wait(s, birth.isDone);
+        Assert.Equal(1, birth.getResponseData().is_set);
+
         var mt = new NReq_charge_get_mt();   // as MetalShopModalBuyMTTop
         mt.start(null);
         FacilityLogin.Wait(s, mt.isDone);
         var ticket = mt.getResponseData().mt.First();
+        var check = new NReq_charge_check_purchase();   // as its OnClickBuy: an adult's purchase is not limited
+        check.start(ticket.mt_id, null);
+        FacilityLogin.Wait(s, check.isDone);
+        Assert.Equal(0, check.getResponseData().is_limit);
         int before = Tickets;
         var go = new GameObject("BillingTest");
         var billing = go.AddComponent<BillingManageUtil>();
@@ -29,6 +46,8 @@ public class J28PremiumShopTests
         Assert.NotEqual("bought", outcome);
         Assert.Equal(before, Tickets);
         Object.Destroy(go);
+        Object.Destroy(prefab);
+        Object.Destroy(root);
     }
 
     [Fact]
@@ -68,6 +87,7 @@ public class J28PremiumShopTests
         Global.param.user.SetUserParam(res.user_param);
         Global.param.user.SetUserItems(res);
         Assert.Single(res.draw_items);
-        Assert.Equal(lottery.gacha01.price, gold - Global.param.user.user_param.gold + before - Tickets);
+        Assert.Equal(before - lottery.gacha01.price, Tickets);   // the ticket draw, as its buy modal checks mt_all
+        Assert.Equal(gold, Global.param.user.user_param.gold);
     }
 }

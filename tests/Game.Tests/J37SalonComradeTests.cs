@@ -45,6 +45,33 @@ public class J37SalonComradeTests
         Assert.Equal(before + 1, rows.Single(r => r.ranking_employ.user_id == helper.user_id).ranking_employ.employ_count);
         var list = rows.OrderBy(r => r.ranking_employ.rank).Select(r => r.ranking_employ.employ_count).ToList();   // RankingList shows them by rank
         Assert.Equal(list.OrderByDescending(n => n), list);
+
+        employ.Request(helper.user_id, null);   // the same helper again: the code the component alerts on
+        FacilityLogin.Wait(s, () => employ.m_bIsDone);
+        Assert.True(employ.m_bError);
+        Object.Destroy(go);
+    }
+
+    // As HelperList._reqSearchHelper after the display-change and sort modals (the detail search's level range as it resets it).
+    [Fact]
+    public void TheHelperSearchShowsTheChosenClassInTheChosenOrder()
+    {
+        var go = new GameObject("SearchHelper");
+        Object.DontDestroyOnLoad(go);
+        var search = go.AddComponent<MLReqCompSearchHelper>();
+        s.RunUntil(() => false, 1);
+        System.Func<int, int, int, NR_parts_user_summary[]> find = (display, sort, alignment) =>
+        {
+            bool done = false;
+            search.Request(display, sort, alignment, 1, 99, 0, 0, 25, r => done = true);
+            FacilityLogin.Wait(s, () => done);
+            return search.m_ResSearchHelper.user_summary;
+        };
+        Assert.All(find(5, 1, 1), h => Assert.Equal((int)MLConstantEnum.CHARACTER_CLASS.CLASS_ANIMAL, h.character_class));
+        var hunters = find(1, 1, (int)ModalEmploySort.Alignment_Kind.Ascending);   // hunters, by login
+        Assert.NotEmpty(hunters);
+        Assert.All(hunters, h => Assert.Equal((int)MLConstantEnum.CHARACTER_CLASS.CLASS_HUNTER, h.character_class));
+        Assert.Equal(hunters.OrderBy(h => System.DateTime.Parse(h.login_date)).Select(h => h.user_id), hunters.Select(h => h.user_id));
         Object.Destroy(go);
     }
 
@@ -54,6 +81,9 @@ public class J37SalonComradeTests
         var friends = new NReq_friend_get_friend();
         friends.start();
         var known = Answer(s, friends, () => friends.getResponseData().user_summary.Select(u => u.user_id).ToList());
+        var asking = new NReq_friend_get_friend_requests();
+        asking.start();
+        known.AddRange(Answer(s, asking, () => asking.getResponseData().user_friend.Select(f => f.user_id)));
         var stranger = Helpers().First(h => !known.Contains(h.user_id));
         var search = new NReq_friend_search_user();   // as Panel_Search.OnSearchClick
         search.start(stranger.player_id.ToString());

@@ -29,6 +29,41 @@ public class J40BarMailTests
         Assert.Equal(drink.bar_menu_id, Global.param.user.user_doping.bar_menu_id);
     }
 
+    // Panel_NetaSell's list: NetaSellList sends the topic and count it is given ({user_tool_id: count} and the gold it expects),
+    // then shows the gold, or alerts on the codes it checks.
+    [Fact]
+    public void ATopicSoldAtTheBarPaysItsSalePriceAndMoreThanIsHeldIsRefused()
+    {
+        var root = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Common/NGUI/UIModalRoot"));   // the scene's "UI Root"
+        Object.DontDestroyOnLoad(root);
+        var go = new GameObject("NetaSellList");
+        Object.DontDestroyOnLoad(go);
+        go.AddComponent<UIGrid>();
+        var list = go.AddComponent<NetaSellList>();
+        list.m_ModalManager = root.GetComponentInChildren<UIModalManager>();
+        list.m_Pager = go.AddComponent<ML_UIPageChange>();
+        list.m_Pager.m_tx = new GameObject("Page").AddComponent<UILabel>();
+        list.m_Pager.m_bt_prev = list.m_Pager.m_bt_next = list.m_SellBtn = go.AddComponent<UIButton>();
+        list.m_TxGoldPoint = new GameObject("Gold").AddComponent<UILabel>();
+        list.m_TxItemInfo = new GameObject("Storage").AddComponent<UILabel>();
+        list.m_TxEmptyMessage = new GameObject("Empty").AddComponent<UILabel>();
+        list.m_Materials = new System.Collections.Generic.List<GameObject>();   // no rows drawn: their prefab isn't here
+        list.RefreshListForSell();
+        var topic = list.m_ListData.Cast<NetaSellList.NataSellListData>().First();
+        long gold = Global.param.user.user_param.gold;
+
+        list.CallApiSellNeta(topic.m_MstTool, topic.m_UserTool, topic.m_UserTool.num + 1);
+        FacilityLogin.Wait(s, () => root.GetComponentInChildren<UIModalPassingDataForGeneralAlert>() != null);
+        Assert.Equal("道具の個数が足りません。", root.GetComponentInChildren<UIModalPassingDataForGeneralAlert>().label.text);
+        Assert.Equal(gold, Global.param.user.user_param.gold);
+
+        list.CallApiSellNeta(topic.m_MstTool, topic.m_UserTool, 1);   // as the sell-count modal: one of the stack
+        FacilityLogin.Wait(s, () => Global.param.user.user_param.gold != gold);
+        Assert.Equal(gold + topic.m_MstTool.sale_price, Global.param.user.user_param.gold);
+        Object.Destroy(go);
+        Object.Destroy(root);
+    }
+
     [Fact]
     public void AMailsItemIsReceivedOnce()
     {
