@@ -1,4 +1,4 @@
-// Stand-in for the game's server: its state (one user and the master records, from data.json), the route table and the reply builder.
+// Stand-in for the game's server: its state (the users and the master records, from data.json), the route table and the reply builder.
 using System.Text.Json;
 
 // A record: a missing field reads as null, as the client's parts treat it.
@@ -26,6 +26,12 @@ static partial class Api
     static Dictionary<string, List<Rec>> T = new();
     static readonly Dictionary<string, Rec> Def = new();
     static Rec Cfg = new();
+    static Rec Fresh = new();
+    // Each user's own tables ("user" and the user_* tables but the shared ones), by user_id; T holds the present user's.
+    static readonly Dictionary<long, Dictionary<string, List<Rec>>> Users = new();
+    static readonly Dictionary<string, long> Tokens = new();
+    static readonly string[] Shared = ["user_summary", "user_transition"];
+    static readonly List<(string t, Rec r)> Emptied = new();
     static readonly Dictionary<string, string> Thumbs = new();
     static readonly Dictionary<string, string[]> Spec = new();
     static readonly string[] Singles = ["user", "user_detail", "user_param", "user_doping", "user_push", "user_state"];
@@ -38,9 +44,11 @@ static partial class Api
     {
         var root = (Rec)FromJson(JsonDocument.Parse(json).RootElement)!;
         Cfg = (Rec)root["config"]!;
+        Fresh = (Rec)root["new_user"]!;
         foreach (var kv in (Rec)root["defaults"]!) Def[kv.Key] = (Rec)kv.Value!;
         foreach (var kv in (Rec)root["tables"]!)
             T[kv.Key] = ((List<object?>)kv.Value!).Select(r => Merge(kv.Key, (Rec)r!)).ToList();
+        Users[MyId] = T.Where(kv => Own(kv.Key)).ToDictionary(kv => kv.Key, kv => kv.Value);
         foreach (var line in Routes.Split('\n', StringSplitOptions.RemoveEmptyEntries))
         {
             var w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -65,9 +73,11 @@ static partial class Api
     {
         var c = new Ctx(p, host);
         var res = new Rec { ["header"] = null };
+        Emptied.Clear();
         try
         {
             if (refuse != null) throw new Ng(1, refuse);
+            if (Tokens.TryGetValue(c.S("token"), out var uid)) Become(uid);
             if (H.TryGetValue(route, out var h)) h(c);
             foreach (var tok in Spec[route]) Resolve(c, tok);
             res["header"] = Header("ok", 0, "");
@@ -93,7 +103,7 @@ static partial class Api
         int eq = s.IndexOf('=');
         string key = eq < 0 ? s : s[..eq], tab = eq < 0 ? s : s[(eq + 1)..];
         if (c.Out.ContainsKey(key)) return;
-        if (list) c.Out[key] = T.TryGetValue(tab, out var rows) ? rows : new List<Rec>();
+        if (list) c.Out[key] = T.TryGetValue(tab, out var rows) ? rows.Concat(Emptied.Where(e => e.t == tab).Select(e => e.r)).ToList() : new List<Rec>();
         else if (Singles.Contains(tab)) c.Out[key] = Me(tab);
         else if (tab == "user_data") c.Out[key] = UserData();
     }
@@ -115,8 +125,30 @@ static partial class Api
 
     static List<Rec> Tab(string t)
     {
-        if (!T.TryGetValue(t, out var l)) T[t] = l = new();
+        if (!T.TryGetValue(t, out var l)) { T[t] = l = new(); if (Own(t)) Users[MyId][t] = l; }
         return l;
+    }
+
+    static bool Own(string t) => t == "user" || t.StartsWith("user_") && !Shared.Contains(t);
+
+    // Makes the user's tables the ones T holds.
+    static void Become(long id)
+    {
+        if (id == MyId) return;
+        foreach (var k in T.Keys.Where(Own).ToList()) T.Remove(k);
+        foreach (var kv in Users[id]) T[kv.Key] = kv.Value;
+    }
+
+    // A new user (the title's first boot): new ids, no name, status 0, tutorial_progress 0, and the records new_user gives.
+    static void NewUser()
+    {
+        var all = Users.Values.Select(u => u["user"][0]).Concat(Tab("user_summary")).ToList();
+        long id = all.Max(u => L(u["user_id"])) + 1;
+        Users[id] = new() { ["user"] = [Merge("user", Pack(("user_id", id), ("player_id", all.Max(u => L(u["player_id"])) + 1), ("type", 1L), ("platform", 1L)))] };
+        Become(id);
+        foreach (var kv in Fresh) New(kv.Key, new Rec((Rec)kv.Value!));
+        Me("user_detail")["user_team_id"] = Tab("user_team")[0]["user_team_id"];
+        Me("user_param")["created_at"] = Now();
     }
 
     static Rec Me(string t) => Tab(t).Count > 0 ? Tab(t)[0] : New(t, new());
@@ -210,8 +242,16 @@ static partial class Api
         var u = Need("user_tool", userToolId);
         if (L(u["num"]) < n) throw new Ng(22, "not enough items");
         Add(u, "num", -n);
-        if (L(u["num"]) <= 0) Tab("user_tool").Remove(u);
+        if (L(u["num"]) <= 0) Empty("user_tool", u);
         return u;
+    }
+
+    // A stack that reached 0 leaves the state; this request's answer still lists it, with num 0, since the client merges
+    // user_tool / user_tank_shell into what it holds.
+    static void Empty(string t, Rec u)
+    {
+        Tab(t).Remove(u);
+        Emptied.Add((t, u));
     }
 
     // A user item taken out of the state (sold, deleted, dismantled, ported): not while protected or fitted.
@@ -220,18 +260,18 @@ static partial class Api
         var u = Need("user_" + kind, id);
         if (L(u.GetValueOrDefault("is_protect")) != 0) throw new Ng(30, "item is protected");
         if (L(u.GetValueOrDefault("user_character_id")) != 0 || L(u.GetValueOrDefault("user_tank_id")) != 0) throw new Ng(31, "item is fitted");
-        if (u.ContainsKey("num")) { if (L(u["num"]) < n) throw new Ng(22, "not enough items"); Add(u, "num", -n); if (L(u["num"]) > 0) return u; }
+        if (u.ContainsKey("num")) { if (L(u["num"]) < n) throw new Ng(22, "not enough items"); Add(u, "num", -n); if (L(u["num"]) <= 0) Empty("user_" + kind, u); return u; }
         Tab("user_" + kind).Remove(u);
         return u;
     }
 
     static List<string> Ids(string s) => s.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).ToList();
 
-    // {"id": num, ...} JSON as the client sends for tools and shells.
+    // Counts by user item id: a map {"id":n} (store/delete_item, shop/sell_item), or a list of one-field maps [{"id":"n"}, ...]
+    // (organizetank/equip_tank's user_shell_json, as TankDataUtil.SerializeObject writes it).
     static Dictionary<string, long> Counts(string json)
     {
         if (string.IsNullOrWhiteSpace(json)) return new();
-        // A map {"id":n}, or the client's list of one-field maps [{"id":"n"}, ...].
         var root = FromJson(JsonDocument.Parse(json).RootElement);
         var maps = root is List<object?> list ? list.OfType<Rec>() : root is Rec r ? new[] { r } : throw new Ng(1, "bad json");
         return maps.SelectMany(m => m).ToDictionary(k => k.Key, k => L(k.Value));

@@ -22,13 +22,17 @@ static partial class Api
         },
         ["base/login"] = c =>
         {
-            var u = Me("user");
             var dev = c.S("device_id");
             if (dev == "") throw new Ng(1, "no device_id");
-            if (Str(u["device_id"]) != "" && Str(u["device_id"]) != dev && c.L("is_create") == 0) throw new Ng(102, "device id no longer holds this account");
-            u["device_id"] = dev; u["os_type"] = c.L("os_type"); u["os_info"] = c.S("os"); u["device_model"] = c.S("device_model");
+            // A first boot (is_create=1) makes a new user; else the user this device holds.
+            if (c.L("is_create") != 0) NewUser();
+            else Become(Users.Where(u => Str(u.Value["user"][0]["device_id"]) == dev).Select(u => (long?)u.Key).FirstOrDefault() ?? throw new Ng(102, "device id no longer holds this account"));
+            Hold(dev);
+            var u = Me("user");
+            u["os_type"] = c.L("os_type"); u["os_info"] = c.S("os"); u["device_model"] = c.S("device_model");
             if (c.S("device_token") != "") Me("user_push")["device_token"] = c.S("device_token");
-            c.Out["token"] = Cfg["token"] = Guid.NewGuid().ToString("N");
+            c.Out["token"] = Guid.NewGuid().ToString("N");
+            Tokens[Str(c.Out["token"])] = MyId;
             LoginBonus();
         },
         ["base/finalize_transition"] = c =>
@@ -36,7 +40,8 @@ static partial class Api
             var t = Tab("user_transition").FirstOrDefault(r => Str(r["transition_code"]) == c.S("transition_code") && Str(r["password"]) == c.S("password") && L(r["is_complete"]) == 0 && !Past(r["limit_date"]))
                 ?? throw new Ng(111, "unknown transition code or password");
             t["is_complete"] = 1L;
-            Me("user")["device_id"] = c.S("device_id");
+            Become(L(t["pre_user_id"]));
+            Hold(c.S("device_id"));
         },
         ["user/begin_transition"] = c => c.Out["user_transition"] = New("user_transition", Pack(("device_id", Me("user")["device_id"]), ("transition_code", Guid.NewGuid().ToString("N")[..10]),
             ("password", Guid.NewGuid().ToString("N")[..8]), ("limit_date", Now(7 * 24 * 60)), ("is_complete", 0L), ("pre_user_id", MyId))),
@@ -251,7 +256,7 @@ static partial class Api
             foreach (var e in Entries(c.S("result_character_json"))) if (Where("user_character_param", "user_character_id", e["user_character_id"]).FirstOrDefault() is Rec p) { p["lp"] = Math.Clamp(L(e["lp"]), 0, LpMax); p["state"] = L(e["state"]); }
             foreach (var e in Entries(c.S("result_tank_json"))) if (Get("user_tank", e["user_tank_id"]) is Rec t) { t["lp"] = Math.Clamp(L(e["lp"]), 0, LpMax); t["state"] = L(e["state"]); }
             foreach (var e in Entries(c.S("result_tank_parts_json"))) if (Get("user_tank_parts", e["user_tank_parts_id"]) is Rec u) u["bullet_num"] = Math.Clamp(L(e["bullet_num"]), 0, L(u["bullet_num_max"]));
-            foreach (var e in Entries(c.S("result_tool_json"))) if (Get("user_tool", e["user_tool_id"]) is Rec u) { u["num"] = Math.Max(0, L(e["num"])); if (L(u["num"]) == 0) Tab("user_tool").Remove(u); }
+            foreach (var e in Entries(c.S("result_tool_json"))) if (Get("user_tool", e["user_tool_id"]) is Rec u) { u["num"] = Math.Max(0, L(e["num"])); if (L(u["num"]) == 0) Empty("user_tool", u); }
             s["is_battle"] = 0L; s["battle_end_date"] = Now();
             c.Out["rental_tank_gold"] = rent;
             c.Out["character_level_max"] = Tab("mst_character_level").Select(r => L(r["level"])).DefaultIfEmpty(1).Max();
@@ -280,7 +285,16 @@ static partial class Api
             }
             c.Out["user_team"] = team;
         },
-        ["map/use_map_tool"] = c => { foreach (var kv in Counts(c.S("result_tool_json"))) UseTool(kv.Key, kv.Value); },
+        // The client's records: [{"user_tool_id","diff_num","num"}] for the tools used (diff_num < 0), [{"user_character_id","state"}] and [{"user_tank_id","state"}] for what they leave.
+        ["map/use_map_tool"] = c =>
+        {
+            var use = Entries(c.S("result_tool_json")).Select(e => (u: Need("user_tool", e["user_tool_id"]), n: -L(e["diff_num"]))).ToList();
+            var chars = Entries(c.S("result_character_json")).Select(e => (r: Where("user_character_param", "user_character_id", e["user_character_id"]).FirstOrDefault() ?? throw new Ng(20, "unknown user_character_id"), e)).ToList();
+            var tanks = Entries(c.S("result_tank_json")).Select(e => (r: Need("user_tank", e["user_tank_id"]), e)).ToList();
+            if (use.Count == 0 || use.Any(x => x.n <= 0)) throw new Ng(1, "no tool used");
+            foreach (var (u, n) in use) UseTool(u["user_tool_id"], n);
+            foreach (var (r, e) in chars.Concat(tanks)) r["state"] = L(e["state"]);
+        },
         ["dungeon/start_dungeon"] = c =>
         {
             var d = Need("mst_dungeon_detail", c.S("dungeon_detail_id"));
@@ -388,7 +402,10 @@ static partial class Api
         {
             var qs = Tab("mst_quest").Where(q => c.S("dungeon_id") == "" || new[] { "dungeon_id", "dungeon_id_2", "dungeon_id_3" }.Any(k => Str(q.GetValueOrDefault(k)) == c.S("dungeon_id"))).ToList();
             c.Out["quest"] = qs;
-            c.Out["dungeon_quest"] = Tab("user_quest").Where(u => qs.Any(q => Str(q["quest_id"]) == Str(u["quest_id"])))
+            // Only the user quests whose masters are answered (DungeonLevelList reads each one's master).
+            var mine = Tab("user_quest").Where(u => qs.Any(q => Str(q["quest_id"]) == Str(u["quest_id"]))).ToList();
+            c.Out["user_quest"] = mine;
+            c.Out["dungeon_quest"] = mine
                 .GroupBy(u => L(Need("mst_quest", u["quest_id"])["rank"])).Select(g => Pack(("rank", g.Key), ("quest_id_array", g.Select(u => L(u["user_quest_id"])).ToList()))).ToList();
         },
         ["hunteroffice/get_receive_quest"] = c => c.Out["user_quest"] = Tab("user_quest").Where(u => L(u["status"]) >= 3).ToList(),
@@ -404,15 +421,17 @@ static partial class Api
             var u = Need("user_quest", c.L("user_quest_id"));
             if (L(u["status"]) != 4) throw new Ng(1, "quest not complete");
             Reward(c, u);
+            c.Out["user_quest"] = new List<Rec> { u };
             c.Out["user_team"] = MainTeam;
         },
+        // Panel_RewardOk plays one reward per row answered: only the rows rewarded now (none: HunterOfficeScene shows RewardNone).
         ["hunteroffice/receive_reward"] = c =>
         {
             var done = Tab("user_quest").Where(u => L(u["status"]) == 4).ToList();
             var targets = Tab("user_target").Where(t => L(t["status"]) == 1).ToList();
-            if (done.Count == 0 && targets.Count == 0) throw new Ng(1, "nothing to receive");
             foreach (var u in done) Reward(c, u);
             foreach (var t in targets) { Add(Param, "gold", L(Get("mst_target", t["target_id"])?["gold"])); t["status"] = 2L; }
+            c.Out["user_quest"] = done; c.Out["user_target"] = targets; c.Out["user_wanted"] = new List<Rec>();
             c.Out["user_team"] = MainTeam;
         },
 
@@ -502,12 +521,18 @@ static partial class Api
                 var k = slot.StartsWith("weapon") ? "character_weapon" : "character_armor";
                 ch["user_" + slot] = New("user_" + k, Pack((k + "_id", id), ("user_character_id", ch["user_character_id"]), ("skill_level", 1L)))["user_" + k + "_id"];
             }
+            // The first character (a new user's, in the tutorial) leads the main team.
+            if (L(MainTeam["leader_user_character_id"]) == 0) MainTeam["leader_user_character_id"] = ch["user_character_id"];
             c.Out["add_user_character_id"] = ch["user_character_id"];
         },
         ["organizechar/delete_character"] = c =>
         {
             var ch = Need("user_character", c.L("user_character_id"));
-            if (Tab("user_team").Any(t => new[] { "leader", "member1", "member2" }.Any(k => L(t[k + "_user_character_id"]) == L(ch["user_character_id"])))) throw new Ng(1, "character is in a team");
+            if (Tab("user_team").Any(t => L(t["leader_user_character_id"]) == L(ch["user_character_id"]))) throw new Ng(1, "character leads a team");
+            // A member leaves its teams: its place (character and tank) is emptied.
+            foreach (var t in Tab("user_team"))
+                foreach (var k in new[] { "member1", "member2" })
+                    if (L(t[k + "_user_character_id"]) == L(ch["user_character_id"])) { t[k + "_user_character_id"] = 0L; t[k + "_user_tank_id"] = 0L; }
             DropChar(ch);
         },
         ["organizechar/equip_character"] = c =>
@@ -733,7 +758,7 @@ static partial class Api
             if (item == "") throw new Ng(20, "recipe makes nothing of that type");
             Pay("gold", c.L("gold"));
             foreach (var (u, n) in tools) UseTool(u["user_tool_id"], n);
-            New("user_develop", Pack(("no", c.L("no")), ("develop_type", c.L("develop_type")), ("item_id", item), ("item_num", 1L), ("complete_date", Now(L(Cfg["minutes"]))), ("status", 0L)));
+            New("user_develop", Pack(("no", c.L("no")), ("develop_type", c.L("develop_type")), ("item_id", item), ("item_num", 1L), ("complete_date", Now(L(Cfg["minutes"]))), ("status", 1L)));
         },
         ["garagedevelop/receive_develop"] = c => Finish(c, "user_develop", false),
         ["garagedevelop/complete_develop"] = c => Finish(c, "user_develop", true),
@@ -746,7 +771,7 @@ static partial class Api
             if (!Where("mst_dismantle", "dismantle_item_id", mstId).Any()) throw new Ng(20, "cannot be dismantled");
             Take(k, c.L("user_item_id"));
             Pay("gold", c.L("gold"));
-            New("user_dismantle", Pack(("no", c.L("no")), ("item_id", mstId), ("item_num", 1L), ("complete_date", Now(L(Cfg["minutes"]))), ("status", 0L)));
+            New("user_dismantle", Pack(("no", c.L("no")), ("item_id", mstId), ("item_num", 1L), ("complete_date", Now(L(Cfg["minutes"]))), ("status", 1L)));
         },
         ["garagedismantle/receive_dismantle"] = c => Finish(c, "user_dismantle", false),
         ["garagedismantle/complete_dismantle"] = c => Finish(c, "user_dismantle", true),
@@ -770,6 +795,13 @@ static partial class Api
     {
         var l = Ids(Str(list));
         return l.Count == 0 ? "" : l[Random.Shared.Next(l.Count)];
+    }
+
+    // The device holds the present user only.
+    static void Hold(string dev)
+    {
+        foreach (var u in Users.Values.Select(x => x["user"][0]).Where(u => Str(u["device_id"]) == dev)) u["device_id"] = "";
+        Me("user")["device_id"] = dev;
     }
 
     static Rec InBattle(Ctx c)
@@ -882,7 +914,8 @@ static partial class Api
         Add(Param, "gold", L(q["gold"]));
         Add(Param, "exp", L(q["hr_exp"]));
         Param["hr"] = Tab("mst_hunter_rank").Where(r => L(r["exp"]) <= L(Param["exp"])).Select(r => L(r["hr"])).DefaultIfEmpty(hr).Max();
-        if (L(Param["hr"]) > hr) c.Out["levelup_hr"] = L(Param["hr"]);
+        // The ranks gained (Panel_RewardOk shows hr - levelup_hr -> hr).
+        if (L(Param["hr"]) > hr) c.Out["levelup_hr"] = L(c.Out["levelup_hr"]) + L(Param["hr"]) - hr;
         for (int i = 1; i <= 5; i++) if (Str(q.GetValueOrDefault($"item_id_{i}")) != "") Give(Str(q[$"item_id_{i}"]), L(q[$"item_num_{i}"]));
         Add(u, "clear_count", 1);
         u["status"] = L(q["is_repeat"]) != 0 ? 2L : 5L;
@@ -928,9 +961,10 @@ static partial class Api
         if (c.S("thumbnail") != "") Thumbs[$"{MyId}/{Str(cid)}"] = c.S("thumbnail");
     }
 
+    // A free line: the client numbers them 0..max-1; a running one is stored with status 1 (0 draws as idle).
     static void Slot(string t, long no, long max)
     {
-        if (no < 1 || no > max) throw new Ng(1, "no such line");
+        if (no < 0 || no >= max) throw new Ng(1, "no such line");
         if (Where(t, "no", no).Any()) throw new Ng(1, "line is busy");
     }
 

@@ -10,22 +10,70 @@ using Xunit;
 public class BootJobTests
 {
     readonly GameSession game;
-    public BootJobTests(GameSession game) { this.game = game; BootTitleStart.Run(game); }
+    public BootJobTests(GameSession game) { this.game = game; BootTitleStart.Run(game); FacilityLogin.Ensure(game); }
 
     [Fact]
     public void J2_StartLoadsMasterDataLogsInAndDownloadsAudioAndMovie()
     {
+        // The device a previous run left: its user, past the tutorial, goes on to MyPage.
+        Assert.Equal(FacilityLogin.StoredPlayer, Global.param.user.user.player_id);
         Assert.Equal(Global.param.user.user_detail.operator_id, Global.param.master.GetMstOperatorData(Global.param.user.user_detail.operator_id, false).operator_id);
-        Assert.Equal(Global.param.user.user.player_id, Global.param.GetPlayerId());
-        Assert.True(Global.param.user.user.player_id > 0);
         Assert.True(File.Exists(LocalFileManager.getPath() + "BGM_0.awb"));
         Assert.True(AudioDownLoader.Instance.IsVersionCached("BGM_1", AudioManager.AUDIO_TYPE.BGM));
         Assert.True(File.Exists(MovieDownloader.Instance.GetMoviewPath("MetalSagaPv")));
+
+        // A first boot makes a new user, whose tutorial starts (TitleScene's scene change takes the "Start" route).
+        var first = BootTitleStart.FirstBoot(game);
+        try
+        {
+            Assert.True(first.user.player_id > 0);
+            Assert.NotEqual(FacilityLogin.StoredPlayer, first.user.player_id);
+            Assert.Equal(first.user.player_id, Global.param.GetPlayerId());
+            Assert.Equal("", first.user.name);
+            Assert.NotNull(Global.param.master.GetMstOperatorData(first.user_detail.operator_id, false));
+            Assert.True(MLTutorialManager.IsTutorial());
+            Assert.Equal(MLConstantEnum.Tutorial.TP_START, MLTutorialManager.GetTutorialStatus());
+        }
+        finally { MLTutorialManager.AbortTutorial(); }
     }
 
     [Fact]
-    public void J4_TutorialStatusIsStoredByTheServerAndCompletionEndsTheTutorial()
+    public void J4_ANewUsersTutorialStepsAreStoredByTheServerAndCompletionEndsTheTutorial()
     {
+        var first = BootTitleStart.FirstBoot(game);
+        // TitleScene's "Start" route, then Panel_Opening's end: each step is stored by the server.
+        for (int i = 0; i < 2; i++)
+        {
+            bool next = false;
+            MLTutorialManager.CompleteStatus(() => next = true);
+            Assert.True(BootTitleStart.Wait(game, () => next));
+        }
+        // The next start on this device logs into the same user, where it stopped (TitleScene's "GoIntro" route).
+        var again = BootTitleStart.Start(game);
+        Assert.Equal(first.user.user_id, again.user.user_id);
+        Assert.Equal(MLConstantEnum.Tutorial.TP_INTRODUCTION, MLTutorialManager.GetTutorialStatus());
+
+        // Panel_Intro's name, through ModalNameInputChk; then the character making makes the team's leader.
+        var chk = new GameObject("NameChk").AddComponent<ModalNameInputChk>();
+        chk.gameObject.AddComponent<UIModal>();
+        chk.m_PassinData = chk.gameObject.AddComponent<UIModalPassingDataForNameChk>();
+        chk.m_PassinData.m_Label = BootTitleStart.Child<UILabel>(chk, "Name");
+        chk.m_PassinData.m_Label.text = "Rookie";
+        chk.OnYesClick();
+        Assert.True(BootTitleStart.Wait(game, () => chk.Result));
+        Assert.Equal("Rookie", Global.param.user.user.name);
+        Assert.Equal(MLConstantEnum.Tutorial.TP_CHARA_CREATE, MLTutorialManager.GetTutorialStatus());
+        AvatarDataUtil.Instance.LoadAllUserData();   // as PartyScene begins
+        var make = new AvatarMakeData();
+        make.Init();
+        make.character_class = 110; make.gender = 1; make.name = "Rookie";
+        bool made = false;
+        make.endCollback = () => made = true;
+        make.CreateCharacter();
+        Assert.True(BootTitleStart.Wait(game, () => made));
+        Assert.Equal(make.userCharacterId, Global.param.user.GetUserMainTeam().leader_user_character_id);
+
+        // A later step (as the debug jump sets it), then the completion.
         bool stored = false;
         MLTutorialManager.SetStatusForce(MLConstantEnum.Tutorial.TP_TQ2_END, () => stored = true);
         Assert.True(BootTitleStart.Wait(game, () => stored));
@@ -206,12 +254,26 @@ static class BootTitleStart
         return go.AddComponent<T>();
     }
 
-    // TitleScene's steps from BEFORE_OPENTITLE through END_INIT_SP, as the scene calls them.
+    // TitleScene's steps from BEFORE_OPENTITLE through END_INIT_SP, as the scene calls them, on the device a previous
+    // run left to the stored user.
     public static void Run(GameSession game)
     {
         if (done) return;
         Assert.True(game.RunUntil(() => game.Scenes.Contains("LogoScene"), 300));
-        Global.param.CreateDeviceId();
+        FacilityLogin.UseStoredUser();
+        Start(game);
+        AudioManager.Init();
+        bool loaded = false;
+        AudioManager.LoadDatas(() => MoviePlayerController.LoadDatas(() => loaded = true));
+        Assert.True(Wait(game, () => loaded));
+        Boot.mst_bParamInitialize = true;
+        done = true;
+    }
+
+    // The title after the Start tap: fresh user/master stores, master data, then the LOGIN step (an account is made when
+    // no player id is stored, and its id kept); then the scene change's tutorial check.
+    public static NReq_base_login.ResponseData Start(GameSession game)
+    {
         Global.param.Init();
         bool master = false;
         RequestMasterData.StartRequest(() => master = true);
@@ -222,11 +284,16 @@ static class BootTitleStart
         Global.param.RequestLogin(create, res => login = res);
         Assert.True(Wait(game, () => login != null));
         if (create == 1) Global.param.SavePlayerId(login.user.player_id);
-        AudioManager.Init();
-        bool loaded = false;
-        AudioManager.LoadDatas(() => MoviePlayerController.LoadDatas(() => loaded = true));
-        Assert.True(Wait(game, () => loaded));
-        Boot.mst_bParamInitialize = true;
-        done = true;
+        MLTutorialManager.Initialize(false, MLConstantEnum.Tutorial.TP_END);
+        return login;
+    }
+
+    // A first boot: a new install (the program started afresh), its device id made at the title, no player id.
+    public static NReq_base_login.ResponseData FirstBoot(GameSession game)
+    {
+        MLTutorialManager.AbortTutorial();
+        Global.param.DeleteDevideId();
+        Global.param.CreateDeviceId();
+        return Start(game);
     }
 }

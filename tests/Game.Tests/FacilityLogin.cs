@@ -1,20 +1,32 @@
 // Test helper for the facility tests: the title screen's own start steps (master data, then base/login through
-// ServerParam.RequestLogin) and a wait for a request the way the panels wait for it.
+// ServerParam.RequestLogin) as the server stand-in's stored user, and a wait for a request the way the panels wait for it.
 using System;
 using UnityEngine;
 using Xunit;
 
 static class FacilityLogin
 {
+    // The stand-in's stored user (past the tutorial, with the items, quests and lines the facility tests use).
+    public const string StoredDevice = "stored-user-device";
+    public const long StoredPlayer = 100000001;
+
+    // The app's file as a previous run (or a take-over) on this device leaves it: the stored user's device id and player id.
+    public static void UseStoredUser()
+    {
+        LocalFileManager.SaveBF<ServerParam.AppParam>(ServerParam.APP_PARAMFOLDER, ServerParam.APP_PARAMFILE,
+            new ServerParam.AppParam { m_DevicedId = StoredDevice, m_PlayerId = StoredPlayer });
+    }
+
     public static void Ensure(GameSession s)
     {
-        if (Global.param.user != null && Global.param.user.user_param != null && Global.param.master.GetMstOperatorData("oprid_00001", false) != null)
+        if (Global.param.user != null && Global.param.user.user != null && Global.param.user.user.player_id == StoredPlayer && Global.param.user.user_param != null
+            && Global.param.master.GetMstOperatorData("oprid_00001", false) != null)
             return;
         bool mst = false, done = false;
         Global.param.Init();
         RequestMasterData.StartRequest(() => mst = true);
         Wait(s, () => mst);
-        Global.param.CreateDeviceId();
+        UseStoredUser();
         Global.param.RequestLogin(Global.param.GetPlayerId() == -1 ? 1 : 0, r => { done = true; });
         Wait(s, () => done);
     }

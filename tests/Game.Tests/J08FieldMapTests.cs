@@ -1,5 +1,6 @@
 // J8 field map: map/start_map and map/end_map as MapSetup4 sends them, a route over the map points from the map
-// data (MapDataManager + MapPathFinder), and the encounter walk count and enemy roll for the area walked into.
+// data (MapDataManager + MapPathFinder), and the encounter walk count and enemy roll for the area walked into; an item
+// used on the map (map/use_map_tool).
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -68,5 +69,27 @@ public class J08FieldMapTests
         FacilityLogin.Wait(game, () => ended != null);
         Assert.False(ErrorCheck.ResponceErrorCheck(ended.header, true));
         Object.Destroy(field);
+    }
+
+    [Fact]
+    public void AnItemUsedOnTheMapIsTakenFromItsStack()
+    {
+        MLLocalCharaData.Reset();
+        var tool = Global.param.user.user_tool_list.Values.First(t => t.master_data.map_use_flag != 0 && t.num > 0);
+        int had = tool.num;
+        // CommonModalManager's use on a chosen character: MapToolManager's result, and the tool in its own form.
+        MapToolManager.UseRecoveryItemCharacter(tool, MLLocalCharaData.m_data[0], (MLConstantEnum.ITEM_TYPE_TOOL)tool.master_data.type);
+        var use = new JSONObject(JSONObject.Type.OBJECT);
+        use.AddField("user_tool_id", (float)tool.user_tool_id);
+        use.AddField("diff_num", -1);
+        use.AddField("num", had - 1);
+        NReq_map_use_map_tool.ResponseData res = null;
+        new NReq_map_use_map_tool().start("[" + use + "]", MapToolManager.m_result_character_json, MapToolManager.m_result_tank_json, r => res = r);
+        FacilityLogin.Wait(game, () => res != null);
+        Assert.False(ErrorCheck.ResponceErrorCheck(res.header, true));
+        Global.param.user.SetUserToolList(res.user_tool, true);   // as S_REQUEST_USE_MAP_TOOL
+        Global.param.user.SetUserCharacterParamList(res.user_character_param, true);
+        Global.param.user.SetUserTankList(res.user_tank, false);
+        Assert.Equal(had - 1, Global.param.user.GetUserToolData(tool.user_tool_id).num);
     }
 }

@@ -1,5 +1,5 @@
-// J9 dungeon select & entry: dungeon/get_dungeon as MapModalManager sends it, then DungeonInit (as DungeonPreScene
-// runs it) builds the room graph for the chosen rank from its master record.
+// J9 dungeon select & entry: dungeon/get_dungeon as MapModalManager sends it, hunteroffice/get_quest as DungeonLevelList
+// sends it, then DungeonInit (as DungeonPreScene runs it) builds the room graph for the chosen rank from its master record.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -20,6 +20,14 @@ public class J09DungeonEntryTests
         var res = req.getResponseData();
         Assert.False(ErrorCheck.ResponceErrorCheck(res.header));
         var rank = res.user_dungeon_detail.First(d => d.dungeon_id == dungeon.dungeon_id);
+
+        // DungeonLevelList's quests for the chosen rank: it reads the master of each user quest answered, from the same answer.
+        var quests = new NReq_hunteroffice_get_quest();
+        quests.start(dungeon.dungeon_id, null);
+        FacilityLogin.Wait(game, quests.isDone);
+        Assert.False(ErrorCheck.ResponceErrorCheck(quests.getResponseData().header));
+        Assert.NotEmpty(quests.getResponseData().user_quest);
+        Assert.All(quests.getResponseData().user_quest, u => Assert.Contains(quests.getResponseData().quest, q => q.quest_id == u.quest_id));
 
         // MapSetup4 hands the chosen rank over on leaving the map; DungeonPreScene then runs DungeonInit.
         DungeonInfo.m_dungeon_detail_id = rank.dungeon_detail_id;

@@ -14,7 +14,7 @@ public class J11BattleTests
     readonly GameSession game;
     public J11BattleTests(GameSession game) { this.game = game; }
 
-    // The title's login (base/start, master data, base/login), then MyPage's reset of the local party data.
+    // The title's login (base/start, master data, base/login as the stored user), then MyPage's reset of the local party data.
     void Login()
     {
         game.RunUntil(MLDelayFunc.IsReady, 100);
@@ -22,9 +22,8 @@ public class J11BattleTests
         new NReq_base_start().start(r => RequestMasterData.StartRequest(() =>
         {
             Global.param.CreateDeviceToken();
-            int create = string.IsNullOrEmpty(Global.param.GetDeviceId()) ? 1 : 0;
-            if (create == 1) Global.param.CreateDeviceId();
-            Global.param.RequestLogin(create, res => done = true);
+            FacilityLogin.UseStoredUser();
+            Global.param.RequestLogin(0, res => done = true);
         }));
         Assert.True(game.RunUntil(() => done));
         MLLocalCharaData.Reset();

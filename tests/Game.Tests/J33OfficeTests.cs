@@ -1,4 +1,4 @@
-// J33-J36 hunter office (quest order, reward) and the operator choice, through the office's own requests and setters.
+// J33-J36 hunter office (quest order, reward, rank-up) and the operator choice, through the office's own requests and setters.
 using System.Linq;
 using Xunit;
 
@@ -9,35 +9,51 @@ public class J33OfficeTests
     public J33OfficeTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
 
     [Fact]
-    public void AnOrderedQuestOnceClearedPaysItsRewardGold()
+    public void AnOrderedQuestOnceClearedPaysItsRewardGoldAndRanksUp()
     {
         var get = new NReq_hunteroffice_get_quest();
         get.start("", null);
         FacilityLogin.Wait(s, get.isDone);
         Global.param.master.SetMstQuestList(get.getResponseData().quest);
         Global.param.user.SetUserQuestList(get.getResponseData().user_quest);
-        var quest = Global.param.user.user_quest_list.Values.First(q => q.status == 2);
+        var quest = Global.param.user.user_quest_list.Values.First(q => q.status == 2 && q.master_data.is_repeat != 0);
 
-        var order = new NReq_hunteroffice_begin_quest();   // as Panel_Quest
-        order.start(quest.user_quest_id, null);
-        FacilityLogin.Wait(s, order.isDone);
-        Assert.False(ErrorCheck.ResponceErrorCheck(order.getResponseData().header));
-        Global.param.user.SetUserQuestList(new[] { order.getResponseData().user_quest });
-        Assert.Equal(3, Global.param.user.user_quest_list[quest.user_quest_id].status);
+        // Ordered, cleared and rewarded again until the hunter rank goes up.
+        for (int i = 0; ; i++)
+        {
+            var order = new NReq_hunteroffice_begin_quest();   // as Panel_Quest
+            order.start(quest.user_quest_id, null);
+            FacilityLogin.Wait(s, order.isDone);
+            Assert.False(ErrorCheck.ResponceErrorCheck(order.getResponseData().header));
+            Global.param.user.SetUserQuestList(new[] { order.getResponseData().user_quest });
+            Assert.Equal(3, Global.param.user.user_quest_list[quest.user_quest_id].status);
 
-        var clear = new NReq_hunteroffice_complete_quest();   // what the field reports when the quest's goal is met
-        clear.start(quest.user_quest_id, quest.quest_id, null);
-        FacilityLogin.Wait(s, clear.isDone);
-        long gold = Global.param.user.user_param.gold;
-        var reward = new NReq_hunteroffice_receive_reward();   // as HunterOfficeScene.ReqReceiveRewaed
-        reward.start(null);
-        FacilityLogin.Wait(s, reward.isDone);
-        var res = reward.getResponseData();
-        Assert.False(ErrorCheck.ResponceErrorCheck(res.header, true));
-        Global.param.user.SetUserQuestList(res.user_quest);
-        Global.param.user.SetUserParam(res.user_param);
-        Assert.Equal(gold + Global.param.master.GetMstQuestData(quest.quest_id).gold, Global.param.user.user_param.gold);
-        Assert.NotEqual(4, Global.param.user.user_quest_list[quest.user_quest_id].status);
+            var clear = new NReq_hunteroffice_complete_quest();   // what the field reports when the quest's goal is met
+            clear.start(quest.user_quest_id, quest.quest_id, null);
+            FacilityLogin.Wait(s, clear.isDone);
+            long gold = Global.param.user.user_param.gold;
+            int hr = Global.param.user.user_param.hr;
+            var reward = new NReq_hunteroffice_receive_reward();   // as HunterOfficeScene.ReqReceiveRewaed
+            reward.start(null);
+            FacilityLogin.Wait(s, reward.isDone);
+            var res = reward.getResponseData();
+            Assert.False(ErrorCheck.ResponceErrorCheck(res.header, true));
+            Global.param.master.SetMstTargetList(res.target);
+            Global.param.user.SetUserQuestList(res.user_quest);
+            Global.param.user.SetUserParam(res.user_param);
+            // Panel_RewardOk plays one reward per quest row: the one cleared.
+            Assert.Equal(new[] { quest.user_quest_id }, res.user_quest.Select(q => q.user_quest_id));
+            Assert.Equal(gold + Global.param.master.GetMstQuestData(quest.quest_id).gold + res.user_target.Sum(t => t.master_data.gold), Global.param.user.user_param.gold);
+            Assert.NotEqual(4, Global.param.user.user_quest_list[quest.user_quest_id].status);
+            if (res.levelup_hr != null)
+            {
+                // Its rank-up shows hr - levelup_hr -> hr: from the rank before.
+                Assert.True(Global.param.user.user_param.hr > hr);
+                Assert.Equal(hr, Global.param.user.user_param.hr - res.levelup_hr.Value);
+                break;
+            }
+            Assert.True(i < 5, "no rank-up");
+        }
     }
 
     [Fact]

@@ -56,10 +56,14 @@ public class NetworkJobTests
         return Login();
     }
 
+    // The stored user (past the tutorial), as the title logs a previous run's device in.
     void EnsureLoggedIn()
     {
-        if (Global.param.user?.user == null || Global.param.user.user_detail == null || Global.param.master?.mst_dungeon_detail_list == null)
+        if (Global.param.user?.user?.player_id != FacilityLogin.StoredPlayer || Global.param.user.user_detail == null || Global.param.master?.mst_dungeon_detail_list == null)
+        {
+            FacilityLogin.UseStoredUser();
             TitleLogin();
+        }
     }
 
     [Fact]
@@ -124,7 +128,9 @@ public class NetworkJobTests
     [Fact]
     public void TakeOverCodeIssuedHereRedeemsOnANewDeviceOnlyWithItsPassword()
     {
-        EnsureLoggedIn();
+        // The account to move: one a first boot made on the old device.
+        Global.param.DeleteDevideId();
+        TitleLogin();
         var account = Global.param.user.user;
 
         // Menu > Support > issue: user/begin_transition fills the code and password labels.

@@ -60,14 +60,25 @@ public class PartyJobTests
         var init = Global.param.master.GetMstInitCharacterDataByGenderAndClass(2, 110, true);
         Assert.Equal(init.hp, User.GetUserCharacterParamData(made.user_character_id, true).hp_max);
 
-        // CharacterDalete's delete: the request, then the character lists refilled from its answer.
+        // The new member joins the main team (PartyChangeUi's TeamingData); CharacterDalete offers every member but leaders.
+        var main = User.GetUserMainTeam();
+        var team = new TeamingData();
+        team.Init(main.no);
+        team.teamMembers[1] = made.user_character_id;
+        Call(d => { team.endCollback = d; team.UpdateDB(); });
+        Assert.Equal(made.user_character_id, User.GetUserMainTeam().member1_user_character_id);
+
+        // CharacterDalete's delete: the request, then the character lists refilled from its answer and the teams merged.
         NReq_organizechar_delete_character.ResponseData res = null;
         new NReq_organizechar_delete_character().start(made.user_character_id, r => res = r);
         Wait(() => res != null);
         Assert.False(ErrorCheck.ResponceErrorCheck(res.header, false));
         User.user_character_list.Clear();
         User.SetUserCharacterList(res.user_character, true);
+        User.SetUserTeamList(res.user_team, true);
         Assert.Null(User.GetUserCharacterData(made.user_character_id, false));
+        Assert.Equal(count, User.user_character_list.Count);
+        Assert.Equal(0, User.GetUserMainTeam().member1_user_character_id);
         Assert.NotNull(User.GetLeaderCharacterByMainTeam());
     }
 
