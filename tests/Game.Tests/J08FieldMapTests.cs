@@ -1,6 +1,6 @@
 // J8 field map: MapSetup4's set-up in MapScene (map/get_map and map/start_map, then the map CSV from the resource host), the
 // points it builds against the map masters, a route over them (MapDataManager + MapPathFinder), the encounter walk count
-// and enemy roll for the area walked into, and map/end_map.
+// and enemy roll for the area walked into, and map/end_map; an item used on the map (map/use_map_tool).
 using System;
 using System.Linq;
 using System.Reflection;
@@ -107,5 +107,27 @@ public class J08FieldMapTests
         UnityEngine.Object.Destroy(field);
         UnityEngine.Object.Destroy(setup.m_bgCamera.gameObject);
         UnityEngine.Object.Destroy(setup.m_fogCamera.gameObject);
+    }
+
+    [Fact]
+    public void AnItemUsedOnTheMapIsTakenFromItsStack()
+    {
+        MLLocalCharaData.Reset();
+        var tool = Global.param.user.user_tool_list.Values.First(t => t.master_data.map_use_flag != 0 && t.num > 0);
+        int had = tool.num;
+        // CommonModalManager's use on a chosen character: MapToolManager's result, and the tool in its own form.
+        MapToolManager.UseRecoveryItemCharacter(tool, MLLocalCharaData.m_data[0], (MLConstantEnum.ITEM_TYPE_TOOL)tool.master_data.type);
+        var use = new JSONObject(JSONObject.Type.OBJECT);
+        use.AddField("user_tool_id", (float)tool.user_tool_id);
+        use.AddField("diff_num", -1);
+        use.AddField("num", had - 1);
+        NReq_map_use_map_tool.ResponseData res = null;
+        new NReq_map_use_map_tool().start("[" + use + "]", MapToolManager.m_result_character_json, MapToolManager.m_result_tank_json, r => res = r);
+        FacilityLogin.Wait(game, () => res != null);
+        Assert.False(ErrorCheck.ResponceErrorCheck(res.header, true));
+        Global.param.user.SetUserToolList(res.user_tool, true);   // as S_REQUEST_USE_MAP_TOOL
+        Global.param.user.SetUserCharacterParamList(res.user_character_param, true);
+        Global.param.user.SetUserTankList(res.user_tank, false);
+        Assert.Equal(had - 1, Global.param.user.GetUserToolData(tool.user_tool_id).num);
     }
 }
