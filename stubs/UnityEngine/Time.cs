@@ -1,9 +1,11 @@
-// Stand-in for the Unity engine (Time): the engine can't be had here; time advances a fixed 1/30 s per host frame.
+// Stand-in for the Unity engine (Time): the engine can't be had here; time advances a fixed 1/30 s per host frame,
+// realtimeSinceStartup is wall-clock time as in the engine.
 namespace UnityEngine
 {
     public static class Time
     {
-        static float s_time, s_unscaledTime, s_realtime, s_levelLoadTime, s_deltaTime;
+        static float s_time, s_unscaledTime, s_levelLoadTime, s_deltaTime;
+        static readonly System.Diagnostics.Stopwatch s_clock = System.Diagnostics.Stopwatch.StartNew();
         static int s_frameCount;
         static float s_timeScale = 1f;
 
@@ -12,7 +14,7 @@ namespace UnityEngine
         public static float smoothDeltaTime { get { return s_deltaTime; } }
         public static float unscaledTime { get { return s_unscaledTime; } }
         public static float unscaledDeltaTime { get { return s_frameCount > 0 ? Engine.FrameTime : 0f; } }
-        public static float realtimeSinceStartup { get { return s_realtime; } }
+        public static float realtimeSinceStartup { get { return (float)s_clock.Elapsed.TotalSeconds; } }
         public static float timeSinceLevelLoad { get { return s_time - s_levelLoadTime; } }
         public static float fixedTime { get { return s_time; } }
         public static int frameCount { get { return s_frameCount; } }
@@ -31,14 +33,14 @@ namespace UnityEngine
             s_deltaTime = Engine.FrameTime * s_timeScale;
             s_time += s_deltaTime;
             s_unscaledTime += Engine.FrameTime;
-            s_realtime += Engine.FrameTime;
         }
 
         internal static void LevelLoaded() { s_levelLoadTime = s_time; }
 
         internal static void ResetTime()
         {
-            s_time = s_unscaledTime = s_realtime = s_levelLoadTime = s_deltaTime = 0f;
+            s_time = s_unscaledTime = s_levelLoadTime = s_deltaTime = 0f;
+            s_clock.Restart();
             s_frameCount = 0; s_timeScale = 1f; fixedDeltaTime = 0.02f;
         }
     }

@@ -12,23 +12,49 @@ public class J28PremiumShopTests
 
     static int Tickets => Global.param.user.user_param.mt_all;
 
+    static T Child<T>(Component parent, string name) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go.AddComponent<T>();
+    }
+
     [Fact]
     public void AnUnpaidTicketPurchaseFailsAndAddsNoTickets()
     {
-        var mt = new NReq_charge_get_mt();   // as MetalShopModalBuyMTTop
+        // The ticket modal as its prefab carries it (a row per ticket in a scrolled grid, the age check it opens),
+        // opened by the header's "+".
+        var root = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Common/NGUI/UIModalRoot"));
+        Object.DontDestroyOnLoad(root);   // the start's own scene changes may go on meanwhile
+        var prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        var top = Child<MetalShopModalBuyMTTop>(prefabs.transform, "BuyMT");
+        top.gameObject.AddComponent<UIPanel>();
+        top.gameObject.AddComponent<UIModal>();
+        top.container = Child<UIGrid>(Child<UIScrollView>(top, "Scroll"), "Grid");
+        top.totalTickets = Child<UILabel>(top, "Total");
+        var row = top.containerElement = Child<BuyMTListElement>(prefabs.transform, "Row");
+        row.name = Child<UILabel>(row, "Name"); row.info = Child<UILabel>(row, "Info"); row.price = Child<UILabel>(row, "Price");
+        top.ageCheck = Child<MetalShopModalAgeCertify01>(prefabs.transform, "AgeCheck");
+        top.ageCheck.gameObject.AddComponent<UIModal>();
+        var header = new GameObject("Header").AddComponent<Panel_Header>();
+        header.modalManager = root.GetComponentInChildren<UIModalManager>();
+        header.buyTicketModal = top;
+        header.OnClickAddTicket();
+        BuyMTListElement[] rows = null;
+        FacilityLogin.Wait(s, () => (rows = root.GetComponentsInChildren<BuyMTListElement>()).Length > 0);
+
+        var mt = new NReq_charge_get_mt();   // the tickets the modal lists
         mt.start(null);
         FacilityLogin.Wait(s, mt.isDone);
-        var ticket = mt.getResponseData().mt.First();
+        Assert.Equal(mt.getResponseData().mt.Count(t => t.os_type == 1), rows.Length);   // the device's (Android) own
         int before = Tickets;
-        var go = new GameObject("BillingTest");
-        var billing = go.AddComponent<BillingManageUtil>();
-        billing.setProductIdList(mt.getResponseData().mt);
-        string outcome = null;
-        billing.StartBuyItem(ticket.product_id, () => outcome = "bought", () => outcome = "failed", () => outcome = "cancelled", () => outcome = "restored");
-        FacilityLogin.Wait(s, () => outcome != null);
-        Assert.NotEqual("bought", outcome);
+        rows[0].OnClickBuy();
+        // The billing stand-in answers unpaid: the modal tells of the failure and no tickets are added.
+        FacilityLogin.Wait(s, () => Object.FindObjectsOfType<UIModalPassingDataForGeneralAlert>().Any(a => a.label.text == "失敗しました。"));
         Assert.Equal(before, Tickets);
-        Object.Destroy(go);
+        Object.Destroy(root);
+        Object.Destroy(header.gameObject);
     }
 
     [Fact]
