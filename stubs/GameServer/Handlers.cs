@@ -839,8 +839,12 @@ static partial class Api
     static Rec FriendRow(Ctx c, long status) =>
         Tab("user_friend").FirstOrDefault(f => L(f["friend_user_id"]) == c.L("friend_user_id") && L(f["status"]) == status) ?? throw new Ng(20, "no such friend entry");
 
-    static Rec OtherChar(Rec s) => Merge("user_character", Pack(("user_character_id", s["user_character_id"]), ("user_id", s["user_id"]), ("helper_user_id", s["user_id"]), ("name", s["character_name"]),
-        ("character_class", s["character_class"]), ("gender", 1L), ("body", 1L), ("body_color", 1L), ("face", 1L), ("hair", 1L), ("hair_color", "1")));
+    static Rec OtherChar(Rec s) => Merge("user_character", Pack([("user_character_id", s["user_character_id"]), ("user_id", s["user_id"]), ("helper_user_id", s["user_id"]), ("name", s["character_name"]),
+        ("character_class", s["character_class"]), ("gender", 1L), ("body", 1L), ("body_color", 1L), ("face", 1L), ("hair", 1L), ("hair_color", "1"), .. HelperVoices()]));
+
+    // An other user's character speaks with the first voice of the masters in every slot (the hire looks each one up).
+    static (string, object?)[] HelperVoices() => "attack_hand attack_rice attack_shoot damage lose skill win".Split(' ')
+        .SelectMany(v => new[] { 1, 2 }.Select(n => ($"{v}_voice_id_{n}", Tab("mst_voice").FirstOrDefault()?["voice_id"]))).ToArray();
 
     static Rec OtherParam(Rec s)
     {
