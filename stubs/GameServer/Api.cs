@@ -264,8 +264,14 @@ static partial class Api
         return p.Length > 1 ? Random.Shared.NextInt64(p[0], p[1] + 1) : p.Length == 1 ? p[0] : 1;
     }
 
+    // The resource host's bundle files (resources/PLATFORM/FOLDER/NAME.unity3d): bundles aren't built here, so a bundle
+    // file only names the type of its main asset, of which the engine stand-in gives a blank one.
+    static readonly (string Folder, string Type)[] Bundles = [("Data/Model/", "GameObject"), ("Data/NGUI/resouse/dungeonSymbol/", "Texture2D")];
+
     public static string? File(string path)
     {
+        if (path.StartsWith("resources/") && path.EndsWith(".unity3d") && path.Split('/', 3) is [_, _, var rest])
+            return Bundles.FirstOrDefault(b => rest.StartsWith(b.Folder)).Type;
         if (path.StartsWith("thumbnail/")) return Thumbs.GetValueOrDefault(path["thumbnail/".Length..].Trim('/'), "");
         if (path.StartsWith("resources/"))
             return ((List<object?>)Cfg["held"]!).Any(h => path.StartsWith("resources/" + Str(h))) ? "" : null;

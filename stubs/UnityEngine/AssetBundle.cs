@@ -1,4 +1,7 @@
 // Stand-in for the Unity engine (AssetBundle): the engine can't be had here; bundles are never built, so a bundle made from an existing file or bytes holds no assets.
+// Missing art is a blank placeholder: a bundle file whose text names a type (the resource host's bundle files do, e.g.
+// "GameObject") has a blank main asset of that type, and for an asset it doesn't hold a bundle gives a blank object of the
+// asked type (a GameObject carrying an empty Animation and MeshRenderer, a blank Texture2D).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,9 +13,12 @@ namespace UnityEngine
         readonly Dictionary<string, Object> m_assets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
         static readonly List<AssetBundle> s_loaded = new List<AssetBundle>();
 
-        AssetBundle(string name) { this.name = name ?? ""; s_loaded.Add(this); }
+        readonly Type m_mainType;
+        Object m_main;
 
-        public Object mainAsset { get; private set; }
+        AssetBundle(string name, Type mainType = null) { this.name = name ?? ""; m_mainType = mainType; s_loaded.Add(this); }
+
+        public Object mainAsset => m_main == null && m_mainType != null ? m_main = Blank(m_mainType, name) : m_main;
         public bool isStreamedSceneAssetBundle => false;
 
         public static AssetBundle LoadFromFile(string path) => LoadFromFile(path, 0u, 0UL);
@@ -21,7 +27,12 @@ namespace UnityEngine
             => !string.IsNullOrEmpty(path) && File.Exists(path) ? new AssetBundle(Path.GetFileName(path)) : null;
         public static AssetBundle CreateFromFile(string path) => LoadFromFile(path);
         public static AssetBundle LoadFromMemory(byte[] binary) => LoadFromMemory(binary, 0u);
-        public static AssetBundle LoadFromMemory(byte[] binary, uint crc) => binary != null && binary.Length > 0 ? new AssetBundle("") : null;
+        public static AssetBundle LoadFromMemory(byte[] binary, uint crc) => binary != null && binary.Length > 0 ? new AssetBundle("", MainType(binary)) : null;
+        static Type MainType(byte[] binary)
+        {
+            string t = binary.Length < 64 ? System.Text.Encoding.UTF8.GetString(binary).Trim() : "";
+            return t.Length > 0 && Array.TrueForAll(t.ToCharArray(), char.IsLetterOrDigit) ? typeof(Object).Assembly.GetType("UnityEngine." + t) : null;
+        }
         public static AssetBundleCreateRequest LoadFromFileAsync(string path) => new AssetBundleCreateRequest(LoadFromFile(path));
         public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc) => new AssetBundleCreateRequest(LoadFromFile(path, crc));
         public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) => new AssetBundleCreateRequest(LoadFromMemory(binary));
@@ -49,7 +60,23 @@ namespace UnityEngine
         public Object LoadAsset(string name, Type type)
         {
             Object o;
-            return m_assets.TryGetValue(Key(name), out o) && o != null && (type == null || type.IsInstanceOfType(o)) ? o : null;
+            return m_assets.TryGetValue(Key(name), out o) && o != null && (type == null || type.IsInstanceOfType(o)) ? o : Blank(type ?? typeof(Object), Key(name));
+        }
+
+        static Object Blank(Type type, string name)
+        {
+            if (type.IsAssignableFrom(typeof(GameObject)) || typeof(Component).IsAssignableFrom(type))
+            {
+                GameObject go = new GameObject(name, true);
+                go.AddComponent<Animation>();
+                go.AddComponent<MeshRenderer>();
+                return typeof(Component).IsAssignableFrom(type) ? (go.GetComponent(type) ?? go.AddComponent(type)) : go;
+            }
+            if (type.IsAssignableFrom(typeof(Texture2D))) return new Texture2D(2, 2) { name = name };
+            if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) return null;
+            Object o = (Object)Activator.CreateInstance(type);
+            o.name = name;
+            return o;
         }
         public Object Load(string name) => LoadAsset(name);
         public Object Load(string name, Type type) => LoadAsset(name, type);
@@ -80,9 +107,12 @@ namespace UnityEngine
         public void Unload(bool unloadAllLoadedObjects)
         {
             if (unloadAllLoadedObjects)
+            {
                 foreach (Object o in m_assets.Values) if (o != null) DestroyImmediate(o);
+                if (m_main != null) DestroyImmediate(m_main);
+            }
             m_assets.Clear();
-            mainAsset = null;
+            m_main = null;
             s_loaded.Remove(this);
             DestroyImmediate(this);
         }

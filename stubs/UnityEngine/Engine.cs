@@ -234,6 +234,19 @@ namespace UnityEngine
             }
         }
 
+        // Cameras render (nothing is drawn): the scripts on an enabled camera's object get OnPreRender and OnPostRender.
+        static void RenderCameras()
+        {
+            foreach (MonoBehaviour mb in s_behaviours.ToArray())
+            {
+                if (mb.m_destroyed || !mb.m_startCalled || !mb.m_enabled || !mb.m_gameObject.activeInHierarchy) continue;
+                Camera cam = mb.m_gameObject.GetComponent<Camera>();
+                if (cam == null || !cam.enabled) continue;
+                if (Messages.Has(mb.GetType(), "OnPreRender")) Messages.CallLifecycle(mb, "OnPreRender");
+                if (!mb.m_destroyed && Messages.Has(mb.GetType(), "OnPostRender")) Messages.CallLifecycle(mb, "OnPostRender");
+            }
+        }
+
         internal static void Broadcast(string method, object arg)
         {
             foreach (MonoBehaviour mb in s_behaviours.ToArray())
@@ -270,6 +283,7 @@ namespace UnityEngine
                 RunCoroutines(false);
                 RunStarts();
                 CallAll("LateUpdate");
+                RenderCameras();
                 RunCoroutines(true);
                 RunDestroys(false);
                 AdvanceAsyncLoads();

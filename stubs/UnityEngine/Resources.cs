@@ -5,6 +5,7 @@
 //   NAME.prefab   -> GameObject, written in the plain JSON form below
 //   NAME.asset    -> ScriptableObject: {"type": "ClassName", "name": "optional", "fields": { ...field values... }}
 //   NAME.png/.jpg/.tga/.psd/...  -> blank Texture2D of that name; NAME.mat -> blank Material; NAME.wav/.mp3/.ogg -> blank AudioClip
+//   NAME.renderTexture -> blank 2x2 RenderTexture
 //   (a missing file gives null, as the engine gives null for a missing asset)
 //
 // Prefab form (every key optional except where noted):
@@ -190,6 +191,7 @@ namespace UnityEngine
             if (Is(ext, TextExt)) return type == typeof(TextAsset);
             if (Is(ext, ImageExt)) return type.IsAssignableFrom(typeof(Texture2D));
             if (ext == ".mat") return type == typeof(Material);
+            if (ext == ".rendertexture") return type.IsAssignableFrom(typeof(RenderTexture));
             if (Is(ext, AudioExt)) return type.Name == "AudioClip";
             return false;
         }
@@ -254,6 +256,7 @@ namespace UnityEngine
             else if (Is(ext, TextExt)) o = new TextAsset(File.ReadAllBytes(file));
             else if (Is(ext, ImageExt)) o = new Texture2D(2, 2);
             else if (ext == ".mat") o = new Material(Shader.Find("Standard"));
+            else if (ext == ".rendertexture") o = new RenderTexture(2, 2, 24);
             else if (Is(ext, AudioExt))
             {
                 Type at = typeof(Object).Assembly.GetType("UnityEngine.AudioClip");

@@ -262,7 +262,11 @@ namespace UnityEngine
         {
             get
             {
-                if (m_bundle == null && m_done && error == null) m_bundle = AssetBundle.LoadFromMemory(bytes);
+                if (m_bundle == null && m_done && error == null)
+                {
+                    m_bundle = AssetBundle.LoadFromMemory(bytes);
+                    if (m_bundle != null) m_bundle.name = Path.GetFileNameWithoutExtension(new Uri(m_url).AbsolutePath);
+                }
                 return m_bundle;
             }
         }

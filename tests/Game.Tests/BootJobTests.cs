@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -21,6 +23,18 @@ public class BootJobTests
         Assert.True(File.Exists(LocalFileManager.getPath() + "BGM_0.awb"));
         Assert.True(AudioDownLoader.Instance.IsVersionCached("BGM_1", AudioManager.AUDIO_TYPE.BGM));
         Assert.True(File.Exists(MovieDownloader.Instance.GetMoviewPath("MetalSagaPv")));
+
+        // END_INIT_SP loads the main team's models, built from the art's blank placeholders; _sceneChange then opens
+        // MyPageScene.
+        bool loaded = false;
+        BootTitleStart.StartPartyLoad(game, () => loaded = true);
+        Assert.True(BootTitleStart.Wait(game, () => loaded));
+        var team = Global.param.user.GetUserMainTeam();
+        Assert.NotNull(AvatarAssemblerAPI.GetAvatarData(team.leader_user_character_id).model);
+        Assert.NotNull(TankAssemblerAPI.GetTankData(team.leader_user_tank_id).model);
+        MLLocalCharaData.Reset();
+        MLSceneManager.ChangeScene("MyPageScene");
+        Assert.True(BootTitleStart.Wait(game, () => Application.loadedLevelName == "MyPageScene"));
     }
 
     [Fact]
@@ -94,7 +108,14 @@ public class BootJobTests
         again.Save();
         Assert.True(BootTitleStart.Wait(game, () => again.GetComponent<InteractionServerNotification>() == null));
         UnityEngine.Object.Destroy(ui.gameObject);
-        UnityEngine.Object.Destroy(again.gameObject);
+
+        // Clearing the cache waits for the party loader (the title's party load still going on), then returns to the
+        // title.
+        BootTitleStart.StartPartyLoad(game, null);
+        again.generalModal = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Common/NGUI/UIModalRoot")).GetComponentInChildren<UIModalGeneralPurpose>();
+        again.CleanCache();
+        UnityEngine.Object.FindObjectsOfType<UIModalPassingDataForGeneralConfirm>().Single(c => c.gameObject.activeInHierarchy).CloseOK();
+        Assert.True(BootTitleStart.Wait(game, () => Application.loadedLevelName == "TitleScene"));
     }
 
     [Fact]
@@ -199,6 +220,18 @@ static class BootTitleStart
         return ui;
     }
 
+    // END_INIT_SP's party load as at a run's start, with the model store empty and the model utilities new (the other
+    // tests' model loads used them): runs until the loader works on the main team.
+    public static void StartPartyLoad(GameSession game, Action loaded)
+    {
+        AvatarAssemblerAPI.AvatarsDatas.DeleteAllData();
+        TankAssemblerAPI.TankDatas.DeleteAllData();
+        typeof(AvatarDataUtil).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(TankDataUtil).GetField("instace", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        PartyLoadAPI.Load(loaded);
+        Assert.True(Wait(game, () => PartyLoadAPI.HowMany() > 0));
+    }
+
     public static T Child<T>(Component parent, string name) where T : Component
     {
         var go = new GameObject(name);
@@ -206,7 +239,8 @@ static class BootTitleStart
         return go.AddComponent<T>();
     }
 
-    // TitleScene's steps from BEFORE_OPENTITLE through END_INIT_SP, as the scene calls them.
+    // TitleScene's steps from BEFORE_OPENTITLE through END_INIT_SP, as the scene calls them (END_INIT_SP's party load:
+    // StartPartyLoad).
     public static void Run(GameSession game)
     {
         if (done) return;
@@ -222,6 +256,8 @@ static class BootTitleStart
         Global.param.RequestLogin(create, res => login = res);
         Assert.True(Wait(game, () => login != null));
         if (create == 1) Global.param.SavePlayerId(login.user.player_id);
+        Effect3DAPI.EeffectInit();
+        Battle2Save.Init();
         AudioManager.Init();
         bool loaded = false;
         AudioManager.LoadDatas(() => MoviePlayerController.LoadDatas(() => loaded = true));

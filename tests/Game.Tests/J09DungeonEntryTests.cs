@@ -1,5 +1,5 @@
-// J9 dungeon select & entry: dungeon/get_dungeon as MapModalManager sends it, then DungeonInit (as DungeonPreScene
-// runs it) builds the room graph for the chosen rank from its master record.
+// J9 dungeon select & entry: MapModalManager's rank list (dungeon/get_dungeon and the dungeon's emblem), then DungeonInit
+// (as DungeonPreScene runs it) builds the room graph for the chosen rank from its master record.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,16 +10,49 @@ public class J09DungeonEntryTests
     readonly GameSession game;
     public J09DungeonEntryTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
 
+    static T Child<T>(Component parent, string name) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go.AddComponent<T>();
+    }
+
+    // The rank list modal as its prefab carries it: name, emblem texture, a grid of rank rows.
+    static DungeonLevelList LevelList()
+    {
+        var prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        var list = Child<DungeonLevelList>(prefabs.transform, "LevelList");
+        list.gameObject.AddComponent<UIModal>();
+        list.dungeonName = Child<UILabel>(list, "Name");
+        list.texture = Child<UITexture>(list, "Emblem");
+        list.scroll = Child<UIScrollView>(list, "Scroll");
+        list.container = Child<UIGrid>(list.scroll, "Grid");
+        var row = list.elementPrefab = Child<DungeonLevelListElement>(prefabs.transform, "Rank");
+        row.rank = Child<UILabel>(row, "Rank"); row.level = Child<UILabel>(row, "Level");
+        row.noEntryMark = Child<UISprite>(row, "NoEntry"); row.lockMark = Child<UISprite>(row, "Lock"); row.newMark = Child<UISprite>(row, "New");
+        row.questButton = Child<UIButton>(row, "Quest"); row.backgroundButton = Child<UIButton>(row, "Bg");
+        return list;
+    }
+
     [Fact]
     public void ChosenRankBuildsItsRoomGraph()
     {
+        // MapModalManager sends dungeon/get_dungeon, loads the dungeon's emblem (the art's blank placeholder) and opens
+        // the rank list with it.
+        var root = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Common/NGUI/UIModalRoot"));
+        var map = root.AddComponent<MapModalManager>();
+        map.manager = root.GetComponentInChildren<UIModalManager>();
+        map.general = root.GetComponentInChildren<UIModalGeneralPurpose>();
+        map.dungeonLevelList = LevelList();
         var dungeon = Global.param.master.mst_dungeon_list.Values.First();
-        var req = new NReq_dungeon_get_dungeon();
-        req.start(dungeon.map_id, dungeon.dungeon_id, null);
-        FacilityLogin.Wait(game, req.isDone);
-        var res = req.getResponseData();
-        Assert.False(ErrorCheck.ResponceErrorCheck(res.header));
-        var rank = res.user_dungeon_detail.First(d => d.dungeon_id == dungeon.dungeon_id);
+        map.OpenLevelSelectModal(dungeon, null);
+        DungeonLevelList opened = null;
+        FacilityLogin.Wait(game, () => (opened = root.GetComponentInChildren<DungeonLevelList>()) != null);
+        Assert.NotNull(opened.texture.mainTexture);
+        Assert.Equal(dungeon.name, opened.dungeonName.text);
+        var rank = opened.container.GetComponentsInChildren<DungeonLevelListElement>().Select(e => e.user_detail).First(d => d != null);
+        Object.Destroy(root);
 
         // MapSetup4 hands the chosen rank over on leaving the map; DungeonPreScene then runs DungeonInit.
         DungeonInfo.m_dungeon_detail_id = rank.dungeon_detail_id;

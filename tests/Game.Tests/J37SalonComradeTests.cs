@@ -33,10 +33,16 @@ public class J37SalonComradeTests
         Object.DontDestroyOnLoad(go);   // the start's own scene changes go on meanwhile
         var employ = go.AddComponent<MLReqCompEmploy>();   // as ModalEmployCheck
         s.RunUntil(() => false, 1);
-        employ.Request(helper.user_id, null);
-        // The hire is applied to the user data first; its last steps (photo, voice packs) wait on assets that aren't here.
-        FacilityLogin.Wait(s, () => Global.param.user.user_detail.helper_user_id == helper.user_id);
+        bool hired = false;
+        employ.Request(helper.user_id, null, r => hired = true);
+        // The hire ends (as ModalEmployCheck closes on it) once the helper's model is built for its photo (the art's
+        // blank placeholders) and the voice packs are in; the shared model loader then serves the next request.
+        FacilityLogin.Wait(s, () => hired);
         Assert.False(employ.m_bError);
+        Assert.Equal(helper.user_id, Global.param.user.user_detail.helper_user_id);
+        bool next = false;
+        AvatarDataUtil.Instance.LoderInstance.RequestOneModel(SysDef.ModelType.AVATAR, "avatar_AG", o => next = true);
+        FacilityLogin.Wait(s, () => next);
         Assert.Contains(Global.param.user.user_character_list.Values, c => c.helper_user_id == helper.user_id);
 
         var after = new NReq_salon_get_employ_ranking();
