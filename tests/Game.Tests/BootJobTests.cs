@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -22,6 +23,18 @@ public class BootJobTests
         Assert.True(File.Exists(LocalFileManager.getPath() + "BGM_0.awb"));
         Assert.True(AudioDownLoader.Instance.IsVersionCached("BGM_1", AudioManager.AUDIO_TYPE.BGM));
         Assert.True(File.Exists(MovieDownloader.Instance.GetMoviewPath("MetalSagaPv")));
+
+        // END_INIT_SP loads the main team's models, built from the art's blank placeholders; _sceneChange then opens
+        // MyPageScene.
+        bool loaded = false;
+        BootTitleStart.StartPartyLoad(game, () => loaded = true);
+        Assert.True(BootTitleStart.Wait(game, () => loaded));
+        var team = Global.param.user.GetUserMainTeam();
+        Assert.NotNull(AvatarAssemblerAPI.GetAvatarData(team.leader_user_character_id).model);
+        Assert.NotNull(TankAssemblerAPI.GetTankData(team.leader_user_tank_id).model);
+        MLLocalCharaData.Reset();
+        MLSceneManager.ChangeScene("MyPageScene");
+        Assert.True(BootTitleStart.Wait(game, () => Application.loadedLevelName == "MyPageScene"));
 
         // A first boot makes a new user, whose tutorial starts (TitleScene's scene change takes the "Start" route).
         var first = BootTitleStart.FirstBoot(game);
@@ -172,7 +185,14 @@ public class BootJobTests
         again.Save();
         Assert.True(BootTitleStart.Wait(game, () => again.GetComponent<InteractionServerNotification>() == null));
         UnityEngine.Object.Destroy(ui.gameObject);
-        UnityEngine.Object.Destroy(again.gameObject);
+
+        // Clearing the cache waits for the party loader (the title's party load still going on), then returns to the
+        // title.
+        BootTitleStart.StartPartyLoad(game, null);
+        again.generalModal = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Common/NGUI/UIModalRoot")).GetComponentInChildren<UIModalGeneralPurpose>();
+        again.CleanCache();
+        UnityEngine.Object.FindObjectsOfType<UIModalPassingDataForGeneralConfirm>().Single(c => c.gameObject.activeInHierarchy).CloseOK();
+        Assert.True(BootTitleStart.Wait(game, () => Application.loadedLevelName == "TitleScene"));
     }
 
     [Fact]
@@ -277,6 +297,18 @@ static class BootTitleStart
         return ui;
     }
 
+    // END_INIT_SP's party load as at a run's start, with the model store empty and the model utilities new (the other
+    // tests' model loads used them): runs until the loader works on the main team.
+    public static void StartPartyLoad(GameSession game, Action loaded)
+    {
+        AvatarAssemblerAPI.AvatarsDatas.DeleteAllData();
+        TankAssemblerAPI.TankDatas.DeleteAllData();
+        typeof(AvatarDataUtil).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(TankDataUtil).GetField("instace", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        PartyLoadAPI.Load(loaded);
+        Assert.True(Wait(game, () => PartyLoadAPI.HowMany() > 0));
+    }
+
     public static T Child<T>(Component parent, string name) where T : Component
     {
         var go = new GameObject(name);
@@ -285,13 +317,15 @@ static class BootTitleStart
     }
 
     // TitleScene's steps from BEFORE_OPENTITLE through END_INIT_SP, as the scene calls them, on the device a previous
-    // run left to the stored user.
+    // run left to the stored user (END_INIT_SP's party load: StartPartyLoad).
     public static void Run(GameSession game)
     {
         if (done) return;
         Assert.True(game.RunUntil(() => game.Scenes.Contains("LogoScene"), 300));
         FacilityLogin.UseStoredUser();
         Start(game);
+        Effect3DAPI.EeffectInit();
+        Battle2Save.Init();
         AudioManager.Init();
         bool loaded = false;
         AudioManager.LoadDatas(() => MoviePlayerController.LoadDatas(() => loaded = true));
