@@ -166,12 +166,8 @@ public class LinesSelecter
 			return	SerialLinesList;
 		}
 		
-		List<NR_parts_mst_serif> SerifList =  Global.param.master.GetMstSerifListByReleteId( i_selectedSerif.relate_id, false );
-		if( null != SerifList )
-		{
-			// The operator's lines of this timing only (the relate id groups all of an operator's lines).
-			SerifList = SerifList.FindAll( serif => serif.timing_id == i_selectedSerif.timing_id );
-		}
+		// The talk is the picked line's speaker's lines among those the pick chose from (its timing's); a line picked by id is a talk of its own.
+		List<NR_parts_mst_serif> SerifList =  null == m_TimingSerifList ? null : m_TimingSerifList.FindAll( serif => serif.relate_id == i_selectedSerif.relate_id );
 		if( null == SerifList )
 		{
 			SerifList = new List<NR_parts_mst_serif>();

@@ -502,6 +502,9 @@ static partial class Api
                 var k = slot.StartsWith("weapon") ? "character_weapon" : "character_armor";
                 ch["user_" + slot] = New("user_" + k, Pack((k + "_id", id), ("user_character_id", ch["user_character_id"]), ("skill_level", 1L)))["user_" + k + "_id"];
             }
+            // The class's skills, held but not learnt (level 0): the skill screen learns them from these rows.
+            foreach (var sk in Mst("skill", "character_class", c.L("character_class")))
+                New("user_character_skill", Pack(("user_character_id", ch["user_character_id"]), ("skill_id", sk["skill_id"]), ("skill_level", 0L), ("total_skill_point", 0L), ("is_check", 0L)));
             c.Out["add_user_character_id"] = ch["user_character_id"];
         },
         ["organizechar/delete_character"] = c =>
@@ -547,7 +550,7 @@ static partial class Api
             var tool = UseTool(c.L("user_tool_id"));
             var skills = Where("user_character_skill", "user_character_id", c.L("user_character_id")).ToList();
             Add(p, "skill_point", skills.Sum(s => L(s["total_skill_point"])));
-            foreach (var s in skills) Tab("user_character_skill").Remove(s);
+            foreach (var s in skills) { s["skill_level"] = 0L; s["total_skill_point"] = 0L; }
             c.Out["user_character_param"] = p; c.Out["user_tool"] = tool;
         },
         ["organizechar/acquire_character_skill"] = c =>
@@ -615,6 +618,8 @@ static partial class Api
         {
             var d = Need("mst_tank_decal", c.S("tank_decal_id"));
             if (Where("user_tank_decal", "tank_decal_id", d["tank_decal_id"]).Any()) throw new Ng(1, "decal already owned");
+            var tool = Need("mst_tool", Need("user_tool", c.L("user_tool_id"))["tool_id"]);
+            if (Str(tool["tool_effect_id"]) != "unlock_decal" || Str(tool["val"]) != Str(d["decal_type_id"])) throw new Ng(1, "not a ticket for this decal");
             UseTool(c.L("user_tool_id"));
             New("user_tank_decal", Pack(("tank_decal_id", d["tank_decal_id"])));
         },

@@ -35,8 +35,9 @@ static class BattleRun
     public static List<BattleUnit> Monsters { get { return Battle2Info.roundData.units.Where(u => !u.bPlayerOrEnemy && u.m_monsterData.monsterAlive != ALIVEDEAD.NONE).ToList(); } }
 
     // One unit's turn (S_ACTIONVALUE_CONFIRM → S_PLAYER_ACTION / S_ENEMY_ACTION → ..._PROCESS → ..._END); the player
-    // attacks the given monster (the first one still standing by default). Null when the round ended instead.
-    public static EngineLogParser Turn(BattleUnit target = null)
+    // attacks the given monster (the first one still standing by default), or leaves the choice to AUTO. Null when the
+    // round ended instead.
+    public static EngineLogParser Turn(BattleUnit target = null, COMMANDTYPE command = COMMANDTYPE.ATTACK)
     {
         AIFightQuery.UpdateParameters();
         if (AIFightQuery.IsRoundEnd())
@@ -49,7 +50,7 @@ static class BattleRun
         {
             if (cur.bPlayerOrEnemy)
             {
-                Battle2Info.inputcmd.command = COMMANDTYPE.ATTACK;
+                Battle2Info.inputcmd.command = command;
                 Battle2Info.inputcmd.targets_from_GetTargets = new List<int> { (target ?? Monsters.First(m => m.m_unitParam.hp > 0)).index };
             }
             scenario = AIFightQuery.Fight();

@@ -1,4 +1,4 @@
-// J6 facilities (Panel_Facilities: the operator's line, then the facility's scene) and J27 try-on (the fitting
+// J5/J6 my page and facilities (Panel_ControlRoom, Panel_Facilities: the operator's lines, then the button's scene) and J27 try-on (the fitting
 // panel's before/after stats for a shop item the user doesn't own, against the character stat model).
 using System.Collections.Generic;
 using System.Linq;
@@ -18,14 +18,16 @@ public class J06J27Tests
         return go.AddComponent<T>();
     }
 
+    // J6 (Panel_Facilities) and J5 (Panel_ControlRoom, the my page's own buttons): the panel's opening line, then a button's.
     [Theory]
-    [InlineData("OnBarClick", "MYPAGE_GO_BAR_BTN", "BarScene")]
-    [InlineData("OnSalonClick", "MYPAGE_GO_SALOON_BTN", "SalonScene")]
-    [InlineData("OnOfficeClick", "MYPAGE_GO_OFFICE_BTN", "HunterOfficeScene")]
-    [InlineData("OnGarageClick", "MYPAGE_GO_GARAGE_BTN", "GarageScene")]
-    [InlineData("OnShopClick", "MYPAGE_GO_PX_BTN", "ShopScene")]
-    [InlineData("OnLaboClick", "MYPAGE_GO_LABO_BTN", "LaboScene")]
-    public void AFacilityButtonHasTheOperatorSpeakThenChangesToItsScene(string handler, string timing, string scene)
+    [InlineData(typeof(Panel_Facilities), "OnBarClick", "MYPAGE_GO_BAR_BTN", "BarScene")]
+    [InlineData(typeof(Panel_Facilities), "OnSalonClick", "MYPAGE_GO_SALOON_BTN", "SalonScene")]
+    [InlineData(typeof(Panel_Facilities), "OnOfficeClick", "MYPAGE_GO_OFFICE_BTN", "HunterOfficeScene")]
+    [InlineData(typeof(Panel_Facilities), "OnGarageClick", "MYPAGE_GO_GARAGE_BTN", "GarageScene")]
+    [InlineData(typeof(Panel_Facilities), "OnShopClick", "MYPAGE_GO_PX_BTN", "ShopScene")]
+    [InlineData(typeof(Panel_Facilities), "OnLaboClick", "MYPAGE_GO_LABO_BTN", "LaboScene")]
+    [InlineData(typeof(Panel_ControlRoom), "OnFriendClick", "MYPAGE_GO_COMRADE_INFO_BTN", "ComradeScene")]
+    public void AFacilityButtonHasTheOperatorSpeakThenChangesToItsScene(System.Type panelType, string handler, string timing, string scene)
     {
         var mst = new NReq_base_get_master_data();   // the lines as the title's master data load sets them
         mst.start("serif");
@@ -33,14 +35,16 @@ public class J06J27Tests
         Global.param.master.SetMstSerifList(mst.getResponseData().serif);
         Boot.mst_bParamInitialize = true;   // as TitleScene's END_INIT_SP once master data and login are in
         string op = Global.param.user.user_detail.operator_id;
-        var line = mst.getResponseData().serif.Single(r => r.timing_id == timing && r.relate_id == op);
+        NR_parts_mst_serif Line(string at) => mst.getResponseData().serif.Single(r => r.timing_id == at && r.relate_id == op);
+        var line = Line(timing);
         s.RunUntil(() => !MLSceneManager.isChangingScene() && Object.FindObjectsOfType<MLSceneBase>().Any(b => b.name == Application.loadedLevelName), 3000);
 
         // The panel's parts as its prefab wires them: the operator's dialogue manager and window, a facility toggle button.
-        var root = new GameObject("Panel_Facilities");
+        var root = new GameObject(panelType.Name);
         root.SetActive(false);
-        var panel = root.AddComponent<Panel_Facilities>();
-        var adv = panel.m_AdvManager = root.AddComponent<MLAdvManager>();
+        var panel = (MonoBehaviour)root.AddComponent(panelType);
+        var adv = root.AddComponent<MLAdvManager>();
+        panelType.GetField("m_AdvManager").SetValue(panel, adv);
         var window = Child<AdvWindowController>(adv, "Window");
         window.m_tx_message = Child<UILabel>(window, "Message");
         window.m_tx_name = Child<UILabel>(window, "Name");
@@ -52,11 +56,15 @@ public class J06J27Tests
         Object.DontDestroyOnLoad(root);
         root.SetActive(true);
         adv.Initialize();
-
-        int built = s.Scenes.Count;
-        button.SendMessage("OnClick");
         try
         {
+            // The panel's own line once it is shown (AfterStartPanel): the facility list's, or the my page's greeting.
+            panelType.GetMethod("AfterStartPanel").Invoke(panel, null);
+            var opening = Line(panelType == typeof(Panel_Facilities) ? "MYPAGE_GO_INSTALLATIONS" : "MYPAGE_TOP");
+            Assert.True(s.RunUntil(() => window.m_tx_message.text == opening.message, 600), "no opening line");
+
+            int built = s.Scenes.Count;
+            button.SendMessage("OnClick");
             Assert.True(s.RunUntil(() => s.Scenes.Count > built, 3000), "no scene change");
             Assert.Equal(scene, s.Scenes[built]);
             Assert.Equal(line.message, window.m_tx_message.text);

@@ -109,6 +109,20 @@ public class J11BattleTests
         Assert.False(Battle2Restore.ExistsFile());
     }
 
+    // AUTO (the auto button, a skipped battle, an animal's turn): the engine picks the tank's weapon by kind (main gun
+    // before its own ram, TW_99999) and the party fights the battle out.
+    [Fact]
+    public void AutoFightsWithTheTanksMainGun()
+    {
+        Login();
+        StartBattle(game, "EN_00001");
+        AIFightEngine.CHARADATA_AI tank = AIFightEngine.tankList[Battle2Info.roundData.GetLeader().engine_index];
+        for (int i = 0; i < 200 && AIFightQuery.CheckWinLose() == WINLOSE.UNDECIDED; i++)
+            Turn(null, COMMANDTYPE.AUTO);
+        Assert.Equal(WINLOSE.WIN, AIFightQuery.CheckWinLose());
+        Assert.Equal((int)MLConstantEnum.TANK_WEAPON_KIND.MAIN, tank.weaponStat[tank.selectWeapon].kind);
+    }
+
     // battleCalc: a hit lands when hit² / (hit² + avoidance²/2) rounds to 1; a critical (critical / perception / 100)
     // doubles the damage and is flagged in the log.
     [Fact]

@@ -50,6 +50,57 @@ public class J21GarageEnhancePortingTests
         Assert.Equal(had - row.item_num_1, Global.param.user.user_tool_list.Values.Where(t => t.tool_id == row.item_id_1).Sum(t => t.num));
     }
 
+    // A tank chassis: its enhance row's materials, then the finish panel's result lines compare the chassis's slot rows
+    // before and after (GetMstTankSlotDataByEnhanceNum).
+    [Fact]
+    public void EnhancingATankChassisMovesItOntoItsNextSlotRow()
+    {
+        var chassis = Global.param.user.user_tank_base_list.Values.First(b => b.user_tank_id != 0 && b.master_data.type == (int)MLConstantEnum.ITEM_TYPE_TANK_BASE.CHASSIS);
+        var row = Global.param.master.mst_enhance_list.Values.First(e => e.enhance_item_id == chassis.tank_base_id && e.enhance_num == chassis.enhance_num + 1);
+        var before = Global.param.master.GetMstTankSlotDataByEnhanceNum(chassis.tank_base_id, chassis.enhance_num, true);
+        int cost = Cost<Panel_GarageEnhanceTop>(p => p.SetUserItemParam(new UserItemParam(chassis)));
+        var items = new JSONObject(JSONObject.Type.ARRAY);
+        var use = new JSONObject(JSONObject.Type.OBJECT);
+        use.AddField("item_id", row.item_id_1);
+        use.AddField("item_num", row.item_num_1);
+        items.Add(use);
+        var req = new NReq_garageenhance_enhance_equip();   // as Panel_GarageEnhanceItemFinish
+        req.start(0, 0, chassis.user_tank_base_id, 0, items.ToString(), cost);
+        FacilityLogin.Wait(s, req.isDone);
+        var res = req.getResponseData();
+        Assert.False(ErrorCheck.ResponceErrorCheck(res.header, true));
+        Global.param.user.SetUserParam(res.user_param);
+        Global.param.user.user_tank_base_list[chassis.user_tank_base_id] = res.user_tank_base;
+        Assert.Equal(row.enhance_num, res.user_tank_base.enhance_num);
+        var after = Global.param.master.GetMstTankSlotDataByEnhanceNum(chassis.tank_base_id, res.user_tank_base.enhance_num, true);
+        Assert.NotSame(before, after);
+    }
+
+    // An item with a skill: the skill tab asks for skill chips up to the next level, and enhance_skill raises the level
+    // the finish panel shows (as Panel_GarageEnhanceSkillFinish).
+    [Fact]
+    public void EnhancingAnItemsSkillRaisesItToItsNextLevel()
+    {
+        var item = Global.param.user.user_character_weapon_list.Values.First(w => !string.IsNullOrEmpty(w.master_data.skill_id_1));
+        var next = Global.param.master.GetMstSkillDetailDataByLevel(item.master_data.skill_id_1, item.skill_level + 1, true);
+        Assert.Equal(item.skill_level + 1, next.level);
+        int cost = Cost<Panel_GarageEnhanceTop>(p => { p.SetUserItemParam(new UserItemParam(item)); p.tab = Panel_GarageEnhanceTop.TAB.SKILL; });
+        var items = new JSONObject(JSONObject.Type.ARRAY);
+        var use = new JSONObject(JSONObject.Type.OBJECT);
+        use.AddField("item_id", "MI_00091");   // the skill tab's material
+        use.AddField("item_num", next.level - 1);
+        items.Add(use);
+        var req = new NReq_garageenhance_enhance_skill();
+        req.start(item.user_character_weapon_id, 0, 0, 0, items.ToString(), cost);
+        FacilityLogin.Wait(s, req.isDone);
+        var res = req.getResponseData();
+        Assert.False(ErrorCheck.ResponceErrorCheck(res.header, true));
+        Global.param.user.SetUserParam(res.user_param);
+        var shown = new BattleSkillParam();
+        shown.Init(item.master_data.skill_id_1, res.user_character_weapon.skill_level, 0);
+        Assert.Same(next, shown.master);
+    }
+
     [Fact]
     public void PortingMovesTheSourcesTraitOntoTheTargetAndUsesUpTheSource()
     {

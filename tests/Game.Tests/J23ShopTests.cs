@@ -51,6 +51,53 @@ public class J23ShopTests
         Assert.Equal(had + 2, Tools("HI_00001"));
     }
 
+    static T Child<T>(Component parent, string name) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go.AddComponent<T>();
+    }
+
+    static void Set(object o, string field, object value)
+    {
+        for (var t = o.GetType(); t != null; t = t.BaseType)
+            if (t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) is FieldInfo f) { f.SetValue(o, value); return; }
+    }
+
+    // J23 gold shop, J29 ticket shop, J38 helper-point exchange: the shop's list (CategoryItemListOfShopBuy.Initialize) sorts
+    // every item of its shop into a section and draws the rows of the first one, each with its name and "new" mark.
+    [Theory]
+    [InlineData(MLConstantEnum.SHOP_TYPE.G)]
+    [InlineData(MLConstantEnum.SHOP_TYPE.MT)]
+    [InlineData(MLConstantEnum.SHOP_TYPE.HELPER_POINT)]
+    public void AShopListDrawsEveryItemOfItsShop(MLConstantEnum.SHOP_TYPE type)
+    {
+        var root = new GameObject("ItemList");
+        root.SetActive(false);
+        var list = root.AddComponent<CategoryItemListOfShopBuy>();
+        list.type = type;
+        foreach (var f in new[] { "imater", "itItem", "ihItem", "iaEquip", "itEquip", "ihEquip" }) Set(list, f, Child<UIToggle>(list, f));
+        list.scroll = Child<UIScrollView>(list, "Scroll");
+        list.container = Child<UIGrid>(list, "Grid");
+        list.modalManagerForItemDetail = Child<UIModalItemDetailPack>(list, "Detail");
+        var row = new GameObject("Row").AddComponent<CategoryItemElementOfShopBuyForSimple>();   // the row prefab
+        foreach (var f in new[] { "name", "enhance", "number" }) Set(row, f, Child<UILabel>(row, f));
+        foreach (var f in new[] { "icon", "rarity", "newMark", "specialPriceMark", "grayOut", "backgroundActiveSprite" }) Set(row, f, Child<UISprite>(row, f));
+        foreach (var f in new[] { "background", "aboutButton" }) Set(row, f, Child<UIButton>(row, f));
+        list.element = row;
+        root.SetActive(true);
+        var init = list.Initialize();
+        FacilityLogin.Wait(s, () => !init.MoveNext());
+
+        var sold = Global.param.master.mst_shop_item_list.Values.Where(e => e.type == (int)type).Select(e => e.shop_item_id).OrderBy(e => e).ToList();
+        Assert.NotEmpty(sold);
+        Assert.Equal(sold, list.data.container.Values.SelectMany(e => e).Select(e => e.mst_shop_item.shop_item_id).OrderBy(e => e).ToList());
+        foreach (var drawn in list.container.GetComponentsInChildren<CategoryItemElementOfShopBuyForSimple>().Where(e => e.elementData != null))
+            Assert.Equal(AppUtility.GetIItemPropertyMaster(drawn.superData.mst_shop_item.item_id).name, ((UILabel)typeof(CategoryItemElementOfShopBuy).GetField("name", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(drawn)).text);
+        Object.Destroy(root);
+        Object.Destroy(row.gameObject);
+    }
+
     [Fact]
     public void BuyingMoreThanTheGoldCoversIsRefusedWithShortMoney()
     {
@@ -96,6 +143,20 @@ public class J23ShopTests
         Global.param.user.SetUserTankList(new[] { res.user_tank }, false);
         Global.param.user.SetUserTankPartsList(res.user_tank_parts, true);
         Assert.Contains(Global.param.user.user_tank_list.Values, t => t.rental_tank_id == rental.rental_tank_id);
+        // The rental list's row (RentalListElement, PanelManagerConnectorOfRentalTop): the tank's name and its SP from the master.
+        Global.param.master.SetMstRentalTankList(list.getResponseData().rental_tank);
+        var row = new GameObject("RentalRow").AddComponent<RentalListElement>();
+        row.name = new GameObject("Name").AddComponent<UILabel>();
+        row.sp = new GameObject("Sp").AddComponent<UILabel>();
+        row.rentalLabel = new GameObject("Rate").AddComponent<UILabel>();
+        row.gauge = new GameObject("Gauge").AddComponent<UISlider>();
+        row.icon = new GameObject("Icon").AddComponent<UITexture>();
+        row.SetParam(rental);
+        var init = Global.param.master.GetMstInitTankData(rental.init_tank_id, true);
+        Assert.Equal(init.name, row.name.text);
+        int sp = new[] { init.chassis_id, init.turret_id, init.wheel_id }.Sum(b => Global.param.master.GetMstTankBaseData(b, true).sp);
+        Assert.Equal(sp + " / " + sp, row.sp.text);
+        Object.Destroy(row.gameObject);
     }
 
     [Fact]

@@ -58,6 +58,31 @@ public class J28PremiumShopTests
         var master = new MasterGachaData();
         master.Init(new[] { list.getResponseData() });
         var lottery = master.dataList.First();
+
+        // The lineup button (get_gacha_lineup → MetalShopModalLineUp): each rarity's items and its rate from the lottery's detail.
+        var lineup = new NReq_gacha_get_gacha_lineup();
+        lineup.start(lottery.gacha.gacha_id);
+        FacilityLogin.Wait(s, lineup.isDone);
+        var shown = new GameObject("LineUp").AddComponent<MetalShopModalLineUp>();
+        shown.itemContainer = new GameObject("Items");
+        shown.voiceContainer = new GameObject("Voices");
+        foreach (var f in new[] { "URNumber", "URRatio", "SRNumber", "SRRatio", "RNumber", "RRatio" })
+            typeof(MetalShopModalLineUp).GetField(f).SetValue(shown, new GameObject(f).AddComponent<UILabel>());
+        foreach (var f in new[] { "URList", "SRList", "RList" })
+        {
+            var items = new GameObject(f).AddComponent<CanGetItemList>();
+            items.title = items.gameObject.AddComponent<UISprite>();
+            items.rarityTiled = new GameObject("Tiled").AddComponent<UISprite>();
+            items.itemsText = new GameObject("Text").AddComponent<UILabel>();
+            typeof(MetalShopModalLineUp).GetField(f).SetValue(shown, items);
+        }
+        var detail = lineup.getResponseData();
+        shown.Args(detail, lottery.gacha.type);
+        Assert.Equal(detail.gacha_detail.rarity_r.ToString("f1") + "%", shown.RRatio.text);
+        Assert.Equal(detail.rarity_r.Length + "種", shown.RNumber.text);
+        Assert.True(detail.gacha_detail.rarity_r > 0);
+        Object.Destroy(shown.gameObject);
+
         long gold = Global.param.user.user_param.gold;
         int before = Tickets;
         var req = new NReq_gacha_exec_gacha();

@@ -1,5 +1,6 @@
 // J33-J36 hunter office (quest order, reward) and the operator choice, through the office's own requests and setters.
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 [Collection("game")]
@@ -24,6 +25,15 @@ public class J33OfficeTests
         Assert.False(ErrorCheck.ResponceErrorCheck(order.getResponseData().header));
         Global.param.user.SetUserQuestList(new[] { order.getResponseData().user_quest });
         Assert.Equal(3, Global.param.user.user_quest_list[quest.user_quest_id].status);
+        // The cancel check Panel_Quest opens for an ordered quest: its title is the quest's progress text.
+        var check = new GameObject("Throw").AddComponent<ModalThrowQuestCheck>();
+        check.m_tx_title = check.gameObject.AddComponent<UILabel>();
+        check.m_tx_num = new GameObject("Num").AddComponent<UILabel>();
+        check.m_tx_msg = new GameObject("Msg").AddComponent<UILabel>();
+        check.Args(Global.param.user.user_quest_list[quest.user_quest_id]);
+        Assert.False(string.IsNullOrEmpty(check.m_tx_title.text));
+        Assert.Equal(Global.param.master.GetMstQuestData(quest.quest_id).progress_description, check.m_tx_title.text);
+        Object.Destroy(check.gameObject);
 
         var clear = new NReq_hunteroffice_complete_quest();   // what the field reports when the quest's goal is met
         clear.start(quest.user_quest_id, quest.quest_id, null);
@@ -43,12 +53,24 @@ public class J33OfficeTests
     [Fact]
     public void ChoosingAnOperatorChangesTheUsersOperator()
     {
-        string other = Global.param.user.user_detail.operator_id == "oprid_00002" ? "oprid_00001" : "oprid_00002";
+        var mst = new NReq_base_get_master_data();   // the lines as the title's master data load sets them
+        mst.start("serif");
+        FacilityLogin.Wait(s, mst.isDone);
+        Global.param.master.SetMstSerifList(mst.getResponseData().serif);
+        string old = Global.param.user.user_detail.operator_id;
+        string other = old == "oprid_00002" ? "oprid_00001" : "oprid_00002";
         var req = new NReq_user_set_operator();   // as ModalSelectOperator
         req.start(other, null);
         FacilityLogin.Wait(s, req.isDone);
         Assert.False(ErrorCheck.ResponceErrorCheck(req.getResponseData().header));
         Global.param.user.SetUserDetail(req.getResponseData().user_detail);
         Assert.Equal(other, Global.param.user.user_detail.operator_id);
+        // OperSelectModalController's voices: the old operator's farewell, then the new one's greeting.
+        var bye = new LinesSelecter();
+        bye.SelectLines(MLConstantEnum.SERIF.CHANGE_OPR_OUT, old);
+        var hello = new LinesSelecter();
+        hello.SelectLines(MLConstantEnum.SERIF.CHANGE_OPR_IN, other);
+        Assert.Equal(("CHANGE_OPR_OUT", old), (bye.MstSerif.timing_id, bye.MstSerif.relate_id));
+        Assert.Equal(("CHANGE_OPR_IN", other), (hello.MstSerif.timing_id, hello.MstSerif.relate_id));
     }
 }

@@ -1,6 +1,7 @@
 // J34 hunter office targets and wanted list after won battles, and J43 the login bonus chosen by the my-page top, through
 // the game's own requests and MypageTopUtility, answered by the game server stand-in.
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 [Collection("game")]
@@ -57,22 +58,45 @@ public class J34OfficeTargetsLoginBonusTests
     [Fact]
     public void ALoginsBonusOpensTheBonusPanelOnceAndPaysOut()
     {
+        NReq_mypage_top.ResponseData top = null;
+        int next = -1;
+        MypageTopUtility.ExecMyPageTop((res, n) => { top = res; next = n; });   // what earlier logins gave is seen
+        FacilityLogin.Wait(s, () => top != null);
         long gold = Global.param.user.user_param.gold;
         bool in_ = false;
         Global.param.RequestLogin(0, r => in_ = true);   // as the title's start
         FacilityLogin.Wait(s, () => in_);
-        NReq_mypage_top.ResponseData top = null;
-        int next = -1;
+        top = null;
         MypageTopUtility.ExecMyPageTop((res, n) => { top = res; next = n; });
         FacilityLogin.Wait(s, () => top != null);
         Assert.Equal(5, next);
-        var bonus = top.user_login_bonus_history.Where(h => h.is_check <= 0).OrderBy(h => h.user_login_bonus_history_id).Last();   // this login's
-        var row = top.login_bonus.Single(b => b.login_bonus_id == bonus.login_bonus_id);
-        Assert.Equal(gold + (row.item_id == "gold" ? row.item_num : 0), Global.param.user.user_param.gold);
+        var rows = top.user_login_bonus_history.Where(h => h.is_check <= 0).Select(h => top.login_bonus.Single(b => b.login_bonus_id == h.login_bonus_id)).ToList();   // this login's, a day of each campaign
+        Assert.Contains(rows, b => b.type == 2);
+        Assert.Equal(gold + rows.Where(b => b.item_id == "gold").Sum(b => b.item_num), Global.param.user.user_param.gold);
 
         top = null;
         MypageTopUtility.ExecMyPageTop((res, n) => { top = res; next = n; });
         FacilityLogin.Wait(s, () => top != null);
         Assert.Equal(0, next);
+
+        // Menu → LoginbBonusUi lists the long campaign's days (type 2), those reached marked ended.
+        var ui = new GameObject("LoginBonusUi").AddComponent<LoginbBonusUi>();
+        ui.itemViewArea = new GameObject("Area").AddComponent<UIGrid>().transform;
+        ui.scroll = new GameObject("Scroll").AddComponent<UIScrollView>();
+        var icon = new GameObject("Icon").AddComponent<LoginBonusDataItem>();   // the list's icon prefab
+        T Part<T>(string name) where T : Component { var go = new GameObject(name); go.transform.parent = icon.transform; return go.AddComponent<T>(); }
+        icon.nameLabel = Part<UILabel>("Name");
+        icon.numLabel = Part<UILabel>("Num");
+        icon.dayLabel = Part<UILabel>("Day");
+        icon.icon = Part<UISprite>("IconSprite");
+        icon.endMark = Part<UIWidget>("End").gameObject;
+        ui.listIconObj = icon.gameObject;
+        ui.Init();
+        var campaign = top.login_bonus.Where(b => b.type == 2).ToList();
+        FacilityLogin.Wait(s, () => ui.itemViewArea.GetComponentsInChildren<LoginBonusDataItem>().Length == campaign.Count);
+        int reached = top.user_login_bonus_history.Max(h => h.days);
+        Assert.Equal(campaign.Count(b => b.days <= reached), ui.itemViewArea.GetComponentsInChildren<LoginBonusDataItem>().Count(i => i.endMark.activeSelf));
+        Object.Destroy(ui.gameObject);
+        Object.Destroy(icon.gameObject);
     }
 }

@@ -1,5 +1,5 @@
-// J47 menu misc.: CreditUi's staff roll built from mst_staff_roll as the server sent it, and MenuTopUi's "back to
-// title" confirm leading to TitleScene through MLSceneManager.
+// J47 menu misc.: CreditUi's staff roll built from mst_staff_roll as the server sent it, J44's title list, and MenuTopUi's
+// "back to title" confirm leading to TitleScene through MLSceneManager.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -45,6 +45,41 @@ public class J47MenuMiscTests
         Assert.Equal(roll.Select(r => r.name == "...and YOU" ? "...and " + Global.param.user.user.name : r.name), names);
         Assert.Contains("...and " + Global.param.user.user.name, names);
         Assert.Equal(roll.Count + expected.Count, rows.Count);
+    }
+
+    // J44 titles: the profile's title modal (UIUserTitleModal, title/get_title) lists the titles the user owns under their
+    // names, new ones marked; the one chosen is set with title/set_title (as ProfileUi.OpenTitleChange).
+    [Fact]
+    public void AnOwnedTitleIsListedByNameAndSet()
+    {
+        var modal = new GameObject("Title").AddComponent<UIUserTitleModal>();
+        var icon = new GameObject("TitleIcon").AddComponent<TitleDataItem>();   // the list's item prefab
+        icon.nameLabel = new GameObject("Name").AddComponent<UILabel>();
+        icon.nameLabel.transform.SetParent(icon.transform);
+        icon.newMark = new GameObject("New");
+        icon.newMark.transform.SetParent(icon.transform);
+        modal.titleIconBase = icon.gameObject;
+        modal.noTitleMsgObj = new GameObject("None");
+        modal.noTitleMsgObj.SetActive(false);
+        modal.pageLabel = new GameObject("Page").AddComponent<UILabel>();
+        modal.nextPageButton = new GameObject("Next").AddComponent<UIButton>();
+        modal.pravPageButton = new GameObject("Prev").AddComponent<UIButton>();
+        modal.scroll = new GameObject("Scroll").AddComponent<UIScrollView>();
+        modal.titleViewArea = new GameObject("Titles").AddComponent<UIGrid>().transform;
+        modal.titleComment = new GameObject("Comment").AddComponent<UILabel>();
+        modal.Args(Global.param.user.user_detail.title_id);
+        Assert.True(game.RunUntil(() => modal.titleViewArea.childCount > 0 || modal.noTitleMsgObj.activeSelf, 600));
+        var item = modal.titleViewArea.GetComponentInChildren<TitleDataItem>();
+        Assert.NotNull(item);
+        Assert.Equal(Global.param.master.mst_title_condition_list.Values.First(c => c.title_id == item.myData.title_id).name, item.nameLabel.text);
+
+        NReq_title_set_title.ResponseData set = null;
+        new NReq_title_set_title().start(item.myData.title_id, r => set = r);
+        FacilityLogin.Wait(game, () => set != null);
+        Global.param.user.SetUserDetail(set.user_detail);
+        Assert.Equal(item.myData.title_id, Global.param.user.user_detail.title_id);
+        Object.Destroy(modal.gameObject);
+        Object.Destroy(icon.gameObject);
     }
 
     // Runs frames until the scene changes already under way are over (the start's own, or an earlier test's).

@@ -59,6 +59,9 @@ public class PartyJobTests
         Assert.Equal("Newbie", made.name);
         var init = Global.param.master.GetMstInitCharacterDataByGenderAndClass(2, 110, true);
         Assert.Equal(init.hp, User.GetUserCharacterParamData(made.user_character_id, true).hp_max);
+        // The class's skills come held but not learnt (level 0), the rows the skill screen learns from.
+        var classSkills = Global.param.master.mst_skill_list.Values.Where(m => m.character_class == 110).Select(m => m.skill_id).OrderBy(x => x);
+        Assert.Equal(classSkills, User.GetUserCharacterSkillListByCharacterId(made.user_character_id).Where(k => k.skill_level == 0).Select(k => k.skill_id).OrderBy(x => x));
 
         // CharacterDalete's delete: the request, then the character lists refilled from its answer.
         NReq_organizechar_delete_character.ResponseData res = null;
@@ -69,6 +72,18 @@ public class PartyJobTests
         User.SetUserCharacterList(res.user_character, true);
         Assert.Null(User.GetUserCharacterData(made.user_character_id, false));
         Assert.NotNull(User.GetLeaderCharacterByMainTeam());
+
+        // AnimalMakeUi's new animal: the animal preset (a name of the animal list, class 210), made with its class's first weapon.
+        var animal = new AvatarMakeData();
+        animal.Init(true);
+        ok = err = false;
+        animal.endCollback = () => ok = true; animal.endErrorCallback = () => err = true;
+        animal.CreateCharacter();
+        Wait(() => ok || err);
+        Assert.False(err);
+        var pet = User.GetUserCharacterData(animal.userCharacterId, true);
+        var petInit = Global.param.master.GetMstInitCharacterDataByGenderAndClass(0, (int)MLConstantEnum.CHARACTER_CLASS.CLASS_ANIMAL, true);
+        Assert.Equal((animal.name, petInit.init_weapon_id_1), (pet.name, User.GetUserCharacterWeaponData(pet.user_weapon_id_1, true).character_weapon_id));
     }
 
     void Equip(AvatarEquipData equip, long weapon)
@@ -127,22 +142,47 @@ public class PartyJobTests
 
         Fit(0);
         Call(d => NReqWRAP.organizetank_rename_tank(tank, name, d));
+        // The tank's model data was built whole from its parts' masters (CheckAndLoadTankData): chassis and turret slots.
+        Assert.NotNull(TankAssemblerAPI.GetTankData(tank).modelData.turretWeaponList);
+
+        // TankDecalChangeUi.UnlockDecal: a locked decal is unlocked with the user's ticket of its decal type.
+        var locked = Global.param.master.mst_tank_decal_list.Values.First(d => User.user_tank_decal_list.Values.All(u => u.tank_decal_id != d.tank_decal_id));
+        var ticket = User.GetUserToolData(locked.decal_type_id);
+        Assert.NotNull(ticket);
+        NReq_organizetank_unlock_tank_decal.ResponseData res = null;
+        new NReq_organizetank_unlock_tank_decal().start(locked.tank_decal_id, (int)ticket.user_tool_id, r => res = r);
+        Wait(() => res != null);
+        Assert.False(ErrorCheck.ResponceErrorCheck(res.header, false));
+        User.SetUserTankDecalList(res.user_tank_decal, true);
+        Assert.Contains(User.user_tank_decal_list.Values, u => u.tank_decal_id == locked.tank_decal_id);
     }
 
+    // AvatarSkillUi's learn path: a held skill not yet learnt (a level-0 row) opens the learn modal (UiSkillLevelUpModal),
+    // whose OK learns it at the cost of its first level.
     [Fact]
     public void J15_LearnSkillGivesLevel()
     {
         EnterParty();
         long id = User.GetLeaderCharacterByMainTeam().user_character_id;
-        var known = User.GetUserCharacterSkillListByCharacterId(id).Select(k => k.skill_id).ToList();
-        var skill = Global.param.master.mst_skill_list.Values.First(m => !known.Contains(m.skill_id));
-        // The skill modal's cost: the points of the skill's next level in the master.
-        int cost = Global.param.master.GetMstSkillDetailDataByLevel(skill.skill_id, 1, true).skill_point;
+        var held = User.GetUserCharacterSkillListByCharacterId(id).First(k => k.skill_level == 0);
+        int cost = Global.param.master.GetMstSkillDetailDataByLevel(held.skill_id, 1, true).skill_point;
         int points = User.GetUserCharacterParamData(id, true).skill_point;
-        Call(d => NReqWRAP.organizechar_acquire_character_skill(id, skill.skill_id, cost, d));
+        var root = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("Prefabs/Common/NGUI/UIModalRoot"));
+        root.name = "UI Root";   // the scene's, where the modal finds its general-purpose alerts
+        var modal = new UnityEngine.GameObject("Learn").AddComponent<UiSkillLevelUpModal>();
+        foreach (var f in new[] { "userPtLabel", "needPtLabel", "skillUpTextLabel", "skillName", "finishLabel" })
+            typeof(UiSkillLevelUpModal).GetField(f).SetValue(modal, new UnityEngine.GameObject(f).AddComponent<UILabel>());
+        modal.skillIcon = new UnityEngine.GameObject("Icon").AddComponent<UISprite>();
+        modal.confirmMode = new UnityEngine.GameObject("Confirm");
+        modal.finishMode = new UnityEngine.GameObject("Finish");
+        modal.Args(held);
+        Assert.Equal(cost.ToString(), modal.needPtLabel.text);
+        modal.OnClickOk();
+        Wait(() => modal.finishMode.activeSelf);
         Assert.Equal(points - cost, User.GetUserCharacterParamData(id, true).skill_point);
-        Call(d => NReqWRAP.organizechar_check_character_skill(d));
-        Assert.Equal(1, User.GetUserCharacterSkillListByCharacterId(id).Single(k => k.skill_id == skill.skill_id).skill_level);
+        Assert.Equal(1, User.GetUserCharacterSkillData(held.user_character_skill_id, true).skill_level);
+        UnityEngine.Object.Destroy(modal.gameObject);
+        UnityEngine.Object.Destroy(root);
     }
 
     [Fact]
