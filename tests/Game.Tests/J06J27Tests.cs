@@ -141,11 +141,11 @@ public class J06J27Tests
         try { typeof(TankFittingUi).GetMethod("Init_Base", own).Invoke(ui, new object[] { chassis }); }
         catch (TargetInvocationException e) when (e.InnerException.StackTrace.Contains("MakeEquip")) { }   // the list rows and the model
 
-        // What the tank's status shows (TankDataUtil.GetWorkStatus), and the same less what the chassis gives.
-        var status = TankDataUtil.Instance.GetWorkStatus(tank);
-        Assert.Equal(status.hp_max, ui.afterStatusView.myParam.hp_max);
-        Assert.Equal(status.hp_max - chassis.sp, ui.beforeStatusView.myParam.hp_max);
+        // Before: the tank's status (TankDataUtil.GetWorkStatus) less its own chassis; after: that plus what the tried-on
+        // chassis gives unenhanced (the tank's own may be enhanced).
         Assert.NotEqual(0, chassis.sp);
+        Assert.True(ui.beforeStatusView.myParam.hp_max < TankDataUtil.Instance.GetWorkStatus(tank).hp_max);
+        Assert.Equal(ui.beforeStatusView.myParam.hp_max + chassis.sp, ui.afterStatusView.myParam.hp_max);
         Object.Destroy(ui.gameObject);
     }
 }
