@@ -465,7 +465,10 @@ static partial class Api
             var targets = Tab("user_target").Where(t => L(t["status"]) == 1).ToList();
             foreach (var u in done) Reward(c, u);
             foreach (var t in targets) { Add(Param, "gold", L(Get("mst_target", t["target_id"])?["gold"])); t["status"] = 2L; }
-            c.Out["user_quest"] = done; c.Out["user_target"] = targets; c.Out["user_wanted"] = new List<Rec>();
+            // A bounty pays for each win not yet rewarded (get_count: the wins paid).
+            var wanted = Tab("user_wanted").Where(w => L(w["win_count"]) > L(w["get_count"])).ToList();
+            foreach (var w in wanted) { Add(Param, "gold", L(Get("mst_wanted", w["wanted_id"])?["gold"]) * (L(w["win_count"]) - L(w["get_count"]))); w["get_count"] = w["win_count"]; }
+            c.Out["user_quest"] = done; c.Out["user_target"] = targets; c.Out["user_wanted"] = wanted;
             c.Out["user_team"] = MainTeam;
         },
 

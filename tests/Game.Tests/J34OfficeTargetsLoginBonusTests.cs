@@ -53,6 +53,17 @@ public class J34OfficeTargetsLoginBonusTests
         FacilityLogin.Wait(s, wanted.isDone);
         Global.param.user.SetUserWantedList(wanted.getResponseData().user_wanted);
         Assert.Equal(beaten + 1, Global.param.user.user_wanted_list.Values.Single(w => w.wanted_id == bounty.wanted_id).win_count);
+
+        // J35: the office's reward (HunterOfficeScene.ReqReceiveRewaed) pays the bounty; Panel_RewardOk plays its row.
+        long gold = Global.param.user.user_param.gold;
+        var reward = new NReq_hunteroffice_receive_reward();
+        reward.start(null);
+        FacilityLogin.Wait(s, reward.isDone);
+        var res = reward.getResponseData();
+        Global.param.user.SetUserParam(res.user_param);
+        Assert.Equal(new[] { bounty.wanted_id }, res.user_wanted.Select(w => w.wanted_id));
+        Assert.Equal(gold + bounty.gold + res.user_target.Sum(t => t.master_data.gold)
+            + res.user_quest.Sum(q => Global.param.master.GetMstQuestData(q.quest_id).gold), Global.param.user.user_param.gold);
     }
 
     [Fact]
