@@ -139,14 +139,14 @@ static partial class Api
         foreach (var kv in Users[id]) T[kv.Key] = kv.Value;
     }
 
-    // A new user (the title's first boot): new ids, no name, status 0, tutorial_progress 0, and the records new_user gives.
+    // A new user (the title's first boot): new ids, no name, status 0, tutorial_progress 0, and the records (one or a list per table) new_user gives.
     static void NewUser()
     {
         var all = Users.Values.Select(u => u["user"][0]).Concat(Tab("user_summary")).ToList();
         long id = all.Max(u => L(u["user_id"])) + 1;
         Users[id] = new() { ["user"] = [Merge("user", Pack(("user_id", id), ("player_id", all.Max(u => L(u["player_id"])) + 1), ("type", 1L), ("platform", 1L)))] };
         Become(id);
-        foreach (var kv in Fresh) New(kv.Key, new Rec((Rec)kv.Value!));
+        foreach (var kv in Fresh) foreach (var r in kv.Value as List<object?> ?? [kv.Value]) New(kv.Key, new Rec((Rec)r!));
         Me("user_detail")["user_team_id"] = Tab("user_team")[0]["user_team_id"];
         Me("user_param")["created_at"] = Now();
     }

@@ -447,6 +447,8 @@ static partial class Api
         ["hunteroffice/cancel_quest"] = c => Quest(c, 3, 2),
         ["hunteroffice/complete_quest"] = c =>
         {
+            // The tutorial's dungeon event (DungeonSetup2's dog button) sends user_quest_id 0 and the quest's id: the user's quest of that id.
+            if (c.L("user_quest_id") == 0) c.P["user_quest_id"] = Where("user_quest", "quest_id", c.S("quest_id")).FirstOrDefault()?["user_quest_id"];
             if (c.S("quest_id") != "" && Str(Need("user_quest", c.L("user_quest_id"))["quest_id"]) != c.S("quest_id")) throw new Ng(20, "quest id mismatch");
             Quest(c, 3, 4);
         },

@@ -116,21 +116,77 @@ public class BootJobTests
         Assert.True(BootTitleStart.Wait(game, () => made));
         Assert.Equal(make.userCharacterId, Global.param.user.GetUserMainTeam().leader_user_character_id);
 
-        // A later step (as the debug jump sets it), then the completion.
-        bool stored = false;
-        MLTutorialManager.SetStatusForce(MLConstantEnum.Tutorial.TP_TQ2_END, () => stored = true);
-        Assert.True(BootTitleStart.Wait(game, () => stored));
-        Assert.Equal(2900000, Global.param.user.user_detail.tutorial_progress);
-        Assert.Equal(MLConstantEnum.Tutorial.TP_TQ2_END, MLTutorialManager.GetTutorialStatus());
+        // The party tutorial (PartyTutorialControl.Init, as PartyMainMenu calls it) finds the leader made: on to the
+        // equipment lesson. Its lines and buttons need the scene's balloon and panels; its end sends the player to MyPage.
+        var party = new GameObject("PartyTutorial").AddComponent<PartyTutorialControl>();
+        game.RunUntil(() => false, 1);
+        party.Init();
+        Assert.True(BootTitleStart.Wait(game, () => MLTutorialManager.GetTutorialStatus() == MLConstantEnum.Tutorial.TP_TF_TEACH));
+        UnityEngine.Object.DestroyImmediate(party.gameObject);
+        Step(d => MLTutorialManager.SetStatus(MLConstantEnum.Tutorial.TP_GO_HUNTER_OFFICE, d));
+        Step(d => MLTutorialManager.CompleteStatus(d));   // Tutorial_Facilities' office button
+        Assert.Equal(MLConstantEnum.Tutorial.TP_TALK_OFFICER, MLTutorialManager.GetTutorialStatus());
+
+        // The three tutorial quests: each is taken at the office (Panel_Quest), leads over the world map's first area
+        // (Tutorial_Worldmap) to the cave's first rank, is completed by the dungeon's dog button (DungeonSetup2, with
+        // TQ_MainControl's quest id) and rewarded at the office (Panel_HunterOffice), which ends it.
+        const BindingFlags Own = BindingFlags.Instance | BindingFlags.NonPublic;
+        var office = new GameObject("Office");
+        office.SetActive(false);
+        var quests = office.AddComponent<Panel_Quest>();
+        var top = office.AddComponent<Panel_HunterOffice>();
+        foreach (var (id, toOffice) in new[] { ("qid_00000", MLConstantEnum.Tutorial.TP_TQ1_GO_HUNTER_OFFICE),
+            ("qid_00001", MLConstantEnum.Tutorial.TP_TQ2_GO_HUNTER_OFFICE), ("qid_00002", MLConstantEnum.Tutorial.TP_TQ3_GO_HUNTER_OFFICE) })
+        {
+            Step(d => NReqWRAP.hunteroffice_get_quest("", d));
+            var quest = Global.param.user.user_quest_list.Values.Single(q => q.quest_id == id && q.status == 2);
+            Step(d => NReqWRAP.hunteroffice_begin_quest(quest.user_quest_id, d));
+            Step(d => typeof(Panel_Quest).GetMethod("startTutorial", Own).Invoke(quests, new object[] { id, (Action<bool>)(f => d()) }));
+            Step(d => MLTutorialManager.CompleteStatus(d));   // Tutorial_ControlRoom at the quest's start
+            if (id != "qid_00002") Step(d => MLTutorialManager.CompleteStatus(d));   // Tutorial_Worldmap's area button (TQ3's goes on as it is)
+            Assert.Contains(Answer<NReq_map_get_map.ResponseData>(d => new NReq_map_get_map().start(r => d(r))).user_map, m => m.map_id == "MP_0000");
+            string cave = Global.param.master.GetMstQuestData(id).dungeon_id;
+            Assert.NotEmpty(Answer<NReq_dungeon_get_dungeon.ResponseData>(d => new NReq_dungeon_get_dungeon().start("MP_0000", cave, r => d(r))).user_dungeon_detail);
+            Assert.Equal(id, TQ_MainControl.m_quest_id);
+            Answer<NReq_hunteroffice_complete_quest.ResponseData>(d => new NReq_hunteroffice_complete_quest().start(0, TQ_MainControl.m_quest_id, r => d(r)));
+            Step(d => MLTutorialManager.SetStatus(toOffice, d));
+            Step(d => MLTutorialManager.CompleteStatus(d));   // Tutorial_Facilities' office button
+            var reward = Answer<NReq_hunteroffice_receive_reward.ResponseData>(d => new NReq_hunteroffice_receive_reward().start(r => d(r)));
+            var ended = (string)typeof(Panel_HunterOffice).GetMethod("getTutorialQuest", Own).Invoke(top, new object[] { reward.user_quest });
+            Assert.Equal(id, ended);
+            Step(d => typeof(Panel_HunterOffice).GetMethod("endTutorialQuest", Own).Invoke(top, new object[] { ended, d }));
+            Step(d => MLTutorialManager.CompleteStatus(d));   // Tutorial_ControlRoom at the quest's end
+        }
+        UnityEngine.Object.Destroy(office);
+        Assert.Equal(MLConstantEnum.Tutorial.TP_TQ_COMP, MLTutorialManager.GetTutorialStatus());
+        Assert.Equal(4000000, Global.param.user.user_detail.tutorial_progress);
         Assert.False(MLTutorialManager.IsFinishedMainTutorial());
 
-        bool done = false;
-        MLTutorialManager.SetStatusForce(MLConstantEnum.Tutorial.TP_END, () => MLTutorialManager.MainTutorialComplete(() => done = true));
-        Assert.True(BootTitleStart.Wait(game, () => done));
+        // Tutorial_ControlRoom's last step, then Tutorial_OperSelect's completion.
+        Step(d => MLTutorialManager.CompleteStatus(d));
+        Step(d => MLTutorialManager.SetStatus(MLConstantEnum.Tutorial.TP_END, () => MLTutorialManager.MainTutorialComplete(d)));
         Assert.True(MLTutorialManager.IsFinishedMainTutorial());
         Assert.False(MLTutorialManager.IsTutorial());
         Assert.False(MLTutorialManager.IsBusy());
         Assert.Equal(1, Global.param.user.user.status);
+    }
+
+    // A tutorial step that calls back once the server has answered.
+    void Step(Action<Action> step)
+    {
+        bool done = false;
+        step(() => done = true);
+        Assert.True(BootTitleStart.Wait(game, () => done));
+    }
+
+    // A request as the panels send it: its answer, which must not be a refusal ("ng", a header only).
+    T Answer<T>(Action<Action<T>> send) where T : NR_Base_response_parts
+    {
+        T res = null;
+        send(r => res = r);
+        Assert.True(BootTitleStart.Wait(game, () => res != null));
+        Assert.True(res.header.status == "ok", res.header.error_message);
+        return res;
     }
 
     [Fact]
