@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (AssetBundle): the engine can't be had here; bundles are never built, so a bundle made from an existing file or bytes holds no assets.
 // Missing art is a blank placeholder: a bundle file whose text names a type (the resource host's bundle files do, e.g.
 // "GameObject") has a blank main asset of that type, and for an asset it doesn't hold a bundle gives a blank object of the
-// asked type (a GameObject carrying an empty Animation and MeshRenderer, a blank Texture2D).
+// asked type (a GameObject carrying an empty Animation and MeshRenderer, a blank Texture2D or Material).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -73,6 +73,7 @@ namespace UnityEngine
                 return typeof(Component).IsAssignableFrom(type) ? (go.GetComponent(type) ?? go.AddComponent(type)) : go;
             }
             if (type.IsAssignableFrom(typeof(Texture2D))) return new Texture2D(2, 2) { name = name };
+            if (type.IsAssignableFrom(typeof(Material))) return new Material(Shader.Find("Standard")) { name = name };
             if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) return null;
             Object o = (Object)Activator.CreateInstance(type);
             o.name = name;

@@ -27,6 +27,13 @@ public class PartyJobTests
 
     static MLUserData User => Global.param.user;
 
+    static T Child<T>(UnityEngine.Component parent, string name) where T : UnityEngine.Component
+    {
+        var go = new UnityEngine.GameObject(name);
+        go.transform.parent = parent.transform;
+        return go.AddComponent<T>();
+    }
+
     static MetalTeamParam MainTeamStatus()
     {
         var team = new MetalTeamParam();
@@ -156,16 +163,47 @@ public class PartyJobTests
         // The tank's model data was built whole from its parts' masters (CheckAndLoadTankData): chassis and turret slots.
         Assert.NotNull(TankAssemblerAPI.GetTankData(tank).modelData.turretWeaponList);
 
-        // TankDecalChangeUi.UnlockDecal: a locked decal is unlocked with the user's ticket of its decal type.
-        var locked = Global.param.master.mst_tank_decal_list.Values.First(d => User.user_tank_decal_list.Values.All(u => u.tank_decal_id != d.tank_decal_id));
-        var ticket = User.GetUserToolData(locked.decal_type_id);
-        Assert.NotNull(ticket);
-        NReq_organizetank_unlock_tank_decal.ResponseData res = null;
-        new NReq_organizetank_unlock_tank_decal().start(locked.tank_decal_id, (int)ticket.user_tool_id, r => res = r);
-        Wait(() => res != null);
-        Assert.False(ErrorCheck.ResponceErrorCheck(res.header, false));
-        User.SetUserTankDecalList(res.user_tank_decal, true);
-        Assert.Contains(User.user_tank_decal_list.Values, u => u.tank_decal_id == locked.tank_decal_id);
+        // The colour screen (TankColorChangeTopUi) as its panel manager shows it: the tank has a decal, so it opens on the
+        // decal tab (TankDecalChangeUi), which lists the chassis's decals as DecalItemBase rows. A locked row's click
+        // (UnlockDecal) confirms, spends the ticket of its decal type and rebuilds the list, the decal now owned.
+        var root = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("Prefabs/Common/NGUI/UIModalRoot"));
+        root.name = "UI Root";   // the scene's, where the screen finds its confirm
+        UnityEngine.Object.DontDestroyOnLoad(root);
+        root.SetActive(false);
+        var panels = root.AddComponent<ML_PanelManager>();
+        var viewer = Child<ModelViewUi>(root.transform, "ModelView");
+        viewer.viewCamera = Child<UnityEngine.Camera>(viewer, "Camera");
+        viewer.zoomSlider = Child<UISlider>(viewer, "Zoom");
+        viewer.zoomUiObj = viewer.zoomSlider.gameObject;
+        var top = Child<TankColorChangeTopUi>(root.transform, "ColorChange");
+        panels.m_Panels.AddRange(new ML_UIPanelBase[] { viewer, top });
+        top.m_PanelManager = panels; top._ModelViewUi = viewer; top.modelViewersObject = viewer.gameObject;
+        top.nameLabel = Child<UILabel>(top, "Name"); top.chassiseLabel = Child<UILabel>(top, "Chassis");
+        top.colorChangeToggles = new[] { Child<UIToggle>(top, "Colour"), Child<UIToggle>(top, "Decal") };
+        top.tabManager = Child<ML_PanelManager>(top, "Tabs");
+        var tab = Child<TankDecalChangeUi>(top.tabManager, "DecalChange");
+        top.tabManager.m_Panels.AddRange(new ML_UIPanelBase[] { Child<TankColorChangeUi>(top.tabManager, "ColourChange"), tab });
+        tab.noneItemIcon = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("Prefabs/0300_Party/DecalItemBase"), tab.transform).GetComponent<TankDecalItemData>();
+        tab.scroll = Child<UIScrollView>(tab, "Scroll");
+        tab.itemViewArea = Child<UIGrid>(tab.scroll, "Grid").transform;
+        tab.dummyToggle = Child<UIToggle>(tab, "Dummy");
+        root.SetActive(true);
+        s.RunUntil(() => !MLSceneManager.isChangingScene());
+        InteractionBlocker.Reset(); MLLoading.Reset();   // as the title scene's start does (the tests log in without it)
+        top.m_ExData = new PartyPanalViewData(TankAssemblerAPI.GetTankData(tank).id, null, MLPartyPanelManager.ViewMode.LandShip);
+        panels.ShowPanel(1);
+        Func<TankDecalItemData[]> rows = () => tab.itemViewArea.GetComponentsInChildren<TankDecalItemData>();
+        Wait(() => tab.GetComponent<ML_UIPanelControler>().m_bEnable && !InteractionBlocker.active);
+        var locked = rows().First(r => r.lockMark.activeSelf);
+        string unlocked = locked.myMstData.tank_decal_id;
+        var ticket = User.GetUserToolData(locked.myMstData.decal_type_id);
+        int tickets = ticket.num;
+        locked.button.SendMessage("OnClick");
+        root.GetComponentInChildren<UIModalPassingDataForGeneralConfirm>().CloseOK();
+        Wait(() => User.user_tank_decal_list.Values.Any(u => u.tank_decal_id == unlocked) && !InteractionBlocker.active);
+        Assert.Contains(rows(), r => r.myMstData.tank_decal_id == unlocked && r.myData != null && !r.lockMark.activeSelf);
+        Assert.Equal(tickets - 1, User.user_tool_list[ticket.user_tool_id].num);
+        UnityEngine.Object.Destroy(root);
     }
 
     // AvatarSkillUi's learn path: a held skill not yet learnt (a level-0 row) opens the learn modal (UiSkillLevelUpModal),
