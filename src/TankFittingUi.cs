@@ -110,8 +110,8 @@ public class TankFittingUi : EquipChengeUiBase
             equipdDataItem_modelView.SetData(itemMaster, null, modalManagerForItemDetail);
             equipdDataItem_modelView.ViewData();
 
-            // Input stays blocked and the loading display stays up until the tank data is loaded.
-            // The parts branch below is the one that ends them and calls _endRady.
+            // Input stays blocked and the loading display stays up until the tank data is loaded
+            // and the try-on's step has run.
             InteractionBlocker.Start();
             MLLoading.Show(false);
             PartyLoadAPI.Procession(() =>
@@ -136,13 +136,13 @@ public class TankFittingUi : EquipChengeUiBase
                             //その他
                             Init_Inside(master);
                         }
-                        MLLoading.Hide(false);
-                        InteractionBlocker.End();
-                        _endRady();
                     }else{
                         //その他
                         Init_Inside((NR_parts_mst_tank_other)itemMaster);
                     }
+                    MLLoading.Hide(false);
+                    InteractionBlocker.End();
+                    _endRady();
                 }, true);
             },this);
         }else{
@@ -356,14 +356,14 @@ public class TankFittingUi : EquipChengeUiBase
     private void MakeEquipList(MLConstantEnum.ITEM_TYPE_TANK_BASE slotType){
         NR_parts_user_tank tankData = Global.param.user.GetUserTankData(myParam.id, true);
         NR_parts_user_tank_base userBase = null;
-        // Fitting a turret lists the user's chassis, and fitting anything else lists the turret.
-        // The slot a base part attaches to lives on the other base.
+        // Fitting a turret lists the tank's turret, and fitting anything else lists its chassis:
+        // the base the tried-on one would replace.
         if(slotType.Equals(MLConstantEnum.ITEM_TYPE_TANK_BASE.TURRET)){
             //砲塔がアタッチ可能
-            userBase = Global.param.user.GetUserTankBaseData(tankData.user_chassis_id, true);
+            userBase = Global.param.user.GetUserTankBaseData(tankData.user_turret_id, true);
         }else{
             //シャーシがアタッチ可能
-            userBase = Global.param.user.GetUserTankBaseData(tankData.user_turret_id, true);
+            userBase = Global.param.user.GetUserTankBaseData(tankData.user_chassis_id, true);
         }
         if(userBase != null){
             string slotKey = slotType.ToString();
@@ -606,6 +606,10 @@ public class TankFittingUi : EquipChengeUiBase
             // The click works on a copy, so beforeParam stays the baseline for later clicks.
             beforeChara.copy(beforeParam);
             util.AddStatus(beforeChara, cBase.master_data, cBase.enhance_num, false);
+            // The shown values (cparam, hp_max) follow param, as in Init_Base.
+            beforeChara.cparam.copy(beforeChara.param);
+            util.AddSkillParam(beforeChara, true);
+            beforeChara.hp_max = beforeChara.param.e_hp;
             afterChara = afterParam;
         }else if(viewType.Equals(ViewType.Weapon)){
             NR_parts_user_tank_parts cWeapon = (NR_parts_user_tank_parts)myItem;

@@ -3,7 +3,6 @@
 // model, a chassis against the tank's status).
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -120,32 +119,63 @@ public class J06J27Tests
         Assert.NotEqual(0, worn.defense - bare.defense);
     }
 
-    // J27 tank try-on: TankFittingUi's step for a chassis (Init_Base, which the panel's show step runs once the tank is
-    // loaded), here for the tank's own chassis: "before" is the tank with its chassis slot emptied, "after" the tank as it
-    // stands. The show step and the list rows and model built after the stats need tank model data and prefabs the
-    // stand-ins don't hold, so the step runs on the fields the show step sets.
+    // J27 tank try-on: the ticket shop's chassis tried on in the fitting panel (TankFittingUi), shown by its panel manager
+    // as CharacterFittingListView.ViewCompareEquip does once the tank is picked. Once the tank is loaded the panel shows
+    // "before" (the tank with its chassis slot emptied) and "after" (that plus the tried-on chassis unenhanced), ends the
+    // loading and reports ready; its list (LO-03-equipChangeList rows) holds the tank's own chassis, and clicking that row
+    // shows the tank as it stands on the "before" side.
     [Fact]
     public void TryingOnAChassisShowsTheTankWithThatChassis()
     {
         TankDataUtil.Instance.IndexDataClean();
         TankDataUtil.Instance.LoadAllUserData();
         long tank = Global.param.user.GetUserMainTeam().leader_user_tank_id;
-        var chassis = Global.param.user.GetUserTankBaseData(Global.param.user.GetUserTankData(tank, true).user_chassis_id, true).master_data;
-        var ui = new GameObject("TankFitting").AddComponent<TankFittingUi>();
+        var own = Global.param.user.GetUserTankBaseData(Global.param.user.GetUserTankData(tank, true).user_chassis_id, true);
+        var shop = new NReq_shop_get_shop_item();
+        shop.start((int)MLConstantEnum.SHOP_TYPE.MT, null, null);
+        FacilityLogin.Wait(s, shop.isDone);
+        var sold = shop.getResponseData().shop_item.First(e => e.item_property.table_type == 3 && ((NR_parts_mst_tank_base)e.item_property).type == own.master_data.type);
+
+        var root = new GameObject("Fitting");
+        root.SetActive(false);
+        Object.DontDestroyOnLoad(root);
+        var panels = root.AddComponent<ML_PanelManager>();
+        var ui = Child<TankFittingUi>(root.transform, "TankFitting");
+        panels.m_Panels.Add(ui);
+        ui.fittingPanelManager = panels;
+        EquipChangeGeneralItemData Row() => Object.Instantiate(Resources.Load<GameObject>("Data/NGUI/Prefabs/03_formation/LO-03-equipChangeList"), ui.transform).GetComponent<EquipChangeGeneralItemData>();
+        ui.equipdDataItem = Row(); ui.selectDataItem = Row(); ui.equipdDataItem_modelView = Row();
         ui.beforeStatusView = Child<StatusViewUi>(ui, "Before");
         ui.afterStatusView = Child<StatusViewUi>(ui, "After");
-        var model = TankAssemblerAPI.GetTankData(tank);
-        const BindingFlags own = BindingFlags.NonPublic | BindingFlags.Instance;
-        foreach (var (field, value) in new (string, object)[] { ("util", TankDataUtil.Instance), ("myTank", model), ("myParam", model.tankParam.userDataCache), ("setUp", new TankSetUp()) })
-            typeof(TankFittingUi).GetField(field, own).SetValue(ui, value);
-        try { typeof(TankFittingUi).GetMethod("Init_Base", own).Invoke(ui, new object[] { chassis }); }
-        catch (TargetInvocationException e) when (e.InnerException.StackTrace.Contains("MakeEquip")) { }   // the list rows and the model
+        UILabel Sp(StatusViewUi view) => Child<UILabel>(Child<EquipParamView>(view, "Status"), "SP");   // the status window's first figure
+        UILabel before = Sp(ui.beforeStatusView), after = Sp(ui.afterStatusView);
+        ui.nameLabel = Child<UILabel>(ui, "Name"); ui.tankTypeLabel = Child<UILabel>(ui, "Type"); ui.itemNumber = Child<UILabel>(ui, "Price");
+        ui.mtButton = Child<UIButton>(ui, "BuyMT");
+        ui.itemViewArea = Child<UIGrid>(ui, "List").transform;
+        ui.dummyToggle = Child<UIToggle>(ui, "Dummy");
+        ui.modalManagerForItemDetail = Child<UIModalItemDetailPack>(ui, "Detail");
+        var viewer = Child<ModelViewUi>(root.transform, "ModelView");
+        viewer.viewCamera = Child<Camera>(viewer, "Camera");
+        ui.modelViewersObject = viewer.gameObject;
+        var list = Child<CategoryItemListOfShopBuy>(root.transform, "ShopList");   // the shop's list the row comes from, not shown here
+        list.type = MLConstantEnum.SHOP_TYPE.MT;
+        list.gameObject.SetActive(false);
+        s.RunUntil(() => !MLSceneManager.isChangingScene());
+        root.SetActive(true);
+        InteractionBlocker.Reset(); MLLoading.Reset();   // as the title scene's start does (the tests log in without it)
+        ui.m_ExData = new FittingData(new CategoryItemElementDataForShopBuyItem(sold, list), null) { characterID = TankAssemblerAPI.GetTankData(tank).id };
+        panels.ShowPanel(0);
+        Assert.True(s.RunUntil(() => ui.GetComponent<ML_UIPanelControler>().m_bEnable && !InteractionBlocker.active && !MLLoading.active, 600), "the panel never became usable");
 
-        // Before: the tank's status (TankDataUtil.GetWorkStatus) less its own chassis; after: that plus what the tried-on
-        // chassis gives unenhanced (the tank's own may be enhanced).
+        var chassis = (NR_parts_mst_tank_base)sold.item_property;
+        int stands = (int)TankDataUtil.Instance.GetWorkStatus(tank).hp_max;
         Assert.NotEqual(0, chassis.sp);
-        Assert.True(ui.beforeStatusView.myParam.hp_max < TankDataUtil.Instance.GetWorkStatus(tank).hp_max);
-        Assert.Equal(ui.beforeStatusView.myParam.hp_max + chassis.sp, ui.afterStatusView.myParam.hp_max);
-        Object.Destroy(ui.gameObject);
+        Assert.True(int.Parse(before.text) < stands);
+        Assert.Equal(int.Parse(before.text) + chassis.sp, int.Parse(after.text));
+        var row = ui.itemViewArea.GetComponentsInChildren<EquipChangeGeneralItemData>().Single();
+        Assert.Equal(own.user_tank_base_id.ToString(), row.myId);
+        row.button.SendMessage("OnClick");
+        Assert.Equal(stands, int.Parse(before.text));
+        Object.Destroy(root);
     }
 }
