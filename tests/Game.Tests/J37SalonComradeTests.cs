@@ -1,4 +1,4 @@
-// J37 salon hire (MLReqCompEmploy), J38 employ ranking and J39 comrades (search, request, accept), through the salon's
+// J37 salon hire (HelperList and its hire checks and completion), J38 employ ranking and J39 comrades (search, request, accept), through the salon's
 // and comrade screens' own request components and requests, answered by the game server stand-in.
 using System.Linq;
 using UnityEngine;
@@ -20,42 +20,148 @@ public class J37SalonComradeTests
         return Answer(s, req, () => req.getResponseData().user_summary);
     }
 
+    static T Child<T>(Component parent, string name) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go.AddComponent<T>();
+    }
+
+    // A helper card as the list's rows and the hire checks carry it.
+    static MLUIHelperParts Card(Component parent, string name)
+    {
+        var card = Child<MLUIHelperParts>(parent, name);
+        card.m_Btn = Child<UIButton>(card, "Btn");
+        card.m_Btn.gameObject.AddComponent<UIToggle>();
+        foreach (var f in new[] { "m_TxCharaName", "m_TxPlayerName", "m_TxLv", "m_TxRank", "m_TxComment" })
+            typeof(MLUIHelperParts).GetField(f).SetValue(card, Child<UILabel>(card, f));
+        card.m_SpJob = Child<UISprite>(card, "Job");
+        card.m_SpFriend = Child<UISprite>(card, "Friend");
+        card.m_TexCharaIcon = Child<UITexture>(card, "Icon");
+        return card;
+    }
+
+    // The salon's helper list as its panel holds it: rows in a scrolled grid, pager, buttons, and the modals it opens (the
+    // hire checks, first hire and replacing a helper, each with the hire request; the completion).
+    static HelperList SalonList(Transform root)
+    {
+        var prefabs = new GameObject("Prefabs").transform;
+        prefabs.parent = root;
+        prefabs.gameObject.SetActive(false);
+        var list = Child<HelperList>(Child<UIScrollView>(root, "Scroll"), "Grid");
+        list.gameObject.AddComponent<UIGrid>();
+        list.m_ScrollView = list.transform.parent.GetComponent<UIScrollView>();
+        list.m_Prefab = Card(prefabs, "Row").gameObject;
+        var pager = new GameObject("Pager");
+        pager.SetActive(false);
+        pager.transform.parent = root;
+        list.m_Pager = pager.AddComponent<ML_UIPageChange>();
+        list.m_Pager.m_bt_prev = Child<UIButton>(pager.transform, "Prev");
+        list.m_Pager.m_bt_next = Child<UIButton>(pager.transform, "Next");
+        list.m_Pager.m_tx = Child<UILabel>(pager.transform, "Page");
+        pager.SetActive(true);
+        list.m_TxNoElement = Child<UILabel>(list, "None");
+        list.m_TxDisplayKind = Child<UILabel>(list, "Kind");
+        list.m_TxSortOder = Child<UILabel>(list, "Sort");
+        list.m_BtnStatus = Child<UIButton>(list, "Status");
+        list.m_BtnEmploy = Child<UIButton>(list, "Employ");
+        list.m_ModalManager = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Common/NGUI/UIModalRoot"), root).GetComponentInChildren<UIModalManager>();
+        list.m_ReqSearchHelper = list.gameObject.AddComponent<MLReqCompSearchHelper>();
+        var simple = Child<ModalEmployCheckSimple>(prefabs, "CheckSimple");
+        simple.gameObject.AddComponent<UIPanel>();
+        simple.m_ReqEmploy = simple.gameObject.AddComponent<MLReqCompEmploy>();
+        list.m_EmployCheckSimpleModal = simple.m_PassingData = simple.gameObject.AddComponent<UIModalPassingDataForECheckSimple>();
+        simple.m_PassingData.m_EmployCheckSimpleModal = simple;
+        simple.m_Helper = Card(simple, "Helper");
+        var check = Child<ModalEmployCheck>(prefabs, "Check");
+        check.gameObject.AddComponent<UIPanel>();
+        check.m_ReqEmploy = check.gameObject.AddComponent<MLReqCompEmploy>();
+        list.m_EmployCheckModal = check.m_PassingData = check.gameObject.AddComponent<UIModalPassingDataForEmployCheck>();
+        check.m_PassingData.m_EmployCheckModal = check;
+        check.m_NewHelper = Card(check, "New");
+        check.m_OldHelper = Card(check, "Old");
+        var comp = Child<ModalEmployComp>(prefabs, "Comp");
+        comp.gameObject.AddComponent<UIPanel>();
+        list.m_EmployCompModal = comp.m_PassingData = comp.gameObject.AddComponent<UIModalPassingDataForEmployComp>();
+        comp.m_PassingData.m_EmployCompModal = comp;
+        return list;
+    }
+
+    // An open modal of the salon's, once it shows (its WaitOpenUIModal processing done).
+    T Shown<T>(HelperList list) where T : Component
+    {
+        T modal = null;
+        FacilityLogin.Wait(s, () => (modal = list.m_ModalManager.GetComponentInChildren<T>()) != null && modal.GetComponent<UIPanel>().alpha == 1);
+        return modal;
+    }
+
+    // The helper's row ticked, then Employ (HelperList.OnEmployClick).
+    static void Employ(HelperList list, long userId)
+    {
+        int row = list.m_ListData.FindIndex(d => ((HelperList.HelperListData)d).m_UserSummary.user_id == userId);
+        list.m_Materials[row].GetComponent<MLUIHelperParts>().m_Btn.GetComponent<UIToggle>().value = true;
+        list.OnEmployClick();
+    }
+
+    // The completion's OK: the list asks its first page again.
+    void Ok(HelperList list, ModalEmployComp comp)
+    {
+        var shown = list.m_ListData;
+        comp.OnOKClick();
+        FacilityLogin.Wait(s, () => list.m_ListData != shown);
+    }
+
     [Fact]
     public void HiringAHelperAddsTheirCharacterAndCountsInTheRanking()
     {
-        var helper = Helpers().First(h => h.user_id != Global.param.user.user_detail.helper_user_id);
+        var scene = new GameObject("UI Root").AddComponent<UIRoot>();
+        Object.DontDestroyOnLoad(scene.gameObject);   // the start's own scene changes go on meanwhile
+        var list = SalonList(scene.transform);
+        s.RunUntil(() => false, 1);
+        bool listed = false;   // as Panel_Employ shows it
+        list.m_ReqSearchHelper.Request(0, 1, 1, 1, 99, 0, 0, 15, r => { list.Initialize(15, 0, 1, 1, 99, 1, 0, 0, r.m_ResSearchHelper); listed = true; });
+        FacilityLogin.Wait(s, () => listed);
+        var helpers = list.m_ListData.Select(d => ((HelperList.HelperListData)d).m_UserSummary).ToArray();
+        var helper = helpers[1];
         var ranking = new NReq_salon_get_employ_ranking();   // as Panel_Ranking
         ranking.start(0, 20);
         int before = Answer(s, ranking, () => ranking.getResponseData().ranking_employ_extended.Where(r => r.ranking_employ.user_id == helper.user_id).Select(r => r.ranking_employ.employ_count).DefaultIfEmpty(0).Single());
 
-        FacilityLogin.ModalManager();
-        var go = new GameObject("Employ");
-        Object.DontDestroyOnLoad(go);   // the start's own scene changes go on meanwhile
-        var employ = go.AddComponent<MLReqCompEmploy>();   // as ModalEmployCheck
-        s.RunUntil(() => false, 1);
-        bool hired = false;
-        employ.Request(helper.user_id, null, r => hired = true);
-        // The hire ends (as ModalEmployCheck closes on it) once the helper's model is built for its photo (the art's
-        // blank placeholders) and the voice packs are in; the shared model loader then serves the next request.
-        FacilityLogin.Wait(s, () => hired);
-        Assert.False(employ.m_bError);
+        // The first hire (no helper yet) asks the plain check; its yes hires, the check closes once the helper's model is
+        // built for its photo (the art's blank placeholders) and the voice packs are in, and the completion opens.
+        Assert.Equal(0, Global.param.user.user_detail.helper_user_id);
+        Employ(list, helpers[0].user_id);
+        Shown<ModalEmployCheckSimple>(list).OnYesClick();
+        Ok(list, Shown<ModalEmployComp>(list));
+        // Replacing that helper asks the check showing both; the hire goes the same way.
+        Employ(list, helper.user_id);
+        Shown<ModalEmployCheck>(list).OnYesClick();
+        var comp = Shown<ModalEmployComp>(list);
+        Assert.Null(list.m_ModalManager.GetComponentInChildren<ModalEmployCheck>());
         Assert.Equal(helper.user_id, Global.param.user.user_detail.helper_user_id);
+        Assert.Contains(Global.param.user.user_character_list.Values, c => c.helper_user_id == helper.user_id);
+        // The shared model loader serves the next request.
         bool next = false;
         AvatarDataUtil.Instance.LoderInstance.RequestOneModel(SysDef.ModelType.AVATAR, "avatar_AG", o => next = true);
         FacilityLogin.Wait(s, () => next);
-        Assert.Contains(Global.param.user.user_character_list.Values, c => c.helper_user_id == helper.user_id);
+        Ok(list, comp);
 
         var after = new NReq_salon_get_employ_ranking();
         after.start(0, 20);
         var rows = Answer(s, after, () => after.getResponseData().ranking_employ_extended);
         Assert.Equal(before + 1, rows.Single(r => r.ranking_employ.user_id == helper.user_id).ranking_employ.employ_count);
-        var list = rows.OrderBy(r => r.ranking_employ.rank).Select(r => r.ranking_employ.employ_count).ToList();   // RankingList shows them by rank
-        Assert.Equal(list.OrderByDescending(n => n), list);
+        var order = rows.OrderBy(r => r.ranking_employ.rank).Select(r => r.ranking_employ.employ_count).ToList();   // RankingList shows them by rank
+        Assert.Equal(order.OrderByDescending(n => n), order);
 
-        employ.Request(helper.user_id, null);   // the same helper again: the code the component alerts on
-        FacilityLogin.Wait(s, () => employ.m_bIsDone);
-        Assert.True(employ.m_bError);
-        Object.Destroy(go);
+        // The same helper again: the code the hire request alerts on, and the check stays open.
+        Employ(list, helper.user_id);
+        var again = Shown<ModalEmployCheck>(list);
+        again.OnYesClick();
+        FacilityLogin.Wait(s, () => again.m_ReqEmploy.m_bIsDone);
+        Assert.True(again.m_ReqEmploy.m_bError);
+        Assert.Contains(Object.FindObjectsOfType<UIModalPassingDataForGeneralAlert>(), a => a.label.text == "解雇中なので、雇用することができません。");
+        Assert.NotNull(list.m_ModalManager.GetComponentInChildren<ModalEmployCheck>());
+        Object.Destroy(scene.gameObject);
     }
 
     // As HelperList._reqSearchHelper after the display-change and sort modals (the detail search's level range as it resets it).
