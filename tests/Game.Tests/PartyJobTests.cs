@@ -43,7 +43,9 @@ public class PartyJobTests
         make.Init();
         make.character_class = 110; make.gender = 2;
         bool ok = false, err = false;
-        make.endCollback = () => ok = true; make.endErrorCallback = () => err = true;
+        // As AvatarMakeTopUi: once made, the new member's photo is taken of its model (built from the art's placeholders).
+        make.endCollback = () => AvatarDataUtil.Instance.GetPhoto(make.userCharacterId.ToString(), () => ok = true);
+        make.endErrorCallback = () => err = true;
         // A name the server refuses (error 40) ends on the error callback and adds no one.
         make.name = "NameFarTooLongForIt";
         make.CreateCharacter();
@@ -57,6 +59,7 @@ public class PartyJobTests
         Assert.False(err);
         var made = User.GetUserCharacterData(make.userCharacterId, false);
         Assert.Equal("Newbie", made.name);
+        Assert.NotNull(AvatarAssemblerAPI.GetAvatarData(made.user_character_id).photo);
         var init = Global.param.master.GetMstInitCharacterDataByGenderAndClass(2, 110, true);
         Assert.Equal(init.hp, User.GetUserCharacterParamData(made.user_character_id, true).hp_max);
         // The class's skills come held but not learnt (level 0), the rows the skill screen learns from.
@@ -71,7 +74,8 @@ public class PartyJobTests
         Call(d => { team.endCollback = d; team.UpdateDB(); });
         Assert.Equal(made.user_character_id, User.GetUserMainTeam().member1_user_character_id);
 
-        // CharacterDalete's delete: the request, then the character lists refilled from its answer and the teams merged.
+        // CharacterDalete's delete: the request, then the character lists refilled from its answer, the teams merged and the
+        // member's model data dropped.
         NReq_organizechar_delete_character.ResponseData res = null;
         new NReq_organizechar_delete_character().start(made.user_character_id, r => res = r);
         Wait(() => res != null);
@@ -79,6 +83,7 @@ public class PartyJobTests
         User.user_character_list.Clear();
         User.SetUserCharacterList(res.user_character, true);
         User.SetUserTeamList(res.user_team, true);
+        AvatarAssemblerAPI.AvatarsDatas.DeleteData(made.user_character_id.ToString());
         Assert.Null(User.GetUserCharacterData(made.user_character_id, false));
         Assert.Equal(count, User.user_character_list.Count);
         Assert.Equal(0, User.GetUserMainTeam().member1_user_character_id);
@@ -88,13 +93,15 @@ public class PartyJobTests
         var animal = new AvatarMakeData();
         animal.Init(true);
         ok = err = false;
-        animal.endCollback = () => ok = true; animal.endErrorCallback = () => err = true;
+        animal.endCollback = () => AvatarDataUtil.Instance.GetPhoto(animal.userCharacterId.ToString(), () => ok = true);   // as AnimalMakeUi
+        animal.endErrorCallback = () => err = true;
         animal.CreateCharacter();
         Wait(() => ok || err);
         Assert.False(err);
         var pet = User.GetUserCharacterData(animal.userCharacterId, true);
         var petInit = Global.param.master.GetMstInitCharacterDataByGenderAndClass(0, (int)MLConstantEnum.CHARACTER_CLASS.CLASS_ANIMAL, true);
         Assert.Equal((animal.name, petInit.init_weapon_id_1), (pet.name, User.GetUserCharacterWeaponData(pet.user_weapon_id_1, true).character_weapon_id));
+        Assert.NotNull(AvatarAssemblerAPI.GetAvatarData(pet.user_character_id).photo);
     }
 
     void Equip(AvatarEquipData equip, long weapon)
