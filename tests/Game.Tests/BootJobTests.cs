@@ -17,24 +17,36 @@ public class BootJobTests
     [Fact]
     public void J2_StartLoadsMasterDataLogsInAndDownloadsAudioAndMovie()
     {
-        // The device a previous run left: its user, past the tutorial, goes on to MyPage.
+        // The device a previous run left to the stored user (past the tutorial, no interrupted session, the terms not yet
+        // agreed here), its downloads removed and a new run's empty model store.
+        FacilityLogin.UseStoredUser();
+        PlayerPrefs.DeleteKey("termsOfServiceAgree");
+        MapRestore.DeleteRestoreFile();
+        DungeonRestore.DeleteRestoreFile();
+        Battle2Restore.DeleteRestoreFile();
+        AppUtility.DeleteResources();
+        BootTitleStart.FreshModels();
+        var title = BootTitleStart.OpenTitle(game);
+        // The title's own steps: the terms modal, whose OK brings the news; then the Start tap (master data, atlas, login,
+        // audio and movie, END_INIT_SP's party load) goes on to MyPageScene.
+        ModalAgreeNgui agree = null;
+        Assert.True(BootTitleStart.Wait(game, () => (agree = title.m_ModalManager.GetComponentInChildren<ModalAgreeNgui>()) != null));
+        agree.GetComponent<UIModal>().Close();
+        Assert.True(BootTitleStart.Wait(game, () => UnityEngine.Object.FindObjectOfType<UIModalPassingDataForWebView>() != null));
+        title.OnStartClick();
+        Assert.True(BootTitleStart.Wait(game, () => Application.loadedLevelName == "MyPageScene"));
         Assert.Equal(FacilityLogin.StoredPlayer, Global.param.user.user.player_id);
         Assert.Equal(Global.param.user.user_detail.operator_id, Global.param.master.GetMstOperatorData(Global.param.user.user_detail.operator_id, false).operator_id);
         Assert.True(File.Exists(LocalFileManager.getPath() + "BGM_0.awb"));
         Assert.True(AudioDownLoader.Instance.IsVersionCached("BGM_1", AudioManager.AUDIO_TYPE.BGM));
         Assert.True(File.Exists(MovieDownloader.Instance.GetMoviewPath("MetalSagaPv")));
-
-        // END_INIT_SP loads the main team's models, built from the art's blank placeholders; _sceneChange then opens
-        // MyPageScene.
+        // The main team's models, built from the art's blank placeholders.
         bool loaded = false;
-        BootTitleStart.StartPartyLoad(game, () => loaded = true);
+        PartyLoadAPI.Procession(() => loaded = true);
         Assert.True(BootTitleStart.Wait(game, () => loaded));
         var team = Global.param.user.GetUserMainTeam();
         Assert.NotNull(AvatarAssemblerAPI.GetAvatarData(team.leader_user_character_id).model);
         Assert.NotNull(TankAssemblerAPI.GetTankData(team.leader_user_tank_id).model);
-        MLLocalCharaData.Reset();
-        MLSceneManager.ChangeScene("MyPageScene");
-        Assert.True(BootTitleStart.Wait(game, () => Application.loadedLevelName == "MyPageScene"));
 
         // A first boot makes a new user, whose tutorial starts (TitleScene's scene change takes the "Start" route).
         var first = BootTitleStart.FirstBoot(game);
@@ -297,16 +309,71 @@ static class BootTitleStart
         return ui;
     }
 
-    // END_INIT_SP's party load as at a run's start, with the model store empty and the model utilities new (the other
-    // tests' model loads used them): runs until the loader works on the main team.
-    public static void StartPartyLoad(GameSession game, Action loaded)
+    // The model store empty and the model utilities new, as at a run's start (the other tests' model loads used them).
+    public static void FreshModels()
     {
         AvatarAssemblerAPI.AvatarsDatas.DeleteAllData();
         TankAssemblerAPI.TankDatas.DeleteAllData();
         typeof(AvatarDataUtil).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(TankDataUtil).GetField("instace", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+    }
+
+    // END_INIT_SP's party load as at a run's start: runs until the loader works on the main team.
+    public static void StartPartyLoad(GameSession game, Action loaded)
+    {
+        FreshModels();
         PartyLoadAPI.Load(loaded);
         Assert.True(Wait(game, () => PartyLoadAPI.HowMany() > 0));
+    }
+
+    // TitleScene entered as the logo scene leaves for it. The host builds the scene's root with TitleScene; the rest of
+    // what the scene holds is added here as the root is built: a UI root, the fade, the ID and version labels, the modal
+    // manager with the terms modal, and the panel manager with the title panel (its dust clip and buttons).
+    public static TitleScene OpenTitle(GameSession game)
+    {
+        Assert.True(game.RunUntil(() => !MLSceneManager.isChangingScene()));
+        var build = EngineHost.SceneBuilder;
+        TitleScene title = null;
+        EngineHost.SceneBuilder = name =>
+        {
+            var root = build(name);
+            if (name != "TitleScene") return root;
+            title = root.GetComponent<TitleScene>();
+            Child<UIRoot>(title, "UI Root");
+            var fade = Child<TweenAlpha>(title, "Fade").gameObject.AddComponent<SimpleFadeObject>();
+            fade.m_TweenAlpha = fade.GetComponent<TweenAlpha>();
+            title.m_FadeObject = fade;
+            title.m_TxUserId = Child<UILabel>(title, "UserId");
+            title.m_TxVer = Child<UILabel>(title, "Ver");
+            title.m_ModalManager = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Common/NGUI/UIModalRoot"), root.transform).GetComponentInChildren<UIModalManager>();
+            var prefabs = new GameObject("Prefabs").transform;
+            prefabs.parent = root.transform;
+            prefabs.gameObject.SetActive(false);
+            var agree = Child<ModalAgreeNgui>(prefabs, "Agree");
+            agree.gameObject.AddComponent<UIPanel>();
+            title.m_ModalAgree = agree.GetComponent<UIModal>();
+            var panels = title.m_PanelManger = Child<ML_PanelManager>(title, "Panels");
+            panels.m_RootPanel = panels.gameObject.AddComponent<UIPanel>();
+            var top = Child<Panel_Title>(panels, "Title");
+            top.m_TitleScene = title;
+            top.m_ModalManager = title.m_ModalManager;
+            top.m_FadeObject = fade;
+            top.m_BtnRepair = Child<UIButton>(top, "Repair");
+            top.m_BtnGoogleGame = Child<UIButton>(top, "Achievements");
+            top.m_BtnSignIn = Child<UIButton>(top, "SignIn");
+            top.m_BtnSignOut = Child<UIButton>(top, "SignOut");
+            top.m_McSandAnim = Child<UIMovieClipBehaviour>(top, "Dust");
+            top.m_SandAnimManager = top.gameObject.AddComponent<MLSandAnimManager>();
+            panels.m_Panels.Add(top);
+            return root;
+        };
+        try
+        {
+            MLSceneManager.ChangeScene("TitleScene");
+            Assert.True(Wait(game, () => title != null && !MLSceneManager.isChangingScene()));
+        }
+        finally { EngineHost.SceneBuilder = build; }
+        return title;
     }
 
     public static T Child<T>(Component parent, string name) where T : Component
