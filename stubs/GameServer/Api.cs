@@ -32,6 +32,7 @@ static partial class Api
     static readonly Dictionary<string, long> Tokens = new();
     static readonly string[] Shared = ["user_summary", "user_transition"];
     static readonly List<(string t, Rec r)> Emptied = new();
+    static readonly Dictionary<string, long> LastIds = new();
     static readonly Dictionary<string, string> Thumbs = new();
     static readonly Dictionary<string, string[]> Spec = new();
     static readonly string[] Singles = ["user", "user_detail", "user_param", "user_doping", "user_push", "user_state"];
@@ -176,7 +177,9 @@ static partial class Api
     {
         var r = Merge(t, vals);
         var k = IdKey(t);
-        if (!vals.ContainsKey(k) && k != "user_id") r[k] = Tab(t).Select(x => L(x.GetValueOrDefault(k))).DefaultIfEmpty(0).Max() + 1;
+        // A new id, as a database's sequence gives: never one held by any user or given before (a deleted record's).
+        if (!vals.ContainsKey(k) && k != "user_id")
+            r[k] = LastIds[t] = Math.Max(LastIds.GetValueOrDefault(t), Users.Values.Append(T).SelectMany(u => u.GetValueOrDefault(t) ?? []).Select(x => L(x.GetValueOrDefault(k))).DefaultIfEmpty(0).Max()) + 1;
         if (r.ContainsKey("user_id") && !vals.ContainsKey("user_id") && t != "user") r["user_id"] = MyId;
         Tab(t).Add(r);
         return r;
