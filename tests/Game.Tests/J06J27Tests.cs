@@ -19,7 +19,9 @@ public class J06J27Tests
         return go.AddComponent<T>();
     }
 
-    // J6 (Panel_Facilities) and J5 (Panel_ControlRoom, the my page's own buttons): the panel's opening line, then a button's.
+    // J6 (Panel_Facilities) and J5 (Panel_ControlRoom, the my page's own buttons): the panel shown by its manager as the my
+    // page shows it (the top one with mypage/top's answer): the operator's clip made, the open completed with the panel's
+    // opening line (and on the top panel the operator's touch action started), then a button's line and its scene.
     [Theory]
     [InlineData(typeof(Panel_Facilities), "OnBarClick", "MYPAGE_GO_BAR_BTN", "BarScene")]
     [InlineData(typeof(Panel_Facilities), "OnSalonClick", "MYPAGE_GO_SALOON_BTN", "SalonScene")]
@@ -39,13 +41,24 @@ public class J06J27Tests
         NR_parts_mst_serif Line(string at) => mst.getResponseData().serif.Single(r => r.timing_id == at && r.relate_id == op);
         var line = Line(timing);
         s.RunUntil(() => !MLSceneManager.isChangingScene() && Object.FindObjectsOfType<MLSceneBase>().Any(b => b.name == Application.loadedLevelName), 3000);
+        NReq_mypage_top.ResponseData top = null;
+        MypageTopUtility.ExecMyPageTop((r, n) => top = r);   // as MyPageScene before it shows the top panel
+        FacilityLogin.Wait(s, () => top != null);
 
-        // The panel's parts as its prefab wires them: the operator's dialogue manager and window, a facility toggle button.
-        var root = new GameObject(panelType.Name);
+        // The panel's parts as the my page's prefab wires them: its manager with the footer, the operator's dialogue manager
+        // with its clip and window, a facility toggle button; the top panel's shortcut tray, badges and banners.
+        var root = new GameObject("Panels");
         root.SetActive(false);
-        var panel = (MonoBehaviour)root.AddComponent(panelType);
-        var adv = root.AddComponent<MLAdvManager>();
+        GameObject Part(string name) => new GameObject(name) { transform = { parent = root.transform } };
+        var panels = root.AddComponent<MLPanelManagerWithHF>();
+        panels.m_Footer = Child<Panel_Footer>(root.transform, "Footer");
+        var panel = (ML_UIPanelBase)Part(panelType.Name).AddComponent(panelType);
+        panels.m_Panels.Add(panel);
+        panelType.GetField("m_PanelManager").SetValue(panel, panels);
+        panel.GetComponent<ML_UIPanelControler>().m_OnAfterShow.Add(new NGUIEventDelegate(panel, "AfterStartPanel"));
+        var adv = Child<MLAdvManager>(panel, "Adv");
         panelType.GetField("m_AdvManager").SetValue(panel, adv);
+        adv.m_CharaMc = Child<UICharaMovieClipBehaviour>(adv, "Chara");
         var window = Child<AdvWindowController>(adv, "Window");
         window.m_tx_message = Child<UILabel>(window, "Message");
         window.m_tx_name = Child<UILabel>(window, "Name");
@@ -54,24 +67,48 @@ public class J06J27Tests
         var button = Child<UIButton>(panel, "Button");
         button.gameObject.AddComponent<UIToggle>().value = true;
         button.onClick.Add(new NGUIEventDelegate(panel, handler));
+        if (panel is Panel_ControlRoom room)
+        {
+            room.m_ExData = top;
+            room.m_ModalManager = FacilityLogin.ModalManager().GetComponent<UIModalManager>();
+            room.m_ShortCutManager = Child<MLShortCutTrayManager>(room, "ShortCut");
+            var list = room.m_ShortCutManager.m_ShortCutList = Child<ShortCutList>(Child<UIScrollView>(room.m_ShortCutManager, "Scroll"), "List");
+            list.gameObject.AddComponent<UIGrid>();
+            list.m_ScrollView = list.transform.parent.GetComponent<UIScrollView>();
+            list.m_Prefab = Part("Row");
+            list.m_ShortCutAction = Child<MLShortCutAction>(list, "Action");
+            room.m_ShortCutManager.m_Blocker = Child<MLShortCutBlocker>(room.m_ShortCutManager, "Blocker");
+            room.m_FriendBatch = Part("Friend"); room.m_MailBatch = Part("Mail"); room.m_PresentBatch = Part("Present");
+            room.m_BannerManager = Child<MLInfoBannerManager>(room, "Banner");
+            room.m_BannerManager.m_BannerLoader = Child<MLBannerTextureLoader>(room.m_BannerManager, "Loader");
+            var banners = room.m_BannerManager.m_BannerChanger = Child<MLBannerChanger>(room.m_BannerManager, "Changer");
+            banners.m_BannerA = Child<UITexture>(banners, "A"); banners.m_BannerB = Child<UITexture>(banners, "B");
+        }
         Object.DontDestroyOnLoad(root);
         root.SetActive(true);
-        adv.Initialize();
+        int built = s.Scenes.Count;
+        var thrown = new List<string>();   // what the operator's clip throws, from its load to its blinks once the panel is gone
+        Application.LogCallback watch = (m, trace, t) => { if (trace != null && trace.Contains(nameof(UICharaMovieClipBehaviour))) thrown.Add(m); };
+        Application.logMessageReceived += watch;
         try
         {
-            // The panel's own line once it is shown (AfterStartPanel): the facility list's, or the my page's greeting.
-            panelType.GetMethod("AfterStartPanel").Invoke(panel, null);
+            // Shown: the operator's clip loads, the open completes, and once shown (AfterStartPanel) the panel's own line:
+            // the facility list's, or the my page's greeting.
+            panels.ShowPanel(0);
             var opening = Line(panelType == typeof(Panel_Facilities) ? "MYPAGE_GO_INSTALLATIONS" : "MYPAGE_TOP");
-            Assert.True(s.RunUntil(() => window.m_tx_message.text == opening.message, 600), "no opening line");
+            Assert.True(s.RunUntil(() => panel.GetComponent<ML_UIPanelControler>().m_bEnable && window.m_tx_message.text == opening.message, 600), "the panel never opened with its line");
+            Assert.Equal(panel is Panel_ControlRoom, adv.m_CharaMc.CharaTouchAction != null);
 
-            int built = s.Scenes.Count;
             button.SendMessage("OnClick");
             Assert.True(s.RunUntil(() => s.Scenes.Count > built, 3000), "no scene change");
-            Assert.Equal(scene, s.Scenes[built]);
+            Assert.Equal(new[] { scene }, s.Scenes.Skip(built));
             Assert.Equal(line.message, window.m_tx_message.text);
             Assert.Equal(line.name, window.m_tx_name.text);
         }
         finally { Object.Destroy(root); }
+        s.RunUntil(() => false, 170);   // the longest wait between blinks
+        Application.logMessageReceived -= watch;
+        Assert.Empty(thrown);
     }
 
     // The character stat model with one more armour worn.
