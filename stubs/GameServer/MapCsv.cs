@@ -1,4 +1,5 @@
-// Stand-in for the resource host's field map files (Data/Model/MAP/<map>_csv_crypt.txt): the map's points as CSV, in the form MapSetup4 reads them (MLCryption.DecodeWithCompress with the map key).
+// Stand-in for the resource host's field map files (Data/Model/MAP/<map>_csv_crypt.txt): the map's points as CSV, in the form MapSetup4 reads them (MLCryption.DecodeWithCompress with the map key);
+// and the map's model bundles (<map>_ALL.unity3d, <map>_only.unity3d) as the blank nodes MapSetup4 looks up by part of their name.
 using System.Security.Cryptography;
 using System.Text;
 using ICSharpCode.SharpZipLib.Zip;
@@ -28,8 +29,23 @@ static class MapCsv
     public static byte[]? File(string path)
     {
         int i = path.IndexOf(Dir);
+        if (i >= 0 && Model(path[(i + Dir.Length)..]) is string model) return Encoding.UTF8.GetBytes(model);
         if (i < 0 || !path.EndsWith(Tail) || !Maps.TryGetValue(path[(i + Dir.Length)..^Tail.Length], out var csv)) return null;
         return Zip(Encrypt(Encoding.UTF8.GetBytes(csv + "\n")));
+    }
+
+    // A map model bundle, no art: its object in the engine stand-in's prefab form (the bundle's main asset). The full model
+    // (_ALL) has the ground the collision model takes the place of, the camera fog, the clouds (one per MapCloud setting) and
+    // the camera root; the collision model (_only) the ground its textures go on and the collision mesh, with their renderers.
+    static string? Model(string file)
+    {
+        string? map = Maps.Keys.FirstOrDefault(m => file == m + "_ALL.unity3d" || file == m + "_only.unity3d");
+        if (map == null) return null;
+        string Node(string part, bool drawn) => $"{{\"name\":\"{map}{part}\"" + (drawn ? ",\"components\":[{\"type\":\"MeshRenderer\"}]}" : "}");
+        string[] nodes = file.EndsWith("_ALL.unity3d")
+            ? [Node("_00", false), Node("_camfog", false), Node("_cloud00", true), Node("_cloud01", true), Node("_cloud02", true), Node("_root", false)]
+            : [Node("_00", true), Node("_col", true)];
+        return $"{{\"name\":\"{file[..^".unity3d".Length]}\",\"children\":[{string.Join(",", nodes)}]}}";
     }
 
     // AES-128-CBC, PKCS7: the 16-byte IV, the plain length (4 bytes, as BitConverter writes an int), then the cipher text.

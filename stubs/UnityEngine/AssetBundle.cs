@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (AssetBundle): the engine can't be had here; bundles are never built, so a bundle made from an existing file or bytes holds no assets.
 // Missing art is a blank placeholder: a bundle file whose text names a type (the resource host's bundle files do, e.g.
-// "GameObject") has a blank main asset of that type, and for an asset it doesn't hold a bundle gives a blank object of the
-// asked type (a GameObject carrying an empty Animation and MeshRenderer, a blank Texture2D or Material).
+// "GameObject") has a blank main asset of that type, one whose text is an object in the plain JSON prefab form (see Resources)
+// has that object, and for an asset it doesn't hold a bundle gives a blank object of the asked type (a GameObject carrying an
+// empty Animation and MeshRenderer, a blank Texture2D or Material).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,11 +15,13 @@ namespace UnityEngine
         static readonly List<AssetBundle> s_loaded = new List<AssetBundle>();
 
         readonly Type m_mainType;
+        readonly string m_prefab;
         Object m_main;
 
-        AssetBundle(string name, Type mainType = null) { this.name = name ?? ""; m_mainType = mainType; s_loaded.Add(this); }
+        AssetBundle(string name, Type mainType = null, string prefab = null) { this.name = name ?? ""; m_mainType = mainType; m_prefab = prefab; s_loaded.Add(this); }
 
-        public Object mainAsset => m_main == null && m_mainType != null ? m_main = Blank(m_mainType, name) : m_main;
+        public Object mainAsset => m_main != null ? m_main
+            : m_prefab != null ? m_main = PrefabReader.ReadPrefab(m_prefab, name) : m_mainType != null ? m_main = Blank(m_mainType, name) : null;
         public bool isStreamedSceneAssetBundle => false;
 
         public static AssetBundle LoadFromFile(string path) => LoadFromFile(path, 0u, 0UL);
@@ -27,12 +30,13 @@ namespace UnityEngine
             => !string.IsNullOrEmpty(path) && File.Exists(path) ? new AssetBundle(Path.GetFileName(path)) : null;
         public static AssetBundle CreateFromFile(string path) => LoadFromFile(path);
         public static AssetBundle LoadFromMemory(byte[] binary) => LoadFromMemory(binary, 0u);
-        public static AssetBundle LoadFromMemory(byte[] binary, uint crc) => binary != null && binary.Length > 0 ? new AssetBundle("", MainType(binary)) : null;
+        public static AssetBundle LoadFromMemory(byte[] binary, uint crc) => binary != null && binary.Length > 0 ? new AssetBundle("", MainType(binary), Prefab(binary)) : null;
         static Type MainType(byte[] binary)
         {
             string t = binary.Length < 64 ? System.Text.Encoding.UTF8.GetString(binary).Trim() : "";
             return t.Length > 0 && Array.TrueForAll(t.ToCharArray(), char.IsLetterOrDigit) ? typeof(Object).Assembly.GetType("UnityEngine." + t) : null;
         }
+        static string Prefab(byte[] binary) => binary[0] == (byte)'{' ? System.Text.Encoding.UTF8.GetString(binary) : null;
         public static AssetBundleCreateRequest LoadFromFileAsync(string path) => new AssetBundleCreateRequest(LoadFromFile(path));
         public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc) => new AssetBundleCreateRequest(LoadFromFile(path, crc));
         public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) => new AssetBundleCreateRequest(LoadFromMemory(binary));

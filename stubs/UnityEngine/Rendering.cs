@@ -386,9 +386,10 @@ namespace UnityEngine
             m_instanced = true;
         }
 
+        // A renderer with no material is given the default one, as the engine does.
         public Material material
         {
-            get { Instance(); return sharedMaterial; }
+            get { if (sharedMaterial == null) sharedMaterial = new Material(Shader.Find("Standard")) { name = "Default-Material" }; Instance(); return sharedMaterial; }
             set { sharedMaterial = value; m_instanced = true; }
         }
         public Material[] materials

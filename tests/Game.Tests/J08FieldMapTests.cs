@@ -1,6 +1,7 @@
-// J8 field map: MapSetup4's set-up in MapScene (map/get_map and map/start_map, then the map CSV from the resource host), the
-// points it builds against the map masters, a route over them (MapDataManager + MapPathFinder), the encounter walk count
-// and enemy roll for the area walked into, and map/end_map; an item used on the map (map/use_map_tool).
+// J8 field map: MapSetup4's set-up in MapScene (map/get_map and map/start_map, then the map CSV and the map models from the
+// resource host, the markers and the player's model placed), the points it builds against the map masters, a route over them
+// (MapDataManager + MapPathFinder), the encounter walk count and enemy roll for the area walked into, and map/end_map; an item
+// used on the map (map/use_map_tool).
 using System;
 using System.Linq;
 using System.Reflection;
@@ -18,25 +19,34 @@ public class J08FieldMapTests
     [Fact]
     public void SetUpLoadsTheMapsPointsThenWalkARouteRollsTheAreasEncounterThenEndMap()
     {
-        // As the world map's area button leaves for MapScene; master data and login are in (TitleScene's END_INIT_SP).
+        // As the world map's area button leaves for MapScene; master data and login are in (TitleScene's END_INIT_SP), the party
+        // as MyPageScene set it.
         Boot.mst_bParamInitialize = true;
+        MLLocalCharaData.Reset();
         DungeonInfo.m_bMapInside = false;
         DungeonInfo.m_MapStartMode = Battle2.STARTMODE.NORMAL;
         game.RunUntil(() => !MLSceneManager.isChangingScene() && UnityEngine.Object.FindObjectsOfType<MLSceneBase>().Any(b => b.name == Application.loadedLevelName));
+        FadeObject.instance.gameObject.SetActive(true);   // hidden by ErrorScene when the session's start passed there
         int built = game.Scenes.Count;
         MLSceneManager.ChangeScene("MapScene", null);
         Assert.True(game.RunUntil(() => game.Scenes.Count > built && !MLSceneManager.isChangingScene()), "no scene change");
         Assert.Equal("MapScene", game.Scenes[built]);
 
-        // The scene's field map object, with the components MapSetup4 looks up.
+        // The scene's 2D layer and its field map object with the components MapSetup4 looks up, its cameras, the fog bitmap and
+        // the shaders.
+        var map2d = new GameObject("Map2D").AddComponent<Map2D>();
         var field = new GameObject("MapField");
         field.SetActive(false);
         var data = field.AddComponent<MapDataManager>();
         var finder = field.AddComponent<MapPathFinder>();
         var move = field.AddComponent<MapModelMove>();
+        foreach (var t in new[] { typeof(MapSetupTextures), typeof(MapCameraMove), typeof(MapTouchControl2), typeof(MapLocateMarker), typeof(MapModelAnime), typeof(MapCameraFocus), typeof(MapDebugGUI) })
+            field.AddComponent(t);
         var setup = field.AddComponent<MapSetup4>();
         setup.m_bgCamera = new GameObject("Camera_BG").AddComponent<Camera>();
         setup.m_fogCamera = new GameObject("Camera_Fog").AddComponent<Camera>();
+        setup.m_fogBmp = new Texture2D(64, 64);
+        setup.m_backgroundShader = setup.m_cloudShader = setup.m_fogShader = Shader.Find("Unlit/Texture");
         field.SetActive(true);
         EngineHost.RunFrames(1);
         var sm = (SimpleStateMachineWaitCnt)typeof(MapSetup4).GetField("m_sm", Own).GetValue(setup);
@@ -48,19 +58,19 @@ public class J08FieldMapTests
         var flag = Global.param.master.mst_map_flag_list.Values.Single(f => f.map_id == mapId);
         Assert.Contains(Global.param.user.user_map_flag_list.Values, u => u.map_id == mapId && u.map_flag_id == flag.map_flag_id);
 
-        // The map and party models (S_LOADMODELS to S_LOAD_HELPER_TANK) have no bundles here; the set-up goes on where
-        // S_LOAD_HELPER_TANK hands over: the CSV from the resource host, decoded, then the map model (S_SETUPMAP).
-        sm.Goto((Action<bool>)Delegate.CreateDelegate(typeof(Action<bool>), setup, "S_LOADCSV"));
-        FacilityLogin.Wait(game, () => sm.GetNowFuncName() is "S_SETUPMAP" or "S_ERROR");
-        Assert.Equal("S_SETUPMAP", sm.GetNowFuncName());
-
-        // The points, as S_LOCATEMARKER reads them once the map model stands.
-        data.Setup((string)typeof(MapSetup4).GetField("m_rawCsv", Own).GetValue(setup));
+        // Then the party's models, the CSV from the resource host, the map model with its collision model put in place, the
+        // camera, a marker at each point and the player's model at the landship: the map waits for touches.
+        FacilityLogin.Wait(game, () => sm.GetNowFuncName() is "S_START_TOUCHEVENT" or "S_ERROR");
+        Assert.Equal("S_START_TOUCHEVENT", sm.GetNowFuncName());
         var points = data.GetOrgMapDataList();
         Assert.All(points, p => Assert.True(p.IsValidPathId(), p.ToString()));
         Assert.All(points, p => Assert.Contains(Global.param.master.mst_map_encount_list.Values, e => e.map_id == p.map_id && e.area_id == p.area_id.ToString()));
         var ship = data.FindLandship();
         Assert.Equal(MapMarkerType.UNIQUEPOINT, ship.type);
+        Assert.Equal(E_ICON_TYPE.LANDSHIP, ship.go.GetComponent<CtrlDungeonIcon>().RoomType);
+        Assert.Equal(ship.GetPosition() + Vector3.up, ship.go.transform.position);
+        Assert.Equal(ship.guid, move.GetCurPathId());
+        Assert.Equal(ship.GetPosition(), field.GetComponent<MapModelAnime>().GetCurObj().transform.position);
         // The trader camp and the dungeon stand at their masters' position_id, and a tap on them reads their id from append_id
         // (MapModelMove takes an id holding "TC_" for a trader camp).
         var camp = data.Find(Global.param.master.mst_camp_list.Values.Single(c => c.map_id == mapId).position_id);
@@ -105,6 +115,7 @@ public class J08FieldMapTests
         FacilityLogin.Wait(game, () => ended != null);
         Assert.False(DungeonInfo.m_bMapInside);
         UnityEngine.Object.Destroy(field);
+        UnityEngine.Object.Destroy(map2d.gameObject);
         UnityEngine.Object.Destroy(setup.m_bgCamera.gameObject);
         UnityEngine.Object.Destroy(setup.m_fogCamera.gameObject);
     }

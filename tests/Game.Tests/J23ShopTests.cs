@@ -98,6 +98,43 @@ public class J23ShopTests
         Object.Destroy(row.gameObject);
     }
 
+    // A trader camp's shop (MapModelMove's tap on the camp: ShopScene.Setting, then the scene), entered as a scene holding its
+    // background manager (two textures, no material list of its own) and its panels: _awake shows the camp's background.
+    [Fact]
+    public void ATraderCampsShopShowsItsBackground()
+    {
+        Assert.True(s.RunUntil(() => !MLSceneManager.isChangingScene()));
+        ShopScene.Setting(Global.param.master.mst_camp_list.Values.First().camp_id);
+        var build = EngineHost.SceneBuilder;
+        UIBgManager bg = null;
+        EngineHost.SceneBuilder = name =>
+        {
+            if (name != "ShopScene") return build(name);
+            // Made before the scene's root, so it wakes first: ShopScene._awake shows the background through it.
+            bg = new GameObject("Background").AddComponent<UIBgManager>();
+            bg.m_TexBg01 = Child<TweenAlpha>(bg, "Bg01").gameObject.AddComponent<UITexture>();
+            bg.m_TexBg02 = Child<TweenAlpha>(bg, "Bg02").gameObject.AddComponent<UITexture>();
+            var root = build(name);
+            var shop = root.GetComponent<ShopScene>();
+            shop.bgManager = bg;
+            shop.panelManager = Child<PanelManagerOfShop>(shop, "Panels");
+            shop.panelManager.GetComponent<ML_PanelManager>().m_Panels.Add(Child<ML_UIPanelBaseEmpty>(shop.panelManager, "Top"));
+            return root;
+        };
+        try
+        {
+            MLSceneManager.ChangeScene("ShopScene");
+            Assert.True(s.RunUntil(() => bg != null && !MLSceneManager.isChangingScene()));
+        }
+        finally { EngineHost.SceneBuilder = build; }
+        Assert.True(ShopScene.isTraderShop);
+        Assert.Equal(UIBgManager.BgKind.bg14_trader01, ShopScene.bgKind);
+        Assert.Equal("bg14_trader01", bg.m_TexBg01.material.name);
+        Assert.Equal(1f, bg.m_TexBg01.alpha);
+        Assert.Equal(3, bg.m_TexBg01.depth);
+        ShopScene.RestCompId();
+    }
+
     [Fact]
     public void BuyingMoreThanTheGoldCoversIsRefusedWithShortMoney()
     {
