@@ -28,7 +28,7 @@ public class MLInfoBannerManager : MonoBehaviour
 	{
 		// With no data or during the tutorial, only the general banner is shown: there is no
 		// rotation, no loading, and the callback runs at once.
-		if ((null == i_BannerData) || (0 == i_BannerData.Length) || (MLTutorialManager.bTutorial))
+		if ((null == i_BannerData) || (MLTutorialManager.bTutorial))
 		{
 			m_BannerChanger.StartDisplay(m_BannerLoader.m_GeneralBanner);
 			m_bStandAlone = true;

@@ -309,7 +309,7 @@ static partial class Api
 
     // The resource host's bundle files (resources/PLATFORM/FOLDER/NAME.unity3d): bundles aren't built here, so a bundle
     // file only names the type of its main asset, of which the engine stand-in gives a blank one.
-    static readonly (string Folder, string Type)[] Bundles = [("Data/Model/", "GameObject"), ("Data/NGUI/resouse/dungeonSymbol/", "Texture2D"), ("Data/NGUI/resouse/atlas/", "Texture2D"), ("Data/Material/", "Material")];
+    static readonly (string Folder, string Type)[] Bundles = [("Data/Model/", "GameObject"), ("Data/NGUI/resouse/dungeonSymbol/", "Texture2D"), ("Data/NGUI/resouse/atlas/", "Texture2D"), ("Data/NGUI/resouse/infoBanner/", "Texture2D"), ("Data/Material/", "Material")];
 
     public static string? File(string path)
     {
