@@ -207,6 +207,7 @@ public class UICharaMovieClipBehaviour : UIMovieClipBehaviour
 	
 	protected override void OnDestroy()
 	{
+		if( m_EyesMoviClip != null ) m_EyesMoviClip.removeTweens();
 		m_FaceMovieClip = null;
 		m_EyesMoviClip = null;
 		m_Key = string.Empty;

@@ -95,6 +95,10 @@ public class BootJobTests
     [Fact]
     public void J4_ANewUsersTutorialStepsAreStoredByTheServerAndCompletionEndsTheTutorial()
     {
+        // No exception is logged along the way (checked at the end).
+        var thrown = new List<string>();
+        Application.LogCallback caught = (message, stack, type) => { if (type == LogType.Exception) thrown.Add(message); };
+        Application.logMessageReceived += caught;
         var first = BootTitleStart.FirstBoot(game);
         // TitleScene's "Start" route, then Panel_Opening's end: each step is stored by the server.
         for (int i = 0; i < 2; i++)
@@ -108,16 +112,75 @@ public class BootJobTests
         Assert.Equal(first.user.user_id, again.user.user_id);
         Assert.Equal(MLConstantEnum.Tutorial.TP_INTRODUCTION, MLTutorialManager.GetTutorialStatus());
 
-        // Panel_Intro's name, through ModalNameInputChk; then the character making makes the team's leader.
-        var chk = new GameObject("NameChk").AddComponent<ModalNameInputChk>();
-        chk.gameObject.AddComponent<UIModal>();
+        // Panel_Intro as the title opens it, with what its scene wires: ready once its character (s_mc_char_008B) is
+        // loaded, its lines (INTRO01) in its character window lead to the name input and its check; its next lines point
+        // an arrow at the formation button, the one button the tutorial then lets a tap reach.
+        var modals = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Common/NGUI/UIModalRoot"));
+        var scene = new GameObject("Intro");
+        scene.SetActive(false);
+        var prefabs = new GameObject("Prefabs");
+        prefabs.transform.parent = scene.transform;
+        prefabs.SetActive(false);
+        var chk = Child<ModalNameInputChk>(prefabs, "NameChk");
         chk.m_PassinData = chk.gameObject.AddComponent<UIModalPassingDataForNameChk>();
-        chk.m_PassinData.m_Label = BootTitleStart.Child<UILabel>(chk, "Name");
-        chk.m_PassinData.m_Label.text = "Rookie";
-        chk.OnYesClick();
-        Assert.True(BootTitleStart.Wait(game, () => chk.Result));
+        chk.m_PassinData.m_NameInputChk = chk;
+        chk.m_PassinData.m_Label = Child<UILabel>(chk, "Name");
+        chk.m_BtnYes = Child<UIButton>(chk, "Yes");
+        chk.m_BtnYes.onClick.Add(new NGUIEventDelegate(chk, "OnYesClick"));
+        chk.m_BtnNo = Child<UIButton>(chk, "No");
+        var input = Child<ModalNameInput>(prefabs, "NameInput");
+        input.m_TxLabel = Child<UILabel>(input, "Text");
+        input.m_Btn = Child<UIButton>(input, "Decide");
+        input.m_Btn.onClick.Add(new NGUIEventDelegate(input, "OnDecideClick"));
+        input.m_ModalNameInputChk = chk.m_PassinData;
+        var intro = Child<Panel_Intro>(scene, "Panel");
+        intro.m_ModalManager = modals.GetComponentInChildren<UIModalManager>();
+        intro.m_PanelManager = scene.AddComponent<ML_PanelManager>();
+        intro.m_ModalNameInput = input.gameObject.AddComponent<UIModalPassingDataForNameInput>();
+        intro.m_ModalNameInput.m_ModalNameInput = input;
+        var header = intro.m_PanelHeader = Child<Panel_Header>(scene, "Header");
+        header.m_PlayerName = Child<UILabel>(header, "Name"); header.m_TitleName = Child<UILabel>(header, "Title");
+        header.m_RankNum = Child<UILabel>(header, "Rank"); header.m_ExpNum = Child<UILabel>(header, "Exp");
+        header.m_ExpSlider = Child<UISlider>(header, "ExpBar"); header.m_GoldNum = Child<UILabel>(header, "Gold"); header.m_MTNNum = Child<UILabel>(header, "MT");
+        var footer = intro.m_PanelFooter = Child<Panel_Footer>(scene, "Footer");
+        footer.m_ScrollView = Child<UIScrollView>(footer, "Info");
+        footer.m_ScrollView.gameObject.AddComponent<UIPanel>();
+        footer.m_InfoMes = Child<UILabel>(footer.m_ScrollView, "Text");
+        intro.m_GotoFormation = Child<UIButton>(intro, "Formation");
+        var adv = intro.m_AdvManager = Child<MLAdvManager>(intro, "Adv");
+        adv.m_CharaMc = Child<UICharaMovieClipBehaviour>(adv, "Chara");
+        var window = adv.m_AdvWindowController = Child<AdvWindowController>(adv, "Window");
+        window.m_tx_message = Child<UILabel>(window, "Message");
+        window.m_tx_name = Child<UILabel>(window, "Name");
+        window.m_sp_bg = Child<UISprite>(window, "Bg");
+        scene.SetActive(true);
+        intro.StartPanel();
+        Assert.True(BootTitleStart.Wait(game, () => !intro.m_bBusy));
+        intro.AfterOpenPanel();   // its panel controller's after-show
+        ModalNameInput shown = null;
+        Assert.True(BootTitleStart.Wait(game, () => (shown = Shown<ModalNameInput>()) != null && MLTutorialManager.CheckActiveBtn(shown.m_Btn)));
+        Assert.Equal(Global.param.master.GetMstSerifList("oprtk_01162").message, window.m_tx_message.text);
+        Assert.Equal("オペレーター", window.m_tx_name.text);
+        shown.m_TxLabel.text = "Rookie";
+        shown.OnInputChange();
+        UICamera.SimulateClick(shown.m_Btn.gameObject);
+        ModalNameInputChk check = null;
+        Assert.True(BootTitleStart.Wait(game, () => (check = Shown<ModalNameInputChk>()) != null && MLTutorialManager.CheckActiveBtn(check.m_BtnYes)));
+        UICamera.SimulateClick(check.m_BtnYes.gameObject);
+        Assert.True(BootTitleStart.Wait(game, () => MLTutorialManager.CheckActiveBtn(intro.m_GotoFormation)));
         Assert.Equal("Rookie", Global.param.user.user.name);
         Assert.Equal(MLConstantEnum.Tutorial.TP_CHARA_CREATE, MLTutorialManager.GetTutorialStatus());
+        Assert.NotNull(UIStaticRoot.instance.GetComponentInChildren<ArrowController>());
+        bool tapped = false;
+        var other = Child<UIButton>(intro, "Other");
+        other.onClick.Add(new NGUIEventDelegate(() => tapped = true));
+        UICamera.SimulateClick(other.gameObject);
+        Assert.False(tapped);
+        UICamera.SimulateClick(intro.m_GotoFormation.gameObject);
+        game.RunUntil(() => false, 1);
+        Assert.Null(UIStaticRoot.instance.GetComponentInChildren<ArrowController>());
+        UnityEngine.Object.Destroy(scene);
+        UnityEngine.Object.Destroy(modals);
         AvatarDataUtil.Instance.LoadAllUserData();   // as PartyScene begins
         var make = new AvatarMakeData();
         make.Init();
@@ -129,12 +192,30 @@ public class BootJobTests
         Assert.Equal(make.userCharacterId, Global.param.user.GetUserMainTeam().leader_user_character_id);
 
         // The party tutorial (PartyTutorialControl.Init, as PartyMainMenu calls it) finds the leader made: on to the
-        // equipment lesson. Its lines and buttons need the scene's balloon and panels; its end sends the player to MyPage.
-        var party = new GameObject("PartyTutorial").AddComponent<PartyTutorialControl>();
+        // equipment lesson, whose balloon tells its lines as the operator's and whose arrow points at the team button.
+        var lesson = new GameObject("PartyTutorial");
+        lesson.SetActive(false);
+        var party = lesson.AddComponent<PartyTutorialControl>();
+        party.buttons = new PartyTutorialButtonControl();
+        party.buttons.party_buttons = new[] { Child<UIButton>(party, "Team0"), Child<UIButton>(party, "Team1") };
+        lesson.SetActive(true);
         game.RunUntil(() => false, 1);
         party.Init();
-        Assert.True(BootTitleStart.Wait(game, () => MLTutorialManager.GetTutorialStatus() == MLConstantEnum.Tutorial.TP_TF_TEACH));
-        UnityEngine.Object.DestroyImmediate(party.gameObject);
+        MLAdvTutorialManager balloon = null;
+        string line = Global.param.master.GetMstSerifList("oprtk_01185").message;
+        Assert.True(BootTitleStart.Wait(game, () => (balloon = UIStaticRoot.instance.GetComponentInChildren<MLAdvTutorialManager>()) != null
+            && balloon.m_AdvWindowController.m_tx_message.text == line));
+        Assert.Equal(MLConstantEnum.Tutorial.TP_TF_TEACH, MLTutorialManager.GetTutorialStatus());
+        Assert.Equal(1f, balloon.m_SpOperator.alpha);
+        Assert.Equal(0f, balloon.m_SpOfficer.alpha);
+        Assert.True(BootTitleStart.Wait(game, () => MLTutorialManager.CheckActiveBtn(party.buttons.party_buttons[0])));
+        Assert.NotNull(UIStaticRoot.instance.GetComponentInChildren<ArrowController>());
+        UICamera.SimulateClick(party.buttons.party_buttons[0].gameObject);
+        line = Global.param.master.GetMstSerifList("oprtk_01188").message;
+        Assert.True(BootTitleStart.Wait(game, () => (balloon = UIStaticRoot.instance.GetComponentInChildren<MLAdvTutorialManager>()) != null
+            && balloon.m_AdvWindowController.m_tx_message.text == line));
+        UnityEngine.Object.DestroyImmediate(lesson);
+        MLTutorialGUI.RemoveBallon();
         Step(d => MLTutorialManager.SetStatus(MLConstantEnum.Tutorial.TP_GO_HUNTER_OFFICE, d));
         Step(d => MLTutorialManager.CompleteStatus(d));   // Tutorial_Facilities' office button
         Assert.Equal(MLConstantEnum.Tutorial.TP_TALK_OFFICER, MLTutorialManager.GetTutorialStatus());
@@ -181,6 +262,17 @@ public class BootJobTests
         Assert.False(MLTutorialManager.IsTutorial());
         Assert.False(MLTutorialManager.IsBusy());
         Assert.Equal(1, Global.param.user.user.status);
+        Application.logMessageReceived -= caught;
+        Assert.Empty(thrown);
+    }
+
+    static T Child<T>(GameObject parent, string name) where T : Component { return BootTitleStart.Child<T>(parent.transform, name); }
+    static T Child<T>(Component parent, string name) where T : Component { return BootTitleStart.Child<T>(parent, name); }
+
+    // The modal of that kind the modal manager has opened.
+    static T Shown<T>() where T : Component
+    {
+        return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(m => m.gameObject.activeInHierarchy);
     }
 
     // A tutorial step that calls back once the server has answered.

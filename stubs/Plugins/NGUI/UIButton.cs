@@ -1,4 +1,4 @@
-// Stand-in for the NGUI UI plug-in (UIButton, with this project's sound setting): the plug-in can't be had here; OnClick runs the onClick delegates with UIButton.current set; swaps the state sprites; plays no sound.
+// Stand-in for the NGUI UI plug-in (UIButton, with this project's sound setting): the plug-in can't be had here; OnClick runs the onClick delegates with UIButton.current set, unless the tutorial holds the button (MLTutorialManager.IsTutorialRun), reporting the click to it (ClickBtn) first; swaps the state sprites; plays no sound.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -80,9 +80,12 @@ public class UIButton : UIButtonColor
 	{
 		if (current == null && isEnabled)
 		{
+			// During the tutorial a button it holds does nothing; an allowed one is reported before its handlers run.
+			if (MLTutorialManager.IsTutorialRun(this)) return;
 			current = this;
 			try
 			{
+				MLTutorialManager.ClickBtn(this);
 				NGUIEventDelegate.Execute(onClick);
 			}
 			finally
