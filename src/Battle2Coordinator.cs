@@ -66,6 +66,8 @@ public class Battle2Coordinator : MonoBehaviour {
                 bLoaded = true;
                 Battle2Info.InitAfterLoad();
                 m_sm.Goto(S_WAIT_MANAGERS_READY,0);
+            }else{
+                Battle2Info.m_startMode = Battle2.STARTMODE.NORMAL;
             }
         }
 

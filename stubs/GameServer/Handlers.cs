@@ -402,8 +402,12 @@ static partial class Api
         {
             var s = Need("user_summary", c.L("helper_user_id"));
             if (L(Detail["helper_user_id"]) == L(s["user_id"])) throw new Ng(301, "already employed");   // the code MLReqCompEmploy alerts on
-            foreach (var old in Where("user_character", "helper_user_id", Detail["helper_user_id"]).Where(r => L(r["helper_user_id"]) != 0).ToList()) DropChar(old);
-            var ch = New("user_character", OtherChar(s));
+            var held = Where("user_character", "helper_user_id", Detail["helper_user_id"]).Where(r => L(r["helper_user_id"]) != 0).ToList();
+            foreach (var old in held) DropChar(old);
+            // The user's hired helper keeps one character id (the client writes a hire under its id): a new hire takes the one held, the first a new one.
+            var ch = OtherChar(s);
+            if (held.Count > 0) ch["user_character_id"] = held[0]["user_character_id"]; else ch.Remove("user_character_id");
+            ch = New("user_character", ch);
             var p = New("user_character_param", Pack(("user_character_id", ch["user_character_id"])));
             foreach (var kv in OtherParam(s).Where(kv => kv.Key != "user_character_param_id" && kv.Key != "user_character_id")) p[kv.Key] = kv.Value;
             Detail["helper_user_id"] = s["user_id"];

@@ -26,6 +26,13 @@ static class BattleRun
         Battle2Info.Init();
         Com.BATTLESTART();
         FacilityLogin.Wait(game, () => Com.BATTLESTART_bOk);
+        SetUpNewBattle();
+    }
+
+    // What Battle2Coordinator's S_BATTLE_START_COM (once BATTLESTART is answered), the team/enemy managers and the round
+    // control's S_START do for a new battle.
+    public static void SetUpNewBattle()
+    {
         Battle2Info.Init2();
         AIFightQuery.Reset_Tutorial();
         Battle2Info.enemyData.Init();

@@ -25,6 +25,7 @@ public class BootJobTests
         DungeonRestore.DeleteRestoreFile();
         Battle2Restore.DeleteRestoreFile();
         AppUtility.DeleteResources();
+        typeof(AudioManager).GetField("fileList", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);   // and no voice packs asked for yet
         BootTitleStart.FreshModels();
         var title = BootTitleStart.OpenTitle(game);
         // The title's own steps: the terms modal, whose OK brings the news; then the Start tap (master data, atlas, login,

@@ -9,7 +9,7 @@ using Xunit;
 public class J09DungeonEntryTests
 {
     readonly GameSession game;
-    public J09DungeonEntryTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
+    public J09DungeonEntryTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(() => MLDelayFunc.IsReady() && !MLSceneManager.isChangingScene())); FacilityLogin.Ensure(game); }
 
     static T Child<T>(Component parent, string name) where T : Component
     {

@@ -205,12 +205,30 @@ public class J11BattleTests
         Assert.Equal(0, AIFightQuery.RESULT_GetTotalGold());
     }
 
-    // S_START's save (Battle2Restore) and the resume path (Battle2Coordinator.Start in RESUME mode, S_START's Init(true)).
+    // S_START's save (Battle2Restore) and the resume path (Battle2Coordinator.Start in RESUME mode, S_START's Init(true)),
+    // of a battle that a resume with no file started.
     [Fact]
     public void SavedBattleIsRestoredAndFoughtOn()
     {
         Login();
-        StartBattle(game, "EN_00001");
+        // No restore file (as Battle2DbgSelScene2's resume with none set): Battle2Coordinator.Start in RESUME mode starts
+        // the battle as new and its first state sends BATTLESTART; the managers and S_START take their new battle's branches.
+        Battle2Restore.DeleteRestoreFile();
+        MLResumeControl.m_recordScenes.Clear();
+        MLResumeControl.RecordScene("Battle2Scene");
+        Battle2Info.m_encount_id = "EN_00001";
+        Battle2Info.m_startMode = STARTMODE.RESUME;
+        var go = new GameObject("Battle2Coordinator");
+        Object.DontDestroyOnLoad(go);
+        go.AddComponent<Battle2Coordinator>();
+        game.RunUntil(() => false, 1);
+        go.SetActive(false);
+        Battle2Coordinator.V.m_roundcntl = go.AddComponent<Battle2AIRoundControl>();
+        Assert.Equal(STARTMODE.NORMAL, Battle2Info.m_startMode);
+        FacilityLogin.Wait(game, () => Com.BATTLESTART_bOk);
+        SetUpNewBattle();
+        Assert.Equal(2, Monsters.Count);
+
         PlayerTurn(Monsters[0]);
         Battle2Restore.SaveAsync();
         var hps = Battle2Info.roundData.units.Select(u => u.m_unitParam == null ? -1 : u.m_unitParam.hp).ToList();
@@ -234,6 +252,7 @@ public class J11BattleTests
         Assert.Equal(turn, AIFightEngine.turnCount);
         Assert.Equal(WINLOSE.WIN, FightToEnd());
         Battle2Restore.DeleteRestoreFile();
+        Object.Destroy(go);
     }
 }
 

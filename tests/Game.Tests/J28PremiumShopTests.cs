@@ -138,5 +138,28 @@ public class J28PremiumShopTests
         Assert.Single(res.draw_items);
         Assert.Equal(before - lottery.gacha01.price, Tickets);   // the ticket draw, as its buy modal checks mt_all
         Assert.Equal(gold, Global.param.user.user_param.gold);
+
+        // The exchange draw (OnClickExchangeLottery): the panel's lists of both types, the lottery priced in voice tickets.
+        var voiceList = new NReq_gacha_get_gacha_list();
+        voiceList.start((int)MasterGachaData.TypeValue.VoiceGacha, null);
+        FacilityLogin.Wait(s, voiceList.isDone);
+        master.Init(new[] { list.getResponseData(), voiceList.getResponseData() });
+        var exchange = master.dataList.Single(d => d.gachaVoice != null);
+        System.Func<NReq_gacha_exec_gacha.ResponseData> voiceDraw = () =>
+        {
+            var draw = new NReq_gacha_exec_gacha();
+            draw.start(exchange.gacha.gacha_id, 1, 2, exchange.gachaVoice.price);
+            FacilityLogin.Wait(s, draw.isDone);
+            return draw.getResponseData();
+        };
+        long voice = Global.param.user.user_param.voice_ticket;
+        var won = voiceDraw();
+        Assert.False(ErrorCheck.ResponceErrorCheck(won.header));
+        Global.param.user.SetUserParam(won.user_param);
+        Assert.Equal(voice - exchange.gachaVoice.price, Global.param.user.user_param.voice_ticket);
+        Assert.Contains(won.user_voice_pack, v => v.voice_pack_id == Assert.Single(won.draw_items).item_id);
+        // Fewer tickets than the price: refused.
+        Assert.True(Global.param.user.user_param.voice_ticket < exchange.gachaVoice.price);
+        Assert.Equal(21, voiceDraw().header.error_code);
     }
 }

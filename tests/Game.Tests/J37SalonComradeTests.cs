@@ -139,7 +139,10 @@ public class J37SalonComradeTests
         var comp = Shown<ModalEmployComp>(list);
         Assert.Null(list.m_ModalManager.GetComponentInChildren<ModalEmployCheck>());
         Assert.Equal(helper.user_id, Global.param.user.user_detail.helper_user_id);
-        Assert.Contains(Global.param.user.user_character_list.Values, c => c.helper_user_id == helper.user_id);
+        // The client holds one helper character, the new one's (MLReqCompEmploy writes a hire under its id).
+        var hired = Assert.Single(Global.param.user.user_character_list, c => c.Value.helper_user_id != 0);
+        Assert.Equal(helper.user_id, hired.Value.helper_user_id);
+        Assert.Equal(hired.Key, Global.param.GetHelperCharacterId());
         // The shared model loader serves the next request.
         bool next = false;
         AvatarDataUtil.Instance.LoderInstance.RequestOneModel(SysDef.ModelType.AVATAR, "avatar_AG", o => next = true);
@@ -162,6 +165,13 @@ public class J37SalonComradeTests
         Assert.Contains(Object.FindObjectsOfType<UIModalPassingDataForGeneralAlert>(), a => a.label.text == "解雇中なので、雇用することができません。");
         Assert.NotNull(list.m_ModalManager.GetComponentInChildren<ModalEmployCheck>());
         Object.Destroy(scene.gameObject);
+
+        // After a login (base/login merges the characters) it is still the one helper.
+        bool in_ = false;
+        Global.param.RequestLogin(0, r => in_ = true);
+        FacilityLogin.Wait(s, () => in_);
+        Assert.Equal(hired.Key, Assert.Single(Global.param.user.user_character_list, c => c.Value.helper_user_id != 0).Key);
+        Assert.Equal(hired.Key, Global.param.GetHelperCharacterId());
     }
 
     // As HelperList._reqSearchHelper after the display-change and sort modals (the detail search's level range as it resets it).
