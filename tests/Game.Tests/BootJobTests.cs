@@ -347,6 +347,12 @@ public class BootJobTests
         Assert.True(BootTitleStart.Wait(game, () => again.GetComponent<InteractionServerNotification>() == null));
         UnityEngine.Object.Destroy(ui.gameObject);
 
+        // Replaying the opening movie hides the menu behind it until the movie ends.
+        again.m_MovieBackBlocker = Child<UIPanel>(again, "Blocker");
+        again.PlayOpningMovie();
+        Assert.Equal(1f, again.m_MovieBackBlocker.alpha);
+        Assert.True(BootTitleStart.Wait(game, () => again.m_MovieBackBlocker.alpha == 0f));
+
         // Clearing the cache waits for the party loader (the title's party load still going on), then returns to the
         // title.
         BootTitleStart.StartPartyLoad(game, null);
