@@ -2,6 +2,7 @@
 // game server stand-in, its rounds computed by Battle2AI's engine the way Battle2AIRoundControl's states call it.
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Battle2;
 using Battle2AI;
 using UnityEngine;
@@ -104,6 +105,17 @@ public class J11BattleTests
         string rolled = from == "MapScene" ? Global.param.master.mst_map_encount_list.Values.Single(e => e.area_id == "1").encount_id_list
             : Global.param.master.GetMstDungeonDetailData("DD_00001").encount_id_list;
         game.RunUntil(() => !MLSceneManager.isChangingScene());
+        AdvAssetBundleManager preloaded = null;
+        if (from == "MapScene")
+        {
+            // In the map Battle2PreLoad (made by Boot) starts the area's battle ahead and loads its monsters' models; the map's
+            // walk lets an encounter start once that is done (IsValidEncount).
+            MLSceneManager.ChangeScene("MapScene");
+            Assert.True(game.RunUntil(() => Application.loadedLevelName == "MapScene" && !MLSceneManager.isChangingScene()));
+            Battle2PreLoad.Reset();
+            FacilityLogin.Wait(game, () => Battle2PreLoad.IsValidEncount);
+            preloaded = (AdvAssetBundleManager)typeof(Battle2PreLoad).GetField("m_aab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Object.FindObjectOfType<Battle2PreLoad>());
+        }
         int built = game.Scenes.Count;
         MLSceneManager.ChangeScene("Battle2Scene");
         Assert.True(game.RunUntil(() => game.Scenes.Count > built && !MLSceneManager.isChangingScene()));
@@ -112,6 +124,8 @@ public class J11BattleTests
         Assert.Equal(rolled, Battle2DB.encount_id);
         Assert.False(string.IsNullOrEmpty(Battle2Info.comData.token));
         Assert.Equal(2, Battle2Info.comData.encount_enemies.Length);
+        if (preloaded != null)
+            Assert.All(Battle2Info.comData.encount_enemies, e => Assert.IsType<GameObject>(preloaded.GetObject(SysDef.ModelType.MONSTER_PS2_ZAKO, Battle2DB.Get_EnemyData(e.enemy_id).model)));
         Assert.Equal(WINLOSE.WIN, FightToEnd());
         Battle2Info.roundData.winlosing = WINLOSE.WIN;   // S_BATTLE_END on a win
 
