@@ -1,7 +1,7 @@
 // J8 field map: MapSetup4's set-up in MapScene (map/get_map and map/start_map, then the map CSV and the map models from the
-// resource host, the markers and the player's model placed), the points it builds against the map masters, a route over them
-// (MapDataManager + MapPathFinder), the encounter walk count and enemy roll for the area walked into, and map/end_map; an item
-// used on the map (map/use_map_tool).
+// resource host, the markers and the player's model placed, Map2D's main UI on the SWF layer), the points it builds against the
+// map masters, a route over them (MapDataManager + MapPathFinder), the encounter walk count and enemy roll for the area walked
+// into, and map/end_map; an item used on the map (map/use_map_tool).
 using System;
 using System.Linq;
 using System.Reflection;
@@ -32,8 +32,13 @@ public class J08FieldMapTests
         Assert.True(game.RunUntil(() => game.Scenes.Count > built && !MLSceneManager.isChangingScene()), "no scene change");
         Assert.Equal("MapScene", game.Scenes[built]);
 
-        // The scene's 2D layer and its field map object with the components MapSetup4 looks up, its cameras, the fog bitmap and
-        // the shaders.
+        // The scene's UniSWF camera with its SWF layer, its 2D layer and its field map object with the components MapSetup4 looks
+        // up, its cameras, the fog bitmap and the shaders. No exception is logged by the map's parts (checked at the end).
+        var thrown = new System.Collections.Generic.List<string>();
+        Application.LogCallback caught = (m, trace, t) => { if (t == LogType.Exception && !(trace ?? "").Contains("Battle2PreLoad")) thrown.Add(m + trace); };
+        Application.logMessageReceived += caught;
+        var swfCamera = new GameObject("Main Camera").AddComponent<MLMovieClipOverlayCameraBehaviour>();
+        UniSwf.layer.Create();
         var map2d = new GameObject("Map2D").AddComponent<Map2D>();
         var field = new GameObject("MapField");
         field.SetActive(false);
@@ -62,6 +67,8 @@ public class J08FieldMapTests
         // camera, a marker at each point and the player's model at the landship: the map waits for touches.
         FacilityLogin.Wait(game, () => sm.GetNowFuncName() is "S_START_TOUCHEVENT" or "S_ERROR");
         Assert.Equal("S_START_TOUCHEVENT", sm.GetNowFuncName());
+        Assert.Same(UniSwf.layer.root, map2d.mainUIMovieClip.instance.parent);   // the main UI, its dog button on from the idle
+        Assert.True(map2d.mainUIMovieClip.dogSystem.enable);
         var points = data.GetOrgMapDataList();
         Assert.All(points, p => Assert.True(p.IsValidPathId(), p.ToString()));
         Assert.All(points, p => Assert.Contains(Global.param.master.mst_map_encount_list.Values, e => e.map_id == p.map_id && e.area_id == p.area_id.ToString()));
@@ -114,7 +121,10 @@ public class J08FieldMapTests
         });
         FacilityLogin.Wait(game, () => ended != null);
         Assert.False(DungeonInfo.m_bMapInside);
+        Application.logMessageReceived -= caught;
+        Assert.Empty(thrown);
         UnityEngine.Object.Destroy(field);
+        UnityEngine.Object.Destroy(swfCamera.gameObject);
         UnityEngine.Object.Destroy(map2d.gameObject);
         UnityEngine.Object.Destroy(setup.m_bgCamera.gameObject);
         UnityEngine.Object.Destroy(setup.m_fogCamera.gameObject);
