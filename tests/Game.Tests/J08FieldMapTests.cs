@@ -33,9 +33,9 @@ public class J08FieldMapTests
         Assert.Equal("MapScene", game.Scenes[built]);
 
         // The scene's UniSWF camera with its SWF layer, its 2D layer and its field map object with the components MapSetup4 looks
-        // up, its cameras, the fog bitmap and the shaders. No exception is logged by the map's parts (checked at the end).
+        // up, its cameras, the fog bitmap and the shaders. No exception is logged (checked at the end).
         var thrown = new System.Collections.Generic.List<string>();
-        Application.LogCallback caught = (m, trace, t) => { if (t == LogType.Exception && !(trace ?? "").Contains("Battle2PreLoad")) thrown.Add(m + trace); };
+        Application.LogCallback caught = (m, trace, t) => { if (t == LogType.Exception) thrown.Add(m + trace); };
         Application.logMessageReceived += caught;
         var swfCamera = new GameObject("Main Camera").AddComponent<MLMovieClipOverlayCameraBehaviour>();
         UniSwf.layer.Create();
