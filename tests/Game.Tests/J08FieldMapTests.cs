@@ -27,38 +27,61 @@ public class J08FieldMapTests
         DungeonInfo.m_MapStartMode = Battle2.STARTMODE.NORMAL;
         game.RunUntil(() => !MLSceneManager.isChangingScene() && UnityEngine.Object.FindObjectsOfType<MLSceneBase>().Any(b => b.name == Application.loadedLevelName));
         FadeObject.instance.gameObject.SetActive(true);   // hidden by ErrorScene when the session's start passed there
-        int built = game.Scenes.Count;
-        MLSceneManager.ChangeScene("MapScene", null);
-        Assert.True(game.RunUntil(() => game.Scenes.Count > built && !MLSceneManager.isChangingScene()), "no scene change");
-        Assert.Equal("MapScene", game.Scenes[built]);
-
-        // The scene's UniSWF camera with its SWF layer, its 2D layer and its field map object with the components MapSetup4 looks
-        // up, its cameras, the fog bitmap and the shaders. No exception is logged (checked at the end).
+        InteractionBlocker.Reset(); MLLoading.Reset();   // as the title scene's start does (the tests log in without it)
+        // The scene is built holding its UniSWF camera (the "Main Camera", made first: MLSceneBase.Start sets UniSWF up on it), its 2D
+        // layer and its field map object with the components MapSetup4 looks up, its cameras, the fog bitmap and the shaders.
+        // No exception is logged from the scene's start on (checked at the end).
         var thrown = new System.Collections.Generic.List<string>();
         Application.LogCallback caught = (m, trace, t) => { if (t == LogType.Exception) thrown.Add(m + trace); };
         Application.logMessageReceived += caught;
-        var swfCamera = new GameObject("Main Camera").AddComponent<MLMovieClipOverlayCameraBehaviour>();
-        UniSwf.layer.Create();
-        var map2d = new GameObject("Map2D").AddComponent<Map2D>();
-        var field = new GameObject("MapField");
-        field.SetActive(false);
-        var data = field.AddComponent<MapDataManager>();
-        var finder = field.AddComponent<MapPathFinder>();
-        var move = field.AddComponent<MapModelMove>();
-        foreach (var t in new[] { typeof(MapSetupTextures), typeof(MapCameraMove), typeof(MapTouchControl2), typeof(MapLocateMarker), typeof(MapModelAnime), typeof(MapCameraFocus), typeof(MapDebugGUI) })
-            field.AddComponent(t);
-        var setup = field.AddComponent<MapSetup4>();
-        setup.m_bgCamera = new GameObject("Camera_BG").AddComponent<Camera>();
-        setup.m_fogCamera = new GameObject("Camera_Fog").AddComponent<Camera>();
-        setup.m_fogBmp = new Texture2D(64, 64);
-        setup.m_backgroundShader = setup.m_cloudShader = setup.m_fogShader = Shader.Find("Unlit/Texture");
-        field.SetActive(true);
-        EngineHost.RunFrames(1);
+        MLMovieClipOverlayCameraBehaviour swfCamera = null;
+        Map2D map2d = null;
+        GameObject field = null;
+        var build = EngineHost.SceneBuilder;
+        EngineHost.SceneBuilder = name =>
+        {
+            if (name != "MapScene") return build(name);
+            swfCamera = new GameObject("Main Camera").AddComponent<Camera>().gameObject.AddComponent<MLMovieClipOverlayCameraBehaviour>();
+            var root = build(name);
+            map2d = new GameObject("Map2D").AddComponent<Map2D>();
+            field = new GameObject("MapField");
+            field.AddComponent<MapDataManager>();
+            field.AddComponent<MapPathFinder>();
+            field.AddComponent<MapModelMove>();
+            foreach (var t in new[] { typeof(MapSetupTextures), typeof(MapCameraMove), typeof(MapTouchControl2), typeof(MapLocateMarker), typeof(MapModelAnime), typeof(MapCameraFocus), typeof(MapDebugGUI) })
+                field.AddComponent(t);
+            var set = field.AddComponent<MapSetup4>();
+            set.m_bgCamera = new GameObject("Camera_BG").AddComponent<Camera>();
+            set.m_fogCamera = new GameObject("Camera_Fog").AddComponent<Camera>();
+            set.m_fogBmp = new Texture2D(64, 64);
+            set.m_backgroundShader = set.m_cloudShader = set.m_fogShader = Shader.Find("Unlit/Texture");
+            return root;
+        };
+        int built = game.Scenes.Count;
+        try
+        {
+            MLSceneManager.ChangeScene("MapScene", null);
+            Assert.True(game.RunUntil(() => game.Scenes.Count > built && !MLSceneManager.isChangingScene()), "no scene change");
+        }
+        finally { EngineHost.SceneBuilder = build; }
+        Assert.Equal("MapScene", game.Scenes[built]);
+        var data = field.GetComponent<MapDataManager>();
+        var finder = field.GetComponent<MapPathFinder>();
+        var move = field.GetComponent<MapModelMove>();
+        var setup = field.GetComponent<MapSetup4>();
+        // MLSceneBase.Start set UniSWF up on the camera (its layers, the loading circle with its blocker), then MapScene's _start put
+        // the loading cover on (past the scene change's own, which the change takes off); MapSetup4 takes it off with the models in.
+        Assert.Same(swfCamera, UniSwf.instance);
+        Assert.NotNull(UniSwf.layer.root);
+        Assert.True(MLLoadingCircle.GetInstance().IsInitialized());
+        var loading = typeof(MLLoading).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        Func<bool> covered = () => (bool)typeof(MLLoading).GetProperty("isShow", Own).GetValue(loading);
+        Assert.True(covered() && MLLoading.active);
         var sm = (SimpleStateMachineWaitCnt)typeof(MapSetup4).GetField("m_sm", Own).GetValue(setup);
 
         // MapSetup4 gets the user's maps and starts them: the user's map flags come with start_map.
-        FacilityLogin.Wait(game, () => sm.GetNowFuncName() == "S_LOADMODELS");
-        Assert.True(DungeonInfo.m_bMapInside);
+        // (The map started with the scene, so start_map may be answered while the change still runs.)
+        FacilityLogin.Wait(game, () => DungeonInfo.m_bMapInside);
         string mapId = DungeonDB.Get_map_id();
         var flag = Global.param.master.mst_map_flag_list.Values.Single(f => f.map_id == mapId);
         Assert.Contains(Global.param.user.user_map_flag_list.Values, u => u.map_id == mapId && u.map_flag_id == flag.map_flag_id);
@@ -67,6 +90,7 @@ public class J08FieldMapTests
         // camera, a marker at each point and the player's model at the landship: the map waits for touches.
         FacilityLogin.Wait(game, () => sm.GetNowFuncName() is "S_START_TOUCHEVENT" or "S_ERROR");
         Assert.Equal("S_START_TOUCHEVENT", sm.GetNowFuncName());
+        Assert.False(covered());
         Assert.Same(UniSwf.layer.root, map2d.mainUIMovieClip.instance.parent);   // the main UI, its dog button on from the idle
         Assert.True(map2d.mainUIMovieClip.dogSystem.enable);
         var points = data.GetOrgMapDataList();
