@@ -311,10 +311,21 @@ static partial class Api
     // file only names the type of its main asset, of which the engine stand-in gives a blank one.
     static readonly (string Folder, string Type)[] Bundles = [("Data/Model/", "GameObject"), ("Data/NGUI/resouse/dungeonSymbol/", "Texture2D"), ("Data/NGUI/resouse/atlas/", "Texture2D"), ("Data/NGUI/resouse/infoBanner/", "Texture2D"), ("Data/Material/", "Material")];
 
+    // A monster's model bundle (Data/Model/MONSTER_*/NAME.unity3d), no art: a blank model in the engine stand-in's prefab form
+    // whose Animation holds the clips (of one second) that config.model_clips names for the model name's prefix (mz, mw, ...).
+    static string? MonsterModel(string rest)
+    {
+        if (!rest.StartsWith("Data/Model/MONSTER_")) return null;
+        string name = Path.GetFileNameWithoutExtension(rest);
+        if (name.Length < 2 || ((Rec)Cfg["model_clips"]!).GetValueOrDefault(name[..2]) is not List<object?> clips) return null;
+        string states = string.Join(",", clips.Select(c => $"{{\"name\":\"{Str(c)}\",\"length\":1}}"));
+        return $"{{\"name\":\"{name}\",\"components\":[{{\"type\":\"Animation\",\"fields\":{{\"m_Animations\":[{states}]}}}},{{\"type\":\"MeshRenderer\"}}]}}";
+    }
+
     public static string? File(string path)
     {
         if (path.StartsWith("resources/") && path.EndsWith(".unity3d") && path.Split('/', 3) is [_, _, var rest])
-            return Bundles.FirstOrDefault(b => rest.StartsWith(b.Folder)).Type;
+            return MonsterModel(rest) ?? Bundles.FirstOrDefault(b => rest.StartsWith(b.Folder)).Type;
         if (path.StartsWith("thumbnail/")) return Thumbs.GetValueOrDefault(path["thumbnail/".Length..].Trim('/'), "");
         if (path.StartsWith("resources/"))
             return ((List<object?>)Cfg["held"]!).Any(h => path.StartsWith("resources/" + Str(h))) ? "" : null;

@@ -25,6 +25,8 @@
 //           "label2": {"ref": "Child", "component": "UILabel"}, // gives the GameObject, its Transform or the component the
 //                                                           // field's type asks for ("component" picks a type by name)
 //           "prefab": {"resource": "Prefabs/Other"},        // another resource, loaded with Resources.Load(path, fieldType)
+//           "m_Animations": [{"name": "stand", "length": 1}], // an asset the file holds with the object (not a GameObject or
+//                                                           // component): a new one of the field's type, its fields set
 //           "none": null } } ],
 //     "children": [ { ...the same form... } ]
 //   }
@@ -479,7 +481,14 @@ namespace UnityEngine
                 if (e.ValueKind == JsonValueKind.Object && e.TryGetProperty("resource", out res))
                     return Resources.Load(res.GetString(), t == typeof(Object) ? typeof(Object) : t);
                 if (e.ValueKind == JsonValueKind.String && t == typeof(TextAsset)) return new TextAsset(e.GetString());
-                throw new InvalidDataException("a reference to " + t.Name + " must be {\"ref\": path} or {\"resource\": path}");
+                if (e.ValueKind == JsonValueKind.Object && !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject) && !t.IsAbstract)
+                {
+                    // an asset the prefab's file holds with it (as a model's file holds its animation clips): its fields
+                    Object a = (Object)Activator.CreateInstance(t, true);
+                    SetFields(a, e, null);
+                    return a;
+                }
+                throw new InvalidDataException("a reference to " + t.Name + " must be {\"ref\": path}, {\"resource\": path} or the fields of an asset the file holds");
             }
             if (t.IsArray)
             {
