@@ -46,6 +46,7 @@ static class Program
         int code = 200;
         var ri = path.IndexOf("resources/");
         if (MapCsv.File(path) is byte[] map) body = map;
+        else if (DungeonRooms.File(path) is byte[] room) body = room;
         else if (ri >= 0 || !Api.Known(Route(path)))
         {
             // The resource host and the app host's pages: what the stand-in holds, else 404.

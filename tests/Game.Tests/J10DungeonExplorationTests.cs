@@ -1,6 +1,11 @@
-// J10 dungeon exploration: start_dungeon (DungeonSetup2), a treasure and a deposit (DungeonTouchObjes), a vending
-// purchase (DungeonVender) and end_dungeon, each applied to the user's data as those classes apply it.
+// J10 dungeon exploration: DungeonScene entered from DungeonPreScene with what the scene holds (its UniSWF camera among
+// them), DungeonSetup2's set-up through start_dungeon to play with Dungeon2D's main UI on the SWF layer, a walk on the pad
+// moving the encounter gauge, and the dog button ending the dungeon (end_dungeon); start_dungeon, a treasure and a deposit
+// (DungeonTouchObjes), a vending purchase (DungeonVender) and end_dungeon, each applied to the user's data as those classes
+// apply it.
+using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 [Collection("game")]
@@ -8,6 +13,136 @@ public class J10DungeonExplorationTests
 {
     readonly GameSession game;
     public J10DungeonExplorationTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
+
+    static T Child<T>(Transform parent, string name) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent;
+        return go.AddComponent<T>();
+    }
+
+    // What DungeonScene holds besides its scene object: the UniSWF camera, the background camera, the modal root, Dungeon2D,
+    // the set-up with the player's parts and the encounter watch under it, the pad on the 2D camera, the input, the weather,
+    // the tank smoke and the debug objects the set-up sends to.
+    static void HandIn(GameObject scene)
+    {
+        new GameObject("Main Camera", typeof(Camera)).AddComponent<MLMovieClipOverlayCameraBehaviour>();
+        var root = scene.transform;
+        var bg = Child<Camera>(root, "Camera_BG");
+        bg.tag = "MainCamera";
+        bg.gameObject.AddComponent<DungeonCamera_CloneMain>();
+        var modals = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Common/NGUI/UIModalRoot"));
+        var d2 = Child<Dungeon2D>(root, "Dungeon2D");
+        d2.modalManager = modals.AddComponent<DungeonModalManager>();
+        d2.modalManager.manager = modals.GetComponentInChildren<UIModalManager>();
+        d2.modalManager.general = modals.GetComponentInChildren<UIModalGeneralPurpose>();
+
+        var setup = Child<DungeonSetup2>(root, "Setup");
+        setup.gameObject.AddComponent<DungeonRoomExit>();
+        var players = new GameObject("Player").transform;
+        players.parent = setup.transform;
+        var player = setup.m_player = Child<DungeonPlayer>(players, "DungeonPlayer");
+        player.m_pcc = Child<DungeonPlayerCharaCtrl>(players, "CharaCtrl");
+        player.m_pcc.gameObject.AddComponent<CharacterController>();
+        player.m_tank = Child<DungeonPlayerSub>(players, "Tank");
+        player.m_chara = Child<DungeonPlayerSub>(players, "Chara");
+        player.m_tank.m_speed = player.m_chara.m_speed = 100;
+        player.m_tank.m_angleSpeed = player.m_chara.m_angleSpeed = 400;
+        player.m_chara.m_bHumanOrTank = true;
+        Child<DungeonWatchPlayer>(setup.transform, "WatchPlayer");
+        setup.m_bgCamera = bg;
+        setup.m_stage = Child<DungeonStage>(root, "Stage");
+        setup.m_tank = new GameObject("Tank");
+        setup.m_TankTemplateSimple = Child<DgTTankControlSimple>(root, "TankTemplate");
+        setup.m_TankTemplateSimple.m_model = new GameObject("Model");
+        setup.m_TankTemplateSimple.m_model.transform.parent = setup.m_TankTemplateSimple.transform;
+        setup.m_stageProfile = new DungeonModelProfile { scale = 1 };
+        setup.m_tankProfile = new DungeonModelProfile { scale = 1 };
+        setup.m_charaProfile = new DungeonModelProfile { scale = 1 };
+
+        var frame = Child<MLFrameCamera>(root, "Camera_2D");
+        frame.gameObject.AddComponent<Camera>();
+        setup.m_drumPad = Child<DungeonDrumPad>(frame.transform, "DrumPad");
+        Child<MeshRenderer>(setup.m_drumPad.transform, "Base");
+        Child<MeshRenderer>(setup.m_drumPad.transform, "Top");
+        var input = Child<DungeonInputControl>(root, "Input");
+        input.m_bgCamera = bg;
+        input.m_player = player;
+        input.m_drunPad = setup.m_drumPad;
+
+        var weather = Child<DungeonWeather>(root, "Weather");
+        weather.m_player = player.m_pcc.gameObject;
+        weather.m_cameraPosObj = bg.gameObject;
+        var smoke = Child<DungeonTankSmoke2>(root, "TankSmoke");
+        smoke.m_smokePrefab = new GameObject("Smoke", typeof(ParticleSystem));
+        smoke.m_smokePrefab.transform.parent = smoke.transform;
+        smoke.m_smokePrefab.SetActive(false);
+        var debug = Child<DungeonDebugDirObj>(root, "Debug");
+        debug.m_target = player.m_pcc.gameObject;
+        debug.gameObject.AddComponent<DungeonDebugGUI2>();
+    }
+
+    [Fact]
+    public void DungeonSceneSetsUpAWalkMovesTheEncounterGaugeAndTheDogButtonEndsIt()
+    {
+        // As the map leaves for a dungeon's rank (MapSetup4's S_LEAVESCENE, MapScene.LoadDungeonScene).
+        Boot.mst_bParamInitialize = true;
+        MLLocalCharaData.Reset();
+        game.RunUntil(() => !MLSceneManager.isChangingScene());
+        FadeObject.instance.gameObject.SetActive(true);   // hidden by ErrorScene when the session's start passed there
+        var detail = Global.param.master.mst_dungeon_detail_list.Values.First();
+        DungeonInfo.m_mapId = detail.map_id;
+        DungeonInfo.m_dungeon_detail_id = detail.dungeon_detail_id;
+        DungeonInfo.m_bDungeonInside = false;
+        DungeonInfo.m_DungeonStartMode = Battle2.STARTMODE.NORMAL;
+        var thrown = new List<string>();
+        Application.LogCallback caught = (m, trace, t) => { if (t != LogType.Log) thrown.Add(t + ": " + m + trace); };
+        var build = EngineHost.SceneBuilder;
+        EngineHost.SceneBuilder = name =>
+        {
+            var scene = build(name);
+            if (name == "DungeonScene") HandIn(scene);
+            return scene;
+        };
+        Application.logMessageReceived += caught;
+        try
+        {
+            int built = game.Scenes.Count;
+            MLSceneManager.ChangeScene("DungeonPreScene", null);
+            Assert.True(game.RunUntil(() => game.Scenes.Skip(built).Contains("DungeonScene") && !MLSceneManager.isChangingScene()));
+
+            // start_dungeon, the room's models, the party's tank, the stage placed: the dungeon plays, its main UI on the layer
+            // of the scene's UniSWF camera.
+            var setup = Object.FindObjectOfType<DungeonSetup2>();
+            var sm = (SimpleStateMachineWaitCnt)typeof(DungeonSetup2).GetField("m_sm", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(setup);
+            FacilityLogin.Wait(game, () => sm.GetNowFuncName() == "S_PLAY");
+            Assert.True(DungeonInfo.m_bDungeonInside);
+            var ui = Dungeon2D.instance.mainUIMovieClip;
+            Assert.Same(UniSwf.layer.root, ui.instance.parent);
+            Assert.Same(GameObject.Find("Main Camera").GetComponent<MLMovieClipOverlayCameraBehaviour>().stage, ui.instance.stage);
+            Assert.Equal(0, ui.encountGauge.level);
+
+            // A drag up on the pad walks the party on; each 25 units away from the exits is a step towards the encounter.
+            var pad = new Vector2(Screen.width / 2, Screen.height / 2);
+            IT_Gesture.RaiseDraggingStart(new DragInfo(pad + new Vector2(0, 80), new Vector2(0, 80)));
+            Assert.True(game.RunUntil(() => ui.encountGauge.level > 0, 600));
+            IT_Gesture.RaiseDraggingEnd(new DragInfo(pad + new Vector2(0, 80), Vector2.zero));
+            Assert.InRange(DungeonInfo.m_now_walk_num, 1, DungeonInfo.m_multi_decide_encount_walk_num - 1);
+
+            // The dog button and OK on its confirm: end_dungeon, then back through DungeonPreScene to the map.
+            ui.dogSystem.instance.dispatchEvent(new pumpkin.events.MouseEvent(pumpkin.events.MouseEvent.CLICK, 0, 0));
+            game.RunUntil(() => false, 2);
+            UICamera.SimulateClick(Dungeon2D.instance.modalManager.GetComponentInChildren<UIModalPassingDataForGeneralConfirm>().transform.Find("OK").gameObject);
+            FacilityLogin.Wait(game, () => !DungeonInfo.m_bDungeonInside);
+            Assert.True(game.RunUntil(() => Application.loadedLevelName == "MapScene" && !MLSceneManager.isChangingScene()));
+        }
+        finally
+        {
+            EngineHost.SceneBuilder = build;
+            Application.logMessageReceived -= caught;
+        }
+        Assert.Empty(thrown);
+    }
 
     [Fact]
     public void TreasureDepositAndVendingChangeTheUsersItems()

@@ -117,9 +117,11 @@ namespace pumpkin.tweener
 
         // Keys: "time" and "delay" in seconds, "transition" (easing name), any other key is a property to reach
         // (alpha, x, y, scaleX, scaleY, gotoAndStop = frame). A frame tween without a time runs at 30 frames a second.
+        // A tween with no target is handed back but never runs.
         public static TweenerObj addTween(DisplayObject target, GenericCollection args)
         {
             var tween = new TweenerObj { target = target };
+            if (target == null) { return tween; }
             foreach (var kv in args)
             {
                 switch (kv.Key)
