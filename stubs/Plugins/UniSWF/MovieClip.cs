@@ -1,4 +1,4 @@
-// Stand-in for the UniSWF Flash UI plug-in (MovieClipPlayer, MovieClip, WWWMovieClip): the plug-in can't be had here; timelines (frames, labels, frame scripts) play, nothing is drawn.
+// Stand-in for the UniSWF Flash UI plug-in (MovieClipPlayer, MovieClip, WWWMovieClip): the plug-in can't be had here; timelines (frames, labels, frame scripts, stop frames) play, nothing is drawn.
 using System;
 using System.Collections.Generic;
 using pumpkin.display;
@@ -30,6 +30,7 @@ namespace pumpkin.swf
 
         private int frames = 1;
         private Dictionary<string, int> labels = new Dictionary<string, int>();
+        private HashSet<int> stops = new HashSet<int>();
         private readonly Dictionary<int, List<EventDispatcher.EventCallback>> frameScripts = new Dictionary<int, List<EventDispatcher.EventCallback>>();
         private int _currentFrame = 1;
         private bool playing = true;
@@ -42,6 +43,7 @@ namespace pumpkin.swf
         {
             frames = symbol != null ? Math.Max(1, symbol.frameCount) : 1;
             labels = symbol != null ? new Dictionary<string, int>(symbol.labels) : new Dictionary<string, int>();
+            stops = symbol != null ? new HashSet<int>(symbol.stops) : new HashSet<int>();
             _currentFrame = 1;
         }
 
@@ -172,19 +174,27 @@ namespace pumpkin.swf
         }
 
         // One frame of the timeline: a frame reached by goto shows (and runs its scripts) first, then playback moves on.
+        // A frame with a stop action in the SWF's timeline halts playback once it is shown, unless a script moved on from it.
         internal void advanceFrame()
         {
             if (scriptsPending)
             {
                 scriptsPending = false;
-                runScripts();
+                enterFrame();
                 return;
             }
             if (!playing || frames <= 1) { return; }
             if (_currentFrame < frames) { _currentFrame++; }
             else if (looping) { _currentFrame = 1; }
             else { playing = false; return; }
+            enterFrame();
+        }
+
+        private void enterFrame()
+        {
+            int f = _currentFrame;
             runScripts();
+            if (!scriptsPending && _currentFrame == f && stops.Contains(f)) { playing = false; }
         }
 
         private void runScripts()

@@ -59,6 +59,7 @@ namespace pumpkin.swf
     {
         public int frameCount = 1;
         public Dictionary<string, int> labels = new Dictionary<string, int>();
+        public List<int> stops = new List<int>();
         public List<DisplayObjectInfo> children = new List<DisplayObjectInfo>();
     }
 
@@ -172,7 +173,7 @@ namespace pumpkin.swf
             return m;
         }
 
-        // {"symbols": {"Name": {"frames": n, "labels": {"label": frame}, "children": [{"name", "symbol" | "text", "x", "y", "width", "height", "scaleX", "scaleY", "rotation", "alpha"}]}}}
+        // {"symbols": {"Name": {"frames": n, "labels": {"label": frame}, "stops": [frame], "children": [{"name", "symbol" | "text", "x", "y", "width", "height", "scaleX", "scaleY", "rotation", "alpha"}]}}}
         private static void readDescription(SwfAssetContext ctx, string json)
         {
             JsonData root = JsonMapper.ToObject(json);
@@ -186,6 +187,10 @@ namespace pumpkin.swf
                 if (has(s, "labels"))
                 {
                     foreach (string label in s["labels"].Keys) { symbol.labels[label] = (int)num(s["labels"][label], 1); }
+                }
+                if (has(s, "stops"))
+                {
+                    for (int i = 0; i < s["stops"].Count; i++) { symbol.stops.Add((int)num(s["stops"][i], 1)); }
                 }
                 if (has(s, "children"))
                 {
