@@ -1,5 +1,7 @@
-// Test helper for the battle tests: a new battle set up and its turns run the way Battle2Coordinator.Start, the
-// team/enemy managers and Battle2AIRoundControl's states do it.
+// Test helper for the battle engine's rule tests (J11BattleTests' engine cases, J11BattleAbnormalTests): a new battle
+// set up and its turns run the way Battle2Coordinator.Start, the team/enemy managers and Battle2AIRoundControl's states do
+// it, without the scene's models, camera and UI, so a test can set the engine's numbers between the steps. The battle as
+// the player has it runs through Battle2Scene's own tree (Battle2SceneTree).
 using System.Collections.Generic;
 using System.Linq;
 using Battle2;
@@ -9,12 +11,10 @@ using UnityEngine;
 static class BattleRun
 {
     // What Battle2Coordinator.Start, the team/enemy managers and the round control's S_START do for a new battle, after
-    // MLSceneManager recorded the change to Battle2Scene from the given scene (none: from a debug scene, which leaves
-    // the battle the chosen encounter). encountId is what Battle2Info.m_encount_id holds when the battle starts.
-    public static void StartBattle(GameSession game, string encountId, string from = null)
+    // MLSceneManager recorded the change to Battle2Scene from a debug scene, which leaves the battle the chosen encounter.
+    public static void StartBattle(GameSession game, string encountId)
     {
         MLResumeControl.m_recordScenes.Clear();
-        if (from != null) MLResumeControl.RecordScene(from);
         MLResumeControl.RecordScene("Battle2Scene");
         var go = new GameObject("Battle2Coordinator");
         go.SetActive(false);

@@ -24,7 +24,7 @@ public class J10DungeonExplorationTests
     // What DungeonScene holds besides its scene object: the UniSWF camera, the background camera, the modal root, Dungeon2D,
     // the set-up with the player's parts and the encounter watch under it, the pad on the 2D camera, the input, the weather,
     // the tank smoke and the debug objects the set-up sends to.
-    static void HandIn(GameObject scene)
+    internal static void HandIn(GameObject scene)
     {
         new GameObject("Main Camera", typeof(Camera)).AddComponent<MLMovieClipOverlayCameraBehaviour>();
         var root = scene.transform;

@@ -1,5 +1,6 @@
-// J11 battle and issue 8 (the battle engine): a battle started and ended through the game's own requests against the
-// game server stand-in, its rounds computed by Battle2AI's engine the way Battle2AIRoundControl's states call it.
+// J11 battle and issue 8 (the battle engine): a battle entered from a map or dungeon encounter and run by Battle2Scene's own
+// managers and round control, with the player's commands given through the battle UI, to its rewards and back; and the
+// engine's rules (rounds computed by Battle2AI's engine the way Battle2AIRoundControl's states call it, BattleRun).
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -86,68 +87,164 @@ public class J11BattleTests
         Assert.True(AIFightQuery.RESULT_GetTotalGold() > 0 && AIFightQuery.RESULT_GetTotalExp() > 0);
     }
 
-    // J11 from a map encounter (J7/J8) or a dungeon room (J10): the map or DungeonScene changes to Battle2Scene;
-    // battle/start_battle (Com.BATTLESTART) sends the area or the dungeon rank it came from, and the server rolls that
-    // place's encounter, not the last battle's still in Battle2Info.m_encount_id → rounds → battle/end_battle
-    // (Com.BATTLEEND) → gold and exp in the user data → the battle's exit (BACKTOPREVIOUSSCENE) goes back where it came from.
+    // J11 from a map encounter (J8) or a dungeon's (J10). In MapScene Battle2PreLoad (made by Boot) has started the area's
+    // battle and loaded its monsters' models, which lets the map's walk encounter (IsValidEncount), and MapSetup4's
+    // S_ENCOUNT_END changes to Battle2Scene; in DungeonScene (held as J10 hands it in) the walk on the pad reaches the
+    // encounter and DungeonScene.LoadBattle changes. Battle2Scene holds its tree (Battle2SceneTree): Battle2Coordinator sends
+    // battle/start_battle with the area or the dungeon rank it came from (the server rolls that place's encounter, not the
+    // last battle's still in Battle2Info.m_encount_id), the managers get ready by their own states and
+    // Battle2AIRoundControl runs the rounds. The player gives each turn the attack button of the battle UI (the target the
+    // one the target control marks); on the win battle/end_battle brings the gold and exp (and the monsters' drops) to the user data, the result is
+    // closed with its OK and BACKTOPREVIOUSSCENE goes back where the battle came from. Nothing is thrown from the encounter
+    // to the first frames back.
     [Theory]
     [InlineData("MapScene", "MapScene")]
     [InlineData("DungeonScene", "DungeonPreScene")]
-    public void StartAndEndBattleBringTheRewardsToTheUser(string from, string back)
+    public void BattleFromAnEncounterRunsItsRoundsAndBringsTheRewardsBack(string from, string back)
     {
         Login();
+        Boot.mst_bParamInitialize = true;
         long gold = Global.param.user.user_param.gold;
         long charaId = MLLocalCharaData.m_leader.user_character_id;
         int exp = Global.param.user.GetUserCharacterParamData(charaId).exp;
-        Battle2DB.isEncountOnMap = from == "MapScene";   // as MapSetup4.S_ENCOUNT_END and DungeonScene.LoadBattle set it
-        DungeonInfo.m_areaId = 1;
-        DungeonInfo.m_dungeon_detail_id = "DD_00001";
-        string rolled = from == "MapScene" ? Global.param.master.mst_map_encount_list.Values.Single(e => e.area_id == "1").encount_id_list
-            : Global.param.master.GetMstDungeonDetailData("DD_00001").encount_id_list;
-        game.RunUntil(() => !MLSceneManager.isChangingScene());
-        AdvAssetBundleManager preloaded = null;
-        if (from == "MapScene")
+        var thrown = new List<string>();
+        Application.LogCallback caught = (m, trace, t) => { if (t == LogType.Exception) thrown.Add(m + "\n" + trace); };
+        var build = EngineHost.SceneBuilder;
+        GameObject tree = null;
+        EngineHost.SceneBuilder = name =>
         {
-            // In the map Battle2PreLoad (made by Boot) starts the area's battle ahead and loads its monsters' models; the map's
-            // walk lets an encounter start once that is done (IsValidEncount).
-            MLSceneManager.ChangeScene("MapScene");
-            Assert.True(game.RunUntil(() => Application.loadedLevelName == "MapScene" && !MLSceneManager.isChangingScene()));
-            Battle2PreLoad.Reset();
-            FacilityLogin.Wait(game, () => Battle2PreLoad.IsValidEncount);
-            preloaded = (AdvAssetBundleManager)typeof(Battle2PreLoad).GetField("m_aab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Object.FindObjectOfType<Battle2PreLoad>());
+            var root = build(name);
+            if (name == "Battle2Scene")
+                tree = Battle2SceneTree.Build(root);
+            if (name == "DungeonScene")
+                J10DungeonExplorationTests.HandIn(root);
+            return root;
+        };
+        game.RunUntil(() => !MLSceneManager.isChangingScene());
+        FadeObject.instance.gameObject.SetActive(true);   // hidden by ErrorScene when the session's start passed there
+        InteractionBlocker.Reset(); MLLoading.Reset();   // as the title scene's start does (the tests log in without it)
+        int built;
+        string rolled;
+        AdvAssetBundleManager preloaded = null;
+        try
+        {
+            if (from == "MapScene")
+            {
+                DungeonInfo.m_bMapInside = false;
+                DungeonInfo.m_MapStartMode = STARTMODE.NORMAL;
+                DungeonInfo.m_areaId = 1;
+                rolled = Global.param.master.mst_map_encount_list.Values.Single(e => e.area_id == "1").encount_id_list;
+                MLSceneManager.ChangeScene("MapScene");
+                Assert.True(game.RunUntil(() => Application.loadedLevelName == "MapScene" && !MLSceneManager.isChangingScene()));
+                Battle2PreLoad.Reset();
+                FacilityLogin.Wait(game, () => Battle2PreLoad.IsValidEncount);
+                preloaded = (AdvAssetBundleManager)typeof(Battle2PreLoad).GetField("m_aab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Object.FindObjectOfType<Battle2PreLoad>());
+                Application.logMessageReceived += caught;
+                built = game.Scenes.Count;
+                Battle2DB.isEncountOnMap = true;   // as MapSetup4.S_ENCOUNT_END
+                Battle2Info.m_startMode = STARTMODE.NORMAL;
+                MLSceneManager.ChangeScene("Battle2Scene", null);
+            }
+            else
+            {
+                var detail = Global.param.master.GetMstDungeonDetailData("DD_00001");
+                DungeonInfo.m_mapId = detail.map_id;
+                DungeonInfo.m_dungeon_detail_id = detail.dungeon_detail_id;
+                DungeonInfo.m_bDungeonInside = false;
+                DungeonInfo.m_DungeonStartMode = STARTMODE.NORMAL;
+                rolled = detail.encount_id_list;
+                MLSceneManager.ChangeScene("DungeonPreScene", null);
+                Assert.True(game.RunUntil(() => Application.loadedLevelName == "DungeonScene" && !MLSceneManager.isChangingScene()));
+                var sm = (SimpleStateMachineWaitCnt)typeof(DungeonSetup2).GetField("m_sm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Object.FindObjectOfType<DungeonSetup2>());
+                FacilityLogin.Wait(game, () => sm.GetNowFuncName() == "S_PLAY");
+                Application.logMessageReceived += caught;
+                built = game.Scenes.Count;
+                var pad = new Vector2(Screen.width / 2, Screen.height / 2);
+                IT_Gesture.RaiseDraggingStart(new DragInfo(pad + new Vector2(0, 80), new Vector2(0, 80)));
+                Assert.True(game.RunUntil(() => game.Scenes.Count > built), "no encounter");
+                IT_Gesture.RaiseDraggingEnd(new DragInfo(pad + new Vector2(0, 80), Vector2.zero));
+            }
+            Assert.True(game.RunUntil(() => game.Scenes.Count > built && !MLSceneManager.isChangingScene()));
+            Assert.Equal("Battle2Scene", game.Scenes[built]);
+            Assert.Equal(from == "MapScene" ? MLResumeControl.RECORDSCENE.MAP : MLResumeControl.RECORDSCENE.DUNGEON, MLResumeControl.GetRecordScene(-1));
+            var coord = tree.GetComponent<Battle2Coordinator>();
+            var rc = tree.GetComponentInChildren<Battle2AIRoundControl>();
+            FacilityLogin.Wait(game, () => Com.BATTLESTART_bOk);
+            Assert.Equal(rolled, Battle2DB.encount_id);
+            Assert.False(string.IsNullOrEmpty(Battle2Info.comData.token));
+            Assert.Equal(2, Battle2Info.comData.encount_enemies.Length);
+            var drops = Battle2Info.comData.encount_enemies.Select(e => Global.param.master.GetMstEnemyData(e.enemy_id))
+                .SelectMany(a => new[] { a.drop_item_id_ur, a.drop_item_id_sr, a.drop_item_id_r, a.drop_item_id_uc, a.drop_item_id_c }).ToList();
+            if (preloaded != null)
+                Assert.All(Battle2Info.comData.encount_enemies, e => Assert.IsType<GameObject>(preloaded.GetObject(SysDef.ModelType.MONSTER_PS2_ZAKO, Battle2DB.Get_EnemyData(e.enemy_id).model)));
+            Assert.True(game.RunUntil(() => rc.m_state != ROUNDCONTROLSTATE.NONE || thrown.Count > 0));
+            Assert.True(coord.m_stageMan.m_bReady && coord.m_camMan.m_bReady && coord.m_teamMan.m_bReady && coord.m_enemyMan.m_bReady && coord.m_uiMan.m_bReady);
+
+            // Each of the player's turns: the attack button of the member whose turn it is, on foot or in the tank, once the UI
+            // takes it. At the result: the win and its rewards, then a tap on the result's OK now and then (taken once it
+            // stands open).
+            Battle2UI ui = coord.m_uiMan.m_ui;
+            int turns = 0, getGold = -1, getExp = -1;
+            var winlose = WINLOSE.UNDECIDED;
+            for (int i = 0; i < 20000 && game.Scenes.Count == built + 1 && thrown.Count == 0; i++)
+            {
+                EngineHost.RunFrames(1);
+                if (rc != null && rc.m_state == ROUNDCONTROLSTATE.PLAYER_ACTION_INPUT && coord.m_uiMan.m_commandCallback != null)
+                {
+                    var attack = coord.m_uiMan.GetActiveCharacterParam().m_is_ride ? ui.m_command.m_button_tank : ui.m_command.m_button_human;
+                    if (Tappable(attack.instance))
+                    {
+                        Tap(attack.instance);
+                        turns++;
+                    }
+                }
+                var result = Object.FindObjectOfType<BattleUIResultStatus>();
+                if (result != null && getGold < 0)
+                {
+                    winlose = Battle2Info.roundData.winlosing;
+                    getGold = AIFightQuery.RESULT_GetTotalGold();
+                    getExp = AIFightQuery.RESULT_GetTotalExp();
+                }
+                if (result != null && i % 10 == 0)
+                    UICamera.SimulateClick(result.gameObject);
+            }
+            Assert.True(game.Scenes.Count > built + 1, "no way out of Battle2Scene");
+            Assert.Equal(back, game.Scenes[built + 1]);
+            Assert.True(game.RunUntil(() => Application.loadedLevelName == from && !MLSceneManager.isChangingScene()));
+            game.RunUntil(() => false, 30);
+            Assert.True(thrown.Count == 0, string.Join("\n", thrown.Distinct()));
+            Assert.True(turns > 0);
+            Assert.Equal(WINLOSE.WIN, winlose);
+            Assert.True(Com.BATTLEEND_bOk);
+            Assert.All(Com.BATTLEEND_RES.drop_item, d => Assert.Contains(d.item_id, drops));   // what the engine's drop rolls gave
+            Assert.True(getGold > 0 && getExp > 0);
+            Assert.Equal(gold + getGold, Global.param.user.user_param.gold);
+            Assert.Equal(exp + getExp, Global.param.user.GetUserCharacterParamData(charaId).exp);
+            Assert.False(Battle2Restore.ExistsFile());
         }
-        int built = game.Scenes.Count;
-        MLSceneManager.ChangeScene("Battle2Scene");
-        Assert.True(game.RunUntil(() => game.Scenes.Count > built && !MLSceneManager.isChangingScene()));
-        Battle2Scene scene = Object.FindObjectOfType<Battle2Scene>();
-        StartBattle(game, "EN_00003", from);
-        Assert.Equal(rolled, Battle2DB.encount_id);
-        Assert.False(string.IsNullOrEmpty(Battle2Info.comData.token));
-        Assert.Equal(2, Battle2Info.comData.encount_enemies.Length);
-        if (preloaded != null)
-            Assert.All(Battle2Info.comData.encount_enemies, e => Assert.IsType<GameObject>(preloaded.GetObject(SysDef.ModelType.MONSTER_PS2_ZAKO, Battle2DB.Get_EnemyData(e.enemy_id).model)));
-        Assert.Equal(WINLOSE.WIN, FightToEnd());
-        Battle2Info.roundData.winlosing = WINLOSE.WIN;   // S_BATTLE_END on a win
+        finally
+        {
+            EngineHost.SceneBuilder = build;
+            Application.logMessageReceived -= caught;
+        }
+    }
 
-        int getGold = AIFightQuery.RESULT_GetTotalGold(), getExp = AIFightQuery.RESULT_GetTotalExp();
-        Assert.True(getGold > 0 && getExp > 0);
-        // The engine's drop rolls at the battle's end, set here: none for the first ant, one for the second.
-        var kills = AIFightEngine.killEnemy.Where(k => k.dropitem >= 0).ToList();
-        kills.ForEach(k => k.dropitem = 0);
-        kills.Last().dropitem = 1;
-        var ant = Global.param.master.GetMstEnemyData(kills.Last().enemy_id);
-        Com.BATTLEEND();
-        Assert.True(game.RunUntil(() => Com.BATTLEEND_bOk));
-        Assert.Contains(Com.BATTLEEND_RES.drop_item.Single().item_id, new[] { ant.drop_item_id_ur, ant.drop_item_id_sr, ant.drop_item_id_r, ant.drop_item_id_uc, ant.drop_item_id_c });
-        Assert.Equal(gold + getGold, Global.param.user.user_param.gold);
-        Assert.Equal(exp + getExp, Global.param.user.GetUserCharacterParamData(charaId).exp);
-        Assert.False(Battle2Restore.ExistsFile());
+    // A clip the player can tap: shown and taking the mouse, in clips that are shown and pass the mouse to their children.
+    static bool Tappable(pumpkin.display.DisplayObject o)
+    {
+        if (!o.visible || !o.mouseEnabled)
+            return false;
+        for (var p = o.parent; p != null; p = p.parent)
+            if (!p.visible || !p.mouseEnabled || !p.mouseChildrenEnabled)
+                return false;
+        return true;
+    }
 
-        Assert.NotNull(TankAssemblerAPI.TankDatas);   // opened by Battle2TeamSetup's LoadData for the party's tanks
-        built = game.Scenes.Count;
-        scene.SendMessage("BACKTOPREVIOUSSCENE");
-        Assert.True(game.RunUntil(() => game.Scenes.Count > built));
-        Assert.Equal(back, game.Scenes[built]);
+    static void Tap(pumpkin.display.DisplayObject o)
+    {
+        o.dispatchEvent(new pumpkin.events.MouseEvent(pumpkin.events.MouseEvent.MOUSE_DOWN, 0, 0));
+        o.dispatchEvent(new pumpkin.events.MouseEvent(pumpkin.events.MouseEvent.MOUSE_UP, 0, 0));
+        o.dispatchEvent(new pumpkin.events.MouseEvent(pumpkin.events.MouseEvent.CLICK, 0, 0));
     }
 
     // AUTO (the auto button, a skipped battle, an animal's turn): the engine picks the tank's weapon by kind (main gun
