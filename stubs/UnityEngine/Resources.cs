@@ -6,7 +6,6 @@
 //   NAME.asset    -> ScriptableObject: {"type": "ClassName", "name": "optional", "fields": { ...field values... }}
 //   NAME.png/.jpg/.tga/.psd/...  -> blank Texture2D of that name; NAME.mat -> blank Material; NAME.wav/.mp3/.ogg -> blank AudioClip
 //   NAME.renderTexture -> blank 2x2 RenderTexture
-//   NAME.anim     -> AnimationClip of that name: {"length": seconds} (default 0), nothing posed
 //   (a missing file gives null, as the engine gives null for a missing asset)
 //
 // Prefab form (every key optional except where noted):
@@ -195,7 +194,6 @@ namespace UnityEngine
             if (Is(ext, ImageExt)) return type.IsAssignableFrom(typeof(Texture2D));
             if (ext == ".mat") return type == typeof(Material);
             if (ext == ".rendertexture") return type.IsAssignableFrom(typeof(RenderTexture));
-            if (ext == ".anim") return type == typeof(AnimationClip);
             if (Is(ext, AudioExt)) return type.Name == "AudioClip";
             return false;
         }
@@ -261,7 +259,6 @@ namespace UnityEngine
             else if (Is(ext, ImageExt)) o = new Texture2D(2, 2);
             else if (ext == ".mat") o = new Material(Shader.Find("Standard"));
             else if (ext == ".rendertexture") o = new RenderTexture(2, 2, 24);
-            else if (ext == ".anim") o = PrefabReader.ReadClip(File.ReadAllText(file));
             else if (Is(ext, AudioExt))
             {
                 Type at = typeof(Object).Assembly.GetType("UnityEngine.AudioClip");
@@ -310,18 +307,6 @@ namespace UnityEngine
                 Messages.CallLifecycle(so, "OnEnable");
                 return so;
             }
-        }
-
-        internal static AnimationClip ReadClip(string json)
-        {
-            var clip = new AnimationClip();
-            if (string.IsNullOrWhiteSpace(json)) return clip;
-            using (JsonDocument doc = JsonDocument.Parse(json, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
-            {
-                JsonElement v;
-                if (doc.RootElement.ValueKind == JsonValueKind.Object && doc.RootElement.TryGetProperty("length", out v)) clip.length = (float)Num(v);
-            }
-            return clip;
         }
 
         static string Str(JsonElement e, string name)
