@@ -11,8 +11,9 @@ static class MapCsv
     const string Dir = "Data/Model/MAP/", Tail = "_csv_crypt.txt";
 
     // index,guid,x,y,z,type,name,next (';'),property (';'),comment,append_id,area_id. The points match data.json's masters:
-    // the areas of mst_map_encount, the camp and the dungeon at their position_id (append_id = camp_id / dungeon_id), and a gate
-    // (BLOCK) at mst_map_flag's position_id that only the flag's holders pass. afe584 is the dungeon icon the tutorial's map step looks up.
+    // the areas of mst_map_encount (the gate and what lies behind it are area 2), the camp and the dungeon at their position_id
+    // (append_id = camp_id / dungeon_id), and a gate (BLOCK) at mst_map_flag's position_id that only the flag's holders pass.
+    // afe584 is the dungeon icon the tutorial's map step looks up.
     static readonly Dictionary<string, string> Maps = new()
     {
         ["map00_ground"] = """
@@ -20,8 +21,8 @@ static class MapCsv
             1,5d2a11,100,0,0,POINT,,5d2a10;5d2a12;afe584;5d2a13,,,,1
             2,5d2a12,200,0,-80,UNIQUEPOINT,Town shop,5d2a11,,,TC_00001,1
             3,afe584,200,0,80,UNIQUEPOINT,Cave,5d2a11,,,DG_00001,1
-            4,5d2a13,100,0,150,POINT,,5d2a11;5d2a14,BLOCK,,,1
-            5,5d2a14,100,0,300,POINT,,5d2a13,,,,1
+            4,5d2a13,100,0,150,POINT,,5d2a11;5d2a14,BLOCK,,,2
+            5,5d2a14,100,0,300,POINT,,5d2a13,,,,2
             """,
     };
 

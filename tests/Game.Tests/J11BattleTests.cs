@@ -87,10 +87,10 @@ public class J11BattleTests
         Assert.True(AIFightQuery.RESULT_GetTotalGold() > 0 && AIFightQuery.RESULT_GetTotalExp() > 0);
     }
 
-    // J11 from a map encounter (J8) or a dungeon's (J10). In MapScene Battle2PreLoad (made by Boot) has started the area's
-    // battle and loaded its monsters' models, which lets the map's walk encounter (IsValidEncount), and MapSetup4's
-    // S_ENCOUNT_END changes to Battle2Scene; in DungeonScene (held as J10 hands it in) the walk on the pad reaches the
-    // encounter and DungeonScene.LoadBattle changes. Battle2Scene holds its tree (Battle2SceneTree): Battle2Coordinator sends
+    // J11 from a map encounter (J8) or a dungeon's (J10). In MapScene (held as J8 hands it in) the walk by taps into the second
+    // area reaches the encounter once Battle2PreLoad (made by Boot) has started the area's battle and loaded its monsters'
+    // models (IsValidEncount), and MapSetup4's S_ENCOUNT_END changes to Battle2Scene; in DungeonScene (held as J10 hands it
+    // in) the walk on the pad reaches the encounter and DungeonScene.LoadBattle changes. Battle2Scene holds its tree (Battle2SceneTree): Battle2Coordinator sends
     // battle/start_battle with the area or the dungeon rank it came from (the server rolls that place's encounter, not the
     // last battle's still in Battle2Info.m_encount_id), the managers get ready by their own states and
     // Battle2AIRoundControl runs the rounds. The player gives each turn the attack button of the battle UI (the target the
@@ -110,7 +110,7 @@ public class J11BattleTests
         var thrown = new List<string>();
         Application.LogCallback caught = (m, trace, t) => { if (t == LogType.Exception) thrown.Add(m + "\n" + trace); };
         var build = EngineHost.SceneBuilder;
-        GameObject tree = null;
+        GameObject tree = null, field = null;
         EngineHost.SceneBuilder = name =>
         {
             var root = build(name);
@@ -118,6 +118,8 @@ public class J11BattleTests
                 tree = Battle2SceneTree.Build(root);
             if (name == "DungeonScene")
                 J10DungeonExplorationTests.HandIn(root);
+            if (name == "MapScene")
+                field = J08FieldMapTests.HandIn();
             return root;
         };
         game.RunUntil(() => !MLSceneManager.isChangingScene());
@@ -132,18 +134,15 @@ public class J11BattleTests
             {
                 DungeonInfo.m_bMapInside = false;
                 DungeonInfo.m_MapStartMode = STARTMODE.NORMAL;
-                DungeonInfo.m_areaId = 1;
-                rolled = Global.param.master.mst_map_encount_list.Values.Single(e => e.area_id == "1").encount_id_list;
+                rolled = Global.param.master.mst_map_encount_list.Values.Single(e => e.area_id == "2").encount_id_list;
                 MLSceneManager.ChangeScene("MapScene");
                 Assert.True(game.RunUntil(() => Application.loadedLevelName == "MapScene" && !MLSceneManager.isChangingScene()));
-                Battle2PreLoad.Reset();
-                FacilityLogin.Wait(game, () => Battle2PreLoad.IsValidEncount);
-                preloaded = (AdvAssetBundleManager)typeof(Battle2PreLoad).GetField("m_aab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Object.FindObjectOfType<Battle2PreLoad>());
+                var sm = (SimpleStateMachineWaitCnt)typeof(MapSetup4).GetField("m_sm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(field.GetComponent<MapSetup4>());
+                FacilityLogin.Wait(game, () => sm.GetNowFuncName() == "S_START_TOUCHEVENT");
                 Application.logMessageReceived += caught;
                 built = game.Scenes.Count;
-                Battle2DB.isEncountOnMap = true;   // as MapSetup4.S_ENCOUNT_END
-                Battle2Info.m_startMode = STARTMODE.NORMAL;
-                MLSceneManager.ChangeScene("Battle2Scene", null);
+                J08FieldMapTests.WalkToEncounter(game, field);
+                preloaded = (AdvAssetBundleManager)typeof(Battle2PreLoad).GetField("m_aab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Object.FindObjectOfType<Battle2PreLoad>());
             }
             else
             {
