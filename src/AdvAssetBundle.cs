@@ -242,16 +242,19 @@ public class AdvAssetBundle_Sub {
 
 	public void DestroyObject( SysDef.ModelType model, string file_wo_ext )
 	{
+		_init();
 		m_ctl.DestroyObject( model, file_wo_ext );
     }
     
     public void DestroyObject( int hash )
     {
+        _init();
         m_ctl.DestroyObject( hash );
 	}
 	
 	public void DestroyAllObjects()
 	{
+		_init();
 		m_ctl.DestroyAllObjects();
 	}
     
@@ -556,6 +559,7 @@ public class AssetBundleController : MonoBehaviour
         {
             if (loop == MAXLOOP - 1)
             {
+                m_loading = false;
                 yield break;
             }
 
@@ -803,6 +807,9 @@ public class AssetBundleController : MonoBehaviour
                 d.aseetbundle.Unload( true );                
 								MLDebug.Action( ()=>{
 								});
+                m_hashTable.Remove( hash );
+            }
+            else if( d.state == AssetBundleDataState.DONE ){
                 m_hashTable.Remove( hash );
             }
         }
