@@ -160,9 +160,9 @@ public class AdvAssetBundleController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// m_list is only created in Start. A Request made before Start runs would find it null.
+	/// m_list is created in Awake, which runs as soon as the component is added.
 	/// </summary>
-	void Start()
+	void Awake()
 	{
 		m_abm = new AssetBundleManager2();
 		m_list = new List<AdvAssetBundleControllData>();
