@@ -118,9 +118,16 @@ public class AdvLinesParser
                         }
 
 
-                        // Two commands at the same output position throw on Add, since the key
-                        // already exists.
-                        m_OpeActionDict.Add(str_count, outPutStr);
+                        // Two commands at the same output position share one entry, joined as
+                        // they appear in the source text.
+                        if (m_OpeActionDict.ContainsKey(str_count))
+                        {
+                            m_OpeActionDict[str_count] += "][" + outPutStr;
+                        }
+                        else
+                        {
+                            m_OpeActionDict.Add(str_count, outPutStr);
+                        }
                         
                         break;
                     }
@@ -133,10 +140,10 @@ public class AdvLinesParser
                 // コマンド直後のウェイト記号は次のループで処理させる
                 if (i < charArray.Length)
                 {
-                    if (charArray[i] == '*' || charArray[i] == '~')
+                    if (charArray[i] == '*' || charArray[i] == '~' || charArray[i] == '[')
                     {
-                        // Steps back so the loop increment lands on the wait mark and it is
-                        // recorded as a wait.
+                        // Steps back so the loop increment lands on the wait mark or the next
+                        // command and it is handled there.
                         i -= 1;
                     }
                     else

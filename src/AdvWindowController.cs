@@ -229,7 +229,8 @@ public class AdvWindowController : MonoBehaviour
 		// face is left unchanged.
 		KeyValuePair<int, string> Ans = new KeyValuePair<int, string>(-1, string.Empty);
 		// Picks the m_CommandIndex-th entry of OpeActionDict by position. The Key is a character
-		// offset and the Value is a face name.
+		// offset and the Value is a face name, or several at one offset joined by "][", of which the
+		// last is shown.
 		ALP.OpeActionDict.Do((pair, index) => {
 				
 				if( index == m_CommandIndex ) Ans = pair;
@@ -242,7 +243,7 @@ public class AdvWindowController : MonoBehaviour
 		{
 			if( null != this.m_AdvManager )
 			{
-				m_AdvManager.DirectChangeFace( Ans.Value );
+				m_AdvManager.DirectChangeFace( Ans.Value.Substring( Ans.Value.LastIndexOf( '[' ) + 1 ) );
 				
 			}
 			m_CommandIndex++;
