@@ -176,7 +176,7 @@ public class AdvWindowController : MonoBehaviour
 		
 		// The face comes from the selected master row rather than the parsed line. Other use cases
 		// have no face to set.
-		if( m_UseCase == USE_CASE.AdvWindow && null != m_AdvLinesData && null != m_AdvLinesData.LinesSelecter.MstSerif )
+		if( m_UseCase == USE_CASE.AdvWindow && null != m_AdvManager && null != m_AdvLinesData && null != m_AdvLinesData.LinesSelecter.MstSerif )
 		{
 			m_AdvManager.DirectChangeFace( m_AdvLinesData.LinesSelecter.MstSerif.face );
 		}
