@@ -177,7 +177,7 @@ public class AnimalMake
 	/// </summary>
 	public void LoadAvatarData(string name = "")
 	{
-		if (GameObject.Find (this.BASE_MODEL_NAME) != null) {
+		if (null != this.myModel || GameObject.Find (this.BASE_MODEL_NAME) != null) {
 			GameObject.Destroy (this.myModel);
 		}
 
@@ -197,9 +197,14 @@ public class AnimalMake
 			this.myData.modelData = new AvatarModelStatus ();
 			this.myData.modelData.baseModelType = MLConstantEnum.AVATAR_BODY_TYPE.DG.ToString ();
 			this.myData.modelData.skinColorCode = this.avatarUtil.DEFAULT_SKIN;
+			AvatarModelData requestData = this.myData;
 			this.avatarUtil.GetBaseModel(
 				100,
 				(baseModel)=>{
+					// A callback for data that has since been replaced builds nothing.
+					if (requestData != this.myData) {
+						return;
+					}
 					this.myModel = GameObject.Instantiate (baseModel, Vector3.zero, Quaternion.identity) as GameObject;
 					this.myModel.name = BASE_MODEL_NAME;
 					this.myModel.transform.parent = Global.staticObjectRoot.transform;
@@ -231,7 +236,7 @@ public class AnimalMake
 			return;
 		}
 
-		if (GameObject.Find (this.BASE_MODEL_NAME) != null) {
+		if (null != this.myModel || GameObject.Find (this.BASE_MODEL_NAME) != null) {
 			GameObject.Destroy (this.myModel);
 		}
 
@@ -357,7 +362,7 @@ public class AnimalMake
 	}
 
 	public void EndMake(){
-		if (GameObject.Find (this.BASE_MODEL_NAME) != null) {
+		if (null != this.myModel || GameObject.Find (this.BASE_MODEL_NAME) != null) {
 			GameObject.Destroy (this.myModel);
 			this.myModel = null;
 		}
