@@ -119,6 +119,10 @@ public class AnimalMakeUi : MakeUiBase {
             LoadAvatar();
         }
         else {
+            if (remake) {
+                remake = false;
+                makeData = null;
+            }
             Init();
         }
 
