@@ -209,7 +209,7 @@ public class AnimalSetUp {
 
 				// Only the latest request is attached; an older load that finishes later is cached
 				// but not shown.
-				if (myWeaponData.model.Equals(e.name)) {
+				if (null != myWeaponData && myWeaponData.model.Equals(e.name)) {
 					LoadedWeapon((GameObject)e);
 				}
 			});

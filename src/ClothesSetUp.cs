@@ -1157,7 +1157,7 @@ public class ClothesSetUp
                 weaponDataIndex.loadedStrage[Object.name] = Object;
                 // Several weapon requests may run at once; only the model that is still chosen
                 // gets attached.
-                if (myWeaponData.model.Equals(Object.name))
+                if (null != myWeaponData && myWeaponData.model.Equals(Object.name))
                 {
                     LoadedWeapon((GameObject)Object);
                 }
