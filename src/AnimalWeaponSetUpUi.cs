@@ -330,9 +330,9 @@ public class AnimalWeaponSetUpUi : EquipMainUiBase
 
         if (null == changeItem || null == changeItem.myData)
         {
-            // Clearing passes slot 0 and no click handler whatever the real slot, so the cleared
-            // cell no longer reports clicks.
-            selectSlot.SetDataEmpty(0, null);
+            // Clearing keeps the slot number and click handler, so the cleared cell still reports
+            // clicks.
+            selectSlot.SetDataEmpty(selectSlot.slot, ItemClick);
             avatarEquipData.user_weapon_id[selectSlot.slot] = 0;
             return;
         }
@@ -363,7 +363,7 @@ public class AnimalWeaponSetUpUi : EquipMainUiBase
         if (null == changeItem || null == changeItem.myData)
         {
             //設定してあったデータ削除
-            selectSlot.SetDataEmpty(0, null);
+            selectSlot.SetDataEmpty(selectSlot.slot, null);
             // Only user_other_id is used for armor on this screen; clearing it sets the value to
             // 0, which means empty.
             avatarEquipData.user_other_id = 0;
