@@ -61,12 +61,14 @@ public class AssembleTankParam : AssembleParamBase
 		base.SetData(userData, true);
 		// Clears any summary so the lazy getters read global user data for this id.
 		summaryStatusParam = null;
+		this.EquipListClear();
 	}
 	public void SetData(SummaryStatusParam i_SummaryStatusParam)
 	{
 		summaryStatusParam = i_SummaryStatusParam;
 		userDataCache = summaryStatusParam.AvatarAI;
 		base.SetData(summaryStatusParam.AvatarAI, true);
+		this.EquipListClear();
 	}
 	
 	/// <summary>
