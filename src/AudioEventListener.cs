@@ -22,4 +22,9 @@ public class AudioEventListener : MonoBehaviour
 	{
 		AudioManager.ApplicationPause(pauseStatus);
 	}
+
+	void OnApplicationPause(bool pauseStatus)
+	{
+		onApplicationPause(pauseStatus);
+	}
 }
