@@ -357,6 +357,7 @@ public class AudioManager
 			collback_Chash = collback;
 		}
 
+		fileList = null;
 		LoadDatas(collback_Chash);
 	}
 
@@ -786,7 +787,7 @@ public class AudioManager
 
 			CriAtomCueSheet seet = null;
 			if(null != loader &&
-				loader.IsVersionCached(id, AUDIO_TYPE.Voice))
+				loader.IsVersionCached(argDircect, AUDIO_TYPE.Voice))
 			{
 				seet = loader.GetSeet(argDircect);
 			}
@@ -1157,7 +1158,11 @@ public class PlayChecker : MonoBehaviour
 	private System.Collections.IEnumerator Check_PlayVoice()
 	{
 		// 音声の再生開始完了チェックの遅延
-		yield return new WaitForSeconds (0.1f);
+		float waitEnd = Time.time + 0.1f;
+		while (Time.time < waitEnd)
+		{
+			yield return null;
+		}
 
 		while (playCheck)
 		{
@@ -1172,7 +1177,11 @@ public class PlayChecker : MonoBehaviour
 	private System.Collections.IEnumerator Check_PlaySe()
 	{
 		// SEの再生開始完了チェックの遅延
-		yield return new WaitForSeconds (0.1f);
+		float waitEnd = Time.time + 0.1f;
+		while (Time.time < waitEnd)
+		{
+			yield return null;
+		}
 
 		while (playCheck)
 		{
