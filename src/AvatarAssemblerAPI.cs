@@ -183,7 +183,7 @@ public class AvatarAssemblerAPI
 		public static bool IsUse (string id)
 		{
 		
-				return avatarDataIndex.avatars.ContainsKey (id) && IsUse (avatarDataIndex.avatars [id].model);
+				return avatarDataIndex.avatars.ContainsKey (id) && null != avatarDataIndex.avatars [id].model && IsUse (avatarDataIndex.avatars [id].model);
 		}
 
 		public static bool IsUse (GameObject model)
@@ -195,7 +195,9 @@ public class AvatarAssemblerAPI
 						static_object = Global.staticObjectRoot.transform.FindChild (STATAC_OBJ_NAME);
 						// The holding object is deactivated, which keeps every returned model
 						// hidden.
-						static_object.gameObject.SetActive (false);
+						if (null != static_object) {
+								static_object.gameObject.SetActive (false);
+						}
 				}
 		
 				return !model.transform.parent.Equals (static_object);
@@ -483,7 +485,7 @@ public class AvatarAssemblerAPI
 
 		public static void PlayAnimation (string id, string animationName)
 		{
-				if (avatarDataIndex.avatars.ContainsKey (id)) {
+				if (avatarDataIndex.avatars.ContainsKey (id) && null != avatarDataIndex.avatars [id].model) {
 						PlayAnimation (avatarDataIndex.avatars [id].model, animationName);
 				}
 		}
@@ -764,6 +766,9 @@ public class AvatarAssemblerAPI
 				// Unlike the string overload, this one creates a WeaponAction for the model itself
 				// when none exists with a helper.
 				string action_id = id + modelName;
+				if (null == weaponActions) {
+						weaponActions = new Dictionary <string, WeaponAction> ();
+				}
 				if (weaponActions.ContainsKey (action_id) && null != weaponActions [action_id].m_helperTransform) {
 						return weaponActions [action_id].m_helperTransform;
 				}

@@ -172,7 +172,7 @@ public class TankAssemblerAPI : MonoBehaviour {
     /// </summary>
     /// <param name="id"></param>
     public static bool IsUse(string id){
-        return tankDataIndex.tanks.ContainsKey(id) && IsUse(tankDataIndex.tanks[id].model);
+        return tankDataIndex.tanks.ContainsKey(id) && null != tankDataIndex.tanks[id].model && IsUse(tankDataIndex.tanks[id].model);
     }
 
     /// <summary>
@@ -187,7 +187,7 @@ public class TankAssemblerAPI : MonoBehaviour {
         }
         if(null == static_object){
             GameObject s_obj	= GameObject.Find(STATAC_OBJ_NAME);
-            static_object = s_obj.transform;
+            if(null != s_obj) static_object = s_obj.transform;
         }
         // A model counts as parked only when its direct parent is the holder; a model nested
         // deeper under the holder still counts as in use.
