@@ -1415,7 +1415,7 @@ public class AvatarDataUtil : AssembleyUtil
 				wk_parts_user_character_armor.Add(work);
 			}
 		}
-		if (null != wk_parts_user_character_skill)
+		if (null != wk_parts_user_character_armor)
 			parts_user_character_armor = wk_parts_user_character_armor.ToArray();
 
 		// ウェポン
@@ -1490,7 +1490,7 @@ public class AvatarDataUtil : AssembleyUtil
 				wk_parts_user_character_armor.Add(work);
 			}
 		}
-		if (null != wk_parts_user_character_skill)
+		if (null != wk_parts_user_character_armor)
 			parts_user_character_armor = wk_parts_user_character_armor.ToArray();
 
 		// ウェポン
