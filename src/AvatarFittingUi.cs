@@ -142,7 +142,7 @@ public class AvatarFittingUi : EquipChengeUiBase
 			this._endRady();
 		}
 
-		if (fittingData.shopItem.shopType.Equals(MLConstantEnum.SHOP_TYPE.G))
+		if (fittingData != null && fittingData.shopItem.shopType.Equals(MLConstantEnum.SHOP_TYPE.G))
 		{
 			ShopScene.instance.bgManager.DisplayBg(UIBgManager.BgKind.bg00_statusHuman01, null);
 		}
