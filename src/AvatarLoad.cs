@@ -71,9 +71,13 @@ public class AvatarLoad : MonoBehaviour {
 
 		if (null == myQ) myQ = new Queue<string>();
 		if (null == myQData) myQData = new Dictionary<string, AvatarAssemblerAPI.onComplete>();
-		myQ.Enqueue(avatarId);
-		// Re-queuing an id replaces its callback; the earlier caller for that id is never called.
-		myQData[avatarId] = inCallback;
+		// Re-queuing a pending id adds its callback to the pending load; every caller is called.
+		if (myQData.ContainsKey(avatarId)) {
+			myQData[avatarId] += inCallback;
+		} else {
+			myQ.Enqueue(avatarId);
+			myQData[avatarId] = inCallback;
+		}
 
 		if (null == avatarDataIndex)
 		{
@@ -98,6 +102,7 @@ public class AvatarLoad : MonoBehaviour {
 		{
 			if (myQData.ContainsKey(callBackName)) {
 				AvatarAssemblerAPI.onComplete callback = myQData[callBackName];
+				myQData.Remove(callBackName);
 				callback(null);
 			}
 			callBackName = string.Empty;
@@ -138,6 +143,7 @@ public class AvatarLoad : MonoBehaviour {
 	{
 		if (myQData.ContainsKey(callBackName)) {
 			AvatarAssemblerAPI.onComplete callback = myQData[callBackName];
+			myQData.Remove(callBackName);
 			// The finished model is handed to AvatarAssemblerAPI.LoadData along with the original
 			// callback instead of the callback being called here.
 			AvatarAssemblerAPI.LoadData(callBackName, callback, true);
