@@ -328,7 +328,7 @@ public class  AvatarMake
 	/// </summary>
 	public void LoadAvatarData(string name = "")
 	{
-		if(GameObject.Find(BASE_MODEL_NAME) != null)
+		if(null != myModel || GameObject.Find(BASE_MODEL_NAME) != null)
 		{
 			UnityEngine.Object.Destroy(myModel);
 		}
@@ -409,7 +409,7 @@ public class  AvatarMake
 			collback();
 			return;
 		}
-		if(GameObject.Find(BASE_MODEL_NAME) != null)
+		if(null != myModel || GameObject.Find(BASE_MODEL_NAME) != null)
 		{
 			UnityEngine.Object.Destroy(myModel);
 		}
@@ -810,7 +810,7 @@ public class  AvatarMake
 	
 	public void EndMake()
 	{
-		if(null!= GameObject.Find(BASE_MODEL_NAME))
+		if(null != myModel || null!= GameObject.Find(BASE_MODEL_NAME))
 		{
 			UnityEngine.Object.Destroy(myModel);
 			myModel = null;
@@ -863,7 +863,7 @@ public class  AvatarMake
 	/// </summary>
 	public void RundomMake(AvatarModelStatus inData, MonoBehaviour mono,  Action collBack)
 	{
-		if(GameObject.Find(BASE_MODEL_NAME) != null)
+		if(null != myModel || GameObject.Find(BASE_MODEL_NAME) != null)
 		{
 			UnityEngine.Object.Destroy(myModel);
 		}
