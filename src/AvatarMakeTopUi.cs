@@ -64,6 +64,10 @@ public class AvatarMakeTopUi : MakeUiBase
 		// An int in m_ExData is a class code for a brand-new character. WarehouseMakeCharacterData
 		// means editing an existing one. Any other value loads nothing.
 		if(this.m_ExData != null && this.m_ExData is int){
+			if(this.remake){
+				this.remake = false;
+				this.makeData = null;
+			}
 			this.Init((int)this.m_ExData);
 		}else if(this.m_ExData != null && this.m_ExData is WarehouseMakeCharacterData){
 			this._WarehouseMakeCharacterData = (WarehouseMakeCharacterData)this.m_ExData;
