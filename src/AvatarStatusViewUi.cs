@@ -232,10 +232,10 @@ public class AvatarStatusViewUi : StatusUiBase
 				mystack = backLvData.exp;
 			}
 
-			// Fill is exp gained since the previous level's threshold divided by exp still needed
-			// to reach this level's threshold; e.g. thresholds 100 and 160 with exp 130 give 30 /
-			// 30 = 1.
-			expSlider.value = (float)(myParam.exp - mystack) / (float)(nowstack - myParam.exp);
+			// Fill is exp gained since the previous level's threshold divided by the span between
+			// the previous and this level's thresholds; e.g. thresholds 100 and 160 with exp 130
+			// give 30 / 60 = 0.5.
+			expSlider.value = (float)(myParam.exp - mystack) / (float)(nowstack - mystack);
 		}
 		// Class codes below 210 use the human layout (gender shown, Ih button sprites); 210 and
 		// above use the other layout with no gender.
