@@ -242,7 +242,7 @@ public class AvatarWeaponSetUpUi : EquipMainUiBase
 		//変更データがnullだったら
 		if(null == changeItem || changeItem.myData == null)
 		{
-			selectSlot.SetDataEmpty(0, null);
+			selectSlot.SetDataEmpty(selectSlot.slot, ItemClick);
 			//装備情報を変更
 			avatarEquipData.user_weapon_id[avatarEquipData.selectEquipNo] = 0;
 			return;
