@@ -34,12 +34,11 @@ public class BasePartsDataIndex : MasterDataIndex
         ret = GetPartData(Global.param.user.GetUserTankPartsData(partsID, false));
       }
     } else {
-      // Here partsID is still 0 after the failed parse, so these checks only pass if the user
-      // lists contain key 0.
+      // Non-numeric ids are master ids, so the master lists are checked here.
       if(myType.Equals(BasePartsDataIndex.INDEX_TYPE.Type_Base)
-        && Global.param.user.user_tank_base_list.ContainsKey(partsID)) {
+        && Global.param.master.mst_tank_base_list.ContainsKey(id)) {
         ret = GetPartData(Global.param.master.GetMstTankBaseData(id, false));
-      } else if(Global.param.user.user_tank_parts_list.ContainsKey(partsID)) {
+      } else if(Global.param.master.mst_tank_parts_list.ContainsKey(id)) {
         ret = GetPartData(Global.param.master.GetMstTankPartsData(id, false));
       }
     }
