@@ -81,7 +81,8 @@ namespace Battle2
             {
                 return;
             }
-            // Drops the reference only; the object stays in the scene. Update throws after this.
+            // Destroys the object and its child, then drops the reference. Update throws after this.
+            GameObject.Destroy( this.m_gobj );
             this.m_gobj = null;
         }
 
