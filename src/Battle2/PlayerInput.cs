@@ -45,10 +45,12 @@ using Battle2AI;
 				// it; the one-shot flag is cleared right after use so a second tap is ignored.
 				if(MLTutorialManager.IsTutorial()) {
 					if(!TQ_MainControl.Dungeon_RoomSet_TQ3 || TQ_MainControl.Battle_Free_Cmd || TQ_MainControl.Battle_EnableTargetAttack) {
+						Command_Disable();
 						_commandWork("attack");
 						TQ_MainControl.Battle_EnableTargetAttack = false;//===
 					}
 				} else {
+					Command_Disable();
 					_commandWork("attack");
 				}
 			});
