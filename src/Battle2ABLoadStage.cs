@@ -61,8 +61,8 @@ public class Battle2ABLoadStage : MonoBehaviour
 	{
         // Also set here so an instance added without Create still registers itself.
         V = this;
-        this.m_sq  = new SimpleSequencer();
-        this.m_ab  = new AdvAssetBundleManager();
+        this.m_sq  = this.m_sq ?? new SimpleSequencer();
+        this.m_ab  = this.m_ab ?? new AdvAssetBundleManager();
 	}
 
     private void Update()
@@ -72,6 +72,8 @@ public class Battle2ABLoadStage : MonoBehaviour
 
     public int Load( SysDef.DungeonType type )
     {
+        this.m_sq  = this.m_sq ?? new SimpleSequencer();
+        this.m_ab  = this.m_ab ?? new AdvAssetBundleManager();
         this.m_type = type;
         // The asset name comes from the room type for the dungeon type, always with the day
         // variant; the returned id is the key for GetObject.
