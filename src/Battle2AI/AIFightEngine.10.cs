@@ -374,7 +374,7 @@ namespace Battle2AI
 				avoidance += e.avoidance + e.add_avoidance;
 				defense += e.defense + e.add_defense;
 				speed += e.speed + e.add_speed;
-				critical += e.critical + e.critical;
+				critical += e.critical;
 			}
 			
 			public void addSatatus(NR_parts_user_tank_base e , bool cpdam = true , bool cpabnr = true)
@@ -745,6 +745,8 @@ namespace Battle2AI
 			data.jjjjiijiiiiji				= jjjjiijiiiiji;
 			data.ijijijjjjiijijji			= ijijijjjjiijijji;
 			data.jjijijjijjiiijji			= jjijijjijjiiijji;
+			data.jjijijjiijiiij				= jjijijjiijiiij;
+			data.jjijiiiijjjiijjj			= jjijiiiijjjiijjj;
 			//
 			LocalFileManager.SerializeAsync (data , collback);
 		}
