@@ -158,9 +158,9 @@ namespace Battle2AI
 			{
 				chara.dead = true;
 			}
-			// localData is read here without the null check used above, so a character must have a
-			// local record before it reaches this line.
-			chara.ride = localData.bRideTank;
+			// With no local record the character is taken as not riding and keeps its default rest
+			// counts.
+			chara.ride = localData != null && localData.bRideTank;
 			foreach (KeyValuePair<long, NR_parts_user_character_skill> pair in Global.param.user.user_character_skill_list)
 			{
 				NR_parts_user_character_skill skill = pair.Value;
@@ -230,6 +230,7 @@ namespace Battle2AI
 			});
 			// Restores remaining use counts carried over from earlier battles; a skill with cmax
 			// -1 has no limit and keeps count -1 instead of a stored value.
+			if (localData != null)
 			foreach (AIFightEngine.SKILL entry in chara.skillEntry)
 			{
 				foreach (long restId in localData.skillrest_list.Keys)
@@ -580,8 +581,9 @@ namespace Battle2AI
 						}
 						else
 						{
-							// sp_dop was reset only in the non-riding branch, so here it may still
-							// hold a bonus rolled for an earlier player.
+							// sp_dop is reset here as well, so a bonus rolled for an earlier
+							// player does not carry over to the tank.
+							sp_dop = 0;
 							list.Add(new AIFightEngine.SPEED_AI(AIFightEngine.UNIT_TYPE.TANK, AIFightEngine.tankList[playerIndex].index, AIFightEngine.tankList[playerIndex].param.speed + sp_dop + AIFightEngine.tankList[playerIndex].statAddSub.speed + AIFightEngine.tankList[playerIndex].statEnemy.speed));
 							MLDebug.Action(delegate
 							{
