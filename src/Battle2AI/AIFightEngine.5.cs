@@ -513,13 +513,27 @@ namespace Battle2AI
                                     });
                                     nextTurnChk();
                                 }
-                                if (provokePlayer == c.index)
+                                if (c.memberType == UNIT_TYPE.ENEMY)
                                 {
-                                    provokePlayer = -1;
+                                    if (provokeEnemy == c.index)
+                                    {
+                                        provokeEnemy = -1;
+                                    }
+                                    if (coverEnemy == c.index)
+                                    {
+                                        coverEnemy = -1;
+                                    }
                                 }
-                                if (coverPlayer == c.index)
+                                else
                                 {
-                                    coverPlayer = -1;
+                                    if (provokePlayer == c.index)
+                                    {
+                                        provokePlayer = -1;
+                                    }
+                                    if (coverPlayer == c.index)
+                                    {
+                                        coverPlayer = -1;
+                                    }
                                 }
                                 // Only the player side is checked for a wipe-out here, even when
                                 // an enemy dies.
@@ -638,9 +652,8 @@ namespace Battle2AI
                             p1 = (int)n
                         });
                         c.hp -= (int)n;
-                        // A killed unit gets a new empty state list, but the foreach keeps running
-                        // over the old list in a. Later damage ailments can still log and subtract
-                        // hp.
+                        // A killed unit gets a new empty state list, and the foreach over the old
+                        // list in a stops so later ailments do not act again.
                         if (c.hp <= 0d)
                         {
                             c.hp = 0.0;
@@ -676,9 +689,8 @@ namespace Battle2AI
                                         p1 = c.index
                                     });
                                 }
-                                // Continue only skips the enemy-side cleanup below. The loop
-                                // carries on with the remaining ailments.
-                                continue;
+                                // Break skips the enemy-side cleanup below and ends the loop.
+                                break;
                             }
                             if (provokeEnemy == c.index)
                             {
@@ -690,6 +702,7 @@ namespace Battle2AI
                             }
                             c.defMull = 0;
                             c.defAddsub = 0;
+                            break;
                         }
                     }
                 }
