@@ -216,9 +216,9 @@ namespace Battle2AI
 								{
 								});
 
-								// Adds a percentage of current speed. Values are cast to int, so
-								// fractions are dropped.
-								df.statAddSub.speed += (int)(df.cparam.speed * (sd.val / 100f));
+								// Subtracts a percentage of current speed. Values are cast to int,
+								// so fractions are dropped.
+								df.statAddSub.speed -= (int)(df.cparam.speed * (sd.val / 100f));
 								df.skill_calc();
 								break;
 						}
@@ -231,7 +231,7 @@ namespace Battle2AI
 						logList.Add(new LOG_LIST { unit_id = at.index, param = LP.ATTACK, p1 = at.selectWeapon, p2 = (int)at.bid, p3 = at.bwk });
 
 						// Every recovery and cure item returns before the damage step. Only the
-						// atk_ and repair patterns fall through to damage.
+						// atk_ patterns fall through to damage.
 						switch (at.pattern_id)
 						{
 							case "recover_hp":
@@ -685,8 +685,8 @@ namespace Battle2AI
 								{
 								});
 
-								// Tank repair adds a percentage of max HP and then continues to
-								// the damage step.
+								// Tank repair adds a percentage of max HP and then ends the
+								// action.
 								if (df.active() && df.memberType == UNIT_TYPE.TANK)
 								{
 									df.hp += (df.hp_max * (sd.val / 100f));
@@ -696,7 +696,7 @@ namespace Battle2AI
 									}
 									logList.Add(new LOG_LIST { unit_id = df.index, param = LP.RECOVERY, p2 = 1 });
 								}
-								break;
+								return;
 
 							case "recover_sp":
 								MLDebug.Action(() =>
@@ -1418,8 +1418,8 @@ namespace Battle2AI
 							{
 							});
 
-							// A plain attack returns here without reaching the damage step.
-							return;
+							// A plain attack goes on to the damage step.
+							break;
 
 						case 1:// 防御命令
 							MLDebug.Action(() =>
@@ -1848,7 +1848,7 @@ namespace Battle2AI
 
 								logList.Add(new LOG_LIST { unit_id = at.index, param = LP.BARK, p1 = 1, p2 = df.index });
 								logList.Add(new LOG_LIST { unit_id = df.index, param = LP.ESCAPE, p1 = 1 });
-								if (at.memberType == UNIT_TYPE.ENEMY)
+								if (df.memberType == UNIT_TYPE.ENEMY)
 								{
 									killEnemy.Add(new ENEMY_LIST(df.index, df.enemy_id, df.name, df.level, df.hp_max, df.unit_guid, 0, string.Empty, -1, -1f, df.exp));
 								}
@@ -2483,10 +2483,9 @@ namespace Battle2AI
 						{
 						});
 
-						// Lethality is tested using the damage so far times dmgForcing/100,
-						// rounded. A dmgForcing of 0 makes that factor 0, so the check sees no
-						// damage.
-						if (df.hp - (int)(((p + ss) * sd) * critical) * (float)System.Math.Round((double)(dmgForcing / 100f)) <= 0)
+						// Lethality is tested using the damage so far times dmgForcing/100. A
+						// dmgForcing of 0 is unused, so the factor is then 1.
+						if (df.hp - (int)(((p + ss) * sd) * critical) * (dmgForcing != 0 ? (dmgForcing / 100f) : 1f) <= 0)
 						{
 							if (randValue("regist_kill", skill[0].count) < skill[0].val / 100f)
 							{
