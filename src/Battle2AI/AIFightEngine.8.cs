@@ -111,6 +111,7 @@ namespace Battle2AI
                     nextTurnChk();
                     return true;
                 }
+                selectWeaponBak = pww.selectWeapon;
                 //混乱状態チェック
                 if (cmd == 0 && abnrCheck(playerList[speedList[turnCount].index], ABNORMAL_ID.CONFUSE))
                 {
@@ -121,8 +122,9 @@ namespace Battle2AI
                     //混乱状態で弾切れだったら、空打ちする
                     if (pww.memberType == UNIT_TYPE.TANK && pww.weaponStat[pww.selectWeapon].bullet_num == 0)
                     {
-                        // Returns without nextTurnChk, so the turn is not advanced here.
+                        // The turn is advanced here through nextTurnChk.
                         logList.Add(new LOG_LIST() { unit_id = pww.index, param = LP.MESSAGE, s1 = msgList[4] });
+                        nextTurnChk();
                         return true;
                     }
 
@@ -136,7 +138,7 @@ namespace Battle2AI
 
                     //乱数で連撃の回数を決定
                     //Oより小さかったら1にする
-                    repeat_count = (int)(randRange(0, 9999) % (pww.weaponStat[pww.selectWeapon].attack_count_max - pww.weaponStat[pww.selectWeapon].attack_count_min)) + pww.weaponStat[pww.selectWeapon].attack_count_min;
+                    repeat_count = pww.weaponStat[pww.selectWeapon].attack_count_max == pww.weaponStat[pww.selectWeapon].attack_count_min ? pww.weaponStat[pww.selectWeapon].attack_count_min : (int)(randRange(0, 9999) % (pww.weaponStat[pww.selectWeapon].attack_count_max - pww.weaponStat[pww.selectWeapon].attack_count_min)) + pww.weaponStat[pww.selectWeapon].attack_count_min;
                     if (repeat_count <= 0)
                     {
                         repeat_count = 1;
@@ -243,7 +245,7 @@ namespace Battle2AI
 
                         //乱数で連撃の回数を決定
                         //Oより小さかったら1にする
-                        repeat_count = (int)(randRange(0, 9999) % (pww.weaponStat[pww.selectWeapon].attack_count_max - pww.weaponStat[pww.selectWeapon].attack_count_min)) + pww.weaponStat[pww.selectWeapon].attack_count_min;
+                        repeat_count = pww.weaponStat[pww.selectWeapon].attack_count_max == pww.weaponStat[pww.selectWeapon].attack_count_min ? pww.weaponStat[pww.selectWeapon].attack_count_min : (int)(randRange(0, 9999) % (pww.weaponStat[pww.selectWeapon].attack_count_max - pww.weaponStat[pww.selectWeapon].attack_count_min)) + pww.weaponStat[pww.selectWeapon].attack_count_min;
                         if (repeat_count <= 0)
                         {
                             repeat_count = 1;
@@ -271,7 +273,7 @@ namespace Battle2AI
 
                         //乱数で連撃の回数を決定
                         //Oより小さかったら1にする
-						repeat_count = (int)(randRange(0, 9999) % (pww.weaponStat[pww.selectWeapon].attack_count_max - pww.weaponStat[pww.selectWeapon].attack_count_min)) + pww.weaponStat[pww.selectWeapon].attack_count_min;
+						repeat_count = pww.weaponStat[pww.selectWeapon].attack_count_max == pww.weaponStat[pww.selectWeapon].attack_count_min ? pww.weaponStat[pww.selectWeapon].attack_count_min : (int)(randRange(0, 9999) % (pww.weaponStat[pww.selectWeapon].attack_count_max - pww.weaponStat[pww.selectWeapon].attack_count_min)) + pww.weaponStat[pww.selectWeapon].attack_count_min;
                         if (repeat_count <= 0)
                         {
                             repeat_count = 1;
@@ -335,7 +337,7 @@ namespace Battle2AI
 
                                     //乱数で連撃の回数を決定
                                     //Oより小さかったら1にする
-                                    repeat_count = (int)(randRange(0, 9999) % (pww.weaponStat[pww.selectWeapon].attack_count_max - pww.weaponStat[pww.selectWeapon].attack_count_min)) + pww.weaponStat[pww.selectWeapon].attack_count_min;
+                                    repeat_count = pww.weaponStat[pww.selectWeapon].attack_count_max == pww.weaponStat[pww.selectWeapon].attack_count_min ? pww.weaponStat[pww.selectWeapon].attack_count_min : (int)(randRange(0, 9999) % (pww.weaponStat[pww.selectWeapon].attack_count_max - pww.weaponStat[pww.selectWeapon].attack_count_min)) + pww.weaponStat[pww.selectWeapon].attack_count_min;
                                     if (repeat_count <= 0)
                                     {
                                         repeat_count = 1;
@@ -916,7 +918,7 @@ namespace Battle2AI
                             {
                                 if (ss.Key == pww.battle_id)
                                 {
-                                    repeat_count = (int)(randRange(0, 9999) % (ss.Value.attack_count_max - ss.Value.attack_count_min)) + ss.Value.attack_count_min;
+                                    repeat_count = ss.Value.attack_count_max == ss.Value.attack_count_min ? ss.Value.attack_count_min : (int)(randRange(0, 9999) % (ss.Value.attack_count_max - ss.Value.attack_count_min)) + ss.Value.attack_count_min;
                                     if (repeat_count <= 0)
                                     {
                                         repeat_count = 1;
@@ -988,6 +990,7 @@ namespace Battle2AI
                 MLDebug.Action(() => { });
                 #region _■
 
+                var fixedPick = false;
                 while (true)
                 {
                     MLDebug.Action(() => { });
@@ -1173,8 +1176,8 @@ namespace Battle2AI
                                 {
                                     pww.bwk = 0;
                                 }
-                                if (CND_CHK(pww.battleStat[pww.bwk].battle_condition_id, pww.hp, pww.hp_max) &&
-                                    pww.battleStat[pww.bwk].limit_count != 0)
+                                if (CND_CHK(pww.battleStat[pww.selectBattle].battle_condition_id, pww.hp, pww.hp_max) &&
+                                    pww.battleStat[pww.selectBattle].limit_count != 0)
                                 {
                                     break;
                                 }
@@ -1216,7 +1219,7 @@ namespace Battle2AI
                                         break;
                                     }
                                 }
-                                if (randValue() < 0.3125f)
+                                if (randValue() < 0.3125f && pww.bwk * 2 + 1 < pww.battleStat.Count)
                                 {
                                     pww.selectBattle = pww.bwk * 2 + 1;
                                     if (CND_CHK(pww.battleStat[pww.selectBattle].battle_condition_id, pww.hp,
@@ -1403,6 +1406,7 @@ namespace Battle2AI
                             break;
 
                         default:
+                            fixedPick = true;
                             break;
                     }
 
@@ -1411,6 +1415,7 @@ namespace Battle2AI
                     //決められた行動があったら、上書き
                     if (param == -1 && target == -1)
                     {
+                        fixedPick = true;
                         if (pww.battleStat.Count > cmd)
                         {
                             pww.selectBattle = cmd;
@@ -1436,7 +1441,7 @@ namespace Battle2AI
                     //パーフェクトステルス(逃げないとかえられない)
                     if (pww.battleStat[pww.selectBattle].battle_action_id == "ACT_G_0064")
                     {
-                        if (pww.bHide == 0)
+                        if (pww.bHide == 0 && !fixedPick)
                         {
                             continue;
                         }
@@ -1672,8 +1677,8 @@ namespace Battle2AI
                     if (pww.memberType == UNIT_TYPE.TANK)
                     {
                         // A tank firing kind 11 or 13 spends one round per pass, not per hit. The
-                        // pass is cancelled when no listed enemy is alive or bullet_num is 0.
-                        // Target ids are taken as enemies here.
+                        // pass is cancelled when no listed target is alive or bullet_num is 0.
+                        // Target ids below 10 are looked up in playerList.
                         if (pww.weaponStat[pww.selectWeapon].kind == 11 || pww.weaponStat[pww.selectWeapon].kind == 13)
                         {
                             if (cmd != 4 && cmd != 5)
@@ -1682,7 +1687,7 @@ namespace Battle2AI
                                 var gd = 0;
                                 foreach (var c in tgl)
                                 {
-                                    if (enemyList[c - 10].dead == false)
+                                    if (c < 10 ? playerList[c].dead == false : enemyList[c - 10].dead == false)
                                     {
                                         gd++;
                                     }
