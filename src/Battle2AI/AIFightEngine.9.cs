@@ -765,9 +765,9 @@ namespace Battle2AI
 					num2 += AIFightEngine.playerList[i].param.lucky;
 					num3 += AIFightEngine.playerList[i].param.perception;
 				}
-				num2 /= num4;
-				num2 += num3 / num4;
 			}
+			num2 /= num4;
+			num2 += num3 / num4;
 			float num5 = 1f;
 			List<AIFightEngine.SKILL> list = AIFightEngine.skill_player_search("up_dropitem");
 			if (list.Count != 0)
@@ -964,7 +964,7 @@ namespace Battle2AI
 						AIFightEngine.tankList[i].lp++;
 					}
 					AIFightEngine.tankList[i].bAbnr_state = new List<AIFightEngine.ABNORMAL>();
-					AIFightEngine.playerList[i].bAbnr_exclusion = 0;
+					AIFightEngine.tankList[i].bAbnr_exclusion = 0;
 					AIFightEngine.playerList[i].ride = true;
 					AIFightEngine.tankList[i].ride = true;
 				}
