@@ -629,7 +629,7 @@ namespace Battle2AI
 
 					var ne						= AIFightInterpreter.GetEngineCharaDataByUnit(ud, true);
 					// Only units with an engine tank entry get sp and tank state.
-					if(ne == null || !cd.active())
+					if(ne == null || !ne.active())
 					{
 						continue;
 					}
