@@ -303,8 +303,8 @@ public class Battle2CameraManager : MonoBehaviour
         {
             goalpos = goalpos.Minus_X();
             Vector3 eula = goalrot.eulerAngles;
-            // Only Y is negated here, unlike the Minus_YZ used during playback.
-            goalrot = Quaternion.Euler( eula.Minus_Y() );
+            // Y and Z are negated here, matching the Minus_YZ used during playback.
+            goalrot = Quaternion.Euler( eula.Minus_YZ() );
         }
 
         if ( m_diffX != 0 || m_diffZ != 0 )
