@@ -823,9 +823,9 @@ public class Battle2CameraPlay2 : MonoBehaviour
         }
         else
         {
-            // Compares exactly to win_time, so the step ends only if the sequencer's t hits that
-            // value exactly. The same holds for lose_time in S_LOSE.
-            this.m_seq.SetTerminate(t == this.m_win_wait);
+            // Ends the step once the sequencer's t reaches win_time. The same holds for lose_time
+            // in S_LOSE.
+            this.m_seq.SetTerminate(t >= this.m_win_wait);
         }
     }
 
@@ -856,7 +856,7 @@ public class Battle2CameraPlay2 : MonoBehaviour
         }
         else
         {
-            this.m_seq.SetTerminate(t == this.m_lose_wait);
+            this.m_seq.SetTerminate(t >= this.m_lose_wait);
         }
     }
 
