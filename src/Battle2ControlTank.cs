@@ -267,8 +267,12 @@ public class Battle2ControlTank : MonoBehaviour
         }
 
         long weaponID = Battle2Info.inputcmd.user_tank_weapon_id;
-        // Unlike _attack, this has no fallback to the model root if no helper point is found.
+        // As in _attack, this falls back to the model root if no helper point is found.
         Transform transform = TankAssemblerAPI.GetEffectHelper(m_tankData.tank_id, weaponID);
+        if (null == transform)
+        {
+            transform = m_obj.transform;
+        }
         
         if (Battle2Coordinator.V.m_snrPlyr.m_reactionFunc != null)
         {
