@@ -144,6 +144,10 @@ public static class Battle2DB {
 		// entry.
 		NR_parts_mst_encount_detail[] arr = Get_encount_details();
 		Dictionary<string, int> a = new Dictionary<string, int>();
+		if (arr == null)
+		{
+			return a;
+		}
 		foreach (NR_parts_mst_encount_detail e in arr)
 		{
 			NR_parts_mst_enemy c = Global.param.master.GetMstEnemyData(e.enemy_id ,true);
