@@ -63,7 +63,7 @@ public class Battle2EffectBossGage : MonoBehaviour {
 			// test does fire. If m_timeForHp is zero or negative, the division gives infinity or
 			// NaN rather than a clean 1, so this branch should not be relied on to end the fill.
 			if(ratio == 1.0f) {
-				m_guage.SetPercent(100, m_monster.unitParam);
+				m_guage.SetPercent(m_monster.unitParam.hp_percent, m_monster.unitParam);
 				// Seeding both values with the real health leaves nothing for _updateGuage to ease
 				// on the first frame of S_WORK.
 				m_guage.m_prev_hp_percent = m_guage.m_now_hp_percent = m_monster.unitParam.hp_percent;
