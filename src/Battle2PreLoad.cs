@@ -125,8 +125,8 @@ void S_API_BATTLE_START( bool bFirst )
 	}
 	else if ( m_api_done )
 	{
-		// With no enemies returned there is nothing to load, so it goes back to idle.
-		if ( m_enemies == null ) m_sm.Goto( S_IDLE, 0 );
+		// With no enemies returned there is nothing to load, so it goes straight to done.
+		if ( m_enemies == null ) m_sm.Goto( S_DONE_DUNGEON, 0 );
 		else m_sm.Goto( S_LOAD_MONSTERS, 0 );
 	}
 }
@@ -199,7 +199,8 @@ void S_CHECK_MAP( bool bFirst )
 }
 void S_WAIT_DONE_CHECK_MAP( bool bFirst )
 {
-	if ( m_api_done ) m_sm.Goto( S_LOAD_MONSTERS_MAP, 0 );
+	if ( m_api_done && m_enemies == null ) m_sm.Goto( S_CHECK_MAP, 0 );
+	else if ( m_api_done ) m_sm.Goto( S_LOAD_MONSTERS_MAP, 0 );
 }
 void S_LOAD_MONSTERS_MAP( bool bFirst )
 {
