@@ -33,8 +33,8 @@ public class Battle2Shutter : MonoBehaviour
 
     public static Battle2Shutter CLOSE(TYPE i_type = TYPE.BATTLE_FIN)
     {
-        GameObject CashedGameObject = Global.staticObject.gameObject;
-        Battle2Shutter instance = Global.staticObjectRoot.GetComponentInChildren<Battle2Shutter>();
+        GameObject CashedGameObject = Global.staticObject != null ? Global.staticObject.gameObject : null;
+        Battle2Shutter instance = Global.staticObjectRoot != null ? Global.staticObjectRoot.GetComponentInChildren<Battle2Shutter>() : null;
 
         // Only the first CLOSE builds the prefab; later calls reuse the existing instance and just
         // restart the close animation.
