@@ -22,7 +22,7 @@ public class Battle2SkipShutter : MonoBehaviour
 	/*==========================================================================*/
 	/* Unity Event                                                              */
 	/*==========================================================================*/
-	private void Start()
+	private void Awake()
 	{
         this.m_seq = new SimpleSequencer();
 	}
