@@ -146,6 +146,7 @@ public class Battle2UI : MonoBehaviour
 								m_WebViewManager = null;
 							}
 							m_close_wait = 5;
+							closeMenuCallback ();
 						});
 					// Raised to 150 so the web view draws above the other battle panels.
 					tmp_webview.GetComponent<UIPanel> ().depth = 150;
@@ -154,8 +155,8 @@ public class Battle2UI : MonoBehaviour
 				}			
 			});
 			// The open-menu hook runs right after the option modal opens. The close hook runs only
-			// when the sound modal closes or when a choice other than 1 or 2 is made. The help
-			// choice never calls it.
+			// when the sound modal or the help modal closes, or when a choice other than 1 or 2
+			// is made.
 			openMenuCallback ();
 		});
 		
