@@ -435,7 +435,7 @@ public class BattleModalItem : BattleModalItemBase
 							}
 							if(chara.m_tank_param!=null)
 							{
-								if(chara.m_status_temporary==MLConstantEnum.STATUS_ABNORMAL.FLAME)
+								if(chara.m_tank_param.m_status_temporary==MLConstantEnum.STATUS_ABNORMAL.FLAME)
 								{
 									f = true;
 									break;
@@ -456,7 +456,7 @@ public class BattleModalItem : BattleModalItemBase
 							}
 							if(chara.m_tank_param!=null)
 							{
-								if(chara.m_status_temporary==MLConstantEnum.STATUS_ABNORMAL.FREEZE)
+								if(chara.m_tank_param.m_status_temporary==MLConstantEnum.STATUS_ABNORMAL.FREEZE)
 								{
 									f = true;
 									break;
@@ -477,7 +477,7 @@ public class BattleModalItem : BattleModalItemBase
 							}
 							if(chara.m_tank_param!=null)
 							{
-								if(chara.m_status_gas!=MLConstantEnum.STATUS_ABNORMAL.NONE)
+								if(chara.m_tank_param.m_status_gas!=MLConstantEnum.STATUS_ABNORMAL.NONE)
 								{
 									f = true;
 									break;
