@@ -303,6 +303,7 @@ public class BattleModalTargetSelect : UIModalPassingData<BattleModalTargetSelec
 				{
 					this.m_passing_data.m_chara_param = e;
 				});
+				((Component)this.m_parts_chara[idx]).gameObject.SetActive(true);
 			}
 			else
 			{
@@ -310,6 +311,7 @@ public class BattleModalTargetSelect : UIModalPassingData<BattleModalTargetSelec
 				{
 					this.m_passing_data.m_tank_param = e;
 				});
+				((Component)this.m_parts_tank[idx]).gameObject.SetActive(true);
 			}
 			idx++;
 		});
