@@ -407,6 +407,7 @@ public class BattleUIStatus
 		// A wrecked vehicle forces the fighter out, so the rest of this reads the fighter's own
 		// state.
 		if(m_chara_param.m_is_ride && m_chara_param.m_tank_param.IsDead()){
+			m_chara_param.m_is_ride = false;
 			is_ride = false;
 		}
 		Color c = Color.white;
@@ -424,16 +425,17 @@ public class BattleUIStatus
 	}
 
 	private void onDamageEnd(CEvent e){
-		// The callback runs before the panel returns to "normal", so it may start a new animation
-		// that is then overridden.
-		if(m_damage_action != null)
-		{
-			m_damage_action();
-			m_damage_action = null;
-		}
+		// The panel returns to "normal" before the callback runs, so the callback may start a new
+		// animation.
 		m_target.gotoAndStop("normal");
 		checkDead();
 		m_gauge.EffectUpdateEnd();
+		if(m_damage_action != null)
+		{
+			var action = m_damage_action;
+			m_damage_action = null;
+			action();
+		}
 	}
 
 	private void onClick(ButtonUIWrap button){
