@@ -165,7 +165,7 @@ public class BattleUIWeapon : MonoBehaviour
 						{
 							// Slot names are ids written by setList. A "0" slot is bare hands and
 							// has no weapon data to check.
-							long card = int.Parse(button.name);
+							long card = long.Parse(button.name);
 							if( card == 0 )
 							{
 								return;
@@ -654,7 +654,7 @@ public class BattleUIWeapon : MonoBehaviour
 			{
 				// No weapon is shown when the fighter has none, and the only slot is bare hands
 				// (id 0).
-				m_use_weapon_id = int.Parse(button.name);
+				m_use_weapon_id = long.Parse(button.name);
 				var weapon_data = getCharaWeapon( m_use_weapon_id );
 				showInfo( weapon_data );
 			}
@@ -668,7 +668,7 @@ public class BattleUIWeapon : MonoBehaviour
 			var tank = m_chara_param.m_tank_param;
 			if( tank.m_weapon_list.Count > 0 )
 			{
-				m_use_weapon_id = int.Parse(button.name);
+				m_use_weapon_id = long.Parse(button.name);
 				var weapon_data = getTankWeapon( m_use_weapon_id );
 				showInfo( weapon_data );
 			}
