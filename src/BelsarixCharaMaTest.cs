@@ -268,9 +268,9 @@ public class BelsarixCharaMaTest : MLSceneBase
 							count -= (pair.Value.Length + 2);
 						});
 						count -= (half.Count + full.Count);
-						// A tag that closes on the last character is moved back one so that it
+						// A tag followed only by markers, or by nothing, is moved back one so that it
 						// still falls within the displayed text.
-						if(j >= (chars.Length - 1))
+						if(chars.Skip(j + 1).All(ch => ch == '*' || ch == '~'))
 						{
 							count -= 1;
 						}
