@@ -174,21 +174,24 @@ public class BelsarixUniSwf : MLSceneBase
     //　ロード完了処理
     private IEnumerator LoadWait(Func<bool> i_Action)
     {
-        // i_Action is called once, when the coroutine first steps. A false result means loading
+        // i_Action is called once per frame until it returns false. A false result means loading
         // has finished.
-        if (!i_Action())
+        while (true)
         {
-            string strFilePath = "Resources/s_mc_barTop.swf:s_mc_barTop";
+            if (!i_Action())
+            {
+                string strFilePath = "Resources/s_mc_barTop.swf:s_mc_barTop";
 
-            MovieClip mcBar = new MovieClip(strFilePath);
+                MovieClip mcBar = new MovieClip(strFilePath);
 
-            //　階層の追加
-            UniSwf.layer.root.addChild(mcBar);
+                //　階層の追加
+                UniSwf.layer.root.addChild(mcBar);
 
-            yield break;
+                yield break;
+            }
+
+            yield return null;
         }
-
-        yield return null;
     }
 
     //　AssetBundleテスト
