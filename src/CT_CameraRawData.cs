@@ -41,21 +41,21 @@ public class CT_CameraRawData
     public CT_CameraRawData(CT_CameraRawData d)
     {
 
-        // Throws if name, guid, lookAtTarget or baseObj is null.
+        // Throws if name or guid is null.
         name = new string(d.name.ToCharArray());
         guid = new string(d.guid.ToCharArray());
         pos = d.pos;
         rotation = d.rotation;
         lookMode = d.lookMode;
-        lookAtTarget = new string(d.lookAtTarget.ToCharArray());
+        lookAtTarget = d.lookAtTarget == null ? null : new string(d.lookAtTarget.ToCharArray());
         lookAtPosition = d.lookAtPosition;
         fieldOfView = d.fieldOfView;
         relTargetMtx = d.relTargetMtx;
-        baseObj = new string(d.baseObj.ToCharArray());
+        baseObj = d.baseObj == null ? null : new string(d.baseObj.ToCharArray());
         relBaseMtx = d.relBaseMtx;
-        // A copy is always made, even when the source m_seqData is null, so the copy may not keep
+        // A copy is made only when the source m_seqData is not null, so the copy keeps
         // null.
-        m_seqData = new CT_SequeceData(d.m_seqData);
+        m_seqData = d.m_seqData == null ? null : new CT_SequeceData(d.m_seqData);
     }
 
     /// <summary>
