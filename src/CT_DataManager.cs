@@ -136,6 +136,7 @@ public static class CT_DataManager
             rd.guid = System.Guid.NewGuid().ToString();
             rd.name = rd.name + "$";
             m_list.Insert(index + 1, rd);
+            SaveTempData();
             return index + 1;
         }
         return index;
@@ -151,6 +152,7 @@ public static class CT_DataManager
             CT_CameraRawData tmp = m_list[src];
             m_list[src] = m_list[dst];
             m_list[dst] = tmp;
+            SaveTempData();
             return dst;
         }
         return src;
@@ -296,8 +298,7 @@ public static class CT_DataManager
 
     public static void SaveTempData()
     {
-        // Every list edit except Swap and ListCopy calls this, so reorders and copies reach disk
-        // only with the next edit.
+        // Every list edit calls this, so the file follows the list in memory.
         XmlUtil.Save<CT_FILEDATA>(SaveTempFileName, __fileData);
     }
 
