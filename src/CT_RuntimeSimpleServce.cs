@@ -94,8 +94,11 @@ public class CT_RuntimeSimpleServce
 
             string clipname = I_GETCLIPID(key);
             // Masterにはアニメーションが適応されない
-            AnimationClip clip = m_go.animation[clipname].clip;
-            ret.Add(clip);
+            AnimationState state = clipname != null ? m_go.animation[clipname] : null;
+            if (state != null)
+            {
+                ret.Add(state.clip);
+            }
             key = I_GETNEXTID(key);
             if (String.IsNullOrEmpty(key))
             {
