@@ -493,7 +493,7 @@ public class CT_ToolSetup : MonoBehaviour
         m_freeCam.m_modeLookAt = CT_LOOKATMODE.NONE;
     if( m_curRefCameraNode != null )
     {
-        if( m_refCameraNodes != null && m_refCameraNodes.ContainsKey(m_curRefCameraNode))
+        if( m_refCameraNodes != null && m_refCameraNodes.ContainsKey(m_curRefCameraNode) && m_refCameraNodes[m_curRefCameraNode] != null)
         {
             var t = m_refCameraNodes[m_curRefCameraNode];
             m_freeCam.transform.position = t.transform.position;
