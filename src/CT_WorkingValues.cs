@@ -267,7 +267,7 @@ public static class CT_WorkingValues
     {
         Component mockplay = go.GetComponent(m_CTE_MonsterMockPlay); //  CTE_MonsterMockPlay
         FieldInfo f = m_CTE_MonsterMockPlay.GetField("m_latestPlayed");
-        if (f != null)
+        if (f != null && mockplay != null)
         {
             var o = f.GetValue(mockplay);
             if (o != null)
