@@ -165,8 +165,8 @@ public abstract class CategoryItemElementOfShopBuy : MonoBehaviour, ICategoryIte
 		// 特価オブジェクト
 		if (specialPriceMark != null)
 		{
-			// Reads newMark.enabled without a null check, though newMark itself is checked above.
-			this.specialPriceMark.gameObject.SetActive(this.superData.mst_shop_item.price.HasValue && this.newMark.enabled == false);
+			// Shown only while the item is not new.
+			this.specialPriceMark.gameObject.SetActive(this.superData.mst_shop_item.price.HasValue && shop_item.isNew(parent.user_shop_item) == false);
 		}
 
 		// ロックしているアイテムに限り
