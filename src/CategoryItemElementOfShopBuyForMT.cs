@@ -34,6 +34,10 @@ public class CategoryItemElementOfShopBuyForMT : CategoryItemElementOfShopBuy
 	public override void SetElementData(CategoryItemElementData data)
 	{
 		base.SetElementData(data);
+		if (superData == null)
+		{
+			return;
+		}
 		// The fixed price is always shown; the special-price container is always hidden here.
 		defaultPrice.text = superData.mst_shop_item.fix_price.ToString();
 

@@ -54,6 +54,10 @@ public class CategoryItemElementOfShopBuyForSimple : CategoryItemElementOfShopBu
 	public override void SetElementData(CategoryItemElementData data)
 	{
 		base.SetElementData(data);
+		if (superData == null)
+		{
+			return;
+		}
 
 		switch (this.type)
 		{
