@@ -86,7 +86,7 @@ public class CategoryItemListOfShopSell : CategoryItemList<CategoryItemElementDa
 			elementsInstanceList.Add(cache);
 		}
 
-		while(partitionInstanceList.Count < BarMax) {
+		while(needPartition && partitionInstanceList.Count < BarMax) {
 			var cache = NGUITools.AddChild(container.gameObject, partition.gameObject).GetComponent<MLUIPartsEquipTypeBar>();
 			cache.gameObject.SetActive(false);
 			partitionInstanceList.Add(cache);
