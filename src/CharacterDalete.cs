@@ -390,10 +390,21 @@ public class CharacterDalete : CharacterListBase {
 						Global.param.user.SetUserTeamList(d_e.user_team, true);
 						// データ更新
 						avatarIndex.DeleteData( e);
-						// After a deletion the list is rebuilt and the full unfiltered list is
-						// shown, without going back through the filter or sort.
+						// After a deletion the list is rebuilt and the current filter and sort
+						// are applied again before it is shown.
 						memberList = partyUtil.GetParamList( avatarIndex.avatars, false);
-						ViewPartyMemberItems( memberList);
+						nowView = partyUtil.FilerDataItems(memberList, filterCode);
+						if( null != sortData) {
+							partyUtil.SortDataItems( ref nowView, sortData.SortTypeCode, sortData.SortUpBotCode);
+						} else {
+							partyUtil.SortDataItems( ref nowView, 0);
+						}
+						pageMax = 0;
+						if( 0 < nowView.Count) {
+							pageMax = Mathf.CeilToInt( (nowView.Count) / MAX_VIEW_DATA);
+						}
+						ResetPage();
+						ViewPartyMemberItems( nowView);
 					});
 				}
 			});
