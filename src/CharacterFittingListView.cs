@@ -758,15 +758,14 @@ public class CharacterFittingListView : CharacterListBase
 	public override void NextPage()
 	{
 		base.NextPage();
-		// Paging redraws memberList, not nowView, so an active filter is not applied to the new
-		// page.
-		ViewPartyMemberItems (memberList, 0);
+		// Paging redraws nowView, so an active filter is kept on the new page.
+		ViewPartyMemberItems (nowView, 0);
 	}
 	
 	public override void PrevPage()
 	{
 		base.PrevPage();
-		ViewPartyMemberItems (memberList, selectPage);
+		ViewPartyMemberItems (nowView, selectPage);
 	}
 
 	public void ViewCompareEquip()

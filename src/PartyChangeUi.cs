@@ -783,7 +783,7 @@ public class PartyChangeUi : CharacterListBase
 	{
 		base.NextPage();
 
-		ViewPartyMemberItems(memberList,0);
+		ViewPartyMemberItems(nowView,0);
 	}
 
 
@@ -792,7 +792,7 @@ public class PartyChangeUi : CharacterListBase
 	{
 		base.PrevPage();
 
-		ViewPartyMemberItems(memberList,selectPage);
+		ViewPartyMemberItems(nowView,selectPage);
 	}
 
 	#endregion
