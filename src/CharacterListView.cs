@@ -507,14 +507,14 @@ public class CharacterListView : CharacterListBase {
 	public override void NextPage ()
 	{
 		base.NextPage ();
-		this.ViewPartyMemberItems (this.memberList);
+		this.ViewPartyMemberItems (this.nowView);
 	}
 	
 	//UIButton用
 	public override void PrevPage ()
 	{
 		base.PrevPage ();
-		this.ViewPartyMemberItems (this.memberList, selectPage);
+		this.ViewPartyMemberItems (this.nowView, selectPage);
 	}
 
 	// 装備詳細画面
