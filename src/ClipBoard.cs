@@ -56,7 +56,7 @@ public static class ClipBoard
   /// <summary>
   /// Reading runs on the UI thread, so the result is only ready when i_callback is called; before
   /// then GetClipBoardMessage still returns the old value. An empty clipboard makes getPrimaryClip
-  /// return null and the item call fail.
+  /// return null and the result an empty string.
   /// </summary>
   public static void OutputMemoryMessage(System.Action i_callback = null)
 {
@@ -72,8 +72,11 @@ public static class ClipBoard
 		{
 			AndroidJavaObject clb = currentActivity.Call<AndroidJavaObject>("getSystemService", "clipboard");
 			AndroidJavaObject cdata = clb.Call<AndroidJavaObject>("getPrimaryClip");
-			AndroidJavaObject item = cdata.Call<AndroidJavaObject>("getItemAt", 0);
-			clipText = item.Call<string>("getText");
+			if (cdata != null)
+			{
+				AndroidJavaObject item = cdata.Call<AndroidJavaObject>("getItemAt", 0);
+				clipText = item.Call<string>("getText");
+			}
 			
 			currentActivity.Dispose();
 			jc.Dispose();
