@@ -77,8 +77,8 @@ public class ClothesDataIndex : MasterDataIndex
     ClothesData data = null;
     if(!string.IsNullOrEmpty(clothesID) && index.ContainsKey(clothesID)) {
       int tableIndex = index[ clothesID ];
-      // The check allows tableIndex == Count, which would throw instead of falling back.
-      if(tableIndex <= datas.Count) {
+      // An index outside datas falls back instead of throwing.
+      if(tableIndex < datas.Count) {
         data = datas[ tableIndex ];
 
         ClothesData tmpData = new ClothesData(data, mstData);
@@ -101,8 +101,7 @@ public class ClothesDataIndex : MasterDataIndex
   }
 
   /// <summary>
-  /// Rows that throw are skipped; the stored index is the row number i, so it drifts from the datas
-  /// position after any skipped row.
+  /// Rows that throw are skipped; the stored index is the position of the row in datas.
   /// </summary>
   public void SetEntity(List<Entity_clothesData.Param> inList, List<Entity_clothesModelData.Param> inModelData, ClothesModelIndex modelIndex)
   {
@@ -128,7 +127,7 @@ public class ClothesDataIndex : MasterDataIndex
 
         datas.Add(d);
         // A duplicate clothesId keeps the position of the later row.
-        index[ d.clothesId ] = i;
+        index[ d.clothesId ] = datas.Count - 1;
         
       } catch (System.Exception) {}
 
