@@ -687,7 +687,7 @@ public class ClothesSetUp
 
         // The slot is written before the null check, so an empty entry also clears the slot.
         myClothesDataList[type] = clothesData;
-        string modelName = clothesData.modelName;
+        string modelName = null == clothesData ? null : clothesData.modelName;
 
         if (null == clothesData || string.IsNullOrEmpty(modelName))
         {
@@ -1025,9 +1025,9 @@ public class ClothesSetUp
                     int insertIndex = -1;
                     for (int j = 0, num = otherRender.Count; j < num; j++)
                     {
-                        // This compares a RenderPriority's object with a Transform, never a
-                        // GameObject, so a match is not certain.
-                        if (null != otherRender[j] && otherRender[j].renderObj.Equals(removeModel))
+                        // This compares a RenderPriority's object with the removed part's
+                        // GameObject.
+                        if (null != otherRender[j] && otherRender[j].renderObj.Equals(removeModel.gameObject))
                         {
                             insertIndex = j;
                             break;
@@ -1304,7 +1304,8 @@ public class ClothesSetUp
             {
                 string key = Object.name;
                 clothesDataIndex.loadedStrage[key] = Object;
-                // Slots 32, 64, 128 and 256 are matched by type code against model_ab only. A face
+                // Slot 32 is matched by type code against model_ab only; slots 64, 128 and 256
+                // against the model column of the body type. A face
                 // part is matched by the three characters just before its last character.
                 if (key.Contains(AvatarDataUtil.CLOTHES_TYPE_CODE.fac.ToString()))
                 {
@@ -1316,27 +1317,45 @@ public class ClothesSetUp
                 }
                 else if (key.Contains(AvatarDataUtil.CLOTHES_TYPE_CODE.acu.ToString()))
                 {
-                    if (myAccDataList.ContainsKey(64) && key.Equals(myAccDataList[64].model_ab))
+                    if (myAccDataList.ContainsKey(64) && key.Equals(GetAccModelName(myAccDataList[64])))
                     {
                         LoadedAcc((GameObject)Object, data);
                     }
                 }
                 else if (key.Contains(AvatarDataUtil.CLOTHES_TYPE_CODE.acb.ToString()))
                 {
-                    if (myAccDataList.ContainsKey(128) && key.Equals(myAccDataList[128].model_ab))
+                    if (myAccDataList.ContainsKey(128) && key.Equals(GetAccModelName(myAccDataList[128])))
                     {
                         LoadedAcc((GameObject)Object, data);
                     }
                 }
                 else if (key.Contains(AvatarDataUtil.CLOTHES_TYPE_CODE.oth.ToString()))
                 {
-                    if (myAccDataList.ContainsKey(256) && key.Equals(myAccDataList[256].model_ab))
+                    if (myAccDataList.ContainsKey(256) && key.Equals(GetAccModelName(myAccDataList[256])))
                     {
                         LoadedAcc((GameObject)Object, data);
                     }
                 }
             });
         }
+    }
+
+    private string GetAccModelName(NR_parts_mst_character_armor data)
+    {
+        switch (myBodyType)
+        {
+            case MLConstantEnum.AVATAR_BODY_TYPE.AB:
+                return data.model_ab;
+            case MLConstantEnum.AVATAR_BODY_TYPE.AG:
+                return data.model_ag;
+            case MLConstantEnum.AVATAR_BODY_TYPE.AJ:
+                return data.model_aj;
+            case MLConstantEnum.AVATAR_BODY_TYPE.AL:
+                return data.model_al;
+            case MLConstantEnum.AVATAR_BODY_TYPE.AM:
+                return data.model_am;
+        }
+        return string.Empty;
     }
 
     private Transform GetAccHelper(Transform model, string helerName = "")
