@@ -69,7 +69,7 @@ public class CommParam
 		if(!metal_config_data.ContainsKey(i_key)){
 			return false;
 		}
-		if(string.IsNullOrEmpty((string)metal_config_data[i_key]))
+		if(string.IsNullOrEmpty(Convert.ToString(metal_config_data[i_key])))
 		{
 			return false;
 		}

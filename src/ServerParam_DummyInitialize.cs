@@ -77,7 +77,7 @@ public class ServerParam_DummyInitialize : MonoBehaviour {
 		// A configured device ID overrides the stored one and is saved for later use.
 		if( Global.commParam.IsExistConfig( "DEVICE_ID_559", "559" ) )
 		{
-			string config_deviceid = (string)Global.commParam.metal_config_data["DEVICE_ID_559"];
+			string config_deviceid = System.Convert.ToString( Global.commParam.metal_config_data["DEVICE_ID_559"] );
 			if( !string.IsNullOrEmpty( config_deviceid ) )
 			{
 				Global.param.SaveDeviceId( config_deviceid );
