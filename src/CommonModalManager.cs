@@ -356,11 +356,10 @@ public abstract class CommonModalManager : MonoBehaviour
 	/// <param name="_iRetNum">I ret number.</param>
 	private string convert_use_tool_json(NR_parts_user_tool _user_tool, int _iUseNum, int _iRetNum)
 	{
-		// Builds a one-element array, e.g. [{"user_tool_id":12,"diff_num":-1,"num":2}]; the id is
-		// sent as a float.
+		// Builds a one-element array, e.g. [{"user_tool_id":12,"diff_num":-1,"num":2}].
 		string _json = "[";
 		JSONObject jsonObj = new JSONObject(JSONObject.Type.OBJECT);
-		jsonObj.AddField("user_tool_id", (float)_user_tool.user_tool_id);
+		jsonObj.AddField("user_tool_id", _user_tool.user_tool_id);
 		jsonObj.AddField("diff_num", _iUseNum);
 		jsonObj.AddField("num", _iRetNum);
 		_json += jsonObj.ToString();
