@@ -101,6 +101,9 @@ public class LoadTextureToMaterial : MonoBehaviour
 	void Start()
 	{
 		bool isRequest = false;
+		if( m_ids.Length != m_mat_list.Length ) {
+			m_ids = new int[ m_mat_list.Length ];
+		}
 		for( int i = 0; i < m_mat_list.Length; i++ ) {
 			// Materials that already have a texture are skipped, so a repeat run loads nothing
 			// again.
