@@ -415,10 +415,9 @@ public class ComradeNegoList : MLUIListTool
 		}
 		else
 		{					
-			// Integer division drops a partial last page: 9 items at 4 per page gives 2, so page
-			// index 2 is clamped to 1.
-			int MaxPageNum = LimitItemIndex / m_DisplayAtPage;
-			// With 1 to 3 items the division gives 0, so at least one page is kept.
+			// The page count is rounded up so a partial last page is kept: 9 items at 4 per page
+			// gives 3.
+			int MaxPageNum = (LimitItemIndex + m_DisplayAtPage - 1) / m_DisplayAtPage;
 			if(0 >= MaxPageNum) MaxPageNum = 1;
 			if(i_NowPage >= MaxPageNum) i_NowPage = MaxPageNum -1;
 		}
@@ -554,11 +553,10 @@ public class ComradeNegoList : MLUIListTool
 		InteractionBlocker.StartForNested(InteractionBlocker.Type.Default);
 		MLLoading.ShowForNested(MLLoading.Type.Default, false);
 		// この状態になったときにリストのリクエストで初期に戻す
-		_requestListData(0,()=>
-		{
-			InteractionBlocker.EndForNested(InteractionBlocker.Type.Default);
-			MLLoading.HideForNested(MLLoading.Type.Default, false);
-        });
+		// The request keeps its own nested blocker until the response arrives.
+		_requestListData(0);
+		InteractionBlocker.EndForNested(InteractionBlocker.Type.Default);
+		MLLoading.HideForNested(MLLoading.Type.Default, false);
 	}
 
 	/// <summary>
@@ -573,11 +571,10 @@ public class ComradeNegoList : MLUIListTool
 		InteractionBlocker.StartForNested(InteractionBlocker.Type.Default);
 		MLLoading.ShowForNested(MLLoading.Type.Default, false);
 		// この状態になったときにリストのリクエストで初期に戻す
-		_requestListData(0,()=>
-		{
-			InteractionBlocker.EndForNested(InteractionBlocker.Type.Default);
-			MLLoading.HideForNested(MLLoading.Type.Default, false);
-        });
+		// The request keeps its own nested blocker until the response arrives.
+		_requestListData(0);
+		InteractionBlocker.EndForNested(InteractionBlocker.Type.Default);
+		MLLoading.HideForNested(MLLoading.Type.Default, false);
 	}
 	
 	/// <summary>
@@ -635,7 +632,6 @@ public class ComradeNegoList : MLUIListTool
 	/// <param name="i_EndCallBack">終了時のコールバック</param>
 	private void _requestGetFriendRequest(Action<NReq_friend_get_my_friend_requests.ResponseData> i_EndCallBack)
 	{
-		// Nested with the blocker started by the tab buttons, so both levels have to end.
 		InteractionBlocker.StartForNested(InteractionBlocker.Type.Default);
 		MLLoading.ShowForNested(MLLoading.Type.Default, false);
 		
