@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -175,6 +176,7 @@ public class DBViewerTestAPI : MonoBehaviour
 			{
 				m_callparam = null;
 				m_callkeys = null;
+				m_calltypes = null;
 			}
 
 			m_sm.Goto(S_TESTAPI);
@@ -290,10 +292,22 @@ public class DBViewerTestAPI : MonoBehaviour
 							break;
 						}
 					}
+					else if (m_calltypes[i] == "float")
+					{
+						float f;
+						if (float.TryParse(m_callparam[i], NumberStyles.Float, CultureInfo.InvariantCulture, out f))
+						{
+							objects[i] = f;
+						}
+						else
+						{
+							bInvalid = true;
+							break;
+						}
+					}
 					else
 					{
-						// Only string, int and long can be converted; a float parameter gets past
-						// preparation but throws here.
+						// Only string, int, long and float can be converted; any other type throws here.
 						throw new Exception("Unknown type");
 					}
 				}
