@@ -154,6 +154,8 @@ public class DBViewerViewTable : MonoBehaviour {
 			// "NR_parts_..." becomes the row type. If no argument matches, m_itemType stays unset.
 			string[] sp = m_tblType.ToString().Split( new char[]{ '[', ']', ',' } );
 
+			m_itemType = null;
+
 			foreach( string s in sp ) {
 				string wk = s.Trim();
 				if( wk.StartsWith( "NR_parts_" ) == true ) {
