@@ -85,7 +85,7 @@ public class DragUIWrap : ButtonUIWrapBase {
         // A transparent full-stage sprite at the bottom of the stage gives the stage something to
         // hit under the pointer; it exists only between Down and UpEvent.
         stopOnStageUpSprite = new pumpkin.display.Sprite();
-        stopOnStageUpSprite.graphics.drawSolidRectangle(Color.clear, 0, 0, stage.stageWidth, stage.height);
+        stopOnStageUpSprite.graphics.drawSolidRectangle(Color.clear, 0, 0, stage.stageWidth, stage.stageHeight);
         stage.addChildAt(stopOnStageUpSprite, 0);
     }
     protected void UpEvent(CEvent e) {

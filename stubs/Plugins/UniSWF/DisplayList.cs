@@ -373,6 +373,7 @@ namespace pumpkin.display
         public float screenWidth { get { return Screen.width; } }
         public float screenHeight { get { return Screen.height; } }
         public float stageWidth { get { return Screen.width; } }
+        public float stageHeight { get { return Screen.height; } }
 
         // Plays the display list for the elapsed time: clips step at the stage's frame rate and ENTER_FRAME goes to every object.
         internal void advance(float deltaTime)
