@@ -36,7 +36,7 @@ public class DumpUtil
 	public static string Dump(Type t, object o, bool bIgnoreNonSerialize = false)
 	{
 		List<string> lines = new List<string>();
-		Action<string, object> addLine = delegate(string n, object v)
+		Action<string, object, MemberInfo> addLine = delegate(string n, object v, MemberInfo m)
 		{
 			string line = n + "=";
 			
@@ -49,9 +49,9 @@ public class DumpUtil
 					Type ot = v.GetType();
 					if(bIgnoreNonSerialize)
 					{
-						// The attributes checked belong to the value's runtime type, not to the
-						// member. Any attribute whose name contains "nonser" matches.
-						Attribute[] atrs = System.Attribute.GetCustomAttributes(ot);
+						// The attributes checked belong to the member, not to the value's runtime
+						// type. Any attribute whose name contains "nonser" matches.
+						Attribute[] atrs = System.Attribute.GetCustomAttributes(m);
 						if(atrs.Length > 0)
 						{
 							if(Array.Find(atrs, r => r.ToString().ToLower().Contains("nonser")) != null)
@@ -83,7 +83,7 @@ public class DumpUtil
 		{
 			try	{
 				object v = fi.IsStatic ? fi.GetValue(null) : fi.GetValue(o);
-				addLine(fi.Name, v);
+				addLine(fi.Name, v, fi);
 			}
 			catch {}
 		}
@@ -91,7 +91,7 @@ public class DumpUtil
 		{
 			try{
 				object v = pi.GetValue(o, null);
-				addLine(pi.Name, v);
+				addLine(pi.Name, v, pi);
 			}
 			catch{}
 		}
