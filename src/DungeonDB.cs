@@ -133,21 +133,21 @@ public class DungeonDB
         {
             return 0;
         }
-        // Fractional values between bands, such as 25.5 or 50.5, fall through to 0.
+        // Fractional values between bands, such as 25.5 or 50.5, go to the next band up.
         if (_rate >= 0 && _rate <= 25)
         {
             return 0;
         }
         // For example, 60 gives level 2 and 80 gives level 3.
-        if (_rate >= 26 && _rate <= 50)
+        if (_rate > 25 && _rate <= 50)
         {
             return 1;
         }
-        if (_rate >= 51 && _rate <= 75)
+        if (_rate > 50 && _rate <= 75)
         {
             return 2;
         }
-        if (_rate >= 76)
+        if (_rate > 75)
         {
             return 3;
         }
