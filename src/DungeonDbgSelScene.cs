@@ -444,9 +444,8 @@ public class DungeonDbgSelScene : MLSceneBase
 
 			GUILayout.BeginArea( new Rect( 0, 260, Screen.width, Screen.height - 260 ) );
 			m_scpos2 = GUILayout.BeginScrollView( m_scpos2 ,GUILayout.Width(Screen.width) , GUILayout.Height( Screen.height-260) );
-			// Steps by COL yet shows only entry i, so with COL above 1 only every COL-th dungeon
-			// is listed; e.g. with COL 12, entries 0, 12, 24 and so on.
-			for( int i = 0; i < m_avalist.Count; i+= COL )
+			// One full-description button per row, one row for every entry in the list.
+			for( int i = 0; i < m_avalist.Count; ++i )
 			{
 				GUILayout.BeginHorizontal();
 				int idx = i;
