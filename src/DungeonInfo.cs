@@ -110,8 +110,8 @@ public static class DungeonInfo
 
 	static int __areaId;
 	/// <summary>
-	/// Setting the area also replaces the encounter list and the average monster level from the map
-	/// tables. The field receives the map encounter rate, not a level.
+	/// Setting the area also replaces the encounter list and the map encounter rate from the map
+	/// tables.
 	/// </summary>
 	public static int m_areaId
 	{
@@ -120,7 +120,7 @@ public static class DungeonInfo
 			__areaId = value;
 			string[] enc_list = DungeonDB.Get_map_encount_id_list( __areaId );
 			m_encount_id_list = enc_list;
-			m_average_monster_lv = DungeonDB.Get_map_encount_rate( __areaId );
+			m_map_encount_rate = (float)DungeonDB.Get_map_encount_rate( __areaId );
 		}
 	}
 
