@@ -88,10 +88,10 @@ public class DungeonMainMovieClip : MainUIMovieClip
         /// <param name="message"></param>
         public void Send(string message)
         {
+            m_tx_UnchangeableText.text = message;
             instance.visible = true;
             instance.gotoAndPlay("open");
-            // Plays "close" three seconds after opening. The message argument is never written to
-            // the text field.
+            // Plays "close" three seconds after opening.
             instance.addTween("time", 3).OnComplete(() =>
             {
                 instance.gotoAndPlay("close");
