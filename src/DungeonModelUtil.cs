@@ -84,9 +84,8 @@ public static  class DungeonModelUtil {
 
       for(int i = 0 ; i < 2 ; i ++)
       {
-        // x is used below as an offset added to the center, so the center x is counted twice
-        // there.
-        float x = bounds.center.x + w * (i != 0 ? -1 : 1);
+        // x is used below as an offset added to the center.
+        float x = w * (i != 0 ? -1 : 1);
 
         GameObject goF = new GameObject("SmokePointFront");
         goF.transform.position = bounds.center + Vector3.forward * bounds.extents.z + Vector3.right * x ;
