@@ -92,11 +92,11 @@ public class DungeonRoomItem : MonoBehaviour
             var ren = gameObject.renderer;
             if (ren != null) // 複数マテリアル対応
             {
-                var materials = ren.sharedMaterials;
+                var materials = ren.materials;
                 foreach (var m in materials)
                 {
-                    // This changes the shared material, so every renderer using it gets the item
-                    // shader and the later _Alpha fades.
+                    // This changes this renderer's own material instances, so only this item gets
+                    // the item shader and the later _Alpha fades.
                     m.shader = Shader.Find("Metal/Dungeon/DungeonItem");
                     m_sharedMaterials.Add(m);
                 }
@@ -129,12 +129,12 @@ public class DungeonRoomItem : MonoBehaviour
                 if (m_sharedMaterials.Count > 0 && m_sharedMaterials[0] != null)
                 {
                     // The child takes the first collected material, so the parent and its children
-                    // fade together; that material is then collected again below, and setting
-                    // _Alpha twice on it is harmless.
+                    // fade together; the child's own material instances are then collected below
+                    // for the same fades.
                     tr.gameObject.renderer.material = m_sharedMaterials[0];
                 }
 
-                var materials = ren.sharedMaterials;
+                var materials = ren.materials;
                 foreach (var m in materials)
                 {
                     m.shader = Shader.Find("Metal/Dungeon/DungeonItem");
@@ -205,7 +205,7 @@ public class DungeonRoomItem : MonoBehaviour
             // レーダー表示
             ShowRadar(true);
             // エフェクト表示
-            m_effect.SetActive(true);
+            m_effect.SetActive(!m_data.is_tapped);
 
             // TAPして表示
             if (m_data.is_tapped)
