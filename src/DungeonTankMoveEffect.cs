@@ -89,9 +89,9 @@ public class DungeonTankMoveEffect : MonoBehaviour {
         // rate is the phase within one cycle, 0..1. For example, elapsed 1.5 with time 1 gives
         // 0.5.
         float rate = ((s.elapsed / s.time) % 1f);
-        // PingPong over the range 0..2*amount, shifted by amount. Because rate never exceeds 1, an
-        // amount of 1 gives pos from -1 up to 0.
-        float pos  = Mathf.PingPong( rate, s.amount * 2f ) - s.amount;
+        // PingPong over the range 0..2*amount, shifted by amount. One cycle sweeps pos from
+        // -amount up to +amount and back.
+        float pos  = Mathf.PingPong( rate * s.amount * 4f, s.amount * 2f ) - s.amount;
 
 
         if ( s.type == MoveType.AXIS_UPDOWN ) {
