@@ -446,7 +446,7 @@ public class DungeonTouchObjes : MonoBehaviour
 			{
 				GameObject hitGameObject = hit.collider.gameObject;
 				// Floor item colliders sit on a child; the DungeonRoomItem and its collider are
-				// taken from the parent. This path has no distance check and does not set m_data.
+				// taken from the parent. This path has no distance check.
 				DungeonRoomItem cItem = hitGameObject.transform.parent.gameObject.GetComponent<DungeonRoomItem>();
 				Collider co = cItem.collider;
 				if ( cItem.isHide == true )
@@ -460,6 +460,7 @@ public class DungeonTouchObjes : MonoBehaviour
 					}
 					if ( DungeonInfo.m_Player.m_csCtrlExclamationMark.m_bDispExclamationMark )
 					{
+						m_data = cItem.TDMData;
 						m_coItem = cItem.collider;
 						m_sm.Goto( S_GET_TREASURE );
 					}
