@@ -10,7 +10,7 @@ public static class FloatUtil
 		float sa = a - b;
 		float ua = Mathf.Abs(sa); // 絶対値
 		//Results are computed to 24 bits of precision (results are rounded).
-		return ua <= float.Epsilon;
+		return Mathf.Approximately(a, b);
 	}
 	
 	// 速度ベースのLerp
