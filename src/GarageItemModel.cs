@@ -100,7 +100,10 @@ public class GarageItemModel : MonoBehaviour
 		// _/_/_/_/ モデルを読み込む
 		AvatarDataUtil.Instance.LoderInstance.RequestOneModel(SysDef.ModelType.AVATAR, path, (Object e) => {
 				m_obj_loaded = e as GameObject;
-                CreateModelObject(clothesData);
+                if (m_callback != null)
+                {
+                    CreateModelObject(clothesData);
+                }
 		});
 	}
 	
