@@ -20,8 +20,7 @@ public class GarageModalItemNum : UIModalPassingData<int> {
     public GarageModalItemNum Args(UserItemParam item, int num)
     {
         m_num = num;
-        // With only one held, the range is zero and updateBar divides by zero, so the slider value
-        // becomes NaN.
+        // With only one held, the range is zero and updateBar keeps the slider at its start.
         m_max = item.num;
         m_parts_item.SetItem(item.item_property_user);
         m_tx_prev.text = m_num.ToString();
@@ -55,7 +54,7 @@ public class GarageModalItemNum : UIModalPassingData<int> {
 
     private void updateBar()
     {
-        m_sl_bar.value = (float)(m_num-MIN_NUM) / (float)(m_max-MIN_NUM);
+        m_sl_bar.value = (m_max > MIN_NUM) ? (float)(m_num-MIN_NUM) / (float)(m_max-MIN_NUM) : 0f;
     }
     private void updateText()
     {
