@@ -38,7 +38,7 @@ public class HumanSkillListManager : TwoColumnListManager
 		for (int i = 0; i < array.Length; i++)
 		{
 			NR_parts_user_character_skill nR_parts_user_character_skill = array[i];
-			if (nR_parts_user_character_skill == null || 0 < nR_parts_user_character_skill.skill_level)
+			if (nR_parts_user_character_skill != null && 0 < nR_parts_user_character_skill.skill_level)
 			{
 				NR_parts_mst_skill mstSkillData = Global.param.master.GetMstSkillData(nR_parts_user_character_skill.skill_id, true);
 				if (mstSkillData == null)
@@ -70,16 +70,25 @@ public class HumanSkillListManager : TwoColumnListManager
 		bool passiveDisp = 0 < list2.Count;
 		this.m_TxActiveNoDisp.alpha = 1f;
 		this.m_TxPassiveNoDisp.alpha = 1f;
-		this.m_TxAllNoDisp.alpha = 1f;
+		if (null != this.m_TxAllNoDisp)
+		{
+			this.m_TxAllNoDisp.alpha = 1f;
+		}
 		if (activeDisp)
 		{
 			this.m_TxActiveNoDisp.alpha = 0f;
-			this.m_TxAllNoDisp.alpha = 0f;
+			if (null != this.m_TxAllNoDisp)
+			{
+				this.m_TxAllNoDisp.alpha = 0f;
+			}
 		}
 		if (passiveDisp)
 		{
 			this.m_TxPassiveNoDisp.alpha = 0f;
-			this.m_TxAllNoDisp.alpha = 0f;
+			if (null != this.m_TxAllNoDisp)
+			{
+				this.m_TxAllNoDisp.alpha = 0f;
+			}
 		}
 		skillList.Initialize(list);
 		skillList2.Initialize(list2);
