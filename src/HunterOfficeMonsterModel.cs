@@ -65,6 +65,11 @@ public class HunterOfficeMonsterModel : MLMonoBehaviour
 		if ( null == res_obj) {
 			return;
 		}
+
+		if ( null != m_model ) {
+			DestroyObject(m_model.gameObject);
+			m_model = null;
+		}
 		
 		// モデル生成	
 		m_model = MLMonsterModel.CreateInstance(res_obj, m_base);
