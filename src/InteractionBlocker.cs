@@ -313,6 +313,9 @@ public class InteractionBlocker : MonoBehaviour
 		
 		});
 		
+		// 復元済み
+		m_bSaveNest 	= false;
+		
 		Reflesh();
 	}
 
