@@ -469,8 +469,11 @@ public class AdvWindowController : MonoBehaviour
 
 		ClearMessage();
 		// Runs _startSendMassage directly, so the first line starts without a tap. Later lines
-		// wait for _waitNextCheck.
-		_startSendMassage();
+		// wait for _waitNextCheck, which also ends a talk with no line.
+		if( 0 == m_AdvLinesData.LinesParserList.Count )
+			m_StateMachine.Goto( _waitNextCheck );
+		else
+			_startSendMassage();
 
 		// 音声ボタン.
 		if( null != m_VoiceToggle )

@@ -52,7 +52,13 @@ public class LinesSelecter
 
 		
 		//	台詞を時刻等からランダムに抽出.
-		NR_parts_mst_serif SelectedSerif	= _randomSelect( _selectData(i_CharacterId) );
+		List<NR_parts_mst_serif> selectedList	= _selectData(i_CharacterId);
+		if( 0 == selectedList.Count )
+		{
+			m_SerifStrArray = new string[0];
+			return;
+		}
+		NR_parts_mst_serif SelectedSerif	= _randomSelect( selectedList );
 		
 		//	台詞決定
 		_setSerifData( SelectedSerif );
@@ -129,13 +135,12 @@ public class LinesSelecter
 					var end_date	= DateTime.Parse( serif.end_date );
 					
 					// Year 1 is taken to mean the date had no year. Month and day are then checked
-					// separately, each half-open, so 3/1 to 4/10 matches only March days 1 to 9.
+					// together as one half-open range, so 3/1 to 4/10 matches March 1 to April 9.
 					if( start_date.Year == 1 )
 					{
 						// 年度がなかった場合は月/日付.
-						if( start_date.Month > DateTime.Now.Month || end_date.Month <= DateTime.Now.Month )
-							return;
-						if( start_date.Day > DateTime.Now.Day || end_date.Day <= DateTime.Now.Day )
+						int nowMonthDay = DateTime.Now.Month * 100 + DateTime.Now.Day;
+						if( start_date.Month * 100 + start_date.Day > nowMonthDay || end_date.Month * 100 + end_date.Day <= nowMonthDay )
 							return;
 					}
 					else

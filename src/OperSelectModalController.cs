@@ -55,7 +55,7 @@ public class OperSelectModalController : MonoBehaviour
 							// 一言
 							LinesSelecter getliensIn = new LinesSelecter();
 							getliensIn.SelectLines( MLConstantEnum.SERIF.CHANGE_OPR_IN, m_OperId );
-							m_CharaVoicePlayer.PlayVoice( getliensIn.MstSerif.voice_file );
+							m_CharaVoicePlayer.PlayVoice( null == getliensIn.MstSerif ? null : getliensIn.MstSerif.voice_file );
 							
 						};
 
@@ -66,7 +66,7 @@ public class OperSelectModalController : MonoBehaviour
 						// Input is blocked only after the callback is set, and stays blocked until
 						// the last voice ends or is skipped by a touch.
 						InteractionBlocker.StartForNested( InteractionBlocker.Type.Default );
-						m_CharaVoicePlayer.PlayVoice( getliens.MstSerif.voice_file );
+						m_CharaVoicePlayer.PlayVoice( null == getliens.MstSerif ? null : getliens.MstSerif.voice_file );
 					}
 					else
 					{
@@ -81,7 +81,7 @@ public class OperSelectModalController : MonoBehaviour
 						getliens.SelectLines( MLConstantEnum.SERIF.CHANGE_OPR_IN, m_OperId );
 						
 						InteractionBlocker.StartForNested( InteractionBlocker.Type.Default );
-						m_CharaVoicePlayer.PlayVoice( getliens.MstSerif.voice_file );
+						m_CharaVoicePlayer.PlayVoice( null == getliens.MstSerif ? null : getliens.MstSerif.voice_file );
 					}
 				}
 				else
