@@ -63,8 +63,7 @@ public class SomeLoadQueue : LoadQueue
 
 	public bool FinishCheck(UnityEngine.Object file)
 	{
-		// A null result is looked up under the name "none". Unless a file is actually called that,
-		// it is not counted, so finishCount does not advance.
+		// A null result is named "none" here; it is counted so finishCount still advances, but not kept.
 		string fileame = "none";
 		if (file != null) {
 			fileame = file.name;
@@ -72,8 +71,8 @@ public class SomeLoadQueue : LoadQueue
 		// A result counts only when its object name appears in fileNames; with two names [a, b], a
 		// finishes as 1 of 2, and then b as 2 of 2.
 		int indx = fileNames.IndexOf(fileame);
-		if (0 <= indx) {
-			getObjs.Add(file);
+		if (file == null || 0 <= indx) {
+			if (file != null) { getObjs.Add(file); }
 			finishCount ++;
 		}
 		finishFlg = finishCount >= lentgh;
