@@ -868,7 +868,9 @@ public class LocalFileManager
             size = saveData.Length;
             if (size > 1)
             {
+                int seedVal = UnityEngine.Random.seed;
                 saveData = _encodeBytes(saveData);
+                UnityEngine.Random.seed = seedVal;
             }
             Battle2Save.m_save.StartAsync(SaveBF(localPath, saveData, i_EndCallBack));
         }
@@ -954,16 +956,21 @@ public class LocalFileManager
     {
         m_Path = getPath() + i_FileName;
         m_LoadEndCallBack = i_EndCallBack;
-        Battle2Save.m_save.StartAsync(LoadBF());
+        Battle2Save.m_save.StartAsync(LoadBF(m_Path, i_EndCallBack));
     }
 
     public static IEnumerator LoadBF()
+    {
+        return LoadBF(m_Path, m_LoadEndCallBack);
+    }
+
+    private static IEnumerator LoadBF(string i_Path, Action<object> i_EndCallBack)
     {
         object savedData_Serialized = null;
         FileStream FileStream = null;
         BinaryFormatter binFormatter = null;
 
-        yield return null;
+        yield return Ninja.JumpToUnity;
 
         {
             //--------------------------
@@ -971,10 +978,21 @@ public class LocalFileManager
             try
             {
                 byte[] savedData = null;
-                if (File.Exists(m_Path))
+                if (File.Exists(i_Path))
                 {
-                    savedData = File.ReadAllBytes(m_Path);
-                    MemoryStream memStream = new MemoryStream(savedData);
+                    savedData = File.ReadAllBytes(i_Path);
+                    if (savedData.Length > 1)
+                    {
+                        int seedVal = UnityEngine.Random.seed;
+                        savedData = _decodeBytes(savedData);
+                        UnityEngine.Random.seed = seedVal;
+                    }
+                    var savedData_Pair = SplitSaveData(savedData);
+                    if (Encoding.Unicode.GetString(savedData_Pair.Key) != GetMD5(savedData_Pair.Value))
+                    {
+                        throw new Exception("セーブデータの照合に失敗しました");
+                    }
+                    MemoryStream memStream = new MemoryStream(savedData_Pair.Value);
                     binFormatter = new BinaryFormatter();
                     savedData_Serialized = binFormatter.Deserialize(memStream);
                 }
@@ -1005,9 +1023,9 @@ public class LocalFileManager
 
         m_LoadObject = savedData_Serialized;
         yield return Ninja.JumpToUnity;
-        if (m_LoadEndCallBack != null)
+        if (i_EndCallBack != null)
         {
-            m_LoadEndCallBack(m_LoadObject);
+            i_EndCallBack(savedData_Serialized);
         }
         m_LoadEndCallBack = null;
         m_LoadObject = null;
