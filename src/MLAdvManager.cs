@@ -273,7 +273,7 @@ public class MLAdvManager : MonoBehaviour
 		// The character is picked from the serif with this timing id that matches the character
 		// id, or the first one if the id is empty.
 		var serifList = Global.param.master.GetMstSerifListByTimingId(i_Serif.ToString());
-		NR_parts_mst_serif serif = _selectSerifByCharacter(serifList, i_CharacterId);
+		NR_parts_mst_serif serif = (null != serifList) ? _selectSerifByCharacter(serifList, i_CharacterId) : null;
 		
 		// Only the list is checked; if no serif matches the character, null is passed to
 		// LinesSelecter.
@@ -412,8 +412,12 @@ public class MLAdvManager : MonoBehaviour
 			EndOperatorExAction();
 		}
 		
-		// Assumes the selector found a serif; a missing MstSerif throws here.
-		return i_LinesData.LinesSelecter.MstSerif.serif_id;
+		// A missing MstSerif gives null, as in the talk overload.
+		if( null != i_LinesData.LinesSelecter.MstSerif )
+		{
+			return i_LinesData.LinesSelecter.MstSerif.serif_id;
+		}
+		return null;
 	}
 	
 	/// <summary>
@@ -712,9 +716,10 @@ public class MLAdvManager : MonoBehaviour
 	{
 		if(null != m_SendLineEndCB)
 		{
-			m_SendLineEndCB();
-			// Cleared after the call so the same line end runs the callback only once.
+			Action endCB = m_SendLineEndCB;
+			// Cleared before the call so the same line end runs the callback only once.
 			m_SendLineEndCB = null;
+			endCB();
 		}
 
 		if(m_bTimerActive)
