@@ -316,7 +316,7 @@ public static class MLCalculateUtil
 			return 0;
 		}
 		
-		return data.abnr_poison_val;
+		return data.abnr_paralysis_val;
 	}
 	
 	/// <summary>
