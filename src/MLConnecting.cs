@@ -136,9 +136,8 @@ public class MLConnecting
 			});
 		}
 		
-		// Hides one frame later whether or not other requests are still listed, so one hide clears
-		// the spinner for all requests.
-		MLDelayFunc.RunAfterFrame(()=>{ Hide(); }, 1);
+		// Hides one frame later only when no other requests are still listed.
+		MLDelayFunc.RunAfterFrame(()=>{ if( m_RequestCardList.Count == 0 ) Hide(); }, 1);
 	}
 
 	/// <summary>
