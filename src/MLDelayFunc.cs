@@ -69,9 +69,11 @@ public class MLDelayFunc : MonoBehaviour {
 		if (m_list == null)
 			return;
 		
-		// Actions run inside a foreach over m_list; an action that schedules another call adds to
-		// this list and makes the enumerator throw.
-		foreach(var i in m_list){
+		// Actions run over the entries present when this pass starts; an action that schedules another
+		// call adds to this list, and the new entry is checked from the next pass.
+		int count = m_list.Count;
+		for(int n = 0; n < count; ++n){
+			var i = m_list[n];
 			if (i.isDead){
 				continue;
 			}
