@@ -68,7 +68,7 @@ public static class MLErrorCode
     public const int ERROR_CODE_INVALID_POST_PARAM = -100003; // リクエストパラメータ不正 WebAPIで使用
 
     public const int ERROR_CODE_USER_NAME_NOT_SET = -500000; // ユーザネームが設定されていない
-    public const int ERROR_CODE_USER_THIS_NAME_IS_ALREADY_SET = 50001; // 当ユーザの他の変更予約にすでに設定済
+    public const int ERROR_CODE_USER_THIS_NAME_IS_ALREADY_SET = -500002; // 当ユーザの他の変更予約にすでに設定済
     public const int ERROR_CODE_USER_DETAILS_NOT_EXIST = -500003; // ユーザ詳細情報が存在しない
     public const int ERROR_CODE_USER_COMMENT_NG_WORD_ALERT = -500004; // コメントにNGワードが含まれている
     public const int ERROR_CODE_MASTER_DATA_NOT_EXIST = -510000; // キャラクター等の参照対象マスターが「取得」失敗した場合（非公開は対象外）
