@@ -435,9 +435,9 @@ public static class MLLocalCharaData
 			return;
 		}
 		m_data = user_data.m_charas;
-		// The tank table is replaced by the saved one, which may be null when the saved field was
+		// The tank table is replaced by the saved one, or by an empty table when the saved field was
 		// empty.
-		m_user_tank_param_list = user_data.m_user_tank_param_list;
+		m_user_tank_param_list = user_data.m_user_tank_param_list ?? new Dictionary<long, TANKDATA>();
 		m_helper_flag = user_data.m_helper_flag;
 	}
 
@@ -470,7 +470,10 @@ public static class MLLocalCharaData
 	{
 		// A missing or partly null party is rebuilt first so every slot can be updated.
 		if (m_data == null || !System.Array.TrueForAll(m_data, i => i != null))
+		{
+			m_data = null;
 			Reset();
+		}
 	
 		System.Array.ForEach(m_data, d => {
 			Battle2Info.Update(ref d,bEndOfBattle);
