@@ -132,7 +132,7 @@ public abstract class MLMonoBehaviour : MonoBehaviour {
 		}
 	}
 
-    private void OnDestory()
+    private void OnDestroy()
 	{
 		try
 		{
