@@ -20,6 +20,7 @@ public class MLMoviePlayer : MonoBehaviour
 		if(null != mp && mp.status.Equals( CriManaPlayer.Status.PlayEnd ) )
 		{
 			if(null != collback) collback();
+			MoviePlayerController.Destroy();
 			Destroy(gameObject);
 		}
 
