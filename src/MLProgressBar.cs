@@ -102,8 +102,8 @@ public class MLProgressBar : MonoBehaviour
 	{
 		if( -1 >= m_MaxItem ) return;
 
-		// パーセンテージ.
-		m_TxProgress.text		= _getPercentInt(m_Slider.value).ToString() + CTX_PERCENT;
+		// タスク数.
+		m_TxTask.text		= string.Format( CTX_TASK, m_CurrentItem.ToString(), m_MaxItem.ToString());
 	}
 
 	private void _uodateBarRatio()
@@ -146,8 +146,7 @@ public class MLProgressBar : MonoBehaviour
 		else
 		{
 			m_TxTask.alpha 	= 1.0f;
-			// Initial task text is "(0/max)"; the update methods in this file do not change it
-			// afterwards.
+			// Initial task text is "(0/max)"; it is refreshed on each Update as items progress.
 			m_TxTask.text 	= string.Format( CTX_TASK, "0", m_MaxItem.ToString());
 		}
 
