@@ -19,7 +19,7 @@ public class MLReqCompBase : MonoBehaviour
 	protected void _wait (bool i_bFirst){}
 
 	// Use this for initialization
-	private void Start () {
+	private void Awake () {
 		m_bError = false;
 		m_StateMachine.Goto(_wait);
 	}
