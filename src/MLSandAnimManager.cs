@@ -26,6 +26,7 @@ public class MLSandAnimManager : MonoBehaviour
 	private AnimState m_AnimState = AnimState.STOP;
 	
 	private MLTimer m_Timer = new MLTimer();
+	private bool m_bStopped = false;
 	
 	
 	
@@ -58,6 +59,7 @@ public class MLSandAnimManager : MonoBehaviour
 		m_McSandAnim = i_McSandAnim;
 		
 		m_AnimState = AnimState.STOP;
+		m_bStopped = false;
 		m_StateMachine.Goto(_stepExe);
 		
 		m_Timer = new MLTimer();
@@ -71,6 +73,7 @@ public class MLSandAnimManager : MonoBehaviour
 	//-----------------------------------------------.
 	public void Stop()
 	{
+		m_bStopped = true;
 		m_StateMachine.Goto(_wait);
 	}
 	
@@ -164,6 +167,7 @@ public class MLSandAnimManager : MonoBehaviour
 		// draws again.
 		m_Timer.Interval = UnityEngine.Random.Range( 1000 , 5000 );
 		m_Timer.Start( true );
+		m_StateMachine.Goto(_wait);
 	}
 	
 	//-----------------------------------------------.
@@ -336,6 +340,7 @@ public class MLSandAnimManager : MonoBehaviour
 	//	On Timer.
 	private void _onTimer( object i_obj )
 	{
+		if (m_bStopped) return;
 		m_StateMachine.Goto(_stepExe);
 	}
 }
