@@ -154,7 +154,7 @@ public static class MLSceneLogger
 
 		// Entries have the form "[START],Scene" or "[END],Scene"; arr[1] is the scene name.
 		string[] arr = m_prev[0].Split(',');
-		if (arr.Length >= 2)
+		if (arr.Length >= 2 && arr[0] == MRK_START)
 		{
 			string scene = arr[1];
 			if (scene.Contains("Map"))
