@@ -119,6 +119,7 @@ public class MLTaskScheduler : MonoBehaviour
 	{
 		m_sm.Goto(S_WAIT);
 
+		m_curTask = null;
 		m_bSuspend = false;
 		m_request_num = 0;
 		m_progress = 0.0f;
@@ -231,8 +232,8 @@ public class MLTaskScheduler : MonoBehaviour
 	//------------------------------------------------------------------------------
 	private void S_SUSPEND(bool bFirst)
 	{
-		// Leaves the suspended state only once the queue is empty.
-		if (m_bSuspend && m_request_queue.Count <= 0)
+		// Leaves the suspended state once resumed or once the queue is empty.
+		if (!m_bSuspend || m_request_queue.Count <= 0)
 		{
 			m_sm.Goto(S_WAIT);
 		}
@@ -261,6 +262,7 @@ public class MLTaskScheduler : MonoBehaviour
 				// Each update lowers the count by one; a count of 3 runs the task on the 4th
 				// update.
 				m_curTask.wait_cnt--;
+				m_curTask = null;
 				return;
 			}
 
