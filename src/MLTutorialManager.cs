@@ -477,9 +477,8 @@ public static class MLTutorialManager {
 					//チュートリアルをDisableにする
 					_tutorialFlasDisable();
 					
+					mst_bBusy = false;
 					if( i_EndCallBack != null ) {
-						// mst_bBusy is cleared only when a callback was passed.
-						mst_bBusy = false;
 						i_EndCallBack();
 					}
 	
@@ -636,7 +635,7 @@ public static class MLTutorialManager {
 		tb.m_Btn			= i_Btn;
 		tb.m_ClickSetting	= i_Setting;
 		tb.m_Action			= i_Action;
-		if( !mst_BtnList.Contains( tb ) ) {
+		if( null == i_Btn || !CheckActiveBtn( i_Btn ) ) {
 			mst_BtnList.Add( tb );
 		}else {
 			mst_BtnList.Do((btn,index)=>{//設定を上書きする
@@ -754,7 +753,7 @@ public static class MLTutorialManager {
 		tb.m_Btn			= i_Btn;
 		tb.m_ClickSetting	= i_Setting;
 		tb.m_Action			= i_Action;
-		if( !mst_BtnListSwf.Contains( tb ) ) {
+		if( null == i_Btn || !CheckActiveBtnSwf( i_Btn ) ) {
 			mst_BtnListSwf.Add( tb );
 		}else {
 			mst_BtnListSwf.Do((btn,index)=>{//設定を上書きする
