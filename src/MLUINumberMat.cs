@@ -34,6 +34,7 @@ public class MLUINumberMat : MonoBehaviour {
 		// "0" is treated like empty so a zero count shows no badge.
 		if (string.Empty == m_Label.text || "0" == m_Label.text) {
 			m_Label.text = string.Empty;
+			m_bufStr = string.Empty;
 			if (0 < GetComponent<UISprite>().alpha) {
 				GetComponent<UISprite>().alpha = 0f;
 			}
