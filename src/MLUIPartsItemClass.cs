@@ -22,15 +22,15 @@ public class MLUIPartsItemClass : MonoBehaviour
 			//ノーマル武器
 			if (mst_weapon.type == (int)NR_parts_mst_character_weapon.TYPE.NORMAL)
 			{
-				list.Add(ML_MST_character_classification_tID.SOL.ToString());
-				list.Add(ML_MST_character_classification_tID.APT.ToString());
-				list.Add(ML_MST_character_classification_tID.BUL.ToString());
-				list.Add(ML_MST_character_classification_tID.TAK.ToString());
+				list.Add(((int)ML_MST_character_classification_tID.SOL).ToString());
+				list.Add(((int)ML_MST_character_classification_tID.APT).ToString());
+				list.Add(((int)ML_MST_character_classification_tID.BUL).ToString());
+				list.Add(((int)ML_MST_character_classification_tID.TAK).ToString());
 			}
 			//アシスト武器
 			else if (mst_weapon.type == (int)NR_parts_mst_character_weapon.TYPE.ASSIST)
 			{
-				list.Add(ML_MST_character_classification_tID.HOP.ToString());
+				list.Add(((int)ML_MST_character_classification_tID.HOP).ToString());
 			}
 			//全て装備可能、なし
 			condition_class = string.Join(",", list.ToArray());
@@ -47,10 +47,10 @@ public class MLUIPartsItemClass : MonoBehaviour
 		if (string.IsNullOrEmpty(condition_class))
 		{
 			List<string> list = new List<string>();
-			list.Add(ML_MST_character_classification_tID.SOL.ToString());
-			list.Add(ML_MST_character_classification_tID.APT.ToString());
-			list.Add(ML_MST_character_classification_tID.BUL.ToString());
-			list.Add(ML_MST_character_classification_tID.TAK.ToString());
+			list.Add(((int)ML_MST_character_classification_tID.SOL).ToString());
+			list.Add(((int)ML_MST_character_classification_tID.APT).ToString());
+			list.Add(((int)ML_MST_character_classification_tID.BUL).ToString());
+			list.Add(((int)ML_MST_character_classification_tID.TAK).ToString());
 
 			condition_class = string.Join(",", list.ToArray());
 		}
