@@ -171,9 +171,9 @@ public class MLUIQuestListItem : MLMonoBehaviour
 			if( ts.Days > 0 ) {
 				m_tx_limit.text = "あと" + ts.Days + "日";
 			} else {
-				// Under one day this uses 24 minus the hours left, the same formula as the daily
-				// case. Example: ts.Hours 5 shows "あと18時間".
-				int limit = 24 - ts.Hours - 1;
+				// Under one day this shows the hours left, rounded down.
+				// Example: ts.Hours 5 shows "あと5時間".
+				int limit = ts.Hours;
 				if( limit > 0 ) {
 					m_tx_limit.text = "あと" + limit + "時間";
 				} else {
