@@ -33,6 +33,8 @@ public class MLUISkillParts : MLUIListPartsBase
             return;
         }
 
+        m_TxSkillName.gameObject.SetActive(true);
+        m_SpSkillIcon.gameObject.SetActive(true);
         m_TxSkillName.text = i_SkillName;
         m_SpSkillIcon.spriteName = i_SkillIconName;
     }

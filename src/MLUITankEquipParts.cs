@@ -47,6 +47,8 @@ public class MLUITankEquipParts : MLUIListPartsBase
 		}
 
 
+        m_TxEquipName.gameObject.SetActive(true);
+        m_SpEquipIcon.gameObject.SetActive(true);
         m_TxEquipName.text = i_EquipName;
         m_SpEquipIcon.spriteName = i_IconName;
     }
@@ -57,8 +59,7 @@ public class MLUITankEquipParts : MLUIListPartsBase
     /// </summary>
     private void _testSetting()
     {
-        // The blank branch deactivates the objects, but the else branch never reactivates them, so
-        // once a row is blanked it stays hidden.
+        // The blank branch deactivates the objects, and the else branch reactivates them.
         if (m_bBlank)
         {
             m_TxEquipName.gameObject.SetActive(false);
@@ -66,6 +67,8 @@ public class MLUITankEquipParts : MLUIListPartsBase
         }
         else
         {
+            m_TxEquipName.gameObject.SetActive(true);
+            m_SpEquipIcon.gameObject.SetActive(true);
             m_TxEquipName.text = "装備名です";
 
             int equipRand = Random.Range(0, 6);
