@@ -248,6 +248,7 @@ public class MLUserData {
 		if (m_user_count_list                                  != null) {m_user_count_list                                  .Clear();}
 		if (m_user_charge_ticket_list                          != null) {m_user_charge_ticket_list                          .Clear();}
 		if (m_user_voice_pack_list                             != null) {m_user_voice_pack_list                             .Clear();}
+		if (m_user_get_item_list                               != null) {m_user_get_item_list                               .Clear();}
 		if (m_dungeon_quest_mark                               != null) {m_dungeon_quest_mark                               .Clear();}
 		if (m_wanted_quest_mark                                != null) {m_wanted_quest_mark                                .Clear();}
 		if (m_user_tank_decal_list                             != null) {m_user_tank_decal_list                             .Clear();}
