@@ -39,6 +39,9 @@ public class ML_PanelManager : MonoBehaviour
 	/*<summary>アクションを終了待ちのパネル</summary>*/
 	protected List<ML_UIPanelBase> m_ActionWaitPanels		= new List<ML_UIPanelBase>();
 
+	private bool m_bBlockerHeld = false;
+	private bool m_bLoadingHeld = false;
+
 	/// <summary>
 	/// In edit mode, inspector changes preview the boot panel by alpha alone. Every other panel
 	/// stays active but transparent, and each panel must carry a UIPanel.
@@ -162,11 +165,14 @@ public class ML_PanelManager : MonoBehaviour
 		// state machine's first call to _changePanel.
 		m_StateMachine.Goto(_changePanel);
 
-		// Every switch that starts here takes one nested blocker and one nested loading marker.
+		// A switch that starts here takes one nested blocker and one nested loading marker, unless
+		// they are already held.
 		// The loading marker is released once the panels are ready to flip, and the blocker only
 		// when _waitPanelChange sees everything idle.
-		InteractionBlocker.StartForNested(InteractionBlocker.Type.PanelManager);
-		MLLoading.ShowForNested(MLLoading.Type.PanelManager, false);
+		if( false == m_bBlockerHeld )	InteractionBlocker.StartForNested(InteractionBlocker.Type.PanelManager);
+		if( false == m_bLoadingHeld )	MLLoading.ShowForNested(MLLoading.Type.PanelManager, false);
+		m_bBlockerHeld = true;
+		m_bLoadingHeld = true;
 
 		// This returns the target panel at once, before the switch has run. An index at or past
 		// m_Panels.Count throws here, after the state machine has already been pointed at
@@ -192,8 +198,10 @@ public class ML_PanelManager : MonoBehaviour
 		
 		m_StateMachine.Goto(_changePanel);
 
-		InteractionBlocker.StartForNested(InteractionBlocker.Type.PanelManager);
-		MLLoading.ShowForNested(MLLoading.Type.PanelManager, false);
+		if( false == m_bBlockerHeld )	InteractionBlocker.StartForNested(InteractionBlocker.Type.PanelManager);
+		if( false == m_bLoadingHeld )	MLLoading.ShowForNested(MLLoading.Type.PanelManager, false);
+		m_bBlockerHeld = true;
+		m_bLoadingHeld = true;
 
 		return m_Panels[m_NextIndex].GetComponent<ML_UIPanelBase>();
 	}
@@ -234,8 +242,10 @@ public class ML_PanelManager : MonoBehaviour
 		
 		m_StateMachine.Goto(_changeSubPanel);
 
-		InteractionBlocker.StartForNested(InteractionBlocker.Type.PanelManager);
-		MLLoading.ShowForNested(MLLoading.Type.PanelManager, false);
+		if( false == m_bBlockerHeld )	InteractionBlocker.StartForNested(InteractionBlocker.Type.PanelManager);
+		if( false == m_bLoadingHeld )	MLLoading.ShowForNested(MLLoading.Type.PanelManager, false);
+		m_bBlockerHeld = true;
+		m_bLoadingHeld = true;
 	}
 	
 	/*<summary>インデックス指定でパネルを表示</summary>*/
@@ -765,6 +775,7 @@ public class ML_PanelManager : MonoBehaviour
 				//切替完了状態へ
 				m_StateMachine.Goto(_waitPanelChange);
 				MLLoading.HideForNested(MLLoading.Type.PanelManager, false);
+				m_bLoadingHeld = false;
 			}
 		}
 	}
@@ -811,6 +822,7 @@ public class ML_PanelManager : MonoBehaviour
 				
 				m_StateMachine.Goto(_waitSubPanelChange);
 				MLLoading.HideForNested(MLLoading.Type.PanelManager, false);
+				m_bLoadingHeld = false;
 			}
 		}
 	}
@@ -837,6 +849,7 @@ public class ML_PanelManager : MonoBehaviour
 		&&	false == bCurSubPanelBusy )
 		{
 			InteractionBlocker.EndForNested(InteractionBlocker.Type.PanelManager);
+			m_bBlockerHeld = false;
 			
 			//インデックスを更新
 			m_PreviousIndex = m_CurrentIndex;
@@ -862,6 +875,7 @@ public class ML_PanelManager : MonoBehaviour
 		if( false == bNextSubPanelBusy && false == bCurSubPanelBusy )
 		{
 			InteractionBlocker.EndForNested(InteractionBlocker.Type.PanelManager);
+			m_bBlockerHeld = false;
 		
 			//リストを初期化
 			m_CurrentSubPanels.Clear();
