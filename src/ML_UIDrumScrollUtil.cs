@@ -59,6 +59,7 @@ public class ML_UIDrumScrollUtil : MonoBehaviour {
         if (center != null) {
             m_BtnList.Where(e => e != null)
                           .Select(e => e.GetComponent<UIToggle>())
+                          .Where(e => e != null)
                           .Do(
                               toggle => {
                                   // The first frame only records the centre, so no sound plays at
@@ -72,9 +73,8 @@ public class ML_UIDrumScrollUtil : MonoBehaviour {
                                       }
                                       m_CenterBuff = center;
                                   }
-                                  // This runs for every toggle, so a button without a UIToggle
-                                  // would throw here. Only the Start loop filters out null
-                                  // toggles.
+                                  // This runs for every toggle. Buttons without a UIToggle are
+                                  // filtered out above.
                                   toggle.value = (center.gameObject.GetInstanceID() == toggle.gameObject.GetInstanceID());
                               });
         } else {
@@ -83,6 +83,7 @@ public class ML_UIDrumScrollUtil : MonoBehaviour {
 
             m_BtnList.Where(e => e != null)
                           .Select(e => e.GetComponent<UIToggle>())
+                          .Where(e => e != null)
                           .Do(
                               toggle => {
                                   if (toggle.value) {
