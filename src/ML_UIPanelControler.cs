@@ -138,7 +138,7 @@ public class ML_UIPanelControler : MonoBehaviour {
                     tween.PlayForward();
                 }
                 else {
-                    tween.tweenFactor = 0f;
+                    tween.tweenFactor = 1f;
                     tween.PlayReverse();
                 }
             });
