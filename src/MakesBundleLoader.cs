@@ -182,6 +182,12 @@ public class MakesBundleLoader : MonoBehaviour
 					SomeLoadQueue saveQ		= (SomeLoadQueue)nowQ;
 					List<string> dataPaths	= saveQ.paths;
 					List<string> dataNames	= saveQ.fileNames;
+					if (null == dataNames || 0 >= dataNames.Count) {
+						saveQ.onFinishAll(saveQ.getObjs);
+						nowQ = null;
+						yield return null;
+						continue;
+					}
 					if (null == dataPaths || 0 >= dataPaths.Count) {
 						nowQ.hash = m_abm.Request(saveQ.modelType, dataNames[0], false, false);
 					}
