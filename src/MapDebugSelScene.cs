@@ -23,10 +23,6 @@ public class MapDebugSelScene : MLSceneBase
 	protected override void _awake()
 	{
 		m_disableUniSWF = true;
-		Vector2 resolution = new Vector2(960f, 640f);
-		// Scales IMGUI so layouts written for 960x640 fill the screen; e.g. on 1920x1280 every
-		// rect is drawn at twice its size.
-		GUIUtility.ScaleAroundPivot(new Vector2(Screen.width / resolution.x, Screen.height / resolution.y), Vector2.zero);
 	}
 
 	protected override void _start()
@@ -42,6 +38,8 @@ public class MapDebugSelScene : MLSceneBase
 	}
 	void OnGUI()
 	{
+		// The GUI matrix is reset for every OnGUI call, so the 960x640 scaling is applied here.
+		GUIUtility.ScaleAroundPivot(new Vector2(Screen.width / 960f, Screen.height / 640f), Vector2.zero);
 		if (null != m_guiFunc)
 		{
 			m_guiFunc();
