@@ -415,6 +415,7 @@ public class MapSetup4 : MonoBehaviour
 			if (DungeonInfo.dbg_useTempModel)
 			{
 				m_tankObj = (GameObject)Instantiate(Resources.Load("Temp/tank"));
+				m_sm.Goto(S_LOAD_MEMBER_1_TANK);
 				return;
 			}
 			else
