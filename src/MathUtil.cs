@@ -65,9 +65,17 @@ public static class MathUtil
 		return -(Mathf.Pow(t, 4.0f) - 1.0f);
 	}
 
+	private static float easeInOutQuart01(float i)
+	{
+		float t = i * 2.0f;
+		if (t < 1.0f) return 0.5f * Mathf.Pow(t, 4.0f);
+		t -= 2.0f;
+		return -0.5f * (Mathf.Pow(t, 4.0f) - 2.0f);
+	}
+
 	public static float easeInQuint01(float t)
 	{
-		return Mathf.Pow(t, 4.0f);
+		return Mathf.Pow(t, 5.0f);
 	}
 
 	public static float easeOutQuint01(float i)
@@ -218,7 +226,7 @@ public static class MathUtil
             case EasingType.EASEOUTQUART:
                 return MathUtil.easeOutQuart01(t);
             case EasingType.EASEINOUTQUART:
-                return MathUtil.easeInOutQuad01(t);
+                return MathUtil.easeInOutQuart01(t);
             case EasingType.EASEINQUINT:
                 return MathUtil.easeInQuint01(t);
             case EasingType.EASEOUTQUINT:
