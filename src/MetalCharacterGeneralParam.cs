@@ -119,7 +119,7 @@ public class MetalCharacterGeneralParam : MetalCharacterParamBase
 
 		// Order matters: skills before weapons before InitParam, because armour defence in the
 		// removal path reads the passive skill totals.
-		base.InitSkillList();
+		InitSkillList();
 		_initWeaponData(m_data);
 		InitParam();
 
