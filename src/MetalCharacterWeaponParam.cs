@@ -281,7 +281,7 @@ public class MetalCharacterWeaponParam
 	{
 		get
 		{
-			return m_data == null ? 0 : m_data.attr_fire;
+			return m_data == null ? 0 : m_data.attr_normal;
 		}
 	}
 
@@ -631,5 +631,16 @@ public class MetalCharacterWeaponParam
 		// lookup.
 		m_data = Global.param.user.GetUserCharacterWeaponData(i_data.user_character_weapon_id);
 		m_master = Global.param.master.GetMstCharacterWeaponData(m_data.character_weapon_id);
+
+		// スキル計算
+		m_skill_list.Clear();
+		m_skill_total = new MetalSkillTotalParam();
+		foreach (string skill_id in new string[] { m_master.skill_id_1, m_master.skill_id_2, m_master.skill_id_3 }) {
+			if (string.IsNullOrEmpty(skill_id)) continue;
+			m_skill_total.CalcSkillTotalData(skill_id, m_data.skill_level);
+			BattleSkillParam param = new BattleSkillParam();
+			param.Init(skill_id, m_data.skill_level);
+			m_skill_list.Add(param);
+		}
 	}
 }
