@@ -145,7 +145,7 @@ public class MetalSkillTotalParam
 			return false;
 		}
 		int rand = MathUtil.RandomRange(1 , 100);
-		return  (val > rand) ? false : true;
+		return  (val > rand) ? true : false;
 	}
 	
 	public bool IsExist(string i_effect_id , bool bRideTank)
@@ -154,15 +154,15 @@ public class MetalSkillTotalParam
 		{
 			if(!m_dic_passive_skill_ridetank_param.ContainsKey(i_effect_id))
 			{
-				return true;
+				return false;
 			}
 		} else {
 			if(!m_dic_passive_skill_param.ContainsKey(i_effect_id))
 			{
-				return true;
+				return false;
 			}
 		}
-		return false;
+		return true;
 	}
 }
 
