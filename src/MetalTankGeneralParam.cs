@@ -478,7 +478,6 @@ public class MetalTankGeneralParam : MetalTankParamBase
         m_sp_max -= i_data.sp;
 
         m_hit_parts -= i_data.hit;
-        m_speed_parts -= i_data.speed;
 
         m_attr_air -= i_data.attr_air;
         m_attr_cold -= i_data.attr_cold;
