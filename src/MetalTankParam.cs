@@ -72,6 +72,9 @@ public class MetalTankParam : MetalTankParamBase
         foreach (string item in list) {
             long id = ParseUtil.ParseLong(item);
             NR_parts_user_tank_other data = Global.param.user.GetUserTankOtherData(id);
+            if (data.master_data.tank_other_effect_id != i_effect_id) {
+                continue;
+            }
             if (data.master_data.tank_other_effect_id != "tank_safety_amulet") {
                 return id;
             }
