@@ -1018,7 +1018,6 @@ public class MetalTankParamBase {
 
 		m_sp_max += i_data.sp;
 		m_hit_parts += i_data.hit;
-		m_speed_parts	+= i_data.speed;
 		
 		// 属性
 		m_attr_air	 += i_data.attr_air;
@@ -1056,7 +1055,6 @@ public class MetalTankParamBase {
 
 		m_sp_max += i_data.sp;
 		m_hit_parts += i_data.hit;
-		m_speed_parts	+= i_data.speed;
 		
 		// 属性
 		m_attr_air	 += i_data.attr_air;
