@@ -41,7 +41,7 @@ public class MetalTankShellParam {
 
 
 	// コンストラクタ
-    public MetalTankShellParam() { }
+    public MetalTankShellParam() { m_unique_id = GetUniqueId(); }
     /// <summary>
     /// The master shell record is resolved by ID at construction. The parameterless constructor
     /// leaves m_data null, and Serialize dereferences m_data.
