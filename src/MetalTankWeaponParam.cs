@@ -135,7 +135,7 @@ public class MetalTankWeaponParam {
 	// 基礎対ファイヤー特性
 	public int attr_fire { get { return m_data == null ? 0 : m_data.attr_fire;}}
 	// 基礎対ノーマル特性
-	public int attr_normal { get { return m_data == null ? 0 : m_data.attr_fire;}}
+	public int attr_normal { get { return m_data == null ? 0 : m_data.attr_normal;}}
 	// 基礎対ソニック特性
 	public int attr_sonic { get { return m_data == null ? 0 : m_data.attr_sonic;}}
 	// 基礎対ウォーター特性
