@@ -120,7 +120,7 @@ public class ModalCommentInput : WaitOpenUIModal
 					}
 
 					// モーダルをキャンセル扱いにして閉じる
-					m_CommentInputData.m_Comment = res.user_detail.comment;
+					m_CommentInputData.m_Comment = res.user_detail != null ? res.user_detail.comment : str;
 					m_CommentInputData.m_bEnable = true;
 					GetComponent<UIModal>().Close();
 				}
