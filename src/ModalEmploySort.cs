@@ -65,11 +65,11 @@ public class ModalEmploySort : WaitOpenUIModal
 		m_EmploySortData.m_SortSelect = m_PassingData.m_SortBtnSelect;
 		m_EmploySortData.m_AlignmentOder = m_PassingData.m_AlignmentBtnSelect;
 
-		// The sort index is 1-based. Zero and anything at or past the button count fall back to 1,
+		// The sort index is 1-based. Zero and anything past the button count fall back to 1,
 		// which is Sort_Kind index 0 (Login) after the -1 below.
 		if( 1 > m_EmploySortData.m_SortSelect ){
 			m_EmploySortData.m_SortSelect = 1;
-		}else if( m_SortBtn.Count <= m_EmploySortData.m_SortSelect ){
+		}else if( m_SortBtn.Count < m_EmploySortData.m_SortSelect ){
 			m_EmploySortData.m_SortSelect = 1;
 		}
 
