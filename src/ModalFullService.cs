@@ -93,6 +93,7 @@ public class ModalFullService : WaitOpenUIModal
 			}
 
 			var bWait = true;
+			var bError = false;
 
 			var reqBulletAll = new NReq_shop_add_bullet_all();
 
@@ -108,10 +109,12 @@ public class ModalFullService : WaitOpenUIModal
 					}
 					else
 					{
-						// On error the loading screen and blocker are dropped, but bWait stays
-						// true and the loop keeps waiting.
+						// On error the loading screen and blocker are dropped, and the wait
+						// is released so the sequence ends.
 						MLLoading.Hide();
 						InteractionBlocker.EndForNested(InteractionBlocker.Type.Default);
+						bError = true;
+						bWait = false;
 					}
 					
 				});
@@ -119,6 +122,11 @@ public class ModalFullService : WaitOpenUIModal
 			while (bWait)
 			{
 				yield return null;
+			}
+
+			if (bError)
+			{
+				yield break;
 			}
 
 
