@@ -158,6 +158,8 @@ public class ModalMailDetail : WaitOpenUIModal
 	/// </summary>
 	public void LockChange()
 	{
+		InteractionBlocker.Start();
+		MLLoading.Show();
 		if (m_MailData.m_UserMail.is_protect >= 1)
 		{
 			m_StateMachine.Goto(_unprotectMail);
