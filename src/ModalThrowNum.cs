@@ -68,7 +68,7 @@ public class ModalThrowNum : MLMonoBehaviour
 	private void updateBar()
 	{
 		// With m_max equal to MIN_NUM the divisor is zero.
-		m_sl_bar.value = (float)(m_num - MIN_NUM) / (m_max - MIN_NUM);
+		m_sl_bar.value = (m_max > MIN_NUM) ? (float)(m_num - MIN_NUM) / (m_max - MIN_NUM) : 0f;
 	}
 	private void updateText()
 	{
