@@ -67,8 +67,8 @@ public class ModalTutorialSkip : WaitOpenUIModal
 		// 外部からの渡しを待つ
 		while(wait)
 		{
-			// Stops waiting once Wait is true; Args sets it false and Return sets it back to true.
-			if( m_PassingData.Wait )
+			// Stops waiting once Wait is false; Args sets it false and Return sets it back to true.
+			if( !m_PassingData.Wait )
 			{
 				wait = false;
 			}
