@@ -159,7 +159,7 @@ public static class ModelUtility
   public static string GetAvatarBodyType2ModelName(GameObject i_mdl_root)
   {
     string[] parts = i_mdl_root.name.Split('_');
-    AppUtility.Assert(parts.Length < 2, "アバターモデル名規約違反より体型情報取得できない", ErrorCode.PROGRAMMER_ERROR);
+    AppUtility.Assert(parts.Length >= 2, "アバターモデル名規約違反より体型情報取得できない", ErrorCode.PROGRAMMER_ERROR);
     // Index 1 is the second underscore-separated token, e.g. "Avatar_AM_01" gives "AM".
     return parts[1];
   }
