@@ -20,7 +20,7 @@ public class MovieClipFactory : MonoBehaviour
 	}//MovieClipInfo
 
 	/// <summary>
-	/// Entries are matched by swf path only. The linkage is stored but never compared.
+	/// Entries are matched by swf path. Only GetMovieClipNewInstance also compares the linkage.
 	/// </summary>
 	private List< MovieClipInfo > m_mc_list = new List< MovieClipInfo >();
 
@@ -45,15 +45,14 @@ public class MovieClipFactory : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Asking for a second linkage under a path that is already registered returns a copy of the
-	/// first linkage's clip.
+	/// Entries are matched by both swf path and linkage, so each linkage gets its own clip.
 	/// </summary>
 	public MovieClip GetMovieClipNewInstance(string i_swf_path, string i_linkage)
 	{
 		MovieClip mc = null;
 		int index = m_mc_list.FindIndex
 		(
-			delegate( MovieClipInfo d ) { return ( d.path == i_swf_path ); }
+			delegate( MovieClipInfo d ) { return ( d.path == i_swf_path && d.linkage == i_linkage ); }
 		);
 		if( index < 0 )
 		{
