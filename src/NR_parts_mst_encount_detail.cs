@@ -166,8 +166,8 @@ public class NR_parts_mst_encount_detail : NR_Base_parts
 			int max = int.Parse(splitEneNum[0]);
 			int min = int.Parse(splitEneNum[1]);
 			// The int overload of UnityEngine.Random.Range includes its first argument and
-			// excludes its second, so "2-5" yields 2, 3 or 4.
-			ret = UnityEngine.Random.Range (max, min);
+			// excludes its second, so passing one past the upper bound makes "2-5" yield 2, 3, 4 or 5.
+			ret = UnityEngine.Random.Range (max, min + 1);
 			return ret;
 		}
 		// A non-numeric single value makes int.Parse throw here, while GetEnemyMaxNum falls back
