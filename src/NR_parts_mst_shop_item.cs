@@ -157,6 +157,8 @@ public class NR_parts_mst_shop_item : NR_Base_parts, IItemPropertyMaster{
 	{
 		// Integer division rounds down, so the count is the most whole items the balance covers.
 		// With 250 held and a price of 60, this gives 4. Results above 99 are capped at 99.
+		if(fix_price == 0)
+			return 99;
 		var buyNum = Global.param.user.user_param.GetHavePrice(this.shop_type) / fix_price;
 		return buyNum > 99 ? 99 : buyNum;
 	}
@@ -192,6 +194,8 @@ public class NR_parts_mst_shop_item : NR_Base_parts, IItemPropertyMaster{
 		if(targetShopUserRegistDate < userRegistDate)
 			return false;
 		
+		if(this.created_at == null)
+			return false;
 		var created_at = DateTime.Parse(this.created_at);
 		// After that, the item is new only if its own created_at is at or after the account
 		// creation time.
