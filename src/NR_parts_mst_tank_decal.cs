@@ -42,10 +42,10 @@ public class NR_parts_mst_tank_decal : NR_Base_parts {
 		get { return m_name; }
 	}
 	/// <summary>
-	/// The field starts at 0, so before initialize stores a value the getter returns the XOR
-	/// constant itself, not 0.
+	/// The field starts as the encoded form of 0, so before initialize stores a value the getter
+	/// returns 0.
 	/// </summary>
-	private int is_unlock_ec;
+	private int is_unlock_ec = 1506841617;
 	private int m_is_unlock 
 	{
 		get { return 1506841617 ^ is_unlock_ec; }
