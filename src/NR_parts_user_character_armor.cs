@@ -413,9 +413,10 @@ public class NR_parts_user_character_armor : NR_Base_parts,IItemPropertyUser
 		if(_parse(ref m_String_5,i_Data,"porting_character_armor_id",false)==false){
 			return false;
 		}
-		// Setting the porting id does not clear a porting record that is already cached, so
-		// lookups keep using that record.
+		// Setting the porting id clears a porting record that is already cached, so
+		// lookups use the record for the new id.
 		m_porting_character_armor_id = m_String_5;
+		m_porting_master_data = null;
 		//porting_count
 		//NOT NULL
 		int m_Int32_6 = m_porting_count;

@@ -444,6 +444,7 @@ public class NR_parts_user_character_weapon : NR_Base_parts, IItemPropertyUser
 		string l_porting_character_weapon_id = m_porting_character_weapon_id;
 		if( !_parse( ref l_porting_character_weapon_id, i_Data, "porting_character_weapon_id", false ) ) return false;
 		m_porting_character_weapon_id = l_porting_character_weapon_id;
+		m_porting_master_data = null;
 		// Each local starts from the current value, so whatever _parse leaves in the ref argument
 		// is what gets stored.
 		int l_porting_count = m_porting_count;

@@ -682,8 +682,9 @@ public class NR_parts_user_tank_parts : NR_Base_parts, IItemPropertyUser
         string porting_tank_parts_id_value = m_porting_tank_parts_id;
         if (!_parse(ref porting_tank_parts_id_value, i_Data, "porting_tank_parts_id", false))
             return false;
-        // A cached m_porting_master_data is also kept when this id changes.
+        // A cached m_porting_master_data is cleared when this id is set.
         m_porting_tank_parts_id = porting_tank_parts_id_value;
+        m_porting_master_data = null;
 
         int porting_count_value = m_porting_count;
         if (!_parse(ref porting_count_value, i_Data, "porting_count"))
