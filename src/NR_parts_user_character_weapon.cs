@@ -365,7 +365,7 @@ public class NR_parts_user_character_weapon : NR_Base_parts, IItemPropertyUser
 	public int bonus_attr_2       { get { return this.GetEnhanceMstData().bonus_attr_2; } }
 	public int bonus_attr_val_2   { get { return  MLCalculateUtil.GetEnhanceParam( this.GetEnhanceMstData().bonus_attr_val_2, m_enhance_num ); } }
 	// ボーナスタイプ
-	public int bonus_type         { get { return  MLCalculateUtil.GetEnhanceParam( this.GetEnhanceMstData().bonus_type, m_enhance_num ); } }
+	public int bonus_type         { get { return this.GetEnhanceMstData().bonus_type; } }
 	public int bonus_type_val     { get { return  MLCalculateUtil.GetEnhanceParam( this.GetEnhanceMstData().bonus_type_val, m_enhance_num ); } }
 	// 使用しない
 	[Obsolete( "使用しません。ボーナス属性の値を使って下さい" )] public int attr_normal   { get { return  MLCalculateUtil.GetEnhanceParam( this.GetEnhanceMstData().attr_normal, m_enhance_num ); } }
