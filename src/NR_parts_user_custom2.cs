@@ -27,7 +27,7 @@ public class NR_parts_user_custom2 : NR_Base_parts
 
 		// user_param
 		if (i_Data.ContainsKey("user_param")) {
-			if(typeof(Dictionary<object, object>) != i_Data["user_param"].GetType()){
+			if(i_Data["user_param"] == null || typeof(Dictionary<object, object>) != i_Data["user_param"].GetType()){
 				return false;
 			}
 			m_user_param = new NR_parts_user_param();
