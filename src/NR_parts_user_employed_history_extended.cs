@@ -25,7 +25,7 @@ public class NR_parts_user_employed_history_extended : NR_Base_parts
 		// The break paths all end at return false. If the first block succeeded, its field stays
 		// set even when the second fails.
 		do {
-			if (i_Data.ContainsKey("user_employed_history")) {
+			if (i_Data.ContainsKey("user_employed_history") && i_Data["user_employed_history"] != null) {
 				if (typeof(Dictionary<object, object>) != i_Data["user_employed_history"].GetType()) {
 					break;
 				}
@@ -34,7 +34,7 @@ public class NR_parts_user_employed_history_extended : NR_Base_parts
 					break;
 				}
 			}
-			if (i_Data.ContainsKey("user_summary")) {
+			if (i_Data.ContainsKey("user_summary") && i_Data["user_summary"] != null) {
 				if (typeof(Dictionary<object, object>) != i_Data["user_summary"].GetType()) {
 					break;
 				}
