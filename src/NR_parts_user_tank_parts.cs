@@ -256,7 +256,7 @@ public class NR_parts_user_tank_parts : NR_Base_parts, IItemPropertyUser
     /// <summary>
     /// 種別属性
     /// </summary>
-    public Int32 bonus_type { get { return MLCalculateUtil.GetEnhanceParam(GetEnhanceMstData().bonus_type, m_enhance_num); } }
+    public Int32 bonus_type { get { return GetEnhanceMstData().bonus_type; } }
 
     /// <summary>
     /// 種別属性値
