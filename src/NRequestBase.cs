@@ -445,7 +445,10 @@ public abstract class NRequestBase
 		
 		
 		
-		Dictionary<object,object>	responseHashDict	= this._deserialize( l_responseTemp );
+		Dictionary<object,object>	responseHashDict	= null;
+		try
+		{
+		responseHashDict	= this._deserialize( l_responseTemp );
 
 		// _error throws, so a reply that will not decode never reaches the header parsing.
 		if( responseHashDict == null )
@@ -458,6 +461,23 @@ public abstract class NRequestBase
 		// A second copy of the header is kept in MLForceTitleReturn before the master version
 		// check reads it.
 		NRequestUtil<NR_parts_header>.createAndInitParts( out MLForceTitleReturn.m_save_header, responseHashDict, "header" , false );
+		if( this.m_headers == null )
+			this._error( l_clsname + "::_callbackLoaded() [" + i_RequestID + "] ヘッダーエラー" );
+		}
+		catch( Exception )
+		{
+			Dictionary<object,object> l_header = new Dictionary<object, object> ();
+			l_header["time"] = 0;
+			l_header["status"] = "fatal";
+			l_header["error_code"] = "-2003";
+			l_header["error_message"] = "通信失敗しました。";
+			this.m_headers = new NR_parts_header ();
+			this.m_headers.initialize (l_header);
+			this._requestDone(false);
+			MLSceneBase.ErrorProcess(this.m_headers);
+			MLConnecting.OderHide(i_RequestID);
+			return;
+		}
 		
 		MLForceTitleReturn.CheckMasterVersion();
 
