@@ -257,12 +257,11 @@ public class NetaSellList : MLUIListTool
 
 			//ラジオボタンで選んで一意を売却
 			m_Materials.Do((mat, index)=>{
-				// Material index is used directly as a m_ListData index here, without
-				// m_StartIndex.
+				// Material index is offset by m_StartIndex to get the m_ListData index.
 				if(mat.GetComponent<MLUINetaParts>().m_Tgl.value)
 				{
 					m_SellChackData = null;
-					m_SellChackData = m_ListData[index] as NataSellListData;
+					m_SellChackData = m_ListData[index + m_StartIndex] as NataSellListData;
 					//売却数を確認するモーダルを開く
 					m_ModalManager.Open<ShopModalSellNumW>(m_SellNumW)
 						.Args(
