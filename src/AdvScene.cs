@@ -49,9 +49,8 @@ public class AdvScene : MLMonoBehaviour
         }
         m_data = null;
         m_callback = null;
-        // Finds the object by name, so another object with the same name could be destroyed
-        // instead.
-        Destroy(GameObject.Find(m_obj_name));
+        // Destroys this component's own object, not one looked up by name.
+        Destroy(gameObject);
     }
 
     protected override void _Update(float i_deltaTime)

@@ -51,9 +51,8 @@ public class NguiAdvScene : MLMonoBehaviour {
 		
 		m_data				= null;
 		m_callback			= null;
-		// Looks the object up by name, so an object of the same name elsewhere in the scene may be
-		// destroyed in its place.
-		Destroy(GameObject.Find(m_obj_name));
+		// Destroys this component's own object, not one looked up by name.
+		Destroy(gameObject);
 	}
 	
 	protected override void _Update(float i_deltaTime) {
