@@ -82,21 +82,29 @@ public class NguiAdvWindow : MonoBehaviour
     }
     public void Init()
     {
-        // GameObject.Find searches the whole scene by name, so with several windows present it can
-        // pick up parts that belong to another one.
-        var writerObj = GameObject.Find("tx_message_orh_m2_#653410(012)");
+        // Parts are looked up by name among this window's own active children only.
+        var writerObj = _findChild("tx_message_orh_m2_#653410(012)");
         m_writer = writerObj.GetComponent<TypewriterEffect>();
         NGUIEventDelegate.Add(m_writer.onFinished, new NGUIEventDelegate.Callback(onFinish));
-        m_tx_name = GameObject.Find("tx_charaName_#653410(013)").GetComponent<UILabel>();
-        var voice = GameObject.Find("btn_02_btnVoice_btnVoiceOn3(011)").gameObject;
+        m_tx_name = _findChild("tx_charaName_#653410(013)").GetComponent<UILabel>();
+        var voice = _findChild("btn_02_btnVoice_btnVoiceOn3(011)").gameObject;
         m_sp_icon = voice.transform.FindChild("spr_normal").GetComponent<UISprite>();
         m_sp_icon.enabled = false;
-        var icon_bg = GameObject.Find("spr_02_ballon(010)").gameObject;
+        var icon_bg = _findChild("spr_02_ballon(010)").gameObject;
         m_sp_bg = icon_bg.GetComponent<UISprite>();
         BoxCollider2D collider = gameObject.AddComponent<BoxCollider2D>();
         collider.size = m_sp_bg.localSize;
         collider.center = icon_bg.transform.localPosition;
         ClearMessage();
+    }
+    private GameObject _findChild(string i_Name)
+    {
+        foreach (var t in GetComponentsInChildren<Transform>())
+        {
+            if (t.name == i_Name)
+                return t.gameObject;
+        }
+        return null;
     }
     public void SetType(Type i_Type)
     {
