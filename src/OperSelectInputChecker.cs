@@ -5,7 +5,7 @@ public class OperSelectInputChecker : MonoBehaviour {
 	System.Action m_LeftCallBack;
 	System.Action m_RightCallBack;
 
-	bool m_bActive = false;
+	bool m_bActive = true;
 
 	float m_MoveBuff;	// 変化を保持しておくバッファ
 	/// <summary>
@@ -41,6 +41,10 @@ public class OperSelectInputChecker : MonoBehaviour {
 	}
 
 	void OnDrag( Vector2 delta ) {
+		if( !m_bActive )
+		{
+			return;
+		}
 		
 		// Example: drags of +20 and +15 add up to 35, above 30, so one right callback fires and
 		// the buffer resets.
