@@ -4,7 +4,7 @@ using UnityEngine;
 using UniLinq;
 
 /// <summary>
-/// Refills ammunition for main-team tanks; whole-tank refill or one part in a chosen amount, priced
+/// Refills ammunition for tanks; whole-tank refill or one part in a chosen amount, priced
 /// per round.
 /// </summary>
 public class PanelManagerConnectorOfFullService : PanelManagerConnectorForCoroutine
@@ -553,7 +553,7 @@ public class PanelManagerConnectorOfFullService : PanelManagerConnectorForCorout
 				}
 			});
 
-		var tanks = mainTeamTankList.Distinct().ToArray().Select(e => userTankToTankAndParts(e)).
+		var tanks = (mainTeamOnly ? mainTeamTankList : Global.param.user.user_tank_list.Select(e => e.Value)).Distinct().ToArray().Select(e => userTankToTankAndParts(e)).
 			Where(e => e.user_parts.Any()).
 			Where(e => !e.user_parts.All(f => f.bullet_num >= f.bullet_num_max)).
 			ToArray();
