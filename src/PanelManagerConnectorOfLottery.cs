@@ -361,6 +361,12 @@ public class PanelManagerConnectorOfLottery : PanelManagerConnectorForCoroutine
                 yield return new WaitForEndOfFrame();
             }
             var res = param.getResponseData();
+            if ("ng" == res.header.status || ErrorCheck.ResponceErrorCheck(res.header, true))
+            {
+                MLLoading.Hide();
+                InteractionBlocker.End();
+                yield break;
+            }
             // User state is updated from the response before any panel change, so later panels and
             // the balance labels read the new values.
             Global.param.user.SetUserParam(res.user_param);
@@ -443,6 +449,12 @@ public class PanelManagerConnectorOfLottery : PanelManagerConnectorForCoroutine
                 yield return new WaitForEndOfFrame();
             }
             var res = param.getResponseData();
+            if ("ng" == res.header.status || ErrorCheck.ResponceErrorCheck(res.header, true))
+            {
+                MLLoading.Hide();
+                InteractionBlocker.End();
+                yield break;
+            }
             Global.param.user.SetUserParam(res.user_param);
             Global.param.user.SetUserGetItemList(res.user_get_item);
             Global.param.user.SetUserItems(res);
@@ -500,6 +512,12 @@ public class PanelManagerConnectorOfLottery : PanelManagerConnectorForCoroutine
                 yield return new WaitForEndOfFrame();
             }
             var res = param.getResponseData();
+            if ("ng" == res.header.status || ErrorCheck.ResponceErrorCheck(res.header, true))
+            {
+                MLLoading.Hide();
+                InteractionBlocker.End();
+                yield break;
+            }
             Global.param.user.SetUserParam(res.user_param);
             Global.param.user.SetUserGetItemList(res.user_get_item);
             Global.param.user.SetUserItems(res);
