@@ -55,11 +55,15 @@ public class PanelManagerConnectorOfRentalTop : PanelManagerConnectorForCoroutin
 		}
 		var res = req.getResponseData() as NReq_shop_get_rental_tank.ResponseData;
 
-		// The master list is stored only on a successful response, though the list below is used
-		// regardless.
-		if(!ErrorCheck.ResponceErrorCheck(res.header, true))
+		// The master list is stored only on a successful response; an error response ends the
+		// start-up here.
+		if("ng" != res.header.status && !ErrorCheck.ResponceErrorCheck(res.header, true))
 		{
 			Global.param.master.SetMstRentalTankList(res.rental_tank);
+		}
+		else
+		{
+			yield break;
 		}
 
 		mstTank = res.rental_tank.ToList();
