@@ -93,9 +93,9 @@ public class Panel_ContinueBonus : ML_UIPanelBase
             } );
         }
 
-		if( null != m_CountinueBonusList )
+		if( null != m_CountinueBonusList && null != m_ResMyPageTop )
 		{
-			// Here m_ResMyPageTop can still be null if no response was given.
+			// Here m_ResMyPageTop is set, as a response was given.
 			m_CountinueBonusList.Iintialize(historys, m_ResMyPageTop.login_bonus.ToList());
 		}
     }
