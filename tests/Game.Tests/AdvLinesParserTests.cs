@@ -11,6 +11,9 @@ public class AdvLinesParserTests
     [InlineData("a~*b[sorrow]c", "abc", "2:sorrow", "1", "1")]
     // A command closing the line is pulled onto the last character, so the typing still reaches it.
     [InlineData("ab[anger]", "ab", "1:anger", "", "")]
+    // Two commands at one place in the text (a wait between them, or none) share that place instead of failing or showing up as text.
+    [InlineData("a[happy]~[shy]b", "ab", "1:happy][shy", "1", "")]
+    [InlineData("[happy][shy]ab", "ab", "0:happy][shy", "", "")]
     public void CuesAreCutOutAndKeptAsOffsetsIntoTheShownText(string line, string shown, string faces, string full, string half)
     {
         var p = new AdvLinesParser(line);
