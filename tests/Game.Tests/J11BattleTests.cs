@@ -289,6 +289,36 @@ public class J11BattleTests
         Assert.Equal(hpB, ants[1].m_unitParam.hp);
     }
 
+    // An enemy action of type 0 (normal attack) goes on to the hit and damage step and hurts the party.
+    [Fact]
+    public void EnemyNormalAttackDealsDamage()
+    {
+        Login();
+        StartBattle(game, "EN_00001");
+        foreach (var e in AIFightEngine.enemyList.Where(e => e.active()))
+        {
+            e.hp = e.hp_max = 100000;
+            e.param.offense = 1000;
+            AIFightEngine.param_set(e);
+        }
+        var actions = Global.param.master.mst_battle_action_list;
+        var act = actions["ACT_G_0000"];
+        var plain = new NR_parts_mst_battle_action();
+        Assert.True(plain.initialize(new Dictionary<object, object> { { "battle_action_id", "ACT_G_0000" }, { "name", "Attack" },
+            { "battle_action_type", 0 }, { "attribute_type", 0 }, { "target_type_1", 1 }, { "target_type_2", 1 }, { "target_type_3", 0 },
+            { "action_count", "1" }, { "special_hit_probability", 0 }, { "success_probability", 0 }, { "effective_value", 0 },
+            { "limit_count", -1 }, { "comment", "" }, { "description", "" } }));
+        actions["ACT_G_0000"] = plain;
+        try
+        {
+            double hp = AIFightEngine.playerList.Concat(AIFightEngine.tankList).Sum(c => c.hp);
+            for (int i = 0; i < 40; i++)
+                Turn();
+            Assert.True(AIFightEngine.playerList.Concat(AIFightEngine.tankList).Sum(c => c.hp) < hp);
+        }
+        finally { actions["ACT_G_0000"] = act; }
+    }
+
     // Fight_Attack(6) / escapePC: the party's speed over the fastest enemy's is its escape chance in percent.
     [Fact]
     public void FastPartyRunsAwayWithoutRewards()
