@@ -45,4 +45,22 @@ public class J11BattleAbnormalTests
         Assert.DoesNotContain(s.m_list, i => i.param.IsLogParam(AIFightEngine.LP.ATTACK) && i.param.unit_index == leader.index);
         Assert.True(leader.m_unitParam.abn_tank.Sleep);
     }
+
+    // AUTO for a confused rider whose tank's selected weapon is out of ammo: an empty shot, then the turn passes on.
+    [Fact]
+    public void ConfusedTankWithNoAmmoPassesItsTurn()
+    {
+        MLLocalCharaData.Reset();
+        StartBattle(game, "EN_00001");
+        BattleUnit leader = Battle2Info.roundData.GetLeader();
+        Assert.True(leader.m_bGetInTank);
+        AIFightEngine.CHARADATA_AI tank = AIFightEngine.tankList[leader.engine_index];
+        AIFightEngine.playerList[leader.engine_index].bAbnr_state.Add(new AIFightEngine.ABNORMAL { type = AIFightEngine.ABNORMAL_ID.CONFUSE, group = AIFightEngine.ABNORMAL_GRP.TEMPORALY });
+        tank.weaponStat[tank.selectWeapon].bullet_num = 0;
+        for (int i = 0; i < 10 && (AIFightQuery.IsRoundEnd() || Battle2Info.roundData.GetCurUnit() != leader); i++)
+            Turn();
+        Assert.Equal(leader, Battle2Info.roundData.GetCurUnit());
+        Assert.Contains(Turn(null, COMMANDTYPE.AUTO).m_list, i => i.param.IsLogParam(AIFightEngine.LP.MESSAGE));
+        Assert.True(AIFightQuery.IsRoundEnd() || Battle2Info.roundData.GetCurUnit() != leader);
+    }
 }
