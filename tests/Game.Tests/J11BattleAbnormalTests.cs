@@ -63,4 +63,22 @@ public class J11BattleAbnormalTests
         Assert.Contains(Turn(null, COMMANDTYPE.AUTO).m_list, i => i.param.IsLogParam(AIFightEngine.LP.MESSAGE));
         Assert.True(AIFightQuery.IsRoundEnd() || Battle2Info.roundData.GetCurUnit() != leader);
     }
+
+    // Two damage-over-time ailments on a tank the first one destroys: the second one doesn't strike the wreck again.
+    [Fact]
+    public void TankDestroyedByPoisonDiesOnce()
+    {
+        MLLocalCharaData.Reset();
+        StartBattle(game, "EN_00001");
+        BattleUnit leader = Battle2Info.roundData.GetLeader();
+        AIFightEngine.CHARADATA_AI tank = AIFightEngine.tankList[leader.engine_index];
+        Assert.True(AIFightEngine.setAbnormal(tank, AIFightEngine.ABNORMAL_ID.POISON));
+        tank.bAbnr_state.Add(new AIFightEngine.ABNORMAL { type = AIFightEngine.ABNORMAL_ID.ACID, group = AIFightEngine.ABNORMAL_GRP.CONTINUOUS, num_a = 10, num_b = 10 });
+        tank.hp = 1;
+        int lp = tank.lp;
+        for (int i = 0; i < 10 && !tank.dead; i++)
+            Turn();
+        Assert.True(tank.dead);
+        Assert.Equal(lp - 1, tank.lp);
+    }
 }
