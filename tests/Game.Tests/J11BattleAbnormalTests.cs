@@ -60,8 +60,9 @@ public class J11BattleAbnormalTests
         for (int i = 0; i < 10 && (AIFightQuery.IsRoundEnd() || Battle2Info.roundData.GetCurUnit() != leader); i++)
             Turn();
         Assert.Equal(leader, Battle2Info.roundData.GetCurUnit());
+        int round = AIFightEngine.roundCount, turn = AIFightEngine.turnCount;
         Assert.Contains(Turn(null, COMMANDTYPE.AUTO).m_list, i => i.param.IsLogParam(AIFightEngine.LP.MESSAGE));
-        Assert.True(AIFightQuery.IsRoundEnd() || Battle2Info.roundData.GetCurUnit() != leader);
+        Assert.NotEqual((round, turn), (AIFightEngine.roundCount, AIFightEngine.turnCount));
     }
 
     // Two damage-over-time ailments on a tank the first one destroys: the second one doesn't strike the wreck again.
