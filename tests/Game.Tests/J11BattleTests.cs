@@ -345,6 +345,23 @@ public class J11BattleTests
         Assert.Equal(0, AIFightQuery.RESULT_GetTotalGold());
     }
 
+    // S_CONTINUE_YES (SetContinue → contParamSet) after a battle lost while the leader's tank slept: the party comes back
+    // with its tanks awake, so the continued battle goes on.
+    [Fact]
+    public void ContinueAfterALossWakesTheTanks()
+    {
+        Login();
+        StartBattle(game, "EN_00001");
+        AIFightEngine.CHARADATA_AI tank = AIFightEngine.tankList[Battle2Info.roundData.GetLeader().engine_index];
+        tank.bAbnr_exclusion = 2;
+        foreach (var p in AIFightEngine.playerList.Where(p => p.active()))
+            p.dead = true;
+        Assert.True(AIFightQuery.CheckAllPlayerDied());
+        AIFightQuery.SetContinue();
+        Assert.Equal(0, tank.bAbnr_exclusion);
+        Assert.False(AIFightQuery.CheckAllPlayerDied());
+    }
+
     // S_START's save (Battle2Restore) and the resume path (Battle2Coordinator.Start in RESUME mode, S_START's Init(true)),
     // of a battle that a resume with no file started.
     [Fact]
