@@ -232,4 +232,24 @@ public class J08FieldMapTests
         Global.param.user.SetUserTankList(res.user_tank, false);
         Assert.Equal(had - 1, Global.param.user.GetUserToolData(tool.user_tool_id).num);
     }
+
+    // Each step MapModelMove sets the area walked into: the area's encounter rate comes with it from the map masters.
+    [Fact]
+    public void WalkingIntoAnAreaTakesItsEncounterRate()
+    {
+        int area = DungeonInfo.m_areaId;
+        float rate = DungeonInfo.m_map_encount_rate;
+        try
+        {
+            var area2 = Global.param.master.mst_map_encount_list.Values.Single(e => e.map_id == DungeonDB.Get_map_id() && e.area_id == "2");
+            DungeonInfo.m_map_encount_rate = 0;
+            DungeonInfo.m_areaId = 2;
+            Assert.Equal((float)area2.encount_rate, DungeonInfo.m_map_encount_rate);
+        }
+        finally
+        {
+            DungeonInfo.m_areaId = area;
+            DungeonInfo.m_map_encount_rate = rate;
+        }
+    }
 }
