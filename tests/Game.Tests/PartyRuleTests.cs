@@ -90,4 +90,14 @@ public class PartyRuleTests
         AvatarDataUtil.Instance.SkillEffApply_for_unequip(armed, skills, new long[] { 0, 4, 0 });
         Assert.Equal(100, armed.offense);
     }
+
+    [Fact]
+    public void ALoadOfSeveralFilesFinishesPastOneThatFails()
+    {
+        // MakesBundleLoader hands FinishCheck each file's result in turn; a file that fails to load comes back null.
+        var queue = new SomeLoadQueue(new List<string> { "p", "p" }, new List<string> { "a", "b" }, objs => { });
+        Assert.False(queue.FinishCheck(null));
+        Assert.True(queue.FinishCheck(new UnityEngine.TextAsset { name = "b" }));
+        Assert.Equal(new[] { "b" }, queue.getObjs.Select(o => o.name));
+    }
 }
