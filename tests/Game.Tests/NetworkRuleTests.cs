@@ -161,6 +161,23 @@ public class NetworkRuleTests
         LocalFileManager.Delete(name);
     }
 
+    // Battle2Save's way of writing (SerializeAsync's stream, then SaveAsync), read back with LoadAsync.
+    [Fact]
+    public void AFileWrittenBySaveAsyncIsReadBackByLoadAsync()
+    {
+        const string name = "tnet_async_file";
+        MemoryStream stream = null;
+        LocalFileManager._serializeAsync(new MapRestore.FORMAT("MP_AAAA", "P_1"), m => stream = m).MoveNext();
+        bool saved = false;
+        LocalFileManager.SaveAsync(name, stream, () => saved = true);
+        FacilityLogin.Wait(g, () => saved);
+        object loaded = null;
+        LocalFileManager.LoadAsync(name, o => loaded = o);
+        FacilityLogin.Wait(g, () => loaded != null);
+        Assert.Equal("MP_AAAA", ((MapRestore.FORMAT)loaded).map_id);
+        LocalFileManager.Delete(name);
+    }
+
     static int IndexOf(byte[] data, byte[] part)
     {
         for (int i = 0; i + part.Length <= data.Length; i++)
