@@ -78,6 +78,19 @@ public class J40BarMailTests
         Assert.True(string.IsNullOrEmpty(req.getResponseData().user_mail.item_json));
     }
 
+    // Panel_MailBox asks its MLReqCompGetMail for the list as soon as the component is there, before its first frame.
+    [Fact]
+    public void AMailListAskedForBeforeTheRequestComponentsFirstFrameArrives()
+    {
+        var go = new GameObject("MailRequest");
+        Object.DontDestroyOnLoad(go);
+        MLReqCompGetMail got = null;
+        go.AddComponent<MLReqCompGetMail>().Request(0, r => got = r);
+        FacilityLogin.Wait(s, () => got != null);
+        Assert.NotEmpty(got.ResponseData.user_mail);
+        Object.Destroy(go);
+    }
+
     [Fact]
     public void ASerialCodeSendsAPresentThatPaysOutOnReceipt()
     {
