@@ -390,6 +390,25 @@ public class BootJobTests
         UnityEngine.Object.Destroy(ui.gameObject);
     }
 
+    // The title's and intro's panel manager, asked for a second switch while the first still runs (a quick second tap).
+    [Fact]
+    public void APanelSwitchAskedForDuringAnotherLeavesNoBlockerOrLoadingBehind()
+    {
+        Assert.True(game.RunUntil(() => !MLSceneManager.isChangingScene()));
+        var root = new GameObject("Panels");
+        root.SetActive(false);
+        UnityEngine.Object.DontDestroyOnLoad(root);
+        var panels = root.AddComponent<ML_PanelManager>();
+        panels.m_Panels.Add(Child<ML_UIPanelBaseEmpty>(root, "A"));
+        panels.m_Panels.Add(Child<ML_UIPanelBaseEmpty>(root, "B"));
+        root.SetActive(true);
+        InteractionBlocker.Reset(); MLLoading.Reset();
+        panels.PanelChangeByIndex(1);
+        panels.PanelChangeByIndex(0);
+        Assert.True(game.RunUntil(() => !InteractionBlocker.active && !MLLoading.active, 600));
+        UnityEngine.Object.Destroy(root);
+    }
+
     [Fact]
     public void J50_OperatorLinesAreTypedWithoutCuesAndTapsStepThroughThem()
     {
