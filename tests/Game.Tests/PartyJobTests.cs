@@ -291,4 +291,17 @@ public class PartyJobTests
         PartyDataUtil.Instance.SortDataItems(ref rows, (int)PartyDataUtil.SortType_Avatar.作成順, (int)PartyDataUtil.SortType_UpBot.降順);
         Assert.Equal(User.user_character_list.Keys.Where(k => User.user_character_list[k].helper_user_id == 0).OrderByDescending(k => k), rows.Select(r => r.l_id));
     }
+
+    // MetalCharacterParam.DeSerialize restores each saved weapon into a new MetalCharacterWeaponParam.
+    [Fact]
+    public void J15_AWeaponRestoredFromSavedDataKeepsItsSkills()
+    {
+        EnterParty();
+        var w = User.user_character_weapon_list.Values.First(e => !string.IsNullOrEmpty(e.master_data.skill_id_1));
+        var held = new MetalCharacterWeaponParam(null, w);
+        var restored = new MetalCharacterWeaponParam();   // as MetalCharacterParam.DeSerialize restores each saved weapon
+        restored.DeSerialize(held.Serialize());
+        Assert.NotEmpty(held.skill_list);
+        Assert.Equal(held.skill_list.Count, restored.skill_list.Count);
+    }
 }
