@@ -422,6 +422,12 @@ public class BootJobTests
                 { "face", "normal" }, { "start_date", "2000-01-01 00:00:00" }, { "end_date", "2099-12-31 23:59:59" } });
             serif.Add(s);
         }
+        var past = new NR_parts_mst_serif();
+        past.initialize(new Dictionary<object, object> {
+            { "serif_id", "srf_p1" }, { "type", 1L }, { "relate_id", "oprid_00001" }, { "timing_id", "MYPAGE_GO_BAR_BTN" }, { "no", 1L },
+            { "start_hour", null }, { "end_hour", null }, { "name", "Ope" }, { "message", "Old" }, { "voice_file", "" },
+            { "face", "normal" }, { "start_date", "2000-01-01 00:00:00" }, { "end_date", "2001-01-01 00:00:00" } });
+        serif.Add(past);
         Global.param.master.SetMstSerifList(serif.ToArray());
 
         var root = new GameObject("AdvTest");
@@ -453,6 +459,11 @@ public class BootJobTests
         // The last line ends the talk by itself once typed (no voice playing): the callback runs, no page wait.
         Assert.True(game.RunUntil(() => finished, 600));
         Assert.Equal("Ready?", ctrl.m_tx_message.text);
+
+        // A timing whose one line is past its dates picks no line: the talk ends with nothing shown.
+        finished = false;
+        Assert.Null(adv.SendLines(MLConstantEnum.SERIF.MYPAGE_GO_BAR_BTN, "oprid_00001", () => finished = true));
+        Assert.True(game.RunUntil(() => finished, 600));
         UnityEngine.Object.Destroy(root);
     }
 }
