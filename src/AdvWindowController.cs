@@ -176,7 +176,7 @@ public class AdvWindowController : MonoBehaviour
 		
 		// The face comes from the selected master row rather than the parsed line. Other use cases
 		// have no face to set.
-		if( m_UseCase == USE_CASE.AdvWindow && null != m_AdvLinesData && null != m_AdvLinesData.LinesSelecter.MstSerif )
+		if( m_UseCase == USE_CASE.AdvWindow && null != m_AdvManager && null != m_AdvLinesData && null != m_AdvLinesData.LinesSelecter.MstSerif )
 		{
 			m_AdvManager.DirectChangeFace( m_AdvLinesData.LinesSelecter.MstSerif.face );
 		}
@@ -229,7 +229,8 @@ public class AdvWindowController : MonoBehaviour
 		// face is left unchanged.
 		KeyValuePair<int, string> Ans = new KeyValuePair<int, string>(-1, string.Empty);
 		// Picks the m_CommandIndex-th entry of OpeActionDict by position. The Key is a character
-		// offset and the Value is a face name.
+		// offset and the Value is a face name, or several at one offset joined by "][", of which the
+		// last is shown.
 		ALP.OpeActionDict.Do((pair, index) => {
 				
 				if( index == m_CommandIndex ) Ans = pair;
@@ -242,7 +243,7 @@ public class AdvWindowController : MonoBehaviour
 		{
 			if( null != this.m_AdvManager )
 			{
-				m_AdvManager.DirectChangeFace( Ans.Value );
+				m_AdvManager.DirectChangeFace( Ans.Value.Substring( Ans.Value.LastIndexOf( '[' ) + 1 ) );
 				
 			}
 			m_CommandIndex++;
@@ -468,8 +469,11 @@ public class AdvWindowController : MonoBehaviour
 
 		ClearMessage();
 		// Runs _startSendMassage directly, so the first line starts without a tap. Later lines
-		// wait for _waitNextCheck.
-		_startSendMassage();
+		// wait for _waitNextCheck, which also ends a talk with no line.
+		if( 0 == m_AdvLinesData.LinesParserList.Count )
+			m_StateMachine.Goto( _waitNextCheck );
+		else
+			_startSendMassage();
 
 		// 音声ボタン.
 		if( null != m_VoiceToggle )

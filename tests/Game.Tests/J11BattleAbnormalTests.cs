@@ -45,4 +45,41 @@ public class J11BattleAbnormalTests
         Assert.DoesNotContain(s.m_list, i => i.param.IsLogParam(AIFightEngine.LP.ATTACK) && i.param.unit_index == leader.index);
         Assert.True(leader.m_unitParam.abn_tank.Sleep);
     }
+
+    // AUTO for a confused rider whose tank's selected weapon is out of ammo: an empty shot, then the turn passes on.
+    [Fact]
+    public void ConfusedTankWithNoAmmoPassesItsTurn()
+    {
+        MLLocalCharaData.Reset();
+        StartBattle(game, "EN_00001");
+        BattleUnit leader = Battle2Info.roundData.GetLeader();
+        Assert.True(leader.m_bGetInTank);
+        AIFightEngine.CHARADATA_AI tank = AIFightEngine.tankList[leader.engine_index];
+        AIFightEngine.playerList[leader.engine_index].bAbnr_state.Add(new AIFightEngine.ABNORMAL { type = AIFightEngine.ABNORMAL_ID.CONFUSE, group = AIFightEngine.ABNORMAL_GRP.TEMPORALY });
+        tank.weaponStat[tank.selectWeapon].bullet_num = 0;
+        for (int i = 0; i < 10 && (AIFightQuery.IsRoundEnd() || Battle2Info.roundData.GetCurUnit() != leader); i++)
+            Turn();
+        Assert.Equal(leader, Battle2Info.roundData.GetCurUnit());
+        int round = AIFightEngine.roundCount, turn = AIFightEngine.turnCount;
+        Assert.Contains(Turn(null, COMMANDTYPE.AUTO).m_list, i => i.param.IsLogParam(AIFightEngine.LP.MESSAGE));
+        Assert.NotEqual((round, turn), (AIFightEngine.roundCount, AIFightEngine.turnCount));
+    }
+
+    // Two damage-over-time ailments on a tank the first one destroys: the second one doesn't strike the wreck again.
+    [Fact]
+    public void TankDestroyedByPoisonDiesOnce()
+    {
+        MLLocalCharaData.Reset();
+        StartBattle(game, "EN_00001");
+        BattleUnit leader = Battle2Info.roundData.GetLeader();
+        AIFightEngine.CHARADATA_AI tank = AIFightEngine.tankList[leader.engine_index];
+        Assert.True(AIFightEngine.setAbnormal(tank, AIFightEngine.ABNORMAL_ID.POISON));
+        tank.bAbnr_state.Add(new AIFightEngine.ABNORMAL { type = AIFightEngine.ABNORMAL_ID.ACID, group = AIFightEngine.ABNORMAL_GRP.CONTINUOUS, num_a = 10, num_b = 10 });
+        tank.hp = 1;
+        int lp = tank.lp;
+        for (int i = 0; i < 10 && !tank.dead; i++)
+            Turn();
+        Assert.True(tank.dead);
+        Assert.Equal(lp - 1, tank.lp);
+    }
 }
