@@ -1211,25 +1211,7 @@ public class ClothesSetUp
 
         if (myAccDataList.ContainsKey(type) && null != myAccDataList[type])
         {
-            string originalModelName = string.Empty;
-            switch (myBodyType)
-            {
-                case MLConstantEnum.AVATAR_BODY_TYPE.AB:
-                    originalModelName = myAccDataList[type].model_ab;
-                    break;
-                case MLConstantEnum.AVATAR_BODY_TYPE.AG:
-                    originalModelName = myAccDataList[type].model_ag;
-                    break;
-                case MLConstantEnum.AVATAR_BODY_TYPE.AJ:
-                    originalModelName = myAccDataList[type].model_aj;
-                    break;
-                case MLConstantEnum.AVATAR_BODY_TYPE.AL:
-                    originalModelName = myAccDataList[type].model_al;
-                    break;
-                case MLConstantEnum.AVATAR_BODY_TYPE.AM:
-                    originalModelName = myAccDataList[type].model_am;
-                    break;
-            }
+            string originalModelName = GetAccModelName(myAccDataList[type]);
 
             if (!string.IsNullOrEmpty(originalModelName))
             {
@@ -1268,25 +1250,7 @@ public class ClothesSetUp
             return;
         }
 
-        string modelName = string.Empty;
-        switch (myBodyType)
-        {
-            case MLConstantEnum.AVATAR_BODY_TYPE.AB:
-                modelName = data.model_ab;
-                break;
-            case MLConstantEnum.AVATAR_BODY_TYPE.AG:
-                modelName = data.model_ag;
-                break;
-            case MLConstantEnum.AVATAR_BODY_TYPE.AJ:
-                modelName = data.model_aj;
-                break;
-            case MLConstantEnum.AVATAR_BODY_TYPE.AL:
-                modelName = data.model_al;
-                break;
-            case MLConstantEnum.AVATAR_BODY_TYPE.AM:
-                modelName = data.model_am;
-                break;
-        }
+        string modelName = GetAccModelName(data);
 
         if (string.IsNullOrEmpty(modelName))
         {
@@ -1340,6 +1304,7 @@ public class ClothesSetUp
         }
     }
 
+    // The accessory's model name for this body type.
     private string GetAccModelName(NR_parts_mst_character_armor data)
     {
         switch (myBodyType)

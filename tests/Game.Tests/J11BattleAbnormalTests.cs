@@ -15,14 +15,20 @@ public class J11BattleAbnormalTests
     readonly GameSession game;
     public J11BattleAbnormalTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
 
+    // A battle against the encounter with the party's saved state cleared: the leader and the tank it rides.
+    (BattleUnit, AIFightEngine.CHARADATA_AI) Start(string encountId)
+    {
+        MLLocalCharaData.Reset();
+        StartBattle(game, encountId);
+        BattleUnit leader = Battle2Info.roundData.GetLeader();
+        return (leader, AIFightEngine.tankList[leader.engine_index]);
+    }
+
     [Fact]
     public void SleepAndPoisonFromTheMothsActAtTheTanksTurn()
     {
-        MLLocalCharaData.Reset();
-        StartBattle(game, "EN_00003");
-        BattleUnit leader = Battle2Info.roundData.GetLeader();
+        var (leader, tank) = Start("EN_00003");
         Assert.True(leader.m_bGetInTank);
-        AIFightEngine.CHARADATA_AI tank = AIFightEngine.tankList[leader.engine_index];
         List<BattleUnit> moths = Monsters;
         Assert.Equal(2, moths.Count);
 
@@ -50,11 +56,8 @@ public class J11BattleAbnormalTests
     [Fact]
     public void ConfusedTankWithNoAmmoPassesItsTurn()
     {
-        MLLocalCharaData.Reset();
-        StartBattle(game, "EN_00001");
-        BattleUnit leader = Battle2Info.roundData.GetLeader();
+        var (leader, tank) = Start("EN_00001");
         Assert.True(leader.m_bGetInTank);
-        AIFightEngine.CHARADATA_AI tank = AIFightEngine.tankList[leader.engine_index];
         AIFightEngine.playerList[leader.engine_index].bAbnr_state.Add(new AIFightEngine.ABNORMAL { type = AIFightEngine.ABNORMAL_ID.CONFUSE, group = AIFightEngine.ABNORMAL_GRP.TEMPORALY });
         tank.weaponStat[tank.selectWeapon].bullet_num = 0;
         for (int i = 0; i < 10 && (AIFightQuery.IsRoundEnd() || Battle2Info.roundData.GetCurUnit() != leader); i++)
@@ -69,10 +72,7 @@ public class J11BattleAbnormalTests
     [Fact]
     public void TankDestroyedByPoisonDiesOnce()
     {
-        MLLocalCharaData.Reset();
-        StartBattle(game, "EN_00001");
-        BattleUnit leader = Battle2Info.roundData.GetLeader();
-        AIFightEngine.CHARADATA_AI tank = AIFightEngine.tankList[leader.engine_index];
+        var (_, tank) = Start("EN_00001");
         Assert.True(AIFightEngine.setAbnormal(tank, AIFightEngine.ABNORMAL_ID.POISON));
         tank.bAbnr_state.Add(new AIFightEngine.ABNORMAL { type = AIFightEngine.ABNORMAL_ID.ACID, group = AIFightEngine.ABNORMAL_GRP.CONTINUOUS, num_a = 10, num_b = 10 });
         tank.hp = 1;
