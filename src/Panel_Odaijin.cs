@@ -156,6 +156,10 @@ public class Panel_Odaijin : ML_UIPanelBase
 
     public void OnOdaijinClick()
     {
+        if (m_MstOdaijin == null)
+        {
+            return;
+        }
         InteractionBlocker.Start();
         int Gold = 0;
         int Rank = 0;
