@@ -59,6 +59,7 @@ public class Panel_Talk_Npc : ML_UIPanelBase
 		if(m_ExData != null)
 		{
 			resPostTalk = m_ExData as NReq_talk_exec_talk.ResponseData;
+			m_ExData = null;
 		}
 
 		// A talk result handed back by the topic panel is reused, so no new request is made on
