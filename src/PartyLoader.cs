@@ -147,8 +147,8 @@ public class PartyLoader : MonoBehaviour {
 		int count = 0;
 
 		while (!deleteEnd) {
-			// A single counter covers both lists, so tank keys are only checked at indices at or
-			// beyond the avatar key count.
+			// A single counter covers both lists; tank keys are checked after all avatar keys,
+			// offset by the avatar key count.
 			if (count < a_length) {
 				if (avatars.Contains(a_keys[count])) {
 					count ++;
@@ -156,12 +156,12 @@ public class PartyLoader : MonoBehaviour {
 				}
 				AvatarAssemblerAPI.AvatarsDatas.DeleteData(a_keys[count]);
 			}
-			else if (count < t_length) {
-				if (tanks.Contains(t_keys[count])) {
+			else if (count < a_length + t_length) {
+				if (tanks.Contains(t_keys[count - a_length])) {
 					count ++;
 					continue;
 				}
-				TankAssemblerAPI.TankDatas.DeleteData(t_keys[count]);
+				TankAssemblerAPI.TankDatas.DeleteData(t_keys[count - a_length]);
 			}
 			else {
 				// In this loader's use the callback replaces loder, so this coroutine stops being
