@@ -300,12 +300,16 @@ public class PartyMakingUi : PartyViewUiBase {
 					avatarDataItems[i].LightUpItem(false);
 				} else {
 					string memberId = myTeamingData.teamMembers[i].ToString();
-					// A helper id missing from avatarIndex leaves that slot's previous contents in
-					// place.
+					// A helper id missing from avatarIndex shows the slot as empty.
 					if(avatarIndex.avatars.ContainsKey(memberId)) {
 						AvatarModelData avatar = avatarIndex.avatars[memberId];
 						avatarDataItems[i].SetData_Avatar(avatar, i, MercenaryClick);
 						avatarDataItems[i].LightUpIdem_helper(myTeamingData.helperFlg);
+					} else {
+						avatarDataItems[i].SetDataEmpty(i, MercenaryClick);
+						avatarDataItems[i].SetRemoveMemberItem();
+						//アバターグレー
+						avatarDataItems[i].LightUpItem(false);
 					}
 				}
 			}
