@@ -61,9 +61,9 @@ public class PhotoLoder
 		if (null == queue) {
 			queue = new Queue<PhotoLoaderOption>();
 		}
-		// flg starts the next download only when the queue was empty; otherwise the running chain
-		// picks up the new entry.
-		if (0 >= queue.Count) {
+		// flg starts the next download only when the queue was empty and nothing is loading;
+		// otherwise the running chain picks up the new entry.
+		if (0 >= queue.Count && !nowLoading) {
 			flg = true;
 		}
 		queue.Enqueue(loadData);
@@ -84,21 +84,20 @@ public class PhotoLoder
 			if (flg) {
 				nowQ	= queue.Dequeue();
 				flg		= false;
+				nowLoading = true;
 				string url = GetImagePath(nowQ.userId, nowQ.charactarId);
 				HttpRequest(url, (i_bSuccess, i_RequestID, i_Response, i_RequestParam) => {
 					string label = this.GetType().Name;
-					// On failure the chain stops: flg stays false and nowQ's callback is never
-					// invoked.
+					// On failure nowQ's callback receives the blank icon and the chain continues.
 					if (!i_bSuccess || i_Response == null)
 					{
 						if (null == errorCodeList)
 						{
 							errorCodeList = new Dictionary<string, string>();
 						}
-						return;
 					}
 					Texture2D image = null;
-					string imageData = i_Response.Text;
+					string imageData = (!i_bSuccess || i_Response == null) ? null : i_Response.Text;
 					if (string.IsNullOrEmpty(imageData)) {
 						// An empty response body yields the shared blank icon.
 						image = PhotoLoder.Dummuy;
@@ -107,6 +106,7 @@ public class PhotoLoder
 					}
 
 					nowQ.collback(image);
+					nowLoading = false;
 					if (0 >= queue.Count) {
 						if (loderObj != null) {
 							loderObj.Destroy();
