@@ -167,11 +167,11 @@ public class PlayerPanelWrapper : IMovieClipWrap
 			case MLConstantEnum.CHARACTER_CLASS.CLASS_TRIDER:
 				m_mc_jobMark.gotoAndStop("T");
 				break;
+			default:
+				// Classes without a letter frame use the enum name as the label.
+				m_mc_jobMark.gotoAndStop(_job.ToString());
+				break;
 			}
-
-			// This second jump overrides the letter frame chosen above, using the enum name as the
-			// label.
-			m_mc_jobMark.gotoAndStop(_job.ToString());
 		}
 	}
 
@@ -342,7 +342,7 @@ public class PlayerPanelWrapper : IMovieClipWrap
 			int cnt = 0;
 
 			// A riding member shows the vehicle's ailment rather than the character's.
-			var tempStatus = GetStatusContinuesForDungeon(param.bRideTank);
+			var tempStatus = param != null ? GetStatusContinuesForDungeon(param.bRideTank) : MLConstantEnum.STATUS_ABNORMAL.NONE;
 			if (tempStatus != MLConstantEnum.STATUS_ABNORMAL.NONE)
 			{
 				iconBadNonAry[cnt++] = getIconStatusNo(tempStatus);
