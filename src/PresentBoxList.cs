@@ -82,6 +82,7 @@ public class PresentBoxList : MLUIListTool
         PresentListData data = m_ListData[i_id] as PresentListData;
         long presentId = data.m_UserPresent.user_present_id;
         bool bPageBack = false;
+        bool bReload = false;
         // Decided before the request, while m_ListData still holds the page being viewed; true
         // only when this is the last gift on the page and no gift lies past it.
         if (this._isLastPresent(1) && 1 == m_ListData.Count)
@@ -113,8 +114,9 @@ public class PresentBoxList : MLUIListTool
                                     {
                                         // Steps back from a page that is now empty. bPageBack was
                                         // set before the request, but the response still lists the
-                                        // old offset, so this only moves the pager index.
+                                        // old offset, so the previous page is requested again.
                                         m_Pager.now -= 1;
+                                        bReload = true;
                                     }
                                 }
                             }
@@ -131,7 +133,7 @@ public class PresentBoxList : MLUIListTool
                             // redrawn under the closing dialog.
                             m.Alert(
 
-                                "プレゼントを受け取りました。", () => { PageUpdate( res) ; }, UIModalCallbackTiming.OnCloseStarted
+                                "プレゼントを受け取りました。", () => { if (bReload) { ChangePage(m_Pager.now); } else { PageUpdate( res) ; } }, UIModalCallbackTiming.OnCloseStarted
                             );
                         }
                     }
@@ -328,6 +330,7 @@ public class PresentBoxList : MLUIListTool
                     // Must be checked before the request: the response already has the new total,
                     // so it can no longer tell whether this page was the last.
                     bool bLastPage = this._isLastPresent(receiveNum); // リクエスト前に判定、リクエスト後では楽観的に残りなしを指定できない
+                    bool bReload = false;
                     InteractionBlocker.Start( );
                     MLLoading.Show(false);
                     m_ReqReceivePresent = new NReq_presents_receive_present();
@@ -353,6 +356,7 @@ public class PresentBoxList : MLUIListTool
                                         // remaining gifts, so the next view is not an empty page;
                                         // page 0 never goes below zero.
                                         m_Pager.now -= 1;
+                                        bReload = true;
                                     }
                                 }
                                 AppUtility.SetUserData( res.user_param, res.user_character_weapon,
@@ -361,7 +365,7 @@ public class PresentBoxList : MLUIListTool
 
                                 m.Alert(
                                     string.Format(TextGet.GetText(StringTableKeys.KEY.presentbox_modal_get_multiple), receiveNum),
-                                    () => { PageUpdate(response); }, UIModalCallbackTiming.OnCloseStarted, UIModalGeneralPurposeFlags.Default
+                                    () => { if (bReload) { ChangePage(m_Pager.now); } else { PageUpdate(response); } }, UIModalCallbackTiming.OnCloseStarted, UIModalGeneralPurposeFlags.Default
                                 );
                             }
                         }
@@ -495,6 +499,7 @@ public class PresentBoxList : MLUIListTool
         else
         {
             //プレゼントを表示する
+            m_PresentUI.SetActive(true);
             m_NoPresentUI.SetActive(false);
         }
     }
