@@ -255,14 +255,6 @@ public class ProfileUi : ML_UIPanelBase
             {
                 titleId = e;
                 //サーバーに送る
-                foreach( NR_parts_mst_title_condition title in Global.param.master.mst_title_condition_list.Values)
-                {
-                    if( title.title_id.Equals( titleId ))
-                    {
-                        titleLabel.text = title.name;
-                        break;
-                    }
-                }
                 if (nReq_title_set_title == null)
                 {
                     nReq_title_set_title = new NReq_title_set_title();
@@ -273,7 +265,17 @@ public class ProfileUi : ML_UIPanelBase
                 {
                     MLLoading.Hide();
                     InteractionBlocker.End();
+                    if (ErrorCheck.ResponceErrorCheck(res.header))
+                    { return; }
                     Global.param.user.SetUserDetail(res.user_detail);
+                    foreach( NR_parts_mst_title_condition title in Global.param.master.mst_title_condition_list.Values)
+                    {
+                        if( title.title_id.Equals( titleId ))
+                        {
+                            titleLabel.text = title.name;
+                            break;
+                        }
+                    }
                 });
             }
         });
