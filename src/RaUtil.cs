@@ -197,7 +197,7 @@ public static class RaJsonUtil {
                             return string.Empty;
                         }
 
-                        builder.Append(char.ConvertFromUtf32((int)codePoint));
+                        builder.Append((char)codePoint);
 
                         index += 4;
                     } else {
@@ -457,7 +457,11 @@ public static class RaJsonUtil {
             // long goes through the integer overload so values beyond 2^53 keep every digit
             // instead of passing through double.
             if (value is long || value is ulong) {
-                success = _serializeNumber((long)value, builder);
+                if (value is ulong) {
+                    builder.Append(((ulong)value).ToString(System.Globalization.CultureInfo.InvariantCulture));
+                } else {
+                    success = _serializeNumber((long)value, builder);
+                }
             } else {
                 // Other numeric types, including int and float, are written via double, so 0.1f
                 // prints as 0.100000001490116.
@@ -889,7 +893,11 @@ public static class RaObjectUtil
 
         foreach (object obj in i_Src)
         {
-            if (typeof(Hashtable) == obj.GetType())
+            if (obj == null)
+            {
+                ret.Add(obj);
+            }
+            else if (typeof(Hashtable) == obj.GetType())
             {
                 ret.Add(hashtableToDictionary((Hashtable)obj, i_bDoubleToLong));
             }
@@ -938,6 +946,12 @@ public static class RaObjectUtil
             for (int i = 0; i < depth; i++)
             {
                 preStr += "  ";
+            }
+
+            if (type == null)
+            {
+                ret += preStr + "null\n";
+                continue;
             }
 
             if (typeof(ArrayList) == type.GetType())
