@@ -293,6 +293,11 @@ public class RaderWrapper : IMovieClipWrap
             return;
         }
 
+        if (center == null)
+        {
+            return;
+        }
+
         var pos1 = center.transform.position.Zero_Y();
         var pos2 = exit.exitObj.transform.position.Zero_Y();
         var _diff = pos2 - pos1;
@@ -312,6 +317,7 @@ public class RaderWrapper : IMovieClipWrap
         m_mc_nextDirection.x = 110 * CtrlRadar.V.m_pos.x;
         m_mc_nextDirection.y = 110 * CtrlRadar.V.m_pos.z;
         m_mc_nextDirection.rotation = CtrlRadar.V.m_rot;
+        m_mc_nextDirection.visible = true;
         m_mc_exitDirection.visible = false;
     }
 }
