@@ -130,9 +130,13 @@ public class RalvidexTestSceneForNGUI : MLSceneBase
         while (Global.param.user == null || Global.param.user.user_param == null) yield return null;
         while (Global.param.user.GetUserMainTeam() == null)
         {
-            // Gives up after 90 frames. This exit skips End and Hide, so the blocker and loading
-            // screen stay up.
-            if (++cnt >= 90) yield break;
+            // Gives up after 90 frames, lifting the blocker and loading screen first.
+            if (++cnt >= 90)
+            {
+                InteractionBlocker.End();
+                MLLoading.Hide();
+                yield break;
+            }
             yield return null;
         }
 
