@@ -33,6 +33,8 @@ public class SalonScene : MLSceneBase
 
     private SimpleStateMachine m_StateMachine;
 
+    private int m_ShownBootNo;
+
     #region モノビヘイビア関数
 
     //サロンシーンのスタート
@@ -150,6 +152,8 @@ public class SalonScene : MLSceneBase
                 Global.commParam.ShotCutOrder = ShotCutKind.None;
             }
 
+            m_ShownBootNo = bootNo;
+
             m_PanelManger.SetFotterSceneState(Panel_Footer.SCENE.ControlRoom);
 
             // Only the top panel shows the header and footer; other boot panels open without them.
@@ -168,7 +172,7 @@ public class SalonScene : MLSceneBase
         {
             //パネルの初期化完了が発坑された＆ヘッダーの初期化が発行された＆フッターの初期化が発行された
             //   ここは連続関数なので ExistPanelOrderはつけれない
-            if (m_PanelManger.IsOderCompByIndex(m_PanelManger.m_BootNumber)
+            if (m_PanelManger.IsOderCompByIndex(m_ShownBootNo)
                 && m_PanelManger.IsHeaderOderComp()
                 && m_PanelManger.IsFooterOderComp())
             {
