@@ -381,7 +381,7 @@ public class ScriptCore
 			uint fp = m_Fp;
 			// The string table holds 4-byte entries per string index; each entry points to a
 			// 16-bit length followed by the bytes.
-			m_Fp = m_StrOffset + (uint)(4 * dmy.No) + m_StartOffset;
+			m_Fp = m_StrOffset + (uint)(4 * dmy.No);
 			
 			uint index = ScriptValueType.GetUInt32(m_Src, ref m_Fp) + m_StartOffset;
 			m_Fp = index;
