@@ -49,9 +49,8 @@ public static class SetOrthoCamera
 				// 1080x1920 gives 1.778, which is OVERHEIGHT, with size 568.9.
 				comporthosize = hw_rate * 640.0f;
 				cam.orthographicSize = comporthosize / 2;
-				// In NORMAL the valid area is stored in screen pixels, while the other modes store
-				// layout units.
-				m_validArea = new Vector2(screenwidth, screenheight);
+				// In NORMAL the valid area is stored in layout units, like the other modes.
+				m_validArea = new Vector2(640.0f, comporthosize);
 			break;
 	
 			case SysDef.ORTHOCAMERAMODE.OVERWIDTH:
