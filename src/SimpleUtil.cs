@@ -33,7 +33,10 @@ public class SimpleDispatcher
 
 	public void Update()
 	{
-		foreach( Item item in m_list ){
+		foreach( Item item in m_list.ToArray() ){
+			if( m_list.Contains( item ) == false ){
+				continue;
+			}
 			m_repeatSelf = false;
 			m_terminateSelf = false;
 			m_frameCnt = item.frame;
@@ -97,7 +100,7 @@ public class SimpleDispatcher
 			return obj.func == func;
 		});
 
-		return !(item == null);
+		return item == null;
 	}
 }
 
@@ -164,6 +167,9 @@ public class SimpleSequencer
 		float time = ( m_curItem.time == 0 ? elapsed : elapsed / m_curItem.time );
 		if (time == 0.0f) {	MLDebug.Action ( () => {} ); /* Do Nothing*/ }
 		m_curItem.func( time );
+		if( m_curItem == null ){
+			return;
+		}
 		m_frameCnt++;
 		if( m_repeatSelf ){
 			return;
@@ -263,6 +269,9 @@ public class SimpleSequencerWparam
 		float time = ( m_curItem.time == 0 ? elapsed : elapsed / m_curItem.time );
 		if (time == 0.0f) {	MLDebug.Action ( () => {} ); /* Do Nothing*/ }
 		m_curItem.func( time, m_curItem.param );
+		if( m_curItem == null ){
+			return;
+		}
 		m_frameCnt++;
 		if( m_repeatSelf ){
 			return;
@@ -826,9 +835,9 @@ public class SimpleStateMachineExtend
 		}
 		if( m_curFunc != null )
 		{
+			m_cd_timer_old = m_cd_timer;
 			if( m_cd_timer > 0 )
 			{
-				m_cd_timer_old = m_cd_timer;
 				m_cd_timer -= i_diff_time;
 				if( m_cd_timer < 0 ){
 					m_cd_timer = 0;
@@ -870,7 +879,7 @@ public class SimpleStateMachineExtend
 
 	public bool CheckTimer( float i_time )
 	{
-		return ( m_cd_timer > i_time );
+		return ( m_timer > i_time );
 	}
 
 	public bool CheckTimerTrg( float i_time)
@@ -897,6 +906,8 @@ public class SimpleStateMachineExtend
 		m_nextFunc = nextFunc;
 		m_cnt = i_cnt;
 		m_cd_timer = 0;
+		m_timer = 0;
+		m_timer_old = 0;
 		m_category = i_category;
 		
 		m_value_int = 0;
