@@ -30,7 +30,7 @@ public class SkinDataIndex : MasterDataIndex
 		if(this.index.ContainsKey(modelName))
 		{
 			int ind = this.index[modelName];
-			if(ind <= this.datas.Count)
+			if(ind < this.datas.Count)
 			{
 				data = this.datas[ind];
 			}
@@ -152,8 +152,7 @@ public class SkinDataIndex : MasterDataIndex
 		
 		for(int i=0; i<count; ++i)
 		{
-			// The "end" row is skipped, but index still records the raw row position i, so after a
-			// skip it points one past the datas entry.
+			// The "end" row is skipped; index records the entry's position in datas.
 			if("end" == inList[i].id){continue;}
 			
 			SkinData data = new SkinData();
@@ -165,7 +164,7 @@ public class SkinDataIndex : MasterDataIndex
 			// string.
 			data.colorVariations.AddRange(inList[i].colorVariations.Split(','));
 			this.datas.Add(data);
-			this.index[data.id] = i;
+			this.index[data.id] = this.datas.Count - 1;
 		}
 	}
 	
@@ -189,7 +188,7 @@ public class SkinDataIndex : MasterDataIndex
 			data.colorVariations = new List<string>();
 			data.colorVariations.AddRange(inList[i].colorVariations.Split(','));
 			this.datas.Add(data);
-			this.index[data.id] = i;
+			this.index[data.id] = this.datas.Count - 1;
 		}
 	}
 }
