@@ -19,7 +19,7 @@ public class SliderUIWrap : IMovieClipWrap
 		this.instance = target;
 		// The last frame is read first to record the handle's far end and the bar's full size;
 		// frame 1 then gives the near end and minimum size.
-		this.instance.gotoAndStop(this.instance.totalFrames - 1);
+		this.instance.gotoAndStop(this.instance.totalFrames);
 
 		var end = instance.getChildByPath<MovieClip>("m_bt_scroll");
 		bar = instance.getChildByPath<MovieClip>("m_mc_scrollSlider");
