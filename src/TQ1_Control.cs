@@ -174,7 +174,8 @@ public class TQ1_Control : MonoBehaviour
             // If the icon or camera is missing, a fixed screen position is used for the arrow
             // instead.
             GameObject g = GameObject.Find("afe584"); //　アイコンの名前
-            Camera c = GameObject.Find("Camera_Markes").GetComponent<Camera>();
+            GameObject camObj = GameObject.Find("Camera_Markes");
+            Camera c = (null != camObj) ? camObj.GetComponent<Camera>() : null;
 
             if (null != g && null != c)
             {
