@@ -121,7 +121,8 @@ public class TQ2_Control : MonoBehaviour {
 			// If the map node or marker camera is missing, fall back to fixed screen coordinates
 			// so an arrow still appears.
 			GameObject go = GameObject.Find("afe584"); //node 815 208
-			Camera cam = GameObject.Find("Camera_Markes").GetComponent<Camera>();
+			GameObject camGo = GameObject.Find("Camera_Markes");
+			Camera cam = (null != camGo) ? camGo.GetComponent<Camera>() : null;
 			if(null != go && null != cam){
 				Vector3 sp = cam.WorldToScreenPoint(go.transform.position);
 				Vector3 down = MLTutorialGUI.ScreenToNguiLocalPoint(sp);
