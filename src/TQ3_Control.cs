@@ -85,6 +85,11 @@ public class TQ3_Control : MonoBehaviour
 		if(bFirst) {
 			REQ_TQ3_DUNGEON();
 		}
+		// The machine runs this state again in the same update, so the status is checked only once
+		// the queued battle script has drained.
+		if(!m_seq.IsDone()) {
+			return;
+		}
 
 		var status = MLTutorialManager.GetTutorialStatus();
 		if(status != MLConstantEnum.Tutorial.TP_TQ3_GO_MAP) {
