@@ -183,7 +183,7 @@ public class TQ_MainControl : MonoBehaviour {
 	//-------------------------------------------------
 	public static void ResetFlags()
 	{	//Map
-		// Battle_3_25_Start is not cleared here, so it keeps its value across resets.
+		// Every step flag, including Battle_3_25_Start, is cleared here.
 		Map_DoneSceneChanged = false;
 
 		Map_GoingToDungeon      = false;
@@ -264,6 +264,7 @@ public class TQ_MainControl : MonoBehaviour {
 		Battle_3_22_BfStart = false;
 		Battle_3_22_Start = false;
 		Battle_3_22_Done = false;
+		Battle_3_25_Start = false;
 		Battle_3_26_Done = false;
 		Battle_Free_Win = false;
 	}
