@@ -102,6 +102,9 @@ public class TalkSelectList : MLUIListTool
 
 
 				// 会話ListDataからTalkListを作る 　選択一発目はアレンジ先を同じ設定にするため、GusetDataには再度OrigianlListを渡す
+				// The chosen talk is kept before the list is rebuilt.
+				var chosenMstTalk = talkData.m_MstTalk;
+				var chosenMstGuest = talkData.m_MstGuest;
 				_createListData( mstGuest, userGuest, mstTalks, userTalks, talkData.m_RandomTalkId );
 
 				// リスト項目の更新
@@ -112,12 +115,10 @@ public class TalkSelectList : MLUIListTool
 				// ADVの実行
 				if( null != m_AdvManager )
 				{
-					// i_id indexes the rebuilt list, so it must still be in range after a talk
-					// closes; otherwise this throws.
-					var data = m_ListData[i_id] as TalkListData;
+					// The talk kept before the rebuild is played, even if it has now closed.
 					m_AdvManager.SendLines(
-						data.m_MstTalk,
-						data.m_MstGuest,
+						chosenMstTalk,
+						chosenMstGuest,
 						_removeAdvWindow
 					);
 
