@@ -140,6 +140,8 @@ public class TankDecalChangeUi : PartyViewUiBase
 		}
 
 		myTankData = topUi.myTankData;
+		oldDecal = null;
+		nowDecal = null;
 		if(!string.IsNullOrEmpty(myTankData.tank_decal_id))
 		{
 			// oldDecal keeps the equipped decal so Cancel can go back to it.
