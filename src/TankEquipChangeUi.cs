@@ -342,7 +342,7 @@ public class TankEquipChangeUi : EquipChengeUiBase
 			{
 				List<NR_parts_user_tank_other> partDatas = util.GetNoEquipedDatasOfOtherType(tankEquipData, itemData.slotNo);
 				this.MakeEquipList(partDatas, partId);
-				this.viewType = VIEW_TYPE.NoModel;
+				this.viewType = VIEW_TYPE.Etc;
 			}else{
 				List<NR_parts_user_tank_parts> partDatas = util.GetNoEquipedDatasOfBuiltinPartType(tankEquipData, itemData.slotNo, itemData.type);
 				this.MakeEquipList(partDatas, partId);
