@@ -83,6 +83,8 @@ public class TankSetUp
 
 	private List<SetWeaponData> loadWeaponOrder = new List<SetWeaponData>();
 
+	private List<SetWeaponData> pendingWeaponOrder = new List<SetWeaponData>();
+
 	private string BASE_MODEL_NAME = "TankModel";
 
 	private string NOETANK = "neoTank";
@@ -819,17 +821,6 @@ public class TankSetUp
 				}
 				this.turretColorMesh = null;
 			}
-			// A new turret discards every turret weapon, both data and objects, because their
-			// mount points belonged to the old turret.
-			this.turretWeaponList.Clear();
-			foreach (GameObject obj2 in this.turretWeaponObjList.Values)
-			{
-				if (null != obj2)
-				{
-					UnityEngine.Object.Destroy(obj2);
-				}
-			}
-			this.turretWeaponObjList.Clear();
 			break;
 		case TankDataUtil.BASE_PARTS.Anm_tank_root:
 			// The wheel is placed under identity rotation. The cached rotation is put back once
@@ -896,6 +887,35 @@ public class TankSetUp
 			this.myTank.transform.localRotation = this.baseRotateCacha;
 			this.baseRotateCacha = this.tankUtil.ROTATE_IDENTITY;
 		}
+		this.SetPendingWeapons(text);
+	}
+
+	private string WeaponBaseKey(string basePartType)
+	{
+		if (this.tankUtil.PART_CH.Equals(basePartType))
+		{
+			return this.tankUtil.PART_CHASSIS;
+		}
+		if (this.tankUtil.PART_TU.Equals(basePartType))
+		{
+			return this.tankUtil.PART_TURRET;
+		}
+		return this.tankUtil.PART_WHEEL;
+	}
+
+	private void SetPendingWeapons(string bodyKey)
+	{
+		List<SetWeaponData> list = this.pendingWeaponOrder.FindAll((SetWeaponData w) => bodyKey.Equals(this.WeaponBaseKey(w.myBaseType)));
+		this.pendingWeaponOrder.RemoveAll((SetWeaponData w) => bodyKey.Equals(this.WeaponBaseKey(w.myBaseType)));
+		foreach (SetWeaponData item in list)
+		{
+			Dictionary<string, PartData> weaponList = this.tankUtil.PART_CH.Equals(item.myBaseType) ? this.chassisWeaponList : (this.tankUtil.PART_TU.Equals(item.myBaseType) ? this.turretWeaponList : this.otherWeaponList);
+			PartData data;
+			if (weaponList.TryGetValue(item.mySlotData.joinPath, out data) && data == item.myData)
+			{
+				this.SetWeapons(item.myData, item.mySlotData, item.myBaseType);
+			}
+		}
 	}
 
 	private void RemoveBasePart(string patrType)
@@ -919,6 +939,7 @@ public class TankSetUp
 						{
 							UnityEngine.Object.Destroy(array[i]);
 						}
+						this.colorMaterialList.Remove(key);
 					}
 				}
 				this.bodyObject.Remove(this.tankUtil.PART_CHASSIS);
@@ -958,10 +979,22 @@ public class TankSetUp
 						{
 							UnityEngine.Object.Destroy(array2[j]);
 						}
+						this.colorMaterialList.Remove(key2);
 					}
 				}
 				this.bodyObject.Remove(this.tankUtil.PART_TURRET);
 			}
+			// Replacing the turret discards every turret weapon, both data and objects, because
+			// their mount points belonged to the old turret.
+			this.turretWeaponList.Clear();
+			foreach (GameObject obj4 in this.turretWeaponObjList.Values)
+			{
+				if (null != obj4)
+				{
+					UnityEngine.Object.Destroy(obj4);
+				}
+			}
+			this.turretWeaponObjList.Clear();
 			if (this.turretSlot == null)
 			{
 				this.turretSlot = new Dictionary<string, PartSlotData>();
@@ -1092,6 +1125,11 @@ public class TankSetUp
 		this.loadWeaponOrder.Add(new SetWeaponData(partData, slotData, inBasePartType));
 		if (this.partDataIndex.loadedStrage.ContainsKey(partData.modelName))
 		{
+			if (!this.bodyObject.ContainsKey(this.WeaponBaseKey(inBasePartType)))
+			{
+				this.pendingWeaponOrder.Add(new SetWeaponData(partData, slotData, inBasePartType));
+				return;
+			}
 			if (partData.param is NR_parts_user_tank_parts)
 			{
 				NR_parts_user_tank_parts part = (NR_parts_user_tank_parts)partData.param;
@@ -1140,6 +1178,11 @@ public class TankSetUp
 						}
 						else if (!this.otherWeaponList.ContainsKey(setWeaponData.mySlotData.joinPath))
 						{
+							return;
+						}
+						if (!this.bodyObject.ContainsKey(this.WeaponBaseKey(myBaseType)))
+						{
+							this.pendingWeaponOrder.Add(setWeaponData);
 							return;
 						}
 						if (setWeaponData.myData.param is NR_parts_user_tank_parts)
@@ -1279,6 +1322,7 @@ public class TankSetUp
 		this.chassisWeaponList = new Dictionary<string, PartData>();
 		this.turretWeaponList = new Dictionary<string, PartData>();
 		this.otherWeaponList = new Dictionary<string, PartData>();
+		this.pendingWeaponOrder.Clear();
 		if (this.bodyObject == null)
 		{
 			this.bodyObject = new Dictionary<string, GameObject>();
