@@ -278,6 +278,7 @@ public class TankSetUpTopUi : EquipMainUiBase
 
                 util.DeleteEquipChath();
                 setUp.AssemblerDestroy();
+                setUp = null;
                 this.dummyToggle.value = true;
 
                 var panel = m_PanelManager.PanelChangeByGameObject(this.myViewData.endViewPanel);
@@ -456,6 +457,7 @@ public class TankSetUpTopUi : EquipMainUiBase
                 this.m_PanelManager.PanelChangeByIndex(4);
 
                 setUp.AssemblerDestroy();
+                setUp = null;
                 base.ViewStatus();
 
                 this.ViewBasePartSetButton();
@@ -492,6 +494,7 @@ public class TankSetUpTopUi : EquipMainUiBase
                 this.m_PanelManager.PanelChangeByIndex(6);
 
                 setUp.AssemblerDestroy();
+                setUp = null;
                 this.ViewBasePartSetButton();
                 base.ViewSkils();
             };
