@@ -193,8 +193,8 @@ public class TankShellSetUi : EquipMainUiBase
         int index = 0;
         if (0 < this.selectPage)
         {
-            // The list starts at the current page's first item. NextPage and PrevPage only change
-            // selectPage and the label; they do not rebuild the list.
+            // The list starts at the current page's first item. NextPage and PrevPage change
+            // selectPage and then rebuild the list.
             index = this.selectPage * MAX_VIEW_DATA;
         }
         int startIndex = index;
@@ -210,7 +210,7 @@ public class TankShellSetUi : EquipMainUiBase
             ));
 
         int max = usedShells.Count;
-        for (; index < max; index += 1)
+        for (; index < max && index < MAX_VIEW_DATA + startIndex; index += 1)
         {
             EquipChangeShellItamData item = null;
             // Rows hidden by ResetViewArea are reused before any new instance is made.
@@ -240,8 +240,8 @@ public class TankShellSetUi : EquipMainUiBase
             }
             item.SetShellNum(mstShellNum, usedShells[index].num);
 
-            // The row at startIndex + 50 is filled but not registered in usedItems, so
-            // ResetViewArea never returns it to the stock.
+            // The loop stops before startIndex + 50, so every filled row is registered in
+            // usedItems and ResetViewArea returns it to the stock.
             if (index >= MAX_VIEW_DATA + startIndex)
             {
                 break;
@@ -257,12 +257,17 @@ public class TankShellSetUi : EquipMainUiBase
         // give 1.
         this.pageMax = (max / MAX_VIEW_DATA) + 1;
         this.pageLabel.text = (1 + this.selectPage).ToString() + "/" + this.pageMax.ToString();
-        // Paging buttons are disabled here only when there is a single page; otherwise they keep
-        // their earlier state.
+        // Paging buttons are disabled when there is a single page; otherwise they follow the
+        // current page.
         if (pageMax <= 1)
         {
             this.nextPageButton.isEnabled = false;
             this.pravPageButton.isEnabled = false;
+        }
+        else
+        {
+            this.nextPageButton.isEnabled = this.selectPage < this.pageMax - 1;
+            this.pravPageButton.isEnabled = 0 < this.selectPage;
         }
     }
     /// <summary>
@@ -363,6 +368,8 @@ public class TankShellSetUi : EquipMainUiBase
             this.selectItem.SetToggleSelection(false);
         }
         this.selectItem = null;
+        this.ResetViewArea();
+        MakeEquipList();
     }
 
     public void PrevPage()
@@ -384,5 +391,7 @@ public class TankShellSetUi : EquipMainUiBase
             this.selectItem.SetToggleSelection(false);
         }
         this.selectItem = null;
+        this.ResetViewArea();
+        MakeEquipList();
     }
 }
