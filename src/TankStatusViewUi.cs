@@ -402,9 +402,16 @@ public class TankStatusViewUi : StatusUiBase
 	public void ChangeColor()
 	{
 		HideModel();
-		// The model goes back to TankAssemblerAPI before the panel switches. It is reloaded
+		// The model is released before the panel switches. It is reloaded
 		// through CangeColorEnd when this screen is shown again.
-		TankAssemblerAPI.ReturnModel(myModel);
+		if (modelCopyFlg)
+		{
+			Object.Destroy(myModel);
+		}
+		else
+		{
+			TankAssemblerAPI.ReturnModel(myModel);
+		}
 		myModel = null;
 		
 		ML_UIPanelBase panel = m_PanelManager.GetPanel((int)PanelType.PTYcolorChange);
@@ -534,7 +541,14 @@ public class TankStatusViewUi : StatusUiBase
 		m_PanelManager.PanelChangeByGameObject(panel.gameObject, false);
 		
 		//モデルを解放
-		TankAssemblerAPI.ReturnModel(myModel);
+		if (modelCopyFlg)
+		{
+			Object.Destroy(myModel);
+		}
+		else
+		{
+			TankAssemblerAPI.ReturnModel(myModel);
+		}
 		myModel = null;
 		
 		HideModel();
@@ -554,7 +568,14 @@ public class TankStatusViewUi : StatusUiBase
 		m_PanelManager.PanelChangeByGameObject(panel.gameObject, false);
 		
 		//モデルを解放
-		TankAssemblerAPI.ReturnModel(myModel);
+		if (modelCopyFlg)
+		{
+			Object.Destroy(myModel);
+		}
+		else
+		{
+			TankAssemblerAPI.ReturnModel(myModel);
+		}
 		myModel = null;
 		
 		HideModel();
