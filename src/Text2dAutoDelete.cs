@@ -109,8 +109,9 @@ public class Text2dAutoDelete : MonoBehaviour {
 	/// <param name="i_disp_timer">I_disp_timer.</param>
 	static Text2dAutoDelete _CreateInstance(string s, Transform i_parent , Camera i_camera, Color i_color ,float i_disp_timer=-1)
 	{
-		// Goes through CreateTextObj, which forces white, so i_color has no effect.
+		// Goes through CreateTextObj, which forces white, so i_color is applied afterwards.
 		GameObject go = Text2dUtility.CreateTextObj(s, i_parent.position, i_camera,i_color);
+		go.GetComponent<GUIText>().color = i_color;
 		Text2dAutoDelete t2ad = go.AddComponent<Text2dAutoDelete>();
 		t2ad.transform.parent = i_parent.transform;
 		t2ad.Init(i_parent, i_camera);
