@@ -37,7 +37,7 @@ public static class Text3dUtility
         // Takes the length of a forward vector of length scale in parent space, so the label keeps
         // roughly world size scale under a scaled parent. Example: parent scale 2 with scale 1
         // gives local scale 0.5.
-        go.transform.localScale = Vector3.one*parent.transform.InverseTransformDirection( Vector3.forward*scale ).magnitude;
+        go.transform.localScale = Vector3.one*parent.transform.InverseTransformVector( Vector3.forward*scale ).magnitude;
         return go;
     }
     
