@@ -138,7 +138,7 @@ public class TextFieldChar
 
 		ClearText();
 
-		// An empty message only clears; the state is left as it was.
+		// An empty message only clears; a message still being displayed is stopped.
 		if( msg != string.Empty ){
 			m_immediate	= immediate;
 			// Size, colour and bold restart from the parent format for every new message.
@@ -154,6 +154,8 @@ public class TextFieldChar
 				m_cursor.visible = 	false;
 			}
 			m_state	= STATE.PROC;
+		}else if( m_state == STATE.PROC ){
+			m_state	= STATE.NONE;
 		}
 	}
 
