@@ -332,6 +332,13 @@ namespace Torridex.MetalSaga.Crc {
             // frame. The second MoveNext returns false and the loop ends with the checksum in
             // Current. If the table is null, the first MoveNext returns false, no frame is spent,
             // and Current is null.
+            while(this_bar_menu_list.MoveNext())
+            {
+                yield return null;
+            }
+            this.m_crcData.Add("mst_bar_menu", this_bar_menu_list.Current);
+
+
             while(this_battle_abnormal_list.MoveNext())
             {
                 yield return null;
