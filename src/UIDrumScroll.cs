@@ -29,9 +29,9 @@ public class UIDrumScroll :MonoBehaviour
     {
         get 
         {
-            // As written, with checkInactiveGameObject set this yields no toggles at all; when
+            // With checkInactiveGameObject set, inactive toggles are included as well; when
             // unset only active toggles are included.
-            return toggleList.Where(e => !checkInactiveGameObject && e.gameObject.activeInHierarchy);
+            return toggleList.Where(e => checkInactiveGameObject || e.gameObject.activeInHierarchy);
         }
     }
     void Start()
