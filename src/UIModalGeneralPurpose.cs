@@ -65,9 +65,9 @@ public class UIModalGeneralPurpose : MonoBehaviour
     public UIModal Alert( string message , Action callback , UIModalGeneralPurposeFlags flags , string headerText = null )
 #pragma warning restore CS1573 // パラメーター 'flags' の XML コメント (効果的に) がありません。
     {
-        // This overload passes null in place of headerText, so a header given here never reaches
+        // This overload passes headerText on, so a header given here reaches
         // the modal.
-        return Alert( message , callback , UIModalCallbackTiming.Default , flags , null );
+        return Alert( message , callback , UIModalCallbackTiming.Default , flags , headerText );
     }
 
     /// <summary>
