@@ -71,8 +71,7 @@ public class UIModalItemDetailPack : MLMonoBehaviour
 
 	/// <summary>
 	/// Picks the dialog from the text before the first underscore of the master id, for example
-	/// "TC_..." opens the chassis dialog. An unlisted prefix opens nothing and leaves modal null,
-	/// which updateParam then dereferences.
+	/// "TC_..." opens the chassis dialog. An unlisted prefix opens nothing and returns null.
 	/// </summary>
 	public UIModal SetItemId(string mst_item_id, bool enable_buy, System.Action<int> callback)
 	{
@@ -248,7 +247,9 @@ public class UIModalItemDetailPack : MLMonoBehaviour
 
 		// Only this path can disable the buy button or honour m_fit_button; the user item paths
 		// always enable both.
-		updateParam(modal, enable_buy, m_fit_button);
+		if (modal != null) {
+			updateParam(modal, enable_buy, m_fit_button);
+		}
 		
 		return modal;
 	}
