@@ -59,6 +59,10 @@ public class UIModalManager : MonoBehaviour, UIModal.IManager
 	public T Open<T>(UIModal prefab) where T : UIModalPassingData
 	{
 		UIModal modal = CreateModal(prefab);
+		if (modal == null)
+		{
+			return null;
+		}
 		var     ret   = modal.GetComponent<T>();
 		AppUtility.Assert(ret != null,
 		                  "指定のコンポーネントが存在しない為モーダルが開けない。（指定のコンポーネント：" + typeof(T) + ")",
