@@ -92,6 +92,12 @@ public class UITeamAddModal : UIModalPassingData<bool>
 				InteractionBlocker.End();
 				MLLoading.Hide(false);
 
+				// A failed response leaves the user data and buyFlg untouched and keeps the modal open.
+				if(e == null || e.user_param == null || e.user_detail == null || e.user_team == null)
+				{
+					return;
+				}
+
 				// Stores the server's params, detail and team list so later reads of team_max
 				// include the new slot.
 				Global.param.user.SetUserParam( e.user_param );
