@@ -42,12 +42,13 @@ public class UIVenderGoods : MonoBehaviour
 
         if (null == i_MstMachineItem)
         {
+            m_MstMachineItem = null;
             _emptyGoods();
             return;
         }
 
-        // An empty slot does not clear a previously stored item, so UpdateVenderButton would
-        // re-show it.
+        // The stored item is what UpdateVenderButton shows again; an empty slot clears it
+        // above.
         m_MstMachineItem = i_MstMachineItem;
 
         _onSellGoods(i_MstMachineItem);
