@@ -208,8 +208,8 @@ public class UVAnimator : MonoBehaviour {
                 else if(-boder > uv) {
                     uv = boder;
                 }
-                // Width drives the speed and wrap, but the offset is still applied on the V axis.
-                Vector2 offset = new Vector2(0, uv/textureWidth);
+                // Width drives the speed and wrap, and the offset is applied on the U axis.
+                Vector2 offset = new Vector2(uv/textureWidth, 0);
                 m_material.SetTextureOffset("_MainTex", offset);
                 yield return null;
             }
