@@ -398,7 +398,7 @@ public class VisitorClothesSetUp : MonoBehaviour {
 			}
 		}
 
-		ClothesData dummyData = index.GetData(url, dummyArmor.master_data, bodyType);
+		ClothesData dummyData = (dummyArmor != null) ? index.GetData(url, dummyArmor.master_data, bodyType) : null;
 		return dummyData;
 	}
 	
