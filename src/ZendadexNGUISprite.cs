@@ -71,6 +71,9 @@ public class ZendadexNGUISprite : MonoBehaviour {
 		if( !m_abm.IsLoading() ){
 			//画像データを取得
 			AssetBundle ab = m_abm.GetAssetBundle( m_bundle_id );
+			if( ab == null ){
+				return;
+			}
 			
 			//テクスチャデータを動的に生成で参照渡し
 			texture2d = Instantiate( ab.mainAsset ) as Texture2D;
