@@ -64,6 +64,26 @@ public class J40BarMailTests
         Object.Destroy(root);
     }
 
+    // Panel_Odaijin opened after its price request failed (placeholder prices, no price list kept): the treat button
+    // with the first course chosen leaves the screen usable.
+    [Fact]
+    public void TheTreatButtonWithoutPricesLeavesTheScreenUsable()
+    {
+        InteractionBlocker.Reset();   // as the title scene's start does (the tests log in without it)
+        var go = new GameObject("Odaijin");
+        var panel = go.AddComponent<Panel_Odaijin>();
+        panel.m_TxPine = panel.m_TxBamboo = panel.m_TxPlum = panel.m_TxPlayerGold = go.AddComponent<UILabel>();
+        panel.m_LimitBtn = go.AddComponent<MLUIBtnLimitAction>();
+        var course = new GameObject("Pine").AddComponent<UIToggle>();
+        course.transform.parent = go.transform;
+        course.value = true;
+        panel.m_LimitBtn.m_Toggles.Add(course);
+        s.RunUntil(() => panel.m_LimitBtn.m_Select == 0, 10);
+        panel.OnOdaijinClick();
+        Assert.False(InteractionBlocker.active);
+        Object.Destroy(go);
+    }
+
     [Fact]
     public void AMailsItemIsReceivedOnce()
     {
