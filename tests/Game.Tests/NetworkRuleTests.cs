@@ -95,6 +95,17 @@ public class NetworkRuleTests
         Assert.Equal("v", ((Dictionary<object, object>)back["map"])["k"]);
     }
 
+    // The JSON form of the transport (RaJsonUtil, then RaObjectUtil as _deserialize_json reads it): a comment with an emoji,
+    // which encode writes as a surrogate pair, and a list holding a null.
+    [Fact]
+    public void JsonReadsBackAnEmojiAndAListWithANull()
+    {
+        string wire = RaJsonUtil.encode(new Hashtable { { "comment", "よろしく😀" }, { "list", new ArrayList { "a", null } } });
+        var back = RaObjectUtil.hashtableToDictionary((Hashtable)RaJsonUtil.decode(wire, false), false);
+        Assert.Equal("よろしく😀", back["comment"]);
+        Assert.Equal(new object[] { "a", null }, (List<object>)back["list"]);
+    }
+
     [Fact]
     public void ServerClockOffsetsNowAndRemainingTimes()
     {
