@@ -156,7 +156,8 @@ public class TQ3_Control : MonoBehaviour
 		TutorialUtil.OrderSingleAction(m_seq, () => {
 			// ④
 			GameObject goX10000 = GameObject.Find("afe584");
-			Camera camera = GameObject.Find("Camera_Markes").GetComponent<Camera>();
+			GameObject goCamera = GameObject.Find("Camera_Markes");
+			Camera camera = (null != goCamera) ? goCamera.GetComponent<Camera>() : null;
 			if(null != goX10000 && null != camera) {
 				Vector3 goX10000ScreenPos = camera.WorldToScreenPoint(goX10000.transform.position);
 				Vector3 goX10000NguiPos = MLTutorialGUI.ScreenToNguiLocalPoint(goX10000ScreenPos);
