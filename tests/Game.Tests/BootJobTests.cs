@@ -321,6 +321,43 @@ public class BootJobTests
         Assert.False(MLTutorialManager.IsTutorial());
     }
 
+    // TQ3 as its controller plays it: the map's arrow step, with no marker camera in the scene, points at its fixed place;
+    // the first dungeon state holds while its battle script plays, so that battle starts as the first (try 1, not 2).
+    [Fact]
+    public void J4_TutorialQuest3PointsTheMapArrowAndHoldsTheFirstBattle()
+    {
+        bool encount = MLDebugDungeon.Encount.m_use;
+        MLTutorialManager.StartTutorialQuest(MLConstantEnum.Tutorial.TP_TQ3_START);
+        TQ_MainControl.CreateIfTutorial_OR_DestroyIfNot();
+        TQ3_Control tq3 = null;
+        Assert.True(game.RunUntil(() => (tq3 = TQ_MainControl.V.m_TQ3c) != null, 10));
+        game.RunUntil(() => false, 2);
+        try
+        {
+            MLTutorialManager.CompleteStatus();   // TP_TQ3_GO_MAP: the map script
+            game.RunUntil(() => false, 2);
+            TQ_MainControl.Map_DoneSceneChanged = true;
+            Assert.True(BootTitleStart.Wait(game, () => MLTutorialManager.GetArrowObject(tq3.ArrowId) != null));
+            Assert.Null(GameObject.Find("Camera_Markes"));
+
+            tq3.Init();
+            var sm = (SimpleStateMachine)typeof(TQ3_Control).GetField("m_sm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tq3);
+            sm.Goto((Action<bool>)Delegate.CreateDelegate(typeof(Action<bool>), tq3, "S_REQ_TQ3_DUNGEON"));
+            game.RunUntil(() => false, 3);
+            Assert.True(TQ_MainControl.Battle_TQ3_First);
+            Assert.False(TQ_MainControl.Battle_TQ3_Second);
+        }
+        finally
+        {
+            tq3.Init();
+            TQ_MainControl.ResetFlags();
+            TQ_MainControl.Delete_IfExists();
+            MLTutorialManager.EndTutorialQuest(MLConstantEnum.Tutorial.TP_TQ3_END);
+            MLTutorialGUI.RemoveBallon();
+            MLDebugDungeon.Encount.m_use = encount;
+        }
+    }
+
     [Fact]
     public void J45_OptionsSaveSoundAndNoticeSettingsThatTheNextOpeningShows()
     {
