@@ -714,8 +714,11 @@ public class AvatarStatusViewUi : StatusUiBase
 		modelViewUi.EndView(true);
 		//管理クラスから3Dモデルを削除する
 		modelViewData = null;
-		// The model is returned to the pool here even when it is a private copy.
-		if (null != myModel)
+		if (modelCopyFlg)
+		{
+			Destroy(myModel);
+		}
+		else if (null != myModel)
 		{
 			AvatarAssemblerAPI.ReturnModel(myModel);
 		}
@@ -733,7 +736,11 @@ public class AvatarStatusViewUi : StatusUiBase
 		modelViewUi.EndView(true);
 		//管理クラスから3Dモデルを削除する
 		modelViewData = null;
-		if (null != myModel)
+		if (modelCopyFlg)
+		{
+			Destroy(myModel);
+		}
+		else if (null != myModel)
 		{
 			AvatarAssemblerAPI.ReturnModel(myModel);
 		}
