@@ -213,6 +213,44 @@ public class PartyJobTests
         UnityEngine.Object.Destroy(root);
     }
 
+    // The tank set-up screen (TankSetUpTopUi) left through Back and opened again builds its preview tank anew: the
+    // tabs' TankEquipData carries a live assembled tank each time, not the one Back destroyed.
+    [Fact]
+    public void J14_TankSetUpScreenReopens()
+    {
+        EnterParty();
+        var tank = User.GetUserMainTeam().leader_user_tank_id;
+        var root = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("Prefabs/Common/NGUI/UIModalRoot"));
+        root.name = "UI Root";   // the scene's, where the screen finds its modals
+        root.SetActive(false);
+        UnityEngine.Object.DontDestroyOnLoad(root);
+        var panels = root.AddComponent<ML_PanelManager>();
+        var top = Child<TankSetUpTopUi>(root.transform, "TankSetUp");
+        var status = Child<ML_UIPanelBaseEmpty>(root.transform, "Status");
+        panels.m_Panels.AddRange(new ML_UIPanelBase[] { top, status });
+        top.m_PanelManager = panels;
+        top.tabManager = Child<ML_PanelManager>(top, "Tabs");
+        for (int i = 0; i < 3; i++) top.tabManager.m_Panels.Add(Child<ML_UIPanelBaseEmpty>(top.tabManager, "Tab" + i));
+        top.EquipBaseButtonToggle = Child<UIToggle>(top, "Base"); top.dummyToggle = Child<UIToggle>(top, "Dummy");
+        top.nameLabel = Child<UILabel>(top, "Name"); top.tankTypeLabel = Child<UILabel>(top, "Type");
+        root.SetActive(true);
+        s.RunUntil(() => !MLSceneManager.isChangingScene());
+        InteractionBlocker.Reset(); MLLoading.Reset();   // as the title scene's start does (the tests log in without it)
+        void Open()
+        {
+            top.m_ExData = new PartyPanalViewData(tank.ToString(), status.gameObject, MLPartyPanelManager.ViewMode.LandShip);
+            panels.ShowPanel(0);
+            Wait(() => top.tabManager.m_Panels[0].m_ExData is TankEquipData && !InteractionBlocker.active);
+            Assert.True(((TankEquipData)top.tabManager.m_Panels[0].m_ExData).setUp.myTank != null);
+        }
+        Open();
+        top.Back();
+        Wait(() => status.m_ExData != null && !InteractionBlocker.active);
+        top.tabManager.m_Panels[0].m_ExData = null;
+        Open();
+        UnityEngine.Object.Destroy(root);
+    }
+
     // AvatarSkillUi's learn path: a held skill not yet learnt (a level-0 row) opens the learn modal (UiSkillLevelUpModal),
     // whose OK learns it at the cost of its first level.
     [Fact]
