@@ -210,6 +210,26 @@ public class PartyJobTests
         Wait(() => User.user_tank_decal_list.Values.Any(u => u.tank_decal_id == unlocked) && !InteractionBlocker.active);
         Assert.Contains(rows(), r => r.myMstData.tank_decal_id == unlocked && r.myData != null && !r.lockMark.activeSelf);
         Assert.Equal(tickets - 1, User.user_tool_list[ticket.user_tool_id].num);
+
+        // Left through Back and opened again once the tank has no decal (on the colour tab), the decal tab's Cancel goes
+        // back to no decal, not to the decal the last opening showed; Decide then keeps the tank without one.
+        var colour = (TankColorChangeUi)top.tabManager.m_Panels[0];
+        colour.fastSelectSprite = Child<UIToggle>(colour, "First"); colour.colorSprites = new[] { Child<UISprite>(colour, "Slot") }.ToList();
+        colour.colorSliders = "RGB".Select(c => Child<UISlider>(colour, c + "")).ToArray(); colour.colorSliderLabels = colour.colorSliders.Select(x => Child<UILabel>(x, "Label")).ToArray();
+        while (panels.m_Panels.Count < 5) panels.m_Panels.Add(Child<ML_UIPanelBaseEmpty>(root.transform, "Config"));   // where Back and Decide go
+        top.Back();
+        root.GetComponentInChildren<UIModalPassingDataForGeneralConfirm>().CloseOK();
+        Wait(() => false.Equals(panels.m_Panels[4].m_ExData) && !InteractionBlocker.active);
+        Call(d => NReqWRAP.organizetank_set_tank_color(tank, red, "", d));
+        top.m_ExData = new PartyPanalViewData(TankAssemblerAPI.GetTankData(tank).id, null, MLPartyPanelManager.ViewMode.LandShip);
+        panels.PanelChangeByIndex(1);   // as the status screen opens it
+        Wait(() => top.colorChangeToggles[0].value && !InteractionBlocker.active);
+        top.ViewDecalWindow();
+        Wait(() => tab.GetComponent<ML_UIPanelControler>().m_bEnable && !InteractionBlocker.active);
+        tab.Cancel();
+        top.Decide();
+        Wait(() => true.Equals(panels.m_Panels[4].m_ExData) && !InteractionBlocker.active);
+        Assert.Equal("", User.GetUserTankData(tank, true).tank_decal_id);
         UnityEngine.Object.Destroy(root);
     }
 
