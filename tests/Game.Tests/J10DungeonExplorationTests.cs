@@ -196,6 +196,29 @@ public class J10DungeonExplorationTests
         Assert.False(DungeonInfo.m_bDungeonInside);
     }
 
+    // DungeonVender's reused modal: a slot that held an item and is emptied for a machine with fewer goods stays empty
+    // when the buttons are brought up to date after a purchase (_updateVenderButton).
+    [Fact]
+    public void AnEmptiedVendingSlotStaysEmptyAfterAPurchase()
+    {
+        var slot = new GameObject("Slot").AddComponent<UIVenderGoods>();
+        slot.m_BtnSpGoods = Child<UIToggle>(slot.transform, "Goods");
+        slot.m_BtnSpGoods.gameObject.AddComponent<UIButton>();
+        slot.m_SpGoodsOn = Child<UISprite>(slot.transform, "On");
+        var button = slot.m_VenderButton = Child<UIVenderButton>(slot.transform, "Button");
+        button.m_BtnOnsell = Child<UIButton>(button.transform, "OnSell");
+        button.m_BtnUnavailable = Child<UIButton>(button.transform, "Unavailable");
+        button.m_TxPrice = Child<UILabel>(button.transform, "Price");
+        button.m_TxUnavailable = Child<UILabel>(button.transform, "SoldOut");
+
+        slot.Setting(null, Global.param.master.mst_machine_item_list.Values.First(i => i.is_valid >= 1));
+        slot.Setting(null);
+        slot.UpdateVenderButton();
+        Assert.False(slot.m_BtnSpGoods.gameObject.activeSelf);
+        Assert.Equal(UIVenderButton.ButtonState.Unavailable, button.state);
+        Object.Destroy(slot.gameObject);
+    }
+
     static int Tools() => Global.param.user.user_tool_list.Values.Where(t => t.tool_id == "HI_00001").Sum(t => t.num);
 
     static void Apply(NR_parts_header header, NR_parts_user_param param, NR_parts_user_tool[] tools)
