@@ -85,6 +85,11 @@ public class TQ3_Control : MonoBehaviour
 		if(bFirst) {
 			REQ_TQ3_DUNGEON();
 		}
+		// The machine runs this state again in the same update, so the status is checked only once
+		// the queued battle script has drained.
+		if(!m_seq.IsDone()) {
+			return;
+		}
 
 		var status = MLTutorialManager.GetTutorialStatus();
 		if(status != MLConstantEnum.Tutorial.TP_TQ3_GO_MAP) {
@@ -151,7 +156,8 @@ public class TQ3_Control : MonoBehaviour
 		TutorialUtil.OrderSingleAction(m_seq, () => {
 			// ④
 			GameObject goX10000 = GameObject.Find("afe584");
-			Camera camera = GameObject.Find("Camera_Markes").GetComponent<Camera>();
+			GameObject goCamera = GameObject.Find("Camera_Markes");
+			Camera camera = (null != goCamera) ? goCamera.GetComponent<Camera>() : null;
 			if(null != goX10000 && null != camera) {
 				Vector3 goX10000ScreenPos = camera.WorldToScreenPoint(goX10000.transform.position);
 				Vector3 goX10000NguiPos = MLTutorialGUI.ScreenToNguiLocalPoint(goX10000ScreenPos);

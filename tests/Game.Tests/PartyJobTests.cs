@@ -210,6 +210,64 @@ public class PartyJobTests
         Wait(() => User.user_tank_decal_list.Values.Any(u => u.tank_decal_id == unlocked) && !InteractionBlocker.active);
         Assert.Contains(rows(), r => r.myMstData.tank_decal_id == unlocked && r.myData != null && !r.lockMark.activeSelf);
         Assert.Equal(tickets - 1, User.user_tool_list[ticket.user_tool_id].num);
+
+        // Left through Back and opened again once the tank has no decal (on the colour tab), the decal tab's Cancel goes
+        // back to no decal, not to the decal the last opening showed; Decide then keeps the tank without one.
+        var colour = (TankColorChangeUi)top.tabManager.m_Panels[0];
+        colour.fastSelectSprite = Child<UIToggle>(colour, "First"); colour.colorSprites = new[] { Child<UISprite>(colour, "Slot") }.ToList();
+        colour.colorSliders = "RGB".Select(c => Child<UISlider>(colour, c + "")).ToArray(); colour.colorSliderLabels = colour.colorSliders.Select(x => Child<UILabel>(x, "Label")).ToArray();
+        while (panels.m_Panels.Count < 5) panels.m_Panels.Add(Child<ML_UIPanelBaseEmpty>(root.transform, "Config"));   // where Back and Decide go
+        top.Back();
+        root.GetComponentInChildren<UIModalPassingDataForGeneralConfirm>().CloseOK();
+        Wait(() => false.Equals(panels.m_Panels[4].m_ExData) && !InteractionBlocker.active);
+        Call(d => NReqWRAP.organizetank_set_tank_color(tank, red, "", d));
+        top.m_ExData = new PartyPanalViewData(TankAssemblerAPI.GetTankData(tank).id, null, MLPartyPanelManager.ViewMode.LandShip);
+        panels.PanelChangeByIndex(1);   // as the status screen opens it
+        Wait(() => top.colorChangeToggles[0].value && !InteractionBlocker.active);
+        top.ViewDecalWindow();
+        Wait(() => tab.GetComponent<ML_UIPanelControler>().m_bEnable && !InteractionBlocker.active);
+        tab.Cancel();
+        top.Decide();
+        Wait(() => true.Equals(panels.m_Panels[4].m_ExData) && !InteractionBlocker.active);
+        Assert.Equal("", User.GetUserTankData(tank, true).tank_decal_id);
+        UnityEngine.Object.Destroy(root);
+    }
+
+    // The tank set-up screen (TankSetUpTopUi) left through Back and opened again builds its preview tank anew: the
+    // tabs' TankEquipData carries a live assembled tank each time, not the one Back destroyed.
+    [Fact]
+    public void J14_TankSetUpScreenReopens()
+    {
+        EnterParty();
+        var tank = User.GetUserMainTeam().leader_user_tank_id;
+        var root = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("Prefabs/Common/NGUI/UIModalRoot"));
+        root.name = "UI Root";   // the scene's, where the screen finds its modals
+        root.SetActive(false);
+        UnityEngine.Object.DontDestroyOnLoad(root);
+        var panels = root.AddComponent<ML_PanelManager>();
+        var top = Child<TankSetUpTopUi>(root.transform, "TankSetUp");
+        var status = Child<ML_UIPanelBaseEmpty>(root.transform, "Status");
+        panels.m_Panels.AddRange(new ML_UIPanelBase[] { top, status });
+        top.m_PanelManager = panels;
+        top.tabManager = Child<ML_PanelManager>(top, "Tabs");
+        for (int i = 0; i < 3; i++) top.tabManager.m_Panels.Add(Child<ML_UIPanelBaseEmpty>(top.tabManager, "Tab" + i));
+        top.EquipBaseButtonToggle = Child<UIToggle>(top, "Base"); top.dummyToggle = Child<UIToggle>(top, "Dummy");
+        top.nameLabel = Child<UILabel>(top, "Name"); top.tankTypeLabel = Child<UILabel>(top, "Type");
+        root.SetActive(true);
+        s.RunUntil(() => !MLSceneManager.isChangingScene());
+        InteractionBlocker.Reset(); MLLoading.Reset();   // as the title scene's start does (the tests log in without it)
+        void Open()
+        {
+            top.m_ExData = new PartyPanalViewData(tank.ToString(), status.gameObject, MLPartyPanelManager.ViewMode.LandShip);
+            panels.ShowPanel(0);
+            Wait(() => top.tabManager.m_Panels[0].m_ExData is TankEquipData && !InteractionBlocker.active);
+            Assert.True(((TankEquipData)top.tabManager.m_Panels[0].m_ExData).setUp.myTank != null);
+        }
+        Open();
+        top.Back();
+        Wait(() => status.m_ExData != null && !InteractionBlocker.active);
+        top.tabManager.m_Panels[0].m_ExData = null;
+        Open();
         UnityEngine.Object.Destroy(root);
     }
 
