@@ -510,7 +510,7 @@ public class NR_parts_mst_gacha_detail : NR_Base_parts
 		// The doubles are turned into text with the invariant culture, so the decimal separator
 		// is always a period.
 		return sb.Append(
-				dec_gacha_detail_id+","+dec_gacha_id+","+m_rarity_c.ToString(System.Globalization.CultureInfo.InvariantCulture)+","+m_rarity_uc.ToString(System.Globalization.CultureInfo.InvariantCulture)+","+m_rarity_r.ToString(System.Globalization.CultureInfo.InvariantCulture)+","+m_rarity_sr.ToString(System.Globalization.CultureInfo.InvariantCulture)+","+m_rarity_ur.ToString(System.Globalization.CultureInfo.InvariantCulture)+","+dec_stepup_num+";"
+				System.FormattableString.Invariant($"{dec_gacha_detail_id},{dec_gacha_id},{m_rarity_c},{m_rarity_uc},{m_rarity_r},{m_rarity_sr},{m_rarity_ur},{dec_stepup_num};")
 			).ToString();
 	}
 }
