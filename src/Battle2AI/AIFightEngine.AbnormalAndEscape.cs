@@ -287,7 +287,7 @@ namespace Battle2AI
         /// </summary>
         public static bool abnrAccept(int a, int b)
         {
-            if (ijijijjjjiijijji)
+            if (dbgAbnormal)
             {
                 return true;
             }

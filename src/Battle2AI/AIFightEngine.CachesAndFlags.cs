@@ -17,13 +17,14 @@ namespace Battle2AI
         static Action eja, ejb, ejc, ejd;
         static Dictionary<string, int> erh;
 
-        // saved with the battle (BATTLEDATA_AI)
-        public static bool jjiijiiiijjijijji;
-        public static int jjjjiijiiiiji;
-        public static bool ijijijjjjiijijji;
-        public static bool jjijijjijjiiijji;
-        public static bool jjijijjiijiiij;
-        public static List<string> jjijiiiijjjiijjj;
+        // saved with the battle (BATTLEDATA_AI, whose fields keep their old names: BinaryFormatter stores them by name);
+        // set by setEscapeGarranty and the dbgSet* methods
+        public static bool escapeGuaranteed;
+        public static int dbgIncrease;
+        public static bool dbgAbnormal;
+        public static bool dbgDig;
+        public static bool dbgPassive;
+        public static List<string> dbgPassiveList;
 
         // debug flags
         public static int increaseMode;

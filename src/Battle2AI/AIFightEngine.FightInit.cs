@@ -542,7 +542,7 @@ namespace Battle2AI
                             roundCount = 0;
                             turnCount = 0;
 
-                            jjiijiiiijjijijji = false;
+                            escapeGuaranteed = false;
                         }
                     }
                 }

@@ -681,12 +681,12 @@ namespace Battle2AI
 				roundCount_bk				= lsexp.roundCount_bk;
 				turnCount_bk				= lsexp.turnCount_bk;
 				tctr						= lsexp.tctr;
-				jjiijiiiijjijijji			= lsexp.jjiijiiiijjijijji;
-				jjjjiijiiiiji				= lsexp.jjjjiijiiiiji;
-				ijijijjjjiijijji			= lsexp.ijijijjjjiijijji;
-				jjijijjijjiiijji			= lsexp.jjijijjijjiiijji;
-				jjijijjiijiiij				= lsexp.jjijijjiijiiij;
-				jjijiiiijjjiijjj			= lsexp.jjijiiiijjjiijjj;
+				escapeGuaranteed			= lsexp.jjiijiiiijjijijji;
+				dbgIncrease					= lsexp.jjjjiijiiiiji;
+				dbgAbnormal					= lsexp.ijijijjjjiijijji;
+				dbgDig						= lsexp.jjijijjijjiiijji;
+				dbgPassive					= lsexp.jjijijjiijiiij;
+				dbgPassiveList				= lsexp.jjijiiiijjjiijjj;
 				return true;
 			}
 			else
@@ -741,12 +741,12 @@ namespace Battle2AI
 			data.roundCount_bk				= roundCount_bk;
 			data.turnCount_bk				= turnCount_bk;
 			data.tctr						= tctr;
-			data.jjiijiiiijjijijji			= jjiijiiiijjijijji;
-			data.jjjjiijiiiiji				= jjjjiijiiiiji;
-			data.ijijijjjjiijijji			= ijijijjjjiijijji;
-			data.jjijijjijjiiijji			= jjijijjijjiiijji;
-			data.jjijijjiijiiij				= jjijijjiijiiij;
-			data.jjijiiiijjjiijjj			= jjijiiiijjjiijjj;
+			data.jjiijiiiijjijijji			= escapeGuaranteed;
+			data.jjjjiijiiiiji				= dbgIncrease;
+			data.ijijijjjjiijijji			= dbgAbnormal;
+			data.jjijijjijjiiijji			= dbgDig;
+			data.jjijijjiijiiij				= dbgPassive;
+			data.jjijiiiijjjiijjj			= dbgPassiveList;
 			//
 			LocalFileManager.SerializeAsync (data , collback);
 		}
@@ -803,12 +803,12 @@ namespace Battle2AI
 			data.roundCount_bk				= roundCount_bk;
 			data.turnCount_bk				= turnCount_bk;
 			data.tctr						= tctr;
-			data.jjiijiiiijjijijji			= jjiijiiiijjijijji;
-			data.jjjjiijiiiiji				= jjjjiijiiiiji;
-			data.ijijijjjjiijijji			= ijijijjjjiijijji;
-			data.jjijijjijjiiijji			= jjijijjijjiiijji;
-			data.jjijijjiijiiij				= jjijijjiijiiij;
-			data.jjijiiiijjjiijjj			= jjijiiiijjjiijjj;
+			data.jjiijiiiijjijijji			= escapeGuaranteed;
+			data.jjjjiijiiiiji				= dbgIncrease;
+			data.ijijijjjjiijijji			= dbgAbnormal;
+			data.jjijijjijjiiijji			= dbgDig;
+			data.jjijijjiijiiij				= dbgPassive;
+			data.jjijiiiijjjiijjj			= dbgPassiveList;
 			//
 			if(!LocalFileManager.SaveBF(AIFightEngine.NAME, data))
 			{

@@ -749,7 +749,7 @@ namespace Battle2AI
 
 		public static void setEscapeGarranty(bool f)
 		{
-			AIFightEngine.jjiijiiiijjijijji = f;
+			AIFightEngine.escapeGuaranteed = f;
 		}
 
 		public static void roundEndCalc()
@@ -1186,27 +1186,27 @@ namespace Battle2AI
 
 		public static void dbgSetIncrease(int f)
 		{
-			AIFightEngine.jjjjiijiiiiji = f;
+			AIFightEngine.dbgIncrease = f;
 		}
 
 		public static void dbgSetAbnormal(bool f)
 		{
-			AIFightEngine.ijijijjjjiijijji = f;
+			AIFightEngine.dbgAbnormal = f;
 		}
 
 		public static void dbgSetDig(bool f)
 		{
-			AIFightEngine.jjijijjijjiiijji = f;
+			AIFightEngine.dbgDig = f;
 		}
 
 		public static void dbgSetPassive(bool f)
 		{
-			AIFightEngine.jjijijjiijiiij = f;
+			AIFightEngine.dbgPassive = f;
 		}
 
 		public static void dbgSetPassive(List<string> t)
 		{
-			AIFightEngine.jjijiiiijjjiijjj = t;
+			AIFightEngine.dbgPassiveList = t;
 		}
 	}
 }
