@@ -50,9 +50,9 @@ namespace Battle2AI
 				{
 					if(sk.effect_id != null){
 						string effectId = sk.effect_id;int effectIndex;
-						// The effect-name table is built on first use and kept in erh. An
+						// The effect-name table is built on first use and kept in battleStartEffectIndex. An
 						// effect_id missing from it matches no case and is skipped without error.
-						if(erh == null)
+						if(battleStartEffectIndex == null)
 						{
 							Dictionary<string,int> dictionary=new Dictionary<string,int>(17);
 							dictionary.Add( "up_offense", 0);
@@ -72,12 +72,12 @@ namespace Battle2AI
 							dictionary.Add( "up_weapon_all", 14);
 							dictionary.Add( "up_offense_weapon_all", 15);
 							dictionary.Add( "up_offense_unequip", 16);
-							erh = dictionary;
+							battleStartEffectIndex = dictionary;
 						}
 						// Each case adds a rounded percentage: sk.val 15 on a base of 120 gives
 						// Math.Round(120 * 0.15) = 18. Negative val works the same way and lowers
 						// the stat.
-						if(erh.TryGetValue(effectId,out effectIndex))
+						if(battleStartEffectIndex.TryGetValue(effectId,out effectIndex))
 						{
 							switch(effectIndex)
 							{

@@ -73,32 +73,32 @@ namespace Battle2AI {
         /// </summary>
         public static bool Fight_BefAttack()
         {
-            if (ehl == null)
+            if (beforeAttackLog == null)
             {
-                ehl = delegate {
+                beforeAttackLog = delegate {
                 };
             }
-            MLDebug.Action(ehl);
+            MLDebug.Action(beforeAttackLog);
             // A result of zero or less from isAllDead stops the turn for either side, so no action
             // runs once a battle is decided.
             if (isAllDead(AIFightEngine.UNIT_TYPE.PLAYER) <= 0)
             {
-                if (ehm == null)
+                if (beforeAttackPartyDownLog == null)
                 {
-                    ehm = delegate {
+                    beforeAttackPartyDownLog = delegate {
                     };
                 }
-                MLDebug.Action(ehm);
+                MLDebug.Action(beforeAttackPartyDownLog);
                 return false;
             }
             if (isAllDead(AIFightEngine.UNIT_TYPE.ENEMY) <= 0)
             {
-                if (ehn == null)
+                if (beforeAttackEnemiesDownLog == null)
                 {
-                    ehn = delegate {
+                    beforeAttackEnemiesDownLog = delegate {
                     };
                 }
-                MLDebug.Action(ehn);
+                MLDebug.Action(beforeAttackEnemiesDownLog);
                 return false;
             }
             if (roundCount == -1)
@@ -263,7 +263,7 @@ namespace Battle2AI {
                     characterData.bHide--;
                     if (characterData.bHide == 0)
                     {
-                        logList.Add(new LOG_LIST { unit_id = characterData.index, param = AIFightEngine.LP.COMBAT, p1 = characterData.battleStat.FindIndex(eho ?? (eho = i => i.battle_action_id == "ACT_G_0064")) });
+                        logList.Add(new LOG_LIST { unit_id = characterData.index, param = AIFightEngine.LP.COMBAT, p1 = characterData.battleStat.FindIndex(isPerfectStealthAction ?? (isPerfectStealthAction = i => i.battle_action_id == "ACT_G_0064")) });
                         logList.Add(new LOG_LIST { unit_id = characterData.index, param = AIFightEngine.LP.HIDE, p2 = 1 });
                     }
                 }

@@ -8,14 +8,22 @@ namespace Battle2AI
     /// </summary>
     public partial class AIFightEngine
     {
-        static Action ebm, ebo, ebp, ebq, ebr, ebs, ebt, ebu, ebv, ebw, ebx, eby, ebz, eca, ecb, ecc, ecd, ece, ecf, ecg, ech, eci, ecj, eck;
-        static Comparison<ENEMY_LIST> ebn;
-        static Action ehl, ehm, ehn;
-        static Predicate<BATTLE_STAT> eho;
-        static Action ein, eio, eip, eiq, eir, eis, eit, eiu, eiv, eiw, eiy, eiz;
-        static Dictionary<string, int> eix;
-        static Action eja, ejb, ejc, ejd;
-        static Dictionary<string, int> erh;
+        // debug log actions for MLDebug.Action (all empty but firstEnemyParamPrint), a sort order, a match and
+        // look-up tables, each built on first use
+        static Action noEnemyListLog, itemListMadeLog, teamStatusReadLog, leaderSetLog, member1SetLog, member2SetLog,
+            helperSetLog, enemyAreasClearedLog, enemySlotsMadeLog, enemyLoadStartLog, firstEnemyParamPrint, enemyLoadEndLog,
+            skillCalcDoneLog, perceptionAverageStartLog, partySurpriseLog, partySurpriseOrderLog, surpriseCancelledLog,
+            enemySurpriseLog, surpriseCancelledOrderLog, noSurpriseLog, weaponUnitInactiveLog, playerWeaponIndexBadLog,
+            tankWeaponIndexBadLog, registStatusLog;
+        static Comparison<ENEMY_LIST> byGroupId;
+        static Action beforeAttackLog, beforeAttackPartyDownLog, beforeAttackEnemiesDownLog;
+        static Predicate<BATTLE_STAT> isPerfectStealthAction;
+        static Action deadEnemySkippedLog, deadPlayerSkippedLog, battleEndPartyDownLog, battleEndEnemiesDownLog,
+            battleGoesOnLog, turnEndLog, turnEndMidRoundLog, roundEndLog, roundEffectsLog, turnOrderRebuildLog,
+            allPartyDownLog, allEnemiesDownLog;
+        static Dictionary<string, int> conditionIdIndex;
+        static Action restoreLoadLog, restoreMissingLog, restoreSaveLog, restoreSaveFailedLog;
+        static Dictionary<string, int> battleStartEffectIndex;
 
         // saved with the battle (BATTLEDATA_AI, whose fields keep their old names: BinaryFormatter stores them by name);
         // set by setEscapeGarranty and the dbgSet* methods

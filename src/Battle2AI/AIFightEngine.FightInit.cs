@@ -16,19 +16,19 @@ namespace Battle2AI
             // state from a previous battle stays in place.
             if(el.Count <= 0)
             {
-                if ((object)ebm == null)
+                if ((object)noEnemyListLog == null)
                 {
-                    ebm = (() => { });
+                    noEnemyListLog = (() => { });
                 }
-                MLDebug.Action(ebm);
+                MLDebug.Action(noEnemyListLog);
                 return;
             }
 
             {
                 List<ENEMY_LIST> bl = el;
-                if ((object)ebn == null)
+                if ((object)byGroupId == null)
                 {
-                    ebn = ((ENEMY_LIST x, ENEMY_LIST y) => {
+                    byGroupId = ((ENEMY_LIST x, ENEMY_LIST y) => {
                         return x.group_id - y.group_id;
                     });
                 }
@@ -36,7 +36,7 @@ namespace Battle2AI
                 // Sorting by group_id puts enemies of one group next to each other before they are
                 // placed into areas. The list passed in is sorted in place, so the caller sees the
                 // new order.
-                bl.Sort(ebn);
+                bl.Sort(byGroupId);
             }
 
             MLDebug.Action(delegate { });
@@ -55,19 +55,19 @@ namespace Battle2AI
 
             makeItemList();
 
-            if ((object)ebo == null)
+            if ((object)itemListMadeLog == null)
             {
-                ebo = (() => { });
+                itemListMadeLog = (() => { });
             }
-            MLDebug.Action(ebo);
+            MLDebug.Action(itemListMadeLog);
 
             Get_mainTeamStatus();
 
-            if ((object)ebp == null)
+            if ((object)teamStatusReadLog == null)
             {
-                ebp = (() => { });
+                teamStatusReadLog = (() => { });
             }
-            MLDebug.Action(ebp);
+            MLDebug.Action(teamStatusReadLog);
 
             // Party slots 0..3 are always leader, member1, member2, helper in that order. tank_Set
             // for slot n reads playerList[n], so each character must be added before its tank.
@@ -82,11 +82,11 @@ namespace Battle2AI
             mt.ride = mc.ride;
 		    tankList.Add(mt);            
 
-            if ((object)ebq == null)
+            if ((object)leaderSetLog == null)
             {
-                ebq = (() => { });
+                leaderSetLog = (() => { });
             }
-            MLDebug.Action(ebq);
+            MLDebug.Action(leaderSetLog);
 
             mc=player_Set(member1_id, 1, UNIT_TYPE.MEMBER1);
             setAbnormal(mc, MLLocalCharaData.m_mem1);
@@ -98,11 +98,11 @@ namespace Battle2AI
             mt.ride = mc.ride;
             tankList.Add(mt);
 
-            if ((object)ebr == null)
+            if ((object)member1SetLog == null)
             {
-                ebr = (() => { });
+                member1SetLog = (() => { });
             }
-            MLDebug.Action(ebr);
+            MLDebug.Action(member1SetLog);
 
             mc=player_Set(member2_id, 2, UNIT_TYPE.MEMBER2);
             setAbnormal(mc, MLLocalCharaData.m_mem2);
@@ -114,11 +114,11 @@ namespace Battle2AI
             mt.ride = mc.ride;
             tankList.Add(mt);
             
-            if ((object)ebs == null)
+            if ((object)member2SetLog == null)
             {
-                ebs = (() => { });
+                member2SetLog = (() => { });
             }
-            MLDebug.Action(ebs);
+            MLDebug.Action(member2SetLog);
 
             mc=player_Set(helper_id, 3,UNIT_TYPE.HELPER);
             setAbnormal(mc, MLLocalCharaData.m_helper);
@@ -140,22 +140,22 @@ namespace Battle2AI
                 }
             }
 
-            if ((object)ebt == null)
+            if ((object)helperSetLog == null)
             {
-                ebt = (() => { });
+                helperSetLog = (() => { });
             }
-            MLDebug.Action(ebt);
+            MLDebug.Action(helperSetLog);
 
 
             enemyArea = new List<AREA>();
             enemyGroup = new List<GROUP>();
 
 
-            if ((object)ebu == null)
+            if ((object)enemyAreasClearedLog == null)
             {
-                ebu = (() => { });
+                enemyAreasClearedLog = (() => { });
             }
-            MLDebug.Action(ebu);
+            MLDebug.Action(enemyAreasClearedLog);
 
             //エリア抽出
             foreach (string eps in el[0].encount_pattern_id.Split('_'))
@@ -245,20 +245,20 @@ namespace Battle2AI
                 }
             }
 
-            if ((object)ebv == null)
+            if ((object)enemySlotsMadeLog == null)
             {
-                ebv = (() => { });
+                enemySlotsMadeLog = (() => { });
             }
-            MLDebug.Action(ebv);
+            MLDebug.Action(enemySlotsMadeLog);
 
 
             int dbctr = 0;
 
-            if ((object)ebw == null)
+            if ((object)enemyLoadStartLog == null)
             {
-                ebw = (() => { });
+                enemyLoadStartLog = (() => { });
             }
-            MLDebug.Action(ebw);
+            MLDebug.Action(enemyLoadStartLog);
 
 
             //抽出した敵読込
@@ -365,20 +365,20 @@ namespace Battle2AI
 
             }
 
-            if ((object)ebx == null)
+            if ((object)firstEnemyParamPrint == null)
             {
-                ebx = (() => {
+                firstEnemyParamPrint = (() => {
                     DebugParamPrint(enemyList[0].name + "at param :", enemyList[0].param, enemyList[0].hp, enemyList[0].index, (int)enemyList[0].id);
                 });
             }
-            MLDebug.Action(ebx);
+            MLDebug.Action(firstEnemyParamPrint);
 
 
-            if ((object)eby == null)
+            if ((object)enemyLoadEndLog == null)
             {
-                eby = (() => { });
+                enemyLoadEndLog = (() => { });
             }
-            MLDebug.Action(eby);
+            MLDebug.Action(enemyLoadEndLog);
 
 
 
@@ -387,21 +387,21 @@ namespace Battle2AI
             foreach (CHARADATA_AI t in tankList) { if (t.active()) t.skill_calc(); }
             foreach (CHARADATA_AI t in enemyList) { if (t.active()) t.skill_calc(); }
 
-            if ((object)ebz == null)
+            if ((object)skillCalcDoneLog == null)
             {
-                ebz = (() => { });
+                skillCalcDoneLog = (() => { });
             }
-            MLDebug.Action(ebz);
+            MLDebug.Action(skillCalcDoneLog);
 
             float ptr = 0f;
             float mtr = 0f;
             int qty = 0;
 
-            if ((object)eca == null)
+            if ((object)perceptionAverageStartLog == null)
             {
-                eca = (() => { });
+                perceptionAverageStartLog = (() => { });
             }
-            MLDebug.Action(eca);
+            MLDebug.Action(perceptionAverageStartLog);
 
             //--- プレイヤー側の知覚力集計(平均計算)
             {
@@ -462,17 +462,17 @@ namespace Battle2AI
                             // roll.
                             if (randValue() < (ptr / mtr) * 0.1 || tuto_unexp)
                             {
-                                if ((object)ecb == null)
+                                if ((object)partySurpriseLog == null)
                                 {
-                                    ecb = (() => { });
+                                    partySurpriseLog = (() => { });
                                 }
-                                MLDebug.Action(ecb);
+                                MLDebug.Action(partySurpriseLog);
 
-                                if ((object)ecc == null)
+                                if ((object)partySurpriseOrderLog == null)
                                 {
-                                    ecc = (() => { });
+                                    partySurpriseOrderLog = (() => { });
                                 }
-                                MLDebug.Action(ecc);
+                                MLDebug.Action(partySurpriseOrderLog);
 
                                 unexpectedly = 1;
                                 speedList = speed_calc(UNIT_TYPE.PLAYER);
@@ -488,11 +488,11 @@ namespace Battle2AI
                                 // turn order falls back to the normal case.
                                 if (skl.Count != 0 && randValue("cancel_supriseattack", skl[0].count) < (skl[0].val / 100f))
                                 {
-                                    if ((object)ecd == null)
+                                    if ((object)surpriseCancelledLog == null)
                                     {
-                                        ecd = (() => { });
+                                        surpriseCancelledLog = (() => { });
                                     }
-                                    MLDebug.Action(ecd);
+                                    MLDebug.Action(surpriseCancelledLog);
 
                                     supriseAttackCheck = true;
                                     logList.Add(new LOG_LIST() { unit_id = skl[0].pid, param = LP.SKILL, s1 = skl[0].sid, p1 = 1 });
@@ -500,22 +500,22 @@ namespace Battle2AI
 
                                 if (!supriseAttackCheck)
                                 {
-                                    if ((object)ece == null)
+                                    if ((object)enemySurpriseLog == null)
                                     {
-                                        ece = (() => { });
+                                        enemySurpriseLog = (() => { });
                                     }
-                                    MLDebug.Action(ece);
+                                    MLDebug.Action(enemySurpriseLog);
 
                                     unexpectedly = 2;
                                     speedList = speed_calc(UNIT_TYPE.ENEMY);
                                 }
                                 else
                                 {
-                                    if ((object)ecf == null)
+                                    if ((object)surpriseCancelledOrderLog == null)
                                     {
-                                        ecf = (() => { });
+                                        surpriseCancelledOrderLog = (() => { });
                                     }
-                                    MLDebug.Action(ecf);
+                                    MLDebug.Action(surpriseCancelledOrderLog);
 
                                     unexpectedly = 0;
                                     speedList = speed_calc(UNIT_TYPE.ALL);
@@ -523,11 +523,11 @@ namespace Battle2AI
                             }
                             else
                             {
-                                if ((object)ecg == null)
+                                if ((object)noSurpriseLog == null)
                                 {
-                                    ecg = (() => { });
+                                    noSurpriseLog = (() => { });
                                 }
-                                MLDebug.Action(ecg);
+                                MLDebug.Action(noSurpriseLog);
 
                                 unexpectedly = 0;
                                 speedList = speed_calc(UNIT_TYPE.ALL);
@@ -594,11 +594,11 @@ namespace Battle2AI
             MLDebug.Action(delegate { });
             if (!playerList[n].active())
 			{
-                if ((object)ech == null)
+                if ((object)weaponUnitInactiveLog == null)
                 {
-                    ech = (() => { });
+                    weaponUnitInactiveLog = (() => { });
                 }
-                MLDebug.Action(ech);
+                MLDebug.Action(weaponUnitInactiveLog);
 				return false;
 			}
 
@@ -608,11 +608,11 @@ namespace Battle2AI
 				// keeps the index in range.
 				if (wid == -1 || playerList[n].weaponStat.Count <= wid)
 				{
-                    if ((object)eci == null)
+                    if ((object)playerWeaponIndexBadLog == null)
                     {
-                        eci = (() => { });
+                        playerWeaponIndexBadLog = (() => { });
                     }
-                    MLDebug.Action(eci);
+                    MLDebug.Action(playerWeaponIndexBadLog);
 					return false;
 				}
 
@@ -639,11 +639,11 @@ namespace Battle2AI
 			{
 				if (wid == -1 || tankList[n].weaponStat.Count <= wid)
 				{
-                    if ((object)ecj == null)
+                    if ((object)tankWeaponIndexBadLog == null)
                     {
-                        ecj = (() => { });
+                        tankWeaponIndexBadLog = (() => { });
                     }
-                    MLDebug.Action(ecj);
+                    MLDebug.Action(tankWeaponIndexBadLog);
 
 					return false;
 				}
@@ -758,11 +758,11 @@ namespace Battle2AI
 		/// <param name="regist">regist.</param>
 		public static float regist_status(CHARADATA_AI at,CHARADATA_AI df,int regist = 0)
 		{
-            if ((object)eck == null)
+            if ((object)registStatusLog == null)
             {
-                eck = (() => { });
+                registStatusLog = (() => { });
             }
-            MLDebug.Action(eck);
+            MLDebug.Action(registStatusLog);
 
 			// Example: hp 80, lucky 20, attacker offense 100 gives 100/200*100 = 50, plus
 			// resistances; a result of 1.0 or more means a full resist.

@@ -639,10 +639,10 @@ namespace Battle2AI
 
 		public static bool LoadRestoreFile()
 		{
-			if (eja == null) {
-				eja = () => { return; };
+			if (restoreLoadLog == null) {
+				restoreLoadLog = () => { return; };
 			}
-			MLDebug.Action(eja);
+			MLDebug.Action(restoreLoadLog);
 
 			BATTLEDATA_AI lsexp = LocalFileManager.LoadBF<BATTLEDATA_AI>(AIFightEngine.NAME);
 			if(lsexp != null){
@@ -691,10 +691,10 @@ namespace Battle2AI
 			}
 			else
 			{
-				if (ejb == null) {
-					ejb = () => { return; };
+				if (restoreMissingLog == null) {
+					restoreMissingLog = () => { return; };
 				}
-				MLDebug.Action(ejb);
+				MLDebug.Action(restoreMissingLog);
 			}
 			return false;
 		}
@@ -761,10 +761,10 @@ namespace Battle2AI
 
 		public static void SaveRestoreFile()
 		{
-			if (ejc == null) {
-				ejc = () => { return; };
+			if (restoreSaveLog == null) {
+				restoreSaveLog = () => { return; };
 			}
-			MLDebug.Action(ejc);
+			MLDebug.Action(restoreSaveLog);
 
 			BATTLEDATA_AI data = new BATTLEDATA_AI ();
 			data.date						= System.DateTime.Now.ToBinary();
@@ -812,10 +812,10 @@ namespace Battle2AI
 			//
 			if(!LocalFileManager.SaveBF(AIFightEngine.NAME, data))
 			{
-				if (ejd == null) {
-					ejd = () => { return; };
+				if (restoreSaveFailedLog == null) {
+					restoreSaveFailedLog = () => { return; };
 				}
-				MLDebug.Action(ejd);
+				MLDebug.Action(restoreSaveFailedLog);
 			}
 		}
 		

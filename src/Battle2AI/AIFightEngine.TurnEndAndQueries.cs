@@ -21,26 +21,26 @@ namespace Battle2AI
 					{
 						// The empty debug delegates are created once and cached, so later calls do
 						// not allocate.
-						if (AIFightEngine.ein == null)
+						if (AIFightEngine.deadEnemySkippedLog == null)
 						{
-							AIFightEngine.ein = delegate()
+							AIFightEngine.deadEnemySkippedLog = delegate()
 							{
 							};
 						}
-						MLDebug.Action(AIFightEngine.ein);
+						MLDebug.Action(AIFightEngine.deadEnemySkippedLog);
 						turnCount++;
 						num++;
 					}
 				}
 				else if (playerList[speedList[turnCount].index].dead)
 				{
-					if (AIFightEngine.eio == null)
+					if (AIFightEngine.deadPlayerSkippedLog == null)
 					{
-						AIFightEngine.eio = delegate()
+						AIFightEngine.deadPlayerSkippedLog = delegate()
 						{
 						};
 					}
-					MLDebug.Action(AIFightEngine.eio);
+					MLDebug.Action(AIFightEngine.deadPlayerSkippedLog);
 					turnCount++;
 					num++;
 				}
@@ -63,35 +63,35 @@ namespace Battle2AI
 		{
 			if (AIFightEngine.isAllDead(AIFightEngine.UNIT_TYPE.PLAYER) == 0)
 			{
-				if (AIFightEngine.eip == null)
+				if (AIFightEngine.battleEndPartyDownLog == null)
 				{
-					AIFightEngine.eip = delegate()
+					AIFightEngine.battleEndPartyDownLog = delegate()
 					{
 					};
 				}
-				MLDebug.Action(AIFightEngine.eip);
+				MLDebug.Action(AIFightEngine.battleEndPartyDownLog);
 				AIFightEngine.battleEndSet();
 				return true;
 			}
 			if (AIFightEngine.isAllDead(AIFightEngine.UNIT_TYPE.ENEMY) == 0)
 			{
-				if (AIFightEngine.eiq == null)
+				if (AIFightEngine.battleEndEnemiesDownLog == null)
 				{
-					AIFightEngine.eiq = delegate()
+					AIFightEngine.battleEndEnemiesDownLog = delegate()
 					{
 					};
 				}
-				MLDebug.Action(AIFightEngine.eiq);
+				MLDebug.Action(AIFightEngine.battleEndEnemiesDownLog);
 				AIFightEngine.battleEndSet();
 				return true;
 			}
-			if (AIFightEngine.eir == null)
+			if (AIFightEngine.battleGoesOnLog == null)
 			{
-				AIFightEngine.eir = delegate()
+				AIFightEngine.battleGoesOnLog = delegate()
 				{
 				};
 			}
-			MLDebug.Action(AIFightEngine.eir);
+			MLDebug.Action(AIFightEngine.battleGoesOnLog);
 			return false;
 		}
 
@@ -103,24 +103,24 @@ namespace Battle2AI
 			int index;
 			int j;
 			int index2;
-			if (AIFightEngine.eis == null)
+			if (AIFightEngine.turnEndLog == null)
 			{
-				AIFightEngine.eis = delegate()
+				AIFightEngine.turnEndLog = delegate()
 				{
 				};
 			}
-			MLDebug.Action(AIFightEngine.eis);
+			MLDebug.Action(AIFightEngine.turnEndLog);
 			// Round-end work runs only when the turn counter marks a finished round, either -1
 			// from nextTurnChk or speedList.Count. Any other value just records the turn end.
 			if (turnCount == -1 || turnCount == speedList.Count)
 			{
-				if (AIFightEngine.eiu == null)
+				if (AIFightEngine.roundEndLog == null)
 				{
-					AIFightEngine.eiu = delegate()
+					AIFightEngine.roundEndLog = delegate()
 					{
 					};
 				}
-				MLDebug.Action(AIFightEngine.eiu);
+				MLDebug.Action(AIFightEngine.roundEndLog);
 				// The counter restarts at 0 and the round number advances before the battle-end
 				// check. A round that ends the battle still counts.
 				turnCount = 0;
@@ -129,13 +129,13 @@ namespace Battle2AI
 				// Otherwise isBattleEnd runs and freezes the counters.
 				if (AIFightEngine.isAllDead(AIFightEngine.UNIT_TYPE.PLAYER) != 0 && AIFightEngine.isAllDead(AIFightEngine.UNIT_TYPE.ENEMY) != 0)
 				{
-					if (AIFightEngine.eiv == null)
+					if (AIFightEngine.roundEffectsLog == null)
 					{
-						AIFightEngine.eiv = delegate()
+						AIFightEngine.roundEffectsLog = delegate()
 						{
 						};
 					}
-					MLDebug.Action(AIFightEngine.eiv);
+					MLDebug.Action(AIFightEngine.roundEffectsLog);
 					List<AIFightEngine.LOG_LIST> logList = AIFightEngine.logList;
 					AIFightEngine.LOG_LIST item = new AIFightEngine.LOG_LIST();
 					item.unit_id = -1;
@@ -304,13 +304,13 @@ namespace Battle2AI
 							}
 						}
 					}
-					if (AIFightEngine.eiw == null)
+					if (AIFightEngine.turnOrderRebuildLog == null)
 					{
-						AIFightEngine.eiw = delegate()
+						AIFightEngine.turnOrderRebuildLog = delegate()
 						{
 						};
 					}
-					MLDebug.Action(AIFightEngine.eiw);
+					MLDebug.Action(AIFightEngine.turnOrderRebuildLog);
 					// The turn order is rebuilt after all revivals so that this round's changes to
 					// the dead flags are seen by speed_calc.
 					speedList = AIFightEngine.speed_calc(AIFightEngine.UNIT_TYPE.ALL);
@@ -322,13 +322,13 @@ namespace Battle2AI
 			}
 			else
 			{
-				if (AIFightEngine.eit == null)
+				if (AIFightEngine.turnEndMidRoundLog == null)
 				{
-					AIFightEngine.eit = delegate()
+					AIFightEngine.turnEndMidRoundLog = delegate()
 					{
 					};
 				}
-				MLDebug.Action(AIFightEngine.eit);
+				MLDebug.Action(AIFightEngine.turnEndMidRoundLog);
 			}
 		}
 
@@ -341,7 +341,7 @@ namespace Battle2AI
 		{
 			if (id != null)
 			{
-				if (AIFightEngine.eix == null)
+				if (AIFightEngine.conditionIdIndex == null)
 				{
 					Dictionary<string, int> dictionary = new Dictionary<string, int>(6);
 					dictionary.Add("CND_0000", 0);
@@ -350,10 +350,10 @@ namespace Battle2AI
 					dictionary.Add("CND_0003", 3);
 					dictionary.Add("CND_0004", 4);
 					dictionary.Add("CND_0005", 5);
-					AIFightEngine.eix = dictionary;
+					AIFightEngine.conditionIdIndex = dictionary;
 				}
 				int value;
-				if (AIFightEngine.eix.TryGetValue(id, out value))
+				if (AIFightEngine.conditionIdIndex.TryGetValue(id, out value))
 				{
 					switch (value)
 					{
@@ -471,13 +471,13 @@ namespace Battle2AI
 				}
 				if (num == 0 || num == num2)
 				{
-					if (AIFightEngine.eiy == null)
+					if (AIFightEngine.allPartyDownLog == null)
 					{
-						AIFightEngine.eiy = delegate()
+						AIFightEngine.allPartyDownLog = delegate()
 						{
 						};
 					}
-					MLDebug.Action(AIFightEngine.eiy);
+					MLDebug.Action(AIFightEngine.allPartyDownLog);
 					AIFightEngine.battleEndSet();
 					num = 0;
 				}
@@ -498,13 +498,13 @@ namespace Battle2AI
 				}
 				if (num == 0 || num == num2)
 				{
-					if (AIFightEngine.eiz == null)
+					if (AIFightEngine.allEnemiesDownLog == null)
 					{
-						AIFightEngine.eiz = delegate()
+						AIFightEngine.allEnemiesDownLog = delegate()
 						{
 						};
 					}
-					MLDebug.Action(AIFightEngine.eiz);
+					MLDebug.Action(AIFightEngine.allEnemiesDownLog);
 					AIFightEngine.battleEndSet();
 					num = 0;
 				}
