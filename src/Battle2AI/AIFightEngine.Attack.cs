@@ -173,14 +173,14 @@ namespace Battle2AI
                                 foreach (var p in pww.weaponStat)
                                 {
                                     //バルカン砲が付いていたら、先制判定を行う(装備が後ろにあっても優先するので、繰り返し回数が先行してしまうが・・・)
-                                    if (p.kind == 12)
+                                    if (p.kind == (int)WP_KIND.WK_VICE)
                                     {
                                         if (_laser_temp == -1)
                                         {
                                             _laser_temp = loopcounter;
                                         }
                                     }
-                                    if (p.kind == 11)
+                                    if (p.kind == (int)WP_KIND.WK_MAIN)
                                     {
                                         if (_bullet_temp == -1)
                                         {
@@ -192,7 +192,7 @@ namespace Battle2AI
                                         }
                                     }
                                     //砲撃が付いていたら、先制判定を行う(装備が後ろにあっても優先するので、繰り返し回数が先行してしまうが・・・)
-                                    if (p.kind == 13)
+                                    if (p.kind == (int)WP_KIND.WK_SE)
                                     {
                                         if (_shell_temp == -1)
                                         {
@@ -354,7 +354,7 @@ namespace Battle2AI
                                         int tempNum = 0;
                                         foreach (var weapon in pww.weaponStat)
                                         {
-                                            if (weapon.kind == 12)
+                                            if (weapon.kind == (int)WP_KIND.WK_VICE)
                                             {
                                                 // Each matching weapon gets its own entry with its
                                                 // own hit count. The attack loop then fires each
@@ -394,7 +394,7 @@ namespace Battle2AI
                                         int tempNum = 0;
                                         foreach (var weapon in pww.weaponStat)
                                         {
-                                            if (weapon.kind == 11)
+                                            if (weapon.kind == (int)WP_KIND.WK_MAIN)
                                             {
                                                 var v = weapon.attack_count_max - weapon.attack_count_min;
 
@@ -428,7 +428,7 @@ namespace Battle2AI
                                         int tempNum = 0;
                                         foreach (var weapon in pww.weaponStat)
                                         {
-                                            if (weapon.kind == 13)
+                                            if (weapon.kind == (int)WP_KIND.WK_SE)
                                             {
                                                 var v = weapon.attack_count_max - weapon.attack_count_min;
 
@@ -536,11 +536,11 @@ namespace Battle2AI
                                 case "atk_equip_weapon_sub_select_up_damage":
 
 									MLDebug.Action(() => { });
-									if (pww.weaponStat[pww.selectWeapon].kind != 12)
+									if (pww.weaponStat[pww.selectWeapon].kind != (int)WP_KIND.WK_VICE)
 									{
 										// Switches to the first weapon of the needed kind and logs
 										// the change. The skill fails if the unit has none.
-										int idx = pww.weaponStat.FindIndex(i => i.kind == 12);
+										int idx = pww.weaponStat.FindIndex(i => i.kind == (int)WP_KIND.WK_VICE);
 										if (idx != -1)
 										{
 											pww.selectWeapon = idx;
@@ -548,7 +548,7 @@ namespace Battle2AI
 										}
 									}
 
-									if (pww.weaponStat[pww.selectWeapon].kind == 12)
+									if (pww.weaponStat[pww.selectWeapon].kind == (int)WP_KIND.WK_VICE)
 									{
 										// A count of -1 means unlimited uses, so it is never
 										// decremented.
@@ -571,9 +571,9 @@ namespace Battle2AI
                                 case "atk_equip_weapon_main_select_up_damage":
 
 									MLDebug.Action(() => { });
-									if (pww.weaponStat[pww.selectWeapon].kind != 11)
+									if (pww.weaponStat[pww.selectWeapon].kind != (int)WP_KIND.WK_MAIN)
 									{
-										int idx = pww.weaponStat.FindIndex(i => i.kind == 11);
+										int idx = pww.weaponStat.FindIndex(i => i.kind == (int)WP_KIND.WK_MAIN);
 										if (idx != -1)
 										{
 											pww.selectWeapon = idx;
@@ -581,7 +581,7 @@ namespace Battle2AI
 										}
 									}
 
-									if (pww.weaponStat[pww.selectWeapon].kind == 11)
+									if (pww.weaponStat[pww.selectWeapon].kind == (int)WP_KIND.WK_MAIN)
                                     {
                                         if (nuu.skillEntry[param].count != -1)
                                         {
@@ -602,9 +602,9 @@ namespace Battle2AI
                                 case "atk_equip_weapon_se_select_up_damage":
 
 									MLDebug.Action(() => { });
-									if (pww.weaponStat[pww.selectWeapon].kind != 13)
+									if (pww.weaponStat[pww.selectWeapon].kind != (int)WP_KIND.WK_SE)
 									{
-										int idx = pww.weaponStat.FindIndex(i => i.kind == 13);
+										int idx = pww.weaponStat.FindIndex(i => i.kind == (int)WP_KIND.WK_SE);
 										if (idx != -1)
 										{
 											pww.selectWeapon = idx;
@@ -612,7 +612,7 @@ namespace Battle2AI
 										}
 									}
 
-									if (pww.weaponStat[pww.selectWeapon].kind == 13)
+									if (pww.weaponStat[pww.selectWeapon].kind == (int)WP_KIND.WK_SE)
                                     {
                                         if (nuu.skillEntry[param].count != -1)
                                         {
@@ -831,7 +831,7 @@ namespace Battle2AI
                             // through the user's part item_id.
                             foreach (var wep in pww.weaponStat)
                             {
-                                if (wep.kind == 11)
+                                if (wep.kind == (int)WP_KIND.WK_MAIN)
                                 {
                                     string mdl;
                                     if (pww.weaponStat[SelectTemp].mst == true)
@@ -1679,7 +1679,7 @@ namespace Battle2AI
                         // A tank firing kind 11 or 13 spends one round per pass, not per hit. The
                         // pass is cancelled when no listed target is alive or bullet_num is 0.
                         // Target ids below 10 are looked up in playerList.
-                        if (pww.weaponStat[pww.selectWeapon].kind == 11 || pww.weaponStat[pww.selectWeapon].kind == 13)
+                        if (pww.weaponStat[pww.selectWeapon].kind == (int)WP_KIND.WK_MAIN || pww.weaponStat[pww.selectWeapon].kind == (int)WP_KIND.WK_SE)
                         {
                             if (cmd != 4 && cmd != 5)
                             {

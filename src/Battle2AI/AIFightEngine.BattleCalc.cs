@@ -1328,7 +1328,7 @@ namespace Battle2AI
 								{
 								});
 
-								if (at.weaponStat[at.selectWeapon].kind == 1)
+								if (at.weaponStat[at.selectWeapon].kind == (int)WP_KIND.WK_COMBAT)
 								{
 									damageMull = (sd.val / 100f) + 1;
 									logList.Add(new LOG_LIST { unit_id = at.index, param = LP.SKILL, s1 = sd.sid, p1 = 1 });
@@ -1345,7 +1345,7 @@ namespace Battle2AI
 								{
 								});
 
-								if (at.weaponStat[at.selectWeapon].kind == 2)
+								if (at.weaponStat[at.selectWeapon].kind == (int)WP_KIND.WK_SHOOT)
 								{
 									damageMull = (sd.val / 100f) + 1;
 									logList.Add(new LOG_LIST { unit_id = at.index, param = LP.SKILL, s1 = sd.sid, p1 = 1 });

@@ -41,7 +41,7 @@ namespace Battle2AI
                 // Kind 12 always gets bullet_num -1, whatever bullet was passed in; the other
                 // kinds take the bullet argument, or the part's own count when the argument is
                 // left at its -1 default.
-                if (kind == 12)
+                if (kind == (int)WP_KIND.WK_VICE)
                 {
                     bullet_num = -1;
                 }
@@ -84,7 +84,7 @@ namespace Battle2AI
                 attack_count_min = e.attack_count_min;
                 attack_count_max = e.attack_count_max;
                 attack_target_type = e.attack_target_type;
-                if (kind == 12)
+                if (kind == (int)WP_KIND.WK_VICE)
                 {
                     bullet_num = -1;
                 }
