@@ -192,7 +192,7 @@ namespace Battle2AI
 
 								// The bonus applies only to class 4 targets. Against other classes
 								// no forcing is set.
-								if (df.character_class == 4)
+								if (df.character_class == (int)CTYPE_ID.VEHICLE)
 								{
 									dmgForcing = sd.val;
 								}
@@ -204,7 +204,7 @@ namespace Battle2AI
 								});
 
 								// Class 6 targets are exempt from the instant kill.
-								if (df.character_class != 6)
+								if (df.character_class != (int)CTYPE_ID.WANTED)
 								{
 									atkFlag = true;
 									deathFlag = true;
@@ -1067,7 +1067,7 @@ namespace Battle2AI
 
 								if (at.ride == false)
 								{
-									if (df.character_class == 2 || df.character_class == 4)
+									if (df.character_class == (int)CTYPE_ID.MACHINE || df.character_class == (int)CTYPE_ID.VEHICLE)
 									{
 										// The kill chance works only against class 2 or 4.
 										// Anything else counts as a miss, and p is later forced to
@@ -1840,7 +1840,7 @@ namespace Battle2AI
 							float rd = randValue();
 							float per = regist_status(at, df, 0);
 							// Bark
-							if (rd > per && df.character_class != 6)
+							if (rd > per && df.character_class != (int)CTYPE_ID.WANTED)
 							{
 								MLDebug.Action(() =>
 								{
@@ -2136,7 +2136,7 @@ namespace Battle2AI
 										{
 										});
 
-										if (df.character_class == 1)
+										if (df.character_class == (int)CTYPE_ID.BIO)
 										{
 											// Each class bonus adds val% of the base damage.
 											// Example: val 20 on p 50 adds 10.
@@ -2151,7 +2151,7 @@ namespace Battle2AI
 										{
 										});
 
-										if (df.character_class == 2)
+										if (df.character_class == (int)CTYPE_ID.MACHINE)
 										{
 											ss += (float)System.Math.Round((double)(A.val / 100f * p));
 											cntIcr++;
@@ -2164,7 +2164,7 @@ namespace Battle2AI
 										{
 										});
 
-										if (df.character_class == 3)
+										if (df.character_class == (int)CTYPE_ID.CYBER)
 										{
 											ss += (float)System.Math.Round((double)(A.val / 100f * p));
 											cntIcr++;
@@ -2177,7 +2177,7 @@ namespace Battle2AI
 										{
 										});
 
-										if (df.character_class == 4)
+										if (df.character_class == (int)CTYPE_ID.VEHICLE)
 										{
 											ss += (float)System.Math.Round((double)(A.val / 100f * p));
 											cntIcr++;
@@ -2189,7 +2189,7 @@ namespace Battle2AI
 										{
 										});
 
-										if (df.character_class == 5)
+										if (df.character_class == (int)CTYPE_ID.UNKNOWN)
 										{
 											ss += (float)System.Math.Round((double)(A.val / 100f * p));
 											cntIcr++;
@@ -2202,7 +2202,7 @@ namespace Battle2AI
 										{
 										});
 
-										if (df.character_class == 6)
+										if (df.character_class == (int)CTYPE_ID.WANTED)
 										{
 											ss += (float)System.Math.Round((double)(A.val / 100f * p));
 											cntIcr++;

@@ -344,7 +344,7 @@ namespace Battle2AI
 
                 // Class 6 keeps the base stats from the master record unscaled; every other class
                 // has level-scaled stats and its HP reset from them.
-                if (enemyList[ep].character_class != 6)
+                if (enemyList[ep].character_class != (int)CTYPE_ID.WANTED)
                 {
                     enemyList[ep].param = enemyLev_Calc(eay, eo.enemy_lv, eo.enemy_lv);
 
