@@ -1674,7 +1674,7 @@ namespace Battle2AI
 			// Average level of the living, active enemies, truncated by integer division. Example:
 			// levels 5 and 8 give 13/2 = 6. With no living enemy the count is zero and the
 			// division throws.
-			monsterAve					= (int)(totallevel/count);
+			monsterAve					= totallevel/count;
 		}
 
 	}

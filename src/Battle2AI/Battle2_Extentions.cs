@@ -251,7 +251,7 @@ namespace Battle2AI
 		public void SaveUnitParam()
 		{
 			if(m_unitParam != null)
-				m_unitParam_save = (UnitAIParam)m_unitParam.Clone();
+				m_unitParam_save = m_unitParam.Clone();
 		}
 
 		// 攻撃実行中のメッセージ
