@@ -301,8 +301,7 @@ namespace Battle2AI
             // stay out of that value for this to be safe.
             int _v = System.Math.Abs(Random.GetValue());
             // Divides by int.MaxValue, giving a value from 0 to 1 inclusive.
-            float _rv = _v / (float)int.MaxValue;
-            return _rv;
+            return _v / (float)int.MaxValue;
         }
         public static float randRange(int r1, int r2)
         {

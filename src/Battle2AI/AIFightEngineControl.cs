@@ -773,8 +773,7 @@ namespace Battle2AI
 			
 			List<WEAPON_LIST> sl;
 			sl					= AIFightEngine.getWeaponList(-1, AIFightEngine.UNIT_TYPE.PLAYER);
-			int idx				= sl.FindIndex((i) => { return i.sid == weapon_id; });
-			return idx;
+			return sl.FindIndex((i) => { return i.sid == weapon_id; });
 		}
 
 		private int GetSkillId(bool bGetInTank)
@@ -784,8 +783,7 @@ namespace Battle2AI
 			
 			List<SKILL> sl;
 			sl					= AIFightEngine.getSkillList(-1, bGetInTank ? UNIT_TYPE.TANK : UNIT_TYPE.PLAYER);
-			int idx				= sl.FindIndex((i) => { return i.sid == skill_id; });
-			return idx;
+			return sl.FindIndex((i) => { return i.sid == skill_id; });
 		}
 #endregion
 

@@ -133,14 +133,12 @@ namespace Battle2AI
 			var idx = GetIndexInUnits(cd);
 			// Returns -1 when the unit is missing, because GetIndexInUnits gives -1 and no order
 			// entry equals it.
-			var ord = order.FindIndex(i => i == idx);
-			return ord;
+			return order.FindIndex(i => i == idx);
         }
 		public int GetOrder(MONSTERDATA md)
 		{
             var idx = GetIndexInUnits(md);
-            var ord = order.FindIndex(i => i == idx);
-			return ord;
+			return order.FindIndex(i => i == idx);
 		}
 
 		public BattleUnit GetLeader()
