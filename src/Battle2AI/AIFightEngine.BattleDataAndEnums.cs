@@ -337,6 +337,8 @@ namespace Battle2AI
 			public int								roundCount_bk;
 			public int								turnCount_bk;
 
+			// Stored by name (BinaryFormatter), so the names stay: these hold AIFightEngine.escapeGuaranteed,
+			// dbgIncrease, dbgAbnormal, dbgDig, dbgPassive and dbgPassiveList, in that order.
 			public bool								jjiijiiiijjijijji;
 			public int								jjjjiijiiiiji;
 			public bool								ijijijjjjiijijji;
