@@ -1251,7 +1251,6 @@ public class Battle2ControlChara : MonoBehaviour
 
 	#region Private
 
-	private static System.Action fcq;
 	private IEnumerator routineWork;
 	private Vector3 LOCK_DEFAULT = new Vector3(0f, 40f, 200f);
 	

@@ -51,9 +51,6 @@ protected override void _post_render()
 {
 }
 
-static Action exj;
-static Action exk;
-
 void BACKTOPREVIOUSSCENE()
 {
 	// The flag makes only the first of the three exit calls start the coroutine.
