@@ -784,8 +784,8 @@ public class Battle2SequencePlay : MonoBehaviour {
 		m_seq.OrderW( (float t,object o) => {
 			// Holds the queue until every monster is gone, dead or inactive; an empty monster list
 			// passes at once.
-			var hogeResult = Battle2Info.enemyData.monsters.TrueForAll( i => ( i.gobj==null||i.monsterAlive==Battle2.ALIVEDEAD.NONE||i.gobj.activeSelf==false ) );
-			m_seq.SetTerminate( hogeResult );
+			var allMonstersGone = Battle2Info.enemyData.monsters.TrueForAll( i => ( i.gobj==null||i.monsterAlive==Battle2.ALIVEDEAD.NONE||i.gobj.activeSelf==false ) );
+			m_seq.SetTerminate( allMonstersGone );
 		}
 		,null,"PLAY_PLAYER_WIN"
 		);
