@@ -21,13 +21,13 @@ public static class Battle2DB {
 		get {
 			// On a map encounter there is no dungeon context, so this gives null instead of the
 			// last dungeon's id.
-			return isEncountOnMap ? (string)null : DungeonInfo.m_dungeon_detail_id;
+			return isEncountOnMap ? null : DungeonInfo.m_dungeon_detail_id;
 		}
 	}
 
 	public static string dungeon_id {
 		get {
-			return isEncountOnMap ? (string)null : DungeonInfo.m_dungeon_id;
+			return isEncountOnMap ? null : DungeonInfo.m_dungeon_id;
 		}
 	}
 	

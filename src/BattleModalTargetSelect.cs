@@ -145,11 +145,11 @@ public class BattleModalTargetSelect : UIModalPassingData<BattleModalTargetSelec
 		// stay on screen.
 		this.m_parts_chara.Do(delegate(BattlePartsTargetChara e)
 		{
-			((Component)e).gameObject.SetActive(false);
+			e.gameObject.SetActive(false);
 		});
 		this.m_parts_tank.Do(delegate(BattlePartsTargetTank e)
 		{
-			((Component)e).gameObject.SetActive(false);
+			e.gameObject.SetActive(false);
 		});
 		// A null list leaves every slot hidden.
 		if (chara_list == null)
@@ -303,7 +303,7 @@ public class BattleModalTargetSelect : UIModalPassingData<BattleModalTargetSelec
 				{
 					this.m_passing_data.m_chara_param = e;
 				});
-				((Component)this.m_parts_chara[idx]).gameObject.SetActive(true);
+				this.m_parts_chara[idx].gameObject.SetActive(true);
 			}
 			else
 			{
@@ -311,7 +311,7 @@ public class BattleModalTargetSelect : UIModalPassingData<BattleModalTargetSelec
 				{
 					this.m_passing_data.m_tank_param = e;
 				});
-				((Component)this.m_parts_tank[idx]).gameObject.SetActive(true);
+				this.m_parts_tank[idx].gameObject.SetActive(true);
 			}
 			idx++;
 		});
@@ -325,11 +325,11 @@ public class BattleModalTargetSelect : UIModalPassingData<BattleModalTargetSelec
 	{
 		this.m_parts_chara.Do(delegate(BattlePartsTargetChara e)
 		{
-			((Component)e).gameObject.SetActive(false);
+			e.gameObject.SetActive(false);
 		});
 		this.m_parts_tank.Do(delegate(BattlePartsTargetTank e)
 		{
-			((Component)e).gameObject.SetActive(false);
+			e.gameObject.SetActive(false);
 		});
 		if (chara_list == null)
 		{
@@ -564,7 +564,7 @@ public class BattleModalTargetSelect : UIModalPassingData<BattleModalTargetSelec
 				{
 					this.m_passing_data.m_battle_chara_param = e;
 				});
-				((Component)this.m_parts_chara[idx]).gameObject.SetActive(true);
+				this.m_parts_chara[idx].gameObject.SetActive(true);
 			}
 			else if (e.m_tank_param != null)
 			{
@@ -572,7 +572,7 @@ public class BattleModalTargetSelect : UIModalPassingData<BattleModalTargetSelec
 				{
 					this.m_passing_data.m_battle_tank_param = e.m_tank_param;
 				});
-				((Component)this.m_parts_tank[idx]).gameObject.SetActive(true);
+				this.m_parts_tank[idx].gameObject.SetActive(true);
 			}
 			idx++;
 		});
@@ -611,7 +611,7 @@ public class BattleModalTargetSelect : UIModalPassingData<BattleModalTargetSelec
 		select new
 		{
 			e,
-			b = ((Component)e).GetComponent<UIButton>()
+			b = e.GetComponent<UIButton>()
 		} into e
 		where e.b != null
 		select e).Do(e =>
@@ -628,7 +628,7 @@ public class BattleModalTargetSelect : UIModalPassingData<BattleModalTargetSelec
 		select new
 		{
 			e,
-			b = ((Component)e).GetComponent<UIButton>()
+			b = e.GetComponent<UIButton>()
 		} into e
 		where e.b != null
 		select e).Do(e =>

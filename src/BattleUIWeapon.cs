@@ -562,7 +562,7 @@ public class BattleUIWeapon : MonoBehaviour
 		// 桁数に応じて必要なセル数をカウントしていく
 		if( enhance_num >= 100 )
 		{
-			num = (int)(enhance_num / 100);
+			num = enhance_num / 100;
 			cell = mc.getChildByPath<MovieClip>("m_mc_plusNum" + cnt);
 			cell.gotoAndStop(num.ToString());
 			cell.visible = true;
@@ -570,14 +570,14 @@ public class BattleUIWeapon : MonoBehaviour
 		}
 		if( enhance_num >= 10 )
 		{
-			num = (int)(enhance_num / 10 % 10);
+			num = enhance_num / 10 % 10;
 			cell = mc.getChildByPath<MovieClip>("m_mc_plusNum" + cnt);
 			cell.gotoAndStop(num.ToString());
 			cell.visible = true;
 			cnt--;
 		}
 
-		num = (int)(enhance_num % 10);
+		num = enhance_num % 10;
 		cell = mc.getChildByPath<MovieClip>("m_mc_plusNum" + cnt);
 		cell.gotoAndStop(num.ToString());
 		cell.visible = true;

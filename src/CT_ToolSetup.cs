@@ -204,7 +204,7 @@ public class CT_ToolSetup : MonoBehaviour
             {
                 m_savePos = Input.mousePosition;
             }else{
-                Vector3 mousedelta = (Vector3)Input.mousePosition - m_savePos.Value;
+                Vector3 mousedelta = Input.mousePosition - m_savePos.Value;
                 m_savePos = Input.mousePosition;
 
                 if( f_shift )
