@@ -171,8 +171,7 @@ public static class Battle2DB {
 		}
 		else
 		{
-			NR_parts_mst_enemy res = Global.param.master.GetMstEnemyData(enemy_id, true);
-			return res;
+			return Global.param.master.GetMstEnemyData(enemy_id, true);
 		}
 	}
 
@@ -713,8 +712,7 @@ public static class Battle2DB {
 		string text = Battle2DB.Get_BattleActionDescriptionNG(battle_action_id);
 		if (text != null)
 		{
-			string text2 = text.Replace("[name]", monster_name);
-			return text2;
+			return text.Replace("[name]", monster_name);
 		}
 		return null;
 	}
@@ -1011,8 +1009,7 @@ public static class Battle2DB {
 		{
 			if (hashtable.ContainsKey(sid))
 			{
-				int result = ParseUtil.ParseInt(hashtable[sid].ToString(), true);
-				return result;
+				return ParseUtil.ParseInt(hashtable[sid].ToString(), true);
 			}
 		}
 		return 0;

@@ -353,8 +353,7 @@ public static class Battle2Util
 	public static Vector3 GetScreenPositionForMonster( string enemy_id )
 	{
 		var v3 = Battle2Util.FindMonsterInScene( enemy_id );
-		var ret = Battle2Coordinator.V.m_camMan.m_curCam.WorldToScreenPoint( v3 );
-		return ret;
+		return Battle2Coordinator.V.m_camMan.m_curCam.WorldToScreenPoint( v3 );
 	}
 	/// <summary>
 	/// True only when every living monster with placement data is on ground or "UN" and uses the

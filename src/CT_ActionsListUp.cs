@@ -63,8 +63,7 @@ public class CT_ActionsListUp
         // so null means the name was not found there.
         Type t = Type.GetType(NAMESPACE + "." + p);
         if (t == null) return null;
-        object o = Activator.CreateInstance(t);
-        return o;
+        return Activator.CreateInstance(t);
     }
 
     public static object CreateObj(CT_CameraRawData data)
@@ -72,8 +71,7 @@ public class CT_ActionsListUp
         Type t = Type.GetType(NAMESPACE + "." + data.m_seqData.m_strActFuncOverwrite);
         if (t == null) return null;
 
-        object o = Activator.CreateInstance(t);
-        return o;
+        return Activator.CreateInstance(t);
     }
 
     public static bool IsDone_UpdateObj(object o, float deltatime, Camera cam)
@@ -82,8 +80,7 @@ public class CT_ActionsListUp
         // The type must define public IS_DONE_UPDATE(float, Camera) returning bool, or this call
         // throws.
         MethodInfo m = t.GetMethod("IS_DONE_UPDATE");
-        bool ret = (bool)m.Invoke(o, new object[] { deltatime, cam });
-        return ret;
+        return (bool)m.Invoke(o, new object[] { deltatime, cam });
     }
 
     public static void InitObj(object o, CT_CameraRawData data)

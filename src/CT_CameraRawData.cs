@@ -73,8 +73,7 @@ public class CT_CameraRawData
 
     public string Info()
     {
-        var str = pos.ToString() + "," + lookMode;
-        return str;
+        return pos.ToString() + "," + lookMode;
     }
 
     public string Info2()

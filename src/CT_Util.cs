@@ -270,8 +270,7 @@ public class CT_Util
         {
             return Vector3.zero;
         }
-        var ret = target.TransformPoint(vlocal);
-        return ret;
+        return target.TransformPoint(vlocal);
 	}
 	public static Matrix4x4 GetOneSclaleWorldLocalMatrix(Transform t)
 	{

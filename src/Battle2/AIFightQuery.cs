@@ -95,8 +95,7 @@ public class AIFightQuery
 
 	public static List<int>	GetOrder()
 	{
-		var l = m_fightCntl.GetOrderList();
-		return l;
+		return m_fightCntl.GetOrderList();
 	}
 	
 	
@@ -129,8 +128,7 @@ public class AIFightQuery
 	/// </summary>
 	public static bool IsGoingToDie( BattleUnit ud )
 	{
-		int zlg = GetGoalHp( ud );
-		return ( zlg == 0 );
+		return ( GetGoalHp( ud ) == 0 );
 	}
 	
 	public static bool IsTankGoingToDie( BattleUnit ud )
@@ -138,8 +136,7 @@ public class AIFightQuery
 		// Units with no tank data are never reported as a tank about to die.
 		if( ud.m_charaData == null || ud.m_charaData.tankData == null ) return false;
 		
-		int angostura = GetGoalSp( ud );
-		return ( angostura == 0 );
+		return ( GetGoalSp( ud ) == 0 );
 	}
 	
 	

@@ -113,8 +113,7 @@ public class Skill {
 	/// </summary>
 	public static SKILL_EFFECT_ID Get(string skill_effect_id) {
 		string s = skill_effect_id.ToUpper();
-		SKILL_EFFECT_ID sk = (SKILL_EFFECT_ID)System.Enum.Parse(typeof(SKILL_EFFECT_ID), s);
-		return sk;
+		return (SKILL_EFFECT_ID)System.Enum.Parse(typeof(SKILL_EFFECT_ID), s);
 	}
 }
 public class Tool {
