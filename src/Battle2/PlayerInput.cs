@@ -310,7 +310,7 @@ using Battle2AI;
 
 				// A target range of 0 for an enemy-side skill means the range is taken from the
 				// current weapon.
-				if (target_1 == MLConstantEnum.TARGET_SIDE.ENEMY && (int)target_2 == 0)
+				if (target_1 == MLConstantEnum.TARGET_SIDE.ENEMY && target_2 == MLConstantEnum.TARGET_RANGE.NONE)
 				{
 					var mode = Battle2Info.inputcmd.Get_TargetMode_byWeapon();
 					target_2 = mode.targetMode;
@@ -458,7 +458,7 @@ using Battle2AI;
 					var item = ret.m_battle_tool_param;
 					var target_1 = (MLConstantEnum.TARGET_SIDE)item.master.target_1;
 					var target_2 = (MLConstantEnum.TARGET_RANGE)item.master.target_2;
-					if (target_1 == MLConstantEnum.TARGET_SIDE.ENEMY && (int)target_2 == 0) {
+					if (target_1 == MLConstantEnum.TARGET_SIDE.ENEMY && target_2 == MLConstantEnum.TARGET_RANGE.NONE) {
 						var mode = Battle2Info.inputcmd.Get_TargetMode_byWeapon();
 						target_2 = mode.targetMode;
 					}
@@ -509,7 +509,7 @@ using Battle2AI;
 			// Shells always target the enemy side; a range of 0 again falls back to the current
 			// weapon's mode.
 			var target_2 = (MLConstantEnum.TARGET_RANGE)item.data.attack_target_type;
-			if ((int)target_2 == 0) {
+			if (target_2 == MLConstantEnum.TARGET_RANGE.NONE) {
 				target_2 = Battle2Info.inputcmd.Get_TargetMode_byWeapon().targetMode;
 			}
 			switch (target_2) {
