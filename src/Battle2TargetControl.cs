@@ -197,7 +197,7 @@ public class Battle2TargetControl : MonoBehaviour
 				m_targetList = new List<TARGETITEM>();
 
 				// 6体分
-				for (int i=0; i<6; i++)
+				for (int i=0; i<BattleDef.ENEMY_MAX; i++)
 				{
 					TARGETITEM item = new TARGETITEM(this);
 					item.valid = false;

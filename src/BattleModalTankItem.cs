@@ -94,11 +94,11 @@ public class BattleModalTankItem : BattleModalItemBase
 	private void setList()
 	{
 		// Thirty entries per page, so page 2 shows entries 60 to 89.
-		int num = m_page.now * 30;
+		int num = m_page.now * PAGE_ITEM_MAX;
 		m_item_list.ClearItem();
 		if (m_tab == TAB.TOOL)
 		{
-			for (int i = num; i < num + 30; i++)
+			for (int i = num; i < num + PAGE_ITEM_MAX; i++)
 			{
 				if (i >= m_data.Count)
 				{
@@ -109,7 +109,7 @@ public class BattleModalTankItem : BattleModalItemBase
 		}
 		else
 		{
-			for (int j = num; j < num + 30; j++)
+			for (int j = num; j < num + PAGE_ITEM_MAX; j++)
 			{
 				if (j >= m_data2.Count)
 				{

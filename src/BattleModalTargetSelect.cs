@@ -46,9 +46,9 @@ public class BattleModalTargetSelect : UIModalPassingData<BattleModalTargetSelec
 
 	public BattlePartsTargetItem m_parts_item;
 
-	public BattlePartsTargetChara[] m_parts_chara = new BattlePartsTargetChara[4];
+	public BattlePartsTargetChara[] m_parts_chara = new BattlePartsTargetChara[CHARA_MAX];
 
-	public BattlePartsTargetTank[] m_parts_tank = new BattlePartsTargetTank[4];
+	public BattlePartsTargetTank[] m_parts_tank = new BattlePartsTargetTank[CHARA_MAX];
 
 	[HideInInspector]
 	public BattleModalTargetSelect.PassingData m_passing_data = new BattleModalTargetSelect.PassingData();
