@@ -624,7 +624,7 @@ public static class RaJsonUtil {
             return null;
         }
 
-        object ret = (object)null;
+        object ret = null;
 
         bool success = true;
         if (i_JsonText != null)
@@ -1187,7 +1187,7 @@ public static class RaZlib {
                     // メモリストリームをbyte配列にして返す
                     outStream.Position = 0;
                     ret = new byte[outStream.Length];
-                    outStream.Read(ret, 0, (int)ret.Length);
+                    outStream.Read(ret, 0, ret.Length);
                 } catch (System.Exception) {
                 }
             }
