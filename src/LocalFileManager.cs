@@ -24,8 +24,7 @@ public class LocalFileManager
 
     public static string getPath()
     {
-        string path = Application.persistentDataPath + "/";
-        return path;
+        return Application.persistentDataPath + "/";
     }
 
     /// <summary>
@@ -339,8 +338,7 @@ public class LocalFileManager
         byte[] hashMd5 = md5.ComputeHash(i_Data);
         md5.Clear();
 
-        string result = BitConverter.ToString(hashMd5).ToLower().Replace("-", "");
-        return result;
+        return BitConverter.ToString(hashMd5).ToLower().Replace("-", "");
     }
     /// <summary>
     /// 保存用フォーマットを作成する
@@ -394,8 +392,7 @@ public class LocalFileManager
         Array.Copy(i_Root, 0, resultA, 0, i_ALength);
         Array.Copy(i_Root, i_ALength, resultB, 0, i_BLength - i_ALength);
 
-        var result = new KeyValuePair<byte[], byte[]>(resultA, resultB);
-        return result;
+        return new KeyValuePair<byte[], byte[]>(resultA, resultB);
     }
     /// <summary>
     /// 指定パスにフォルダーを作成

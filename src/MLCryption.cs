@@ -130,9 +130,7 @@ public static class MLCryption
 		__crypt_rinja.Key = io_pass;
 		__crypt_rinja.IV = io_iv;
 		ICryptoTransform __crypt_enc = __crypt_rinja.CreateDecryptor();
-		var dectypt = __crypt_enc.TransformFinalBlock(data,(16+4),data.Length - (16+4));
-		
-		return dectypt;
+		return __crypt_enc.TransformFinalBlock(data,(16+4),data.Length - (16+4));
 	}
 	
 	/// <summary>
@@ -141,12 +139,10 @@ public static class MLCryption
 	/// </summary>
 	public static byte[] EncodeWithCompress(byte[] data,string password){
 		var io_abData = Encode(data,password);
-		var left = Compress(io_abData,password);
-		return left;
+		return Compress(io_abData,password);
 	}
 	public static byte[] DecodeWithCompress(byte[] data,string password){
 		var io_abDecompData = Decompress(data,password);
-		var left = Decode(io_abDecompData,password);
-		return left;
+		return Decode(io_abDecompData,password);
 	}
 }

@@ -237,7 +237,6 @@ public class NR_parts_mst_tank_other : NR_Base_parts, IItemPropertyMaster
 		);
 		// The builder receives one already-concatenated string, so it holds exactly the joined
 		// line.
-		string output_string = output.ToString();
-		return output_string;
+		return output.ToString();
 	}
 }

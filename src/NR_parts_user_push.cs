@@ -411,7 +411,6 @@ public class NR_parts_user_push : NR_Base_parts
 	public string getCombinationData()
 	{
 		StringBuilder stringBuilder = new StringBuilder();
-		string combinationData = stringBuilder.Append(push_id + "," + device_token + "," + os_type + "," + platform + "," + user_id + "," + permission_status + "," + flag_status + "," + flag_friend_requested + "," + flag_friend_request_accepted + ";").ToString();
-		return combinationData;
+		return stringBuilder.Append(push_id + "," + device_token + "," + os_type + "," + platform + "," + user_id + "," + permission_status + "," + flag_status + "," + flag_friend_requested + "," + flag_friend_request_accepted + ";").ToString();
 	}
 }

@@ -139,8 +139,7 @@ public static class XmlUtil
         try
         {
             var xml = GetXml(d);
-            var c = ConvertXml<T>(xml);
-            return c;
+            return ConvertXml<T>(xml);
         }
         catch (System.SystemException)
         {

@@ -876,8 +876,7 @@ namespace Torridex.MetalSaga.Crc {
         /// </summary>
         public Dictionary<string,string> LoadCRCData(){
 
-           var data = LocalFileManager.LoadBF<Dictionary<string,string>>(CRCDATA);
-            return data;
+            return LocalFileManager.LoadBF<Dictionary<string,string>>(CRCDATA);
         }
 
         #endregion //--LoadCRCData
@@ -1796,8 +1795,7 @@ namespace Torridex.MetalSaga.Crc {
                 // The value is written as plain decimal with no padding or hex, for example
                 // 305419896 becomes "305419896". Stored and compared values must use this same
                 // form.
-                string str = checkSum.ToString();
-                return str;
+                return checkSum.ToString();
             }catch {
                 // Any exception during encoding or hashing gives an empty string. A table with a
                 // stored empty string therefore compares unequal to any real checksum.
