@@ -215,7 +215,7 @@ public class ErrorScene : MLSceneBase
 				get_MSEG_UPD_MAINTENANCE = true;
 			}
 			// バージョンアップの場合はリストアデータを削除する
-			if( Global.response_header.error_code == -990020 )
+			if( Global.response_header.error_code == MLErrorCode.ERROR_CODE_CLIENT_VERSION_UP )
 			{
 				get_MSEG_UPD_NEW_VERSION = true;
 			}
@@ -366,12 +366,12 @@ public class ErrorScene : MLSceneBase
 			_openMaintenanceModal();
 		}
 		// VERSION UP
-		else if ( Global.response_header.error_code == -990020 )
+		else if ( Global.response_header.error_code == MLErrorCode.ERROR_CODE_CLIENT_VERSION_UP )
 		{
 			m_ModalManager.Open( m_ModalUpdate ) ;
 		}
 		// トランスファー
-		else if( Global.response_header.error_code == 102 )
+		else if( Global.response_header.error_code == MLErrorCode.ERROR_CODE_DEVICE_ID_OLD )
 		{
 			_openAppQuitModal( TextGet.GetText(StringTableKeys.KEY.transfer_acount_modal_moved) , UIModalGeneralPurposeFlags.CautionBig ) ;
 		}

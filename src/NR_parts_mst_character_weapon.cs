@@ -60,8 +60,8 @@ public class NR_parts_mst_character_weapon
 	{
 		get
 		{
-			if (bonus_attr_1 == 1) return bonus_attr_val_1;
-			if (bonus_attr_2 == 1) return bonus_attr_val_2;
+			if (bonus_attr_1 == (int)MLConstantEnum.ATTRIBUTE.NORMAL) return bonus_attr_val_1;
+			if (bonus_attr_2 == (int)MLConstantEnum.ATTRIBUTE.NORMAL) return bonus_attr_val_2;
 			return 0;
 		}
 	}
@@ -70,8 +70,8 @@ public class NR_parts_mst_character_weapon
 	{
 		get
 		{
-			if (bonus_attr_1 == 2) return bonus_attr_val_1;
-			if (bonus_attr_2 == 2) return bonus_attr_val_2;
+			if (bonus_attr_1 == (int)MLConstantEnum.ATTRIBUTE.FIRE) return bonus_attr_val_1;
+			if (bonus_attr_2 == (int)MLConstantEnum.ATTRIBUTE.FIRE) return bonus_attr_val_2;
 			return 0;
 		}
 	}
@@ -80,8 +80,8 @@ public class NR_parts_mst_character_weapon
 	{
 		get
 		{
-			if (bonus_attr_1 == 3) return bonus_attr_val_1;
-			if (bonus_attr_2 == 3) return bonus_attr_val_2;
+			if (bonus_attr_1 == (int)MLConstantEnum.ATTRIBUTE.COLD) return bonus_attr_val_1;
+			if (bonus_attr_2 == (int)MLConstantEnum.ATTRIBUTE.COLD) return bonus_attr_val_2;
 			return 0;
 		}
 	}
@@ -90,8 +90,8 @@ public class NR_parts_mst_character_weapon
 	{
 		get
 		{
-			if (bonus_attr_1 == 4) return bonus_attr_val_1;
-			if (bonus_attr_2 == 4) return bonus_attr_val_2;
+			if (bonus_attr_1 == (int)MLConstantEnum.ATTRIBUTE.ELECTRIC) return bonus_attr_val_1;
+			if (bonus_attr_2 == (int)MLConstantEnum.ATTRIBUTE.ELECTRIC) return bonus_attr_val_2;
 			return 0;
 		}
 	}
@@ -100,8 +100,8 @@ public class NR_parts_mst_character_weapon
 	{
 		get
 		{
-			if (bonus_attr_1 == 5) return bonus_attr_val_1;
-			if (bonus_attr_2 == 5) return bonus_attr_val_2;
+			if (bonus_attr_1 == (int)MLConstantEnum.ATTRIBUTE.LAZER) return bonus_attr_val_1;
+			if (bonus_attr_2 == (int)MLConstantEnum.ATTRIBUTE.LAZER) return bonus_attr_val_2;
 			return 0;
 		}
 	}
@@ -110,8 +110,8 @@ public class NR_parts_mst_character_weapon
 	{
 		get
 		{
-			if (bonus_attr_1 == 6) return bonus_attr_val_1;
-			if (bonus_attr_2 == 6) return bonus_attr_val_2;
+			if (bonus_attr_1 == (int)MLConstantEnum.ATTRIBUTE.SONIC) return bonus_attr_val_1;
+			if (bonus_attr_2 == (int)MLConstantEnum.ATTRIBUTE.SONIC) return bonus_attr_val_2;
 			return 0;
 		}
 	}
@@ -120,8 +120,8 @@ public class NR_parts_mst_character_weapon
 	{
 		get
 		{
-			if (bonus_attr_1 == 7) return bonus_attr_val_1;
-			if (bonus_attr_2 == 7) return bonus_attr_val_2;
+			if (bonus_attr_1 == (int)MLConstantEnum.ATTRIBUTE.AIR) return bonus_attr_val_1;
+			if (bonus_attr_2 == (int)MLConstantEnum.ATTRIBUTE.AIR) return bonus_attr_val_2;
 			return 0;
 		}
 	}
@@ -130,8 +130,8 @@ public class NR_parts_mst_character_weapon
 	{
 		get
 		{
-			if (bonus_attr_1 == 8) return bonus_attr_val_1;
-			if (bonus_attr_2 == 8) return bonus_attr_val_2;
+			if (bonus_attr_1 == (int)MLConstantEnum.ATTRIBUTE.WATER) return bonus_attr_val_1;
+			if (bonus_attr_2 == (int)MLConstantEnum.ATTRIBUTE.WATER) return bonus_attr_val_2;
 			return 0;
 		}
 	}

@@ -492,8 +492,8 @@ public abstract class NRequestBase
 			ErrorCheck.DumpResponceError( this.m_headers );			
 			// システムエラー等はリクエストを終了して画面遷移、それ以外はコールバック
 			if(this.m_headers.error_code < 0 || 
-			   this.m_headers.error_code == 401 || this.m_headers.error_code == 402 || this.m_headers.error_code == 406 || this.m_headers.error_code == -990032 || this.m_headers.error_code == -990031 || this.m_headers.error_code == -500038 ||
-			   this.m_headers.error_code == 102){
+			   this.m_headers.error_code == 401 || this.m_headers.error_code == 402 || this.m_headers.error_code == 406 || this.m_headers.error_code == MLErrorCode.ERROR_CODE_EMERGENCY_MAINTENANCE_DB || this.m_headers.error_code == MLErrorCode.ERROR_CODE_SCHEDULED_MAINTENANCE || this.m_headers.error_code == MLErrorCode.ERROR_CODE_EMERGENCY_MAINTENANCE_MT ||
+			   this.m_headers.error_code == MLErrorCode.ERROR_CODE_DEVICE_ID_OLD){
 			
 				this._requestDone(false);
 				MLSceneBase.ErrorProcess(this.m_headers);
