@@ -79,10 +79,10 @@ public static class MLCryption
 		var io_pass = CreateKey(ipassword);
 		byte[] io_iv;
 		{
-			var ivieullpssd = new byte[16];
+			var random_iv = new byte[16];
 			RNGCryptoServiceProvider rnd = new RNGCryptoServiceProvider();
-			rnd.GetNonZeroBytes(ivieullpssd);
-			io_iv = CreateIV(ipassword,ivieullpssd);
+			rnd.GetNonZeroBytes(random_iv);
+			io_iv = CreateIV(ipassword,random_iv);
 		}
 		
 		var crypt_rinja = new RijndaelManaged();
@@ -129,8 +129,8 @@ public static class MLCryption
 		__crypt_rinja.Padding = PaddingMode.PKCS7;
 		__crypt_rinja.Key = io_pass;
 		__crypt_rinja.IV = io_iv;
-		ICryptoTransform __crypt_enc = __crypt_rinja.CreateDecryptor();
-		return __crypt_enc.TransformFinalBlock(data,(16+4),data.Length - (16+4));
+		ICryptoTransform __crypt_dec = __crypt_rinja.CreateDecryptor();
+		return __crypt_dec.TransformFinalBlock(data,(16+4),data.Length - (16+4));
 	}
 	
 	/// <summary>
