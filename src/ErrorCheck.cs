@@ -116,7 +116,7 @@ public static class ErrorCheck
 				{
 					// During the tutorial, each dialog button is armed through the tutorial GUI
 					// for a single click.
-					UIButton[]  btn_array = (UIButton[])btns;
+					UIButton[]  btn_array = btns;
 					for( int i = 0 ;i < btn_array.Length; i++ )
 					{
 						MLTutorialGUI.ActiveteBtn( btn_array[i], null, BtnClick.Once );
