@@ -270,7 +270,7 @@ namespace Torridex.MetalSaga.Crc {
             StartCoroutine(this_staff_list);
             
 
-            IEnumerator<string> this_talk_list = this.CalcCRCMstTankList();            
+            IEnumerator<string> this_talk_list = this.CalcCRCMstTalkList();            
             StartCoroutine(this_talk_list);
             
 
@@ -724,8 +724,6 @@ namespace Torridex.MetalSaga.Crc {
             this.m_crcData.Add("mst_staff", this_staff_list.Current);
 
 
-            // This iterator comes from CalcCRCMstTankList, which reads mst_talk_list, so the value
-            // stored under "mst_talk" is the checksum of the talk table.
             while(this_talk_list.MoveNext())
             {
                 yield return null;
@@ -1608,9 +1606,7 @@ namespace Torridex.MetalSaga.Crc {
         }
 
         /// <summary> パーツマスタ用 タンク会話リスト </summary>
-        public IEnumerator<string> CalcCRCMstTankList () {
-            // The method name says Tank, but the table read is mst_talk_list. The caller stores
-            // its result under "mst_talk".
+        public IEnumerator<string> CalcCRCMstTalkList () {
             if  (null == Global.param.master.mst_talk_list) yield break;
 
             var sb = new StringBuilder();
