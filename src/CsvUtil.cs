@@ -57,8 +57,8 @@ public static class CsvUtil {
     {
         if (bAssert)
         {
-            AppUtility.Assert(i_ht.ContainsKey(i_key), "キー[" + i_key + "]のデータがない", -2000);
-            AppUtility.Assert(((Hashtable)i_ht[i_key]).ContainsKey(i_column), "キー[" + i_key + "]のカラム[" + i_column + "]データがない", -2000);
+            AppUtility.Assert(i_ht.ContainsKey(i_key), "キー[" + i_key + "]のデータがない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
+            AppUtility.Assert(((Hashtable)i_ht[i_key]).ContainsKey(i_column), "キー[" + i_key + "]のカラム[" + i_column + "]データがない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
         }
         else
         {

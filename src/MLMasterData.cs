@@ -519,7 +519,7 @@ public class MLMasterData
 			return m_mst_map_list[i_key];
 		}
 
-		AppUtility.Assert(m_mst_map_list.ContainsKey(i_key) == true,"mst_map_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_map_list.ContainsKey(i_key) == true,"mst_map_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_map_list[i_key];
 	}
@@ -554,7 +554,7 @@ public class MLMasterData
 			return m_mst_map_encount_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_map_encount_list.ContainsKey(i_key) == true,"mst_map_encount_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_map_encount_list.ContainsKey(i_key) == true,"mst_map_encount_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_map_encount_list[i_key];
 	}
@@ -589,7 +589,7 @@ public class MLMasterData
 			return m_mst_map_flag_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_map_flag_list.ContainsKey(i_key) == true,"mst_map_flag_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_map_flag_list.ContainsKey(i_key) == true,"mst_map_flag_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_map_flag_list[i_key];
 	}
@@ -625,7 +625,7 @@ public class MLMasterData
 			return m_mst_camp_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_camp_list.ContainsKey(i_key) == true,"mst_camp_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_camp_list.ContainsKey(i_key) == true,"mst_camp_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_camp_list[i_key];
 	}
@@ -659,7 +659,7 @@ public class MLMasterData
 			return m_mst_room_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_room_list.ContainsKey(i_key) == true,"mst_room_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_room_list.ContainsKey(i_key) == true,"mst_room_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_room_list[i_key];
 	}
@@ -693,7 +693,7 @@ public class MLMasterData
 			return m_mst_dungeon_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_dungeon_list.ContainsKey(i_key) == true,"mst_dungeon_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_dungeon_list.ContainsKey(i_key) == true,"mst_dungeon_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_dungeon_list[i_key];
 	}
@@ -727,7 +727,7 @@ public class MLMasterData
 			return m_mst_dungeon_detail_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_dungeon_detail_list.ContainsKey(i_key) == true,"mst_dungeon_detail_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_dungeon_detail_list.ContainsKey(i_key) == true,"mst_dungeon_detail_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_dungeon_detail_list[i_key];
 	}
@@ -761,7 +761,7 @@ public class MLMasterData
 			return m_mst_battle_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_battle_list.ContainsKey(i_key) == true,"mst_battle_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_battle_list.ContainsKey(i_key) == true,"mst_battle_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_battle_list[i_key];
 	}
@@ -795,7 +795,7 @@ public class MLMasterData
 			return m_mst_battle_pattern_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_battle_pattern_list.ContainsKey(i_key) == true,"mst_battle_pattern_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_battle_pattern_list.ContainsKey(i_key) == true,"mst_battle_pattern_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_battle_pattern_list[i_key];
 	}
@@ -829,7 +829,7 @@ public class MLMasterData
 			return m_mst_battle_condition_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_battle_condition_list.ContainsKey(i_key) == true,"mst_battle_condition_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_battle_condition_list.ContainsKey(i_key) == true,"mst_battle_condition_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_battle_condition_list[i_key];
 	}
@@ -862,7 +862,7 @@ public class MLMasterData
 			return m_mst_battle_action_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_battle_action_list.ContainsKey(i_key) == true,"mst_battle_action_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_battle_action_list.ContainsKey(i_key) == true,"mst_battle_action_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_battle_action_list[i_key];
 	}
@@ -895,7 +895,7 @@ public class MLMasterData
 			return m_mst_battle_action_type_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_battle_action_type_list.ContainsKey(i_key) == true,"mst_battle_action_type_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_battle_action_type_list.ContainsKey(i_key) == true,"mst_battle_action_type_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_battle_action_type_list[i_key];
 	}
@@ -928,7 +928,7 @@ public class MLMasterData
 			return m_mst_battle_abnormal_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_battle_abnormal_list.ContainsKey(i_key) == true,"mst_battle_abnormal_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_battle_abnormal_list.ContainsKey(i_key) == true,"mst_battle_abnormal_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_battle_abnormal_list[i_key];
 	}
@@ -976,7 +976,7 @@ public class MLMasterData
 			return m_mst_enemy_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_enemy_list.ContainsKey(i_key) == true,"mst_enemy_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_enemy_list.ContainsKey(i_key) == true,"mst_enemy_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_enemy_list[i_key];
 	}
@@ -1009,7 +1009,7 @@ public class MLMasterData
 			return m_mst_encount_detail_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_encount_detail_list.ContainsKey(i_key) == true,"mst_encount_detail_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_encount_detail_list.ContainsKey(i_key) == true,"mst_encount_detail_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_encount_detail_list[i_key];
 	}
@@ -1042,7 +1042,7 @@ public class MLMasterData
 			return m_mst_object_detail_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_object_detail_list.ContainsKey(i_key) == true,"mst_object_detail_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_object_detail_list.ContainsKey(i_key) == true,"mst_object_detail_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_object_detail_list[i_key];
 	}
@@ -1075,7 +1075,7 @@ public class MLMasterData
 			return m_mst_machine_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_machine_list.ContainsKey(i_key) == true,"mst_machine_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_machine_list.ContainsKey(i_key) == true,"mst_machine_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_machine_list[i_key];
 	}
@@ -1108,7 +1108,7 @@ public class MLMasterData
 			return m_mst_machine_item_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_machine_item_list.ContainsKey(i_key) == true,"mst_machine_item_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_machine_item_list.ContainsKey(i_key) == true,"mst_machine_item_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_machine_item_list[i_key];
 	}
@@ -1141,7 +1141,7 @@ public class MLMasterData
 			return m_mst_quest_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_quest_list.ContainsKey(i_key) == true,"mst_quest_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_quest_list.ContainsKey(i_key) == true,"mst_quest_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_quest_list[i_key];
 	}
@@ -1174,7 +1174,7 @@ public class MLMasterData
 			return m_mst_quest_close_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_quest_close_list.ContainsKey(i_key) == true,"mst_quest_close_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_quest_close_list.ContainsKey(i_key) == true,"mst_quest_close_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_quest_close_list[i_key];
 	}
@@ -1207,7 +1207,7 @@ public class MLMasterData
 			return m_mst_target_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_target_list.ContainsKey(i_key) == true,"mst_target_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_target_list.ContainsKey(i_key) == true,"mst_target_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_target_list[i_key];
 	}
@@ -1240,7 +1240,7 @@ public class MLMasterData
 			return m_mst_wanted_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_wanted_list.ContainsKey(i_key) == true,"mst_wanted_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_wanted_list.ContainsKey(i_key) == true,"mst_wanted_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_wanted_list[i_key];
 	}
@@ -1260,7 +1260,7 @@ public class MLMasterData
 		}
 
 		if (bAssert) {
-			AppUtility.Assert(m_mst_wanted_list.ContainsKey(i_key) == true,"mst_wanted_listにenemy_id[" + i_key + "]のデータが存在しない", -2000);
+			AppUtility.Assert(m_mst_wanted_list.ContainsKey(i_key) == true,"mst_wanted_listにenemy_id[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		}
 		return null;
 	}
@@ -1300,7 +1300,7 @@ public class MLMasterData
 			return m_mst_hunter_rank_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_hunter_rank_list.ContainsKey(i_key) == true,"mst_hunter_rank_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_hunter_rank_list.ContainsKey(i_key) == true,"mst_hunter_rank_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_hunter_rank_list[i_key];
 	}
@@ -1319,7 +1319,7 @@ public class MLMasterData
 			return m_mst_hunter_rank_list_hr_Key[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_hunter_rank_list_hr_Key.ContainsKey(i_key) == true,"mst_hunter_rank_list_hr_KeyにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_hunter_rank_list_hr_Key.ContainsKey(i_key) == true,"mst_hunter_rank_list_hr_KeyにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_hunter_rank_list_hr_Key[i_key];
 	}
@@ -1352,7 +1352,7 @@ public class MLMasterData
 			return m_mst_flag_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_flag_list.ContainsKey(i_key) == true,"mst_flag_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_flag_list.ContainsKey(i_key) == true,"mst_flag_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_flag_list[i_key];
 	}
@@ -1386,7 +1386,7 @@ public class MLMasterData
 			return m_mst_flag_condition_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_flag_condition_list.ContainsKey(i_key) == true,"mst_flag_condition_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_flag_condition_list.ContainsKey(i_key) == true,"mst_flag_condition_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_flag_condition_list[i_key];
 	}
@@ -1419,7 +1419,7 @@ public class MLMasterData
 			return m_mst_init_character_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_init_character_list.ContainsKey(i_key) == true,"mst_init_character_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_init_character_list.ContainsKey(i_key) == true,"mst_init_character_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_init_character_list[i_key];
 	}
@@ -1452,7 +1452,7 @@ public class MLMasterData
 			return m_mst_init_character_name_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_init_character_name_list.ContainsKey(i_key) == true, "mst_init_character_name_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_init_character_name_list.ContainsKey(i_key) == true, "mst_init_character_name_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_init_character_name_list[i_key];
 	}
@@ -1512,7 +1512,7 @@ public class MLMasterData
 			return m_mst_character_level_list[i_key];
 		}
 
-		AppUtility.Assert(m_mst_character_level_list.ContainsKey(i_key) == true, "mst_character_level_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_character_level_list.ContainsKey(i_key) == true, "mst_character_level_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 
 		return m_mst_character_level_list[i_key];
 	}
@@ -1545,7 +1545,7 @@ public class MLMasterData
 			return m_mst_character_weapon_list[i_key];
 		}
 
-		AppUtility.Assert(m_mst_character_weapon_list.ContainsKey(i_key) == true, "mst_character_weapon_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_character_weapon_list.ContainsKey(i_key) == true, "mst_character_weapon_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 
 		return m_mst_character_weapon_list[i_key];
 	}
@@ -1590,7 +1590,7 @@ public class MLMasterData
 			return m_mst_character_armor_list[i_key];
 		}
 
-		AppUtility.Assert(m_mst_character_armor_list.ContainsKey(i_key) == true, "mst_character_armor_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_character_armor_list.ContainsKey(i_key) == true, "mst_character_armor_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 
 		return m_mst_character_armor_list[i_key];
 	}
@@ -1624,7 +1624,7 @@ public class MLMasterData
 			return m_mst_tank_base_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_tank_base_list.ContainsKey(i_key) == true,"mst_tank_base_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_tank_base_list.ContainsKey(i_key) == true,"mst_tank_base_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_tank_base_list[i_key];
 	}
@@ -1653,7 +1653,7 @@ public class MLMasterData
 			return m_mst_tank_slot_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_tank_slot_list.ContainsKey(i_key) == true, "mst_tank_slot_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_tank_slot_list.ContainsKey(i_key) == true, "mst_tank_slot_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_tank_slot_list[i_key];
 	}
@@ -1686,7 +1686,7 @@ public class MLMasterData
 			return m_mst_tank_parts_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_tank_parts_list.ContainsKey(i_key) == true,"mst_tank_parts_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_tank_parts_list.ContainsKey(i_key) == true,"mst_tank_parts_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_tank_parts_list[i_key];
 	}
@@ -1732,7 +1732,7 @@ public class MLMasterData
 			return m_mst_tank_other_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_tank_other_list.ContainsKey(i_key) == true,"mst_tank_other_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_tank_other_list.ContainsKey(i_key) == true,"mst_tank_other_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_tank_other_list[i_key];
 	}
@@ -1765,7 +1765,7 @@ public class MLMasterData
 			return m_mst_tank_shell_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_tank_shell_list.ContainsKey(i_key) == true,"mst_tank_shell_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_tank_shell_list.ContainsKey(i_key) == true,"mst_tank_shell_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_tank_shell_list[i_key];
 	}
@@ -1798,7 +1798,7 @@ public class MLMasterData
 			return m_mst_tank_decal_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_tank_decal_list.ContainsKey(i_key) == true,"mst_tank_decal_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_tank_decal_list.ContainsKey(i_key) == true,"mst_tank_decal_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_tank_decal_list[i_key];
 	}
@@ -1831,7 +1831,7 @@ public class MLMasterData
 			return m_mst_init_tank_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_init_tank_list.ContainsKey(i_key) == true,"mst_init_tank_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_init_tank_list.ContainsKey(i_key) == true,"mst_init_tank_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_init_tank_list[i_key];
 	}
@@ -1864,7 +1864,7 @@ public class MLMasterData
 			return m_mst_init_turret_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_init_turret_list.ContainsKey(i_key) == true,"mst_init_turret_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_init_turret_list.ContainsKey(i_key) == true,"mst_init_turret_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_init_turret_list[i_key];
 	}
@@ -1897,7 +1897,7 @@ public class MLMasterData
 			return m_mst_tool_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_tool_list.ContainsKey(i_key) == true,"mst_tool_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_tool_list.ContainsKey(i_key) == true,"mst_tool_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_tool_list[i_key];
 	}
@@ -1930,7 +1930,7 @@ public class MLMasterData
 			return m_mst_tool_effect_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_tool_effect_list.ContainsKey(i_key) == true,"mst_tool_effect_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_tool_effect_list.ContainsKey(i_key) == true,"mst_tool_effect_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_tool_effect_list[i_key];
 	}
@@ -1963,7 +1963,7 @@ public class MLMasterData
 			return m_mst_skill_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_skill_list.ContainsKey(i_key) == true,"mst_skill_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_skill_list.ContainsKey(i_key) == true,"mst_skill_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_skill_list[i_key];
 	}
@@ -1996,7 +1996,7 @@ public class MLMasterData
 			return m_mst_skill_detail_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_skill_detail_list.ContainsKey(i_key) == true,"mst_skill_detail_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_skill_detail_list.ContainsKey(i_key) == true,"mst_skill_detail_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 
 		return m_mst_skill_detail_list[i_key];
 	}
@@ -2054,7 +2054,7 @@ public class MLMasterData
 			return m_mst_skill_effect_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_skill_effect_list.ContainsKey(i_key) == true,"mst_skill_effect_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_skill_effect_list.ContainsKey(i_key) == true,"mst_skill_effect_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_skill_effect_list[i_key];
 	}
@@ -2089,7 +2089,7 @@ public class MLMasterData
 		
 		// The assert message names mst_skill_list although this lookup reads the enemy-skill
 		// table.
-		AppUtility.Assert(m_mst_enemy_skill_list.ContainsKey(i_key) == true,"mst_skill_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_enemy_skill_list.ContainsKey(i_key) == true,"mst_skill_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_enemy_skill_list[i_key];
 	}
@@ -2119,7 +2119,7 @@ public class MLMasterData
 			return m_mst_develop_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_develop_list.ContainsKey(i_key) == true, "mst_develop_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_develop_list.ContainsKey(i_key) == true, "mst_develop_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_develop_list[i_key];
 	}
@@ -2148,7 +2148,7 @@ public class MLMasterData
 			return m_mst_dismantle_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_dismantle_list.ContainsKey(i_key) == true, "mst_dismantle_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_dismantle_list.ContainsKey(i_key) == true, "mst_dismantle_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_dismantle_list[i_key];
 	}
@@ -2177,7 +2177,7 @@ public class MLMasterData
 			return m_mst_enhance_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_enhance_list.ContainsKey(i_key) == true, "mst_enhance_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_enhance_list.ContainsKey(i_key) == true, "mst_enhance_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_enhance_list[i_key];
 	}
@@ -2206,7 +2206,7 @@ public class MLMasterData
 			return m_mst_garage_time_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_garage_time_list.ContainsKey(i_key) == true, "mst_garage_time_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_garage_time_list.ContainsKey(i_key) == true, "mst_garage_time_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_garage_time_list[i_key];
 	}
@@ -2239,7 +2239,7 @@ public class MLMasterData
 			return m_mst_rental_tank_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_rental_tank_list.ContainsKey(i_key) == true,"mst_rental_tank_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_rental_tank_list.ContainsKey(i_key) == true,"mst_rental_tank_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_rental_tank_list[i_key];
 	}
@@ -2272,7 +2272,7 @@ public class MLMasterData
 			return m_mst_shop_item_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_shop_item_list.ContainsKey(i_key) == true,"mst_shop_item_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_shop_item_list.ContainsKey(i_key) == true,"mst_shop_item_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_shop_item_list[i_key];
 	}
@@ -2299,7 +2299,7 @@ public class MLMasterData
 		}
 		
 		if( bAssert ) {
-			AppUtility.Assert(false, "mst_shop_item_listにitem_id[" + i_item_id + "]のデータが存在しない", -2000);
+			AppUtility.Assert(false, "mst_shop_item_listにitem_id[" + i_item_id + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		}
 
 		return null;
@@ -2333,7 +2333,7 @@ public class MLMasterData
 			return m_mst_lp_recovery_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_lp_recovery_list.ContainsKey(i_key) == true,"mst_lp_recovery_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_lp_recovery_list.ContainsKey(i_key) == true,"mst_lp_recovery_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_lp_recovery_list[i_key];
 	}
@@ -2366,7 +2366,7 @@ public class MLMasterData
 			return m_mst_bar_menu_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_bar_menu_list.ContainsKey(i_key) == true,"mst_bar_menu_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_bar_menu_list.ContainsKey(i_key) == true,"mst_bar_menu_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_bar_menu_list[i_key];
 	}
@@ -2399,7 +2399,7 @@ public class MLMasterData
 			return m_mst_odaijin_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_odaijin_list.ContainsKey(i_key) == true,"mst_odaijin_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_odaijin_list.ContainsKey(i_key) == true,"mst_odaijin_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_odaijin_list[i_key];
 	}
@@ -2433,7 +2433,7 @@ public class MLMasterData
 			return m_mst_guest_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_guest_list.ContainsKey(i_key) == true,"mst_guest_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_guest_list.ContainsKey(i_key) == true,"mst_guest_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_guest_list[i_key];
 	}
@@ -2466,7 +2466,7 @@ public class MLMasterData
 			return m_mst_talk_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_talk_list.ContainsKey(i_key) == true,"mst_talk_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_talk_list.ContainsKey(i_key) == true,"mst_talk_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_talk_list[i_key];
 	}
@@ -2499,7 +2499,7 @@ public class MLMasterData
 			return m_mst_operator_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_operator_list.ContainsKey(i_key) == true,"mst_operator_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_operator_list.ContainsKey(i_key) == true,"mst_operator_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_operator_list[i_key];
 	}
@@ -2532,7 +2532,7 @@ public class MLMasterData
 			return m_mst_title_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_title_list.ContainsKey(i_key) == true,"m_mst_title_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_title_list.ContainsKey(i_key) == true,"m_mst_title_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_title_list[i_key];
 	}
@@ -2561,7 +2561,7 @@ public class MLMasterData
 			return m_mst_title_condition_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_title_condition_list.ContainsKey(i_key) == true, "mst_title_condition_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_title_condition_list.ContainsKey(i_key) == true, "mst_title_condition_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_title_condition_list[i_key];
 	}
@@ -2594,7 +2594,7 @@ public class MLMasterData
 			return m_mst_login_bonus_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_login_bonus_list.ContainsKey(i_key) == true,"mst_login_bonus_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_login_bonus_list.ContainsKey(i_key) == true,"mst_login_bonus_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_login_bonus_list[i_key];
 	}
@@ -2627,7 +2627,7 @@ public class MLMasterData
 			return m_mst_login_bonus_reward_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_login_bonus_reward_list.ContainsKey(i_key) == true,"mst_login_bonus_reward_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_login_bonus_reward_list.ContainsKey(i_key) == true,"mst_login_bonus_reward_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_login_bonus_reward_list[i_key];
 	}
@@ -2660,7 +2660,7 @@ public class MLMasterData
 			return m_mst_employ_ranking_term_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_employ_ranking_term_list.ContainsKey(i_key) == true,"mst_employ_ranking_term_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_employ_ranking_term_list.ContainsKey(i_key) == true,"mst_employ_ranking_term_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_employ_ranking_term_list[i_key];
 	}
@@ -2689,7 +2689,7 @@ public class MLMasterData
 			return m_mst_employ_ranking_reward_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_employ_ranking_reward_list.ContainsKey(i_key) == true, "mst_employ_ranking_reward_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_employ_ranking_reward_list.ContainsKey(i_key) == true, "mst_employ_ranking_reward_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_employ_ranking_reward_list[i_key];
 	}
@@ -2718,7 +2718,7 @@ public class MLMasterData
 			return m_mst_ng_word_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_ng_word_list.ContainsKey(i_key) == true, "mst_ng_word_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_ng_word_list.ContainsKey(i_key) == true, "mst_ng_word_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_ng_word_list[i_key];
 	}
@@ -2752,7 +2752,7 @@ public class MLMasterData
 		}
 		
 		// The message text names a different table. Search logs by the voice key instead.
-		AppUtility.Assert(m_mst_voice_list.ContainsKey(i_key) == true,"mst_enhance_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_voice_list.ContainsKey(i_key) == true,"mst_enhance_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_voice_list[i_key];
 	}
@@ -2785,7 +2785,7 @@ public class MLMasterData
 			return m_mst_voice_pack_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_voice_pack_list.ContainsKey(i_key) == true,"mst_enhance_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_voice_pack_list.ContainsKey(i_key) == true,"mst_enhance_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		
 		return m_mst_voice_pack_list[i_key];
 	}
@@ -2847,7 +2847,7 @@ public class MLMasterData
 			return m_mst_serif_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_serif_list.ContainsKey(i_key) == true,"mst_serif_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_serif_list.ContainsKey(i_key) == true,"mst_serif_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return m_mst_serif_list[i_key];
 	}
 	public List<NR_parts_mst_serif> GetMstSerifListByTimingId(string i_key, bool bAssert=true) {
@@ -2863,7 +2863,7 @@ public class MLMasterData
 			return m_mst_serif_list_by_timing_id[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_serif_list_by_timing_id.ContainsKey(i_key) == true,"mst_serif_list_by_timing_idにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_serif_list_by_timing_id.ContainsKey(i_key) == true,"mst_serif_list_by_timing_idにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return m_mst_serif_list_by_timing_id[i_key];
 	}
 	public List<NR_parts_mst_serif> GetMstSerifListByReleteId(string i_key, bool bAssert=true) {
@@ -2879,7 +2879,7 @@ public class MLMasterData
 			return m_mst_serif_list_by_relate_id[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_serif_list_by_relate_id.ContainsKey(i_key) == true,"mst_serif_list_by_relate_idにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_serif_list_by_relate_id.ContainsKey(i_key) == true,"mst_serif_list_by_relate_idにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return m_mst_serif_list_by_relate_id[i_key];
 	}
 	public void SetMstStaffList(NR_parts_mst_staff[] i_mst_serif_list) {
@@ -2913,7 +2913,7 @@ public class MLMasterData
 			return m_mst_staff_list[i_key];
 		}
 		
-		AppUtility.Assert(m_mst_staff_list.ContainsKey(i_key) == true, "mst_staff_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_mst_staff_list.ContainsKey(i_key) == true, "mst_staff_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return m_mst_staff_list[i_key];
 	}
 
@@ -2964,7 +2964,7 @@ public class MLMasterData
 		}
 		
 		if( bAssert ) {
-			AppUtility.Assert(false, "m_mst_skill_detail_listにID[" + i_key + "] LV[" + i_level + "]のデータが存在しない", -2000);
+			AppUtility.Assert(false, "m_mst_skill_detail_listにID[" + i_key + "] LV[" + i_level + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		}
 		
 		return null;
@@ -2985,7 +2985,7 @@ public class MLMasterData
 		}
 
 		if (bAssert) {
-			AppUtility.Assert(false, "m_mst_init_character_listにGENDER[" + i_gender + "] CLASS[" + i_class + "]のデータが存在しない", -2000);
+			AppUtility.Assert(false, "m_mst_init_character_listにGENDER[" + i_gender + "] CLASS[" + i_class + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		}
 		return null;
 	}
@@ -3034,7 +3034,7 @@ public class MLMasterData
 		}
 		
 		if (bAssert) {
-			AppUtility.Assert(detail.Count > 0, "[" + i_encount_id + "]のエンカウントデータがない", -2000);
+			AppUtility.Assert(detail.Count > 0, "[" + i_encount_id + "]のエンカウントデータがない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		}
 		return data;
 	}
@@ -3052,7 +3052,7 @@ public class MLMasterData
 		}
 
 		if (bAssert) {
-			AppUtility.Assert(false, "m_mst_tank_slot_listにTANK_BASE_ID[" + i_tank_base_id + "] ENHANCE_NUM[" + i_enhance_num + "]のデータが存在しない", -2000);
+			AppUtility.Assert(false, "m_mst_tank_slot_listにTANK_BASE_ID[" + i_tank_base_id + "] ENHANCE_NUM[" + i_enhance_num + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		}
 		return null;
 	}
@@ -3071,7 +3071,7 @@ public class MLMasterData
 		}
 
 		if (bAssert) {
-			AppUtility.Assert(false, "スキル『基本修理』のデータが存在しない", -2000);
+			AppUtility.Assert(false, "スキル『基本修理』のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		}
 		return null;
 	}

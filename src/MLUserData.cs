@@ -337,7 +337,7 @@ public class MLUserData {
 		}
 		// Reaching the indexer after a failed assert throws unless AppUtility.Assert itself stops
 		// execution.
-		AppUtility.Assert(m_user_team_list.ContainsKey(i_key), "user_team_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_team_list.ContainsKey(i_key), "user_team_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_team_list[i_key]);
 	}
 	/// ユーザーサムネイルリスト
@@ -359,7 +359,7 @@ public class MLUserData {
 				? null
 				: m_user_thumbnail_list[i_key];
 		}
-		AppUtility.Assert(m_user_thumbnail_list.ContainsKey(i_key), "user_thumbnail_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_thumbnail_list.ContainsKey(i_key), "user_thumbnail_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_thumbnail_list[i_key]);
 	}
 	/// ユーザーキャラクターリスト
@@ -381,7 +381,7 @@ public class MLUserData {
 				? null
 				: m_user_character_list[i_key];
 		}
-		AppUtility.Assert(m_user_character_list.ContainsKey(i_key), "user_character_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_character_list.ContainsKey(i_key), "user_character_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_character_list[i_key]);
 	}
 	/// ヘルパー
@@ -390,7 +390,7 @@ public class MLUserData {
 		NR_parts_user_character findChara = null;
 		if (user_detail.helper_user_id == 0) {
 			if (bAssert == true) {
-				AppUtility.Assert(false, "user_character_listにヘルパーのデータが存在しない", -2000);
+				AppUtility.Assert(false, "user_character_listにヘルパーのデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 			}
 			return null;
 		} else {
@@ -405,7 +405,7 @@ public class MLUserData {
 		}
 		if (findChara == null) {
 			if (bAssert == true) {
-				AppUtility.Assert(false, "user_character_listにヘルパーのデータが存在しない", -2000);
+				AppUtility.Assert(false, "user_character_listにヘルパーのデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 			}
 		}
 		return (findChara);
@@ -435,7 +435,7 @@ public class MLUserData {
 				? null
 				: m_user_character_param_list[i_key];
 		}
-		AppUtility.Assert(m_user_character_param_list.ContainsKey(i_key), "user_character_param_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_character_param_list.ContainsKey(i_key), "user_character_param_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_character_param_list[i_key]);
 	}
 	/// ユーザーキャラクター武器情報
@@ -465,7 +465,7 @@ public class MLUserData {
 				? null
 				: m_user_character_weapon_list[i_key];
 		}
-		AppUtility.Assert(m_user_character_weapon_list.ContainsKey(i_key), "user_character_weapon_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_character_weapon_list.ContainsKey(i_key), "user_character_weapon_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_character_weapon_list[i_key]);
 	}
 	/// ユーザーキャラクター防具情報
@@ -495,7 +495,7 @@ public class MLUserData {
 				? null
 				: m_user_character_armor_list[i_key];
 		}
-		AppUtility.Assert(m_user_character_armor_list.ContainsKey(i_key), "user_character_armor_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_character_armor_list.ContainsKey(i_key), "user_character_armor_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_character_armor_list[i_key]);
 	}
 	/// ユーザーキャラクタースキル情報
@@ -517,7 +517,7 @@ public class MLUserData {
 				? null
 				: m_user_character_skill_list[i_key];
 		}
-		AppUtility.Assert(m_user_character_skill_list.ContainsKey(i_key), "user_character_skill_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_character_skill_list.ContainsKey(i_key), "user_character_skill_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_character_skill_list[i_key]);
 	}
 	/// <summary>
@@ -631,7 +631,7 @@ public class MLUserData {
 				? null
 				: m_user_tool_list[i_key];
 		}
-		AppUtility.Assert(m_user_tool_list.ContainsKey(i_key), "user_tool_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_tool_list.ContainsKey(i_key), "user_tool_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_tool_list[i_key]);
 	}
 	/// ユーザー戦車リスト
@@ -696,7 +696,7 @@ public class MLUserData {
 				? null
 				: m_user_tank_list[i_key];
 		}
-		AppUtility.Assert(m_user_tank_list.ContainsKey(i_key), "user_tank_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_tank_list.ContainsKey(i_key), "user_tank_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_tank_list[i_key]);
 	}
 	/// ユーザー戦車ベースリスト
@@ -726,7 +726,7 @@ public class MLUserData {
 				? null
 				: m_user_tank_base_list[i_key];
 		}
-		AppUtility.Assert(m_user_tank_base_list.ContainsKey(i_key), "user_tank_base_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_tank_base_list.ContainsKey(i_key), "user_tank_base_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_tank_base_list[i_key]);
 	}
 	/// ユーザー戦車パーツリスト
@@ -756,7 +756,7 @@ public class MLUserData {
 				? null
 				: m_user_tank_parts_list[i_key];
 		}
-		AppUtility.Assert(m_user_tank_parts_list.ContainsKey(i_key), "user_tank_parts_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_tank_parts_list.ContainsKey(i_key), "user_tank_parts_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_tank_parts_list[i_key]);
 	}
 	/// ユーザー戦車その他リスト
@@ -786,7 +786,7 @@ public class MLUserData {
 				? null
 				: m_user_tank_other_list[i_key];
 		}
-		AppUtility.Assert(m_user_tank_other_list.ContainsKey(i_key), "user_tank_other_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_tank_other_list.ContainsKey(i_key), "user_tank_other_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_tank_other_list[i_key]);
 	}
 	/// ユーザー戦車弾リスト
@@ -816,7 +816,7 @@ public class MLUserData {
 				? null
 				: m_user_tank_shell_list[i_key];
 		}
-		AppUtility.Assert(m_user_tank_shell_list.ContainsKey(i_key), "user_tank_shell_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_tank_shell_list.ContainsKey(i_key), "user_tank_shell_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_tank_shell_list[i_key]);
 	}
 	/// <summary>
@@ -833,7 +833,7 @@ public class MLUserData {
 			}
 		}
 		if (bAssert) {
-			AppUtility.Assert(false, "user_enemy_listにenemy_id[" + i_key + "]のデータが存在しない", -2000);
+			AppUtility.Assert(false, "user_enemy_listにenemy_id[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		}
 		return null;
 	}
@@ -868,7 +868,7 @@ public class MLUserData {
 		if (bAssert == false) {
 			return (m_user_tank_decal_list.ContainsKey(i_key) == false) ? null : m_user_tank_decal_list[i_key];
 		}
-		AppUtility.Assert(m_user_tank_decal_list.ContainsKey(i_key), "user_tank_other_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_tank_decal_list.ContainsKey(i_key), "user_tank_other_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_tank_decal_list[i_key]);
 	}
 	/// <summary>
@@ -884,7 +884,7 @@ public class MLUserData {
 			}
 		}
 		if (bAssert) {
-			AppUtility.Assert(findDecal != null, "user_tank_decal_listにID[" + i_key + "]のデータが存在しない", -2000);
+			AppUtility.Assert(findDecal != null, "user_tank_decal_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		}
 		return findDecal;
 	}
@@ -908,7 +908,7 @@ public class MLUserData {
 				? null
 				: m_user_mail_list[i_key];
 		}
-		AppUtility.Assert(m_user_mail_list.ContainsKey(i_key), "user_mail_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_mail_list.ContainsKey(i_key), "user_mail_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_mail_list[i_key]);
 	}
 	/// ユーザープレゼントリスト
@@ -930,7 +930,7 @@ public class MLUserData {
 				? null
 				: m_user_present_list[i_key];
 		}
-		AppUtility.Assert(m_user_present_list.ContainsKey(i_key), "user_present_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_present_list.ContainsKey(i_key), "user_present_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_present_list[i_key]);
 	}
 
@@ -953,7 +953,7 @@ public class MLUserData {
 				? null
 				: m_user_map_list[i_key];
 		}
-		AppUtility.Assert(m_user_map_list.ContainsKey(i_key), "user_map_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_map_list.ContainsKey(i_key), "user_map_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_map_list[i_key]);
 	}
 	/// ユーザーマップフラグリスト
@@ -975,7 +975,7 @@ public class MLUserData {
 				? null
 				: m_user_map_flag_list[i_key];
 		}
-		AppUtility.Assert(m_user_map_flag_list.ContainsKey(i_key), "user_map_flag_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_map_flag_list.ContainsKey(i_key), "user_map_flag_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_map_flag_list[i_key]);
 	}
 	/// ユーザーオブジェクト詳細リスト
@@ -997,7 +997,7 @@ public class MLUserData {
 				? null
 				: m_user_object_detail_list[i_key];
 		}
-		AppUtility.Assert(m_user_object_detail_list.ContainsKey(i_key), "user_object_detail_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_object_detail_list.ContainsKey(i_key), "user_object_detail_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_object_detail_list[i_key]);
 	}
 	/// ユーザーキャンプリスト
@@ -1019,7 +1019,7 @@ public class MLUserData {
 				? null
 				: m_user_camp_list[i_key];
 		}
-		AppUtility.Assert(m_user_camp_list.ContainsKey(i_key), "user_camp_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_camp_list.ContainsKey(i_key), "user_camp_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_camp_list[i_key]);
 	}
 
@@ -1042,7 +1042,7 @@ public class MLUserData {
 				? null
 				: m_user_guest_list[i_key];
 		}
-		AppUtility.Assert(m_user_guest_list.ContainsKey(i_key), "user_guest_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_guest_list.ContainsKey(i_key), "user_guest_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_guest_list[i_key]);
 	}
 
@@ -1065,7 +1065,7 @@ public class MLUserData {
 				? null
 				: m_user_talk_list[i_key];
 		}
-		AppUtility.Assert(m_user_talk_list.ContainsKey(i_key), "user_talk_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_talk_list.ContainsKey(i_key), "user_talk_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_talk_list[i_key]);
 	}
 
@@ -1088,7 +1088,7 @@ public class MLUserData {
 				? null
 				: m_user_quest_list[i_key];
 		}
-		AppUtility.Assert(m_user_quest_list.ContainsKey(i_key), "user_quest_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_quest_list.ContainsKey(i_key), "user_quest_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_quest_list[i_key]);
 	}
 
@@ -1111,7 +1111,7 @@ public class MLUserData {
 				? null
 				: m_user_target_list[i_key];
 		}
-		AppUtility.Assert(m_user_target_list.ContainsKey(i_key), "user_target_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_target_list.ContainsKey(i_key), "user_target_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_target_list[i_key]);
 	}
 
@@ -1157,7 +1157,7 @@ public class MLUserData {
 				? null
 				: m_user_wanted_list[i_key];
 		}
-		AppUtility.Assert(m_user_wanted_list.ContainsKey(i_key), "user_wanted_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_wanted_list.ContainsKey(i_key), "user_wanted_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_wanted_list[i_key]);
 	}
 
@@ -1180,7 +1180,7 @@ public class MLUserData {
 				? null
 				: m_user_enemy_list[i_key];
 		}
-		AppUtility.Assert(m_user_enemy_list.ContainsKey(i_key), "user_enemy_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_enemy_list.ContainsKey(i_key), "user_enemy_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_enemy_list[i_key]);
 	}
 	/// <summary>
@@ -1196,7 +1196,7 @@ public class MLUserData {
 			}
 		}
 		if (bAssert) {
-			AppUtility.Assert(false, "user_enemy_listにenemy_id[" + i_enemy_id + "]のデータが存在しない", -2000);
+			AppUtility.Assert(false, "user_enemy_listにenemy_id[" + i_enemy_id + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		}
 		return null;
 	}
@@ -1257,7 +1257,7 @@ public class MLUserData {
 				? null
 				: m_user_develop_list[i_key];
 		}
-		AppUtility.Assert(m_user_develop_list.ContainsKey(i_key), "user_develop_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_develop_list.ContainsKey(i_key), "user_develop_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_develop_list[i_key]);
 	}
 	/// <summary>
@@ -1271,7 +1271,7 @@ public class MLUserData {
 			}
 		}
 		if (bAssert == true) {
-			AppUtility.Assert(false, "user_develop_listにno[" + i_no + "]のデータが存在しない", -2000);
+			AppUtility.Assert(false, "user_develop_listにno[" + i_no + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		}
 		return(null);
 	}
@@ -1327,7 +1327,7 @@ public class MLUserData {
 				? null
 				: m_user_dismantle_list[i_key];
 		}
-		AppUtility.Assert(m_user_dismantle_list.ContainsKey(i_key), "user_dismantle_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_dismantle_list.ContainsKey(i_key), "user_dismantle_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_dismantle_list[i_key]);
 	}
 	public NR_parts_user_dismantle GetUserDismantleDataByNo(int i_no, bool bAssert = true)
@@ -1338,7 +1338,7 @@ public class MLUserData {
 			}
 		}
 		if (bAssert == true) {
-			AppUtility.Assert(false, "user_dismantle_listにno[" + i_no + "]のデータが存在しない", -2000);
+			AppUtility.Assert(false, "user_dismantle_listにno[" + i_no + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		}
 		return(null);
 	}
@@ -1362,7 +1362,7 @@ public class MLUserData {
 				? null
 				: m_user_title_list[i_key];
 		}
-		AppUtility.Assert(m_user_title_list.ContainsKey(i_key), "user_title_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_title_list.ContainsKey(i_key), "user_title_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_title_list[i_key]);
 	}
 
@@ -1385,7 +1385,7 @@ public class MLUserData {
 				? null
 				: m_user_dismissal_list[i_key];
 		}
-		AppUtility.Assert(m_user_dismissal_list.ContainsKey(i_key), "user_dismissal_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_dismissal_list.ContainsKey(i_key), "user_dismissal_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_dismissal_list[i_key]);
 	}
 
@@ -1408,7 +1408,7 @@ public class MLUserData {
 				? null
 				: m_user_employed_history_list[i_key];
 		}
-		AppUtility.Assert(m_user_employed_history_list.ContainsKey(i_key), "user_employed_history_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_employed_history_list.ContainsKey(i_key), "user_employed_history_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_employed_history_list[i_key]);
 	}
 
@@ -1431,7 +1431,7 @@ public class MLUserData {
 				? null
 				: m_user_login_bonus_history_list[i_key];
 		}
-		AppUtility.Assert(m_user_login_bonus_history_list.ContainsKey(i_key), "user_login_bonus_history_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_login_bonus_history_list.ContainsKey(i_key), "user_login_bonus_history_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_login_bonus_history_list[i_key]);
 	}
 
@@ -1454,7 +1454,7 @@ public class MLUserData {
 				? null
 				: m_user_gacha_count_list[i_key];
 		}
-		AppUtility.Assert(m_user_gacha_count_list.ContainsKey(i_key), "user_gacha_count_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_gacha_count_list.ContainsKey(i_key), "user_gacha_count_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_gacha_count_list[i_key]);
 	}
 
@@ -1478,7 +1478,7 @@ public class MLUserData {
 				? null
 				: m_user_shop_count_list[i_key];
 		}
-		AppUtility.Assert(m_user_shop_count_list.ContainsKey(i_key), "user_shop_count_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_shop_count_list.ContainsKey(i_key), "user_shop_count_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_shop_count_list[i_key]);
 	}
 
@@ -1503,7 +1503,7 @@ public class MLUserData {
 				? null
 				: m_user_count_list[i_key];
 		}
-		AppUtility.Assert(m_user_count_list.ContainsKey(i_key), "user_count_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_count_list.ContainsKey(i_key), "user_count_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_count_list[i_key]);
 	}
 
@@ -1526,7 +1526,7 @@ public class MLUserData {
 				? null
 				: m_user_charge_ticket_list[i_key];
 		}
-		AppUtility.Assert(m_user_charge_ticket_list.ContainsKey(i_key), "user_charge_ticket_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_charge_ticket_list.ContainsKey(i_key), "user_charge_ticket_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_charge_ticket_list[i_key]);
 	}
 
@@ -1555,7 +1555,7 @@ public class MLUserData {
 				? null
 				: m_user_list[i_key];
 		}
-		AppUtility.Assert(m_user_list.ContainsKey(i_key), "user_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_list.ContainsKey(i_key), "user_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_list[i_key]);
 	}
 	
@@ -1578,7 +1578,7 @@ public class MLUserData {
 				? null
 				: m_user_summary_list[i_key];
 		}
-		AppUtility.Assert(m_user_summary_list.ContainsKey(i_key), "user_summary_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_summary_list.ContainsKey(i_key), "user_summary_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_summary_list[i_key]);
 	}
 	
@@ -1605,7 +1605,7 @@ public class MLUserData {
 				? null
 				: m_user_friend_list[i_key];
 		}
-		AppUtility.Assert(m_user_friend_list.ContainsKey(i_key), "user_friend_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_friend_list.ContainsKey(i_key), "user_friend_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_friend_list[i_key]);
 	}
 	
@@ -1634,7 +1634,7 @@ public class MLUserData {
 				? null
 				: m_ranking_employ_list[i_key];
 		}
-		AppUtility.Assert(m_ranking_employ_list.ContainsKey(i_key), "ranking_employ_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_ranking_employ_list.ContainsKey(i_key), "ranking_employ_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_ranking_employ_list[i_key]);
 	}
 
@@ -1657,7 +1657,7 @@ public class MLUserData {
 				? null
 				: m_user_voice_pack_list[i_key];
 		}
-		AppUtility.Assert(m_user_voice_pack_list.ContainsKey(i_key), "user_voice_pack_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_voice_pack_list.ContainsKey(i_key), "user_voice_pack_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_voice_pack_list[i_key]);
 	}
 
@@ -1680,7 +1680,7 @@ public class MLUserData {
 				? null
 				: m_user_get_item_list[i_key];
 		}
-		AppUtility.Assert(m_user_get_item_list.ContainsKey(i_key), "user_get_item_listにID[" + i_key + "]のデータが存在しない", -2000);
+		AppUtility.Assert(m_user_get_item_list.ContainsKey(i_key), "user_get_item_listにID[" + i_key + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return (m_user_get_item_list[i_key]);
 	}
 	public NR_parts_user_get_item GetUserGetItemDataByItemId(string i_item_id, bool bAssert = true)
@@ -1693,7 +1693,7 @@ public class MLUserData {
 			}
 		}
 		if (bAssert) {
-			AppUtility.Assert(false, "user_get_item_listにitem_id[" + i_item_id + "]のデータが存在しない", -2000);
+			AppUtility.Assert(false, "user_get_item_listにitem_id[" + i_item_id + "]のデータが存在しない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		}
 		return null;
 	}
