@@ -1274,28 +1274,28 @@ public class ClothesSetUp
                 if (key.Contains(AvatarDataUtil.CLOTHES_TYPE_CODE.fac.ToString()))
                 {
                     string pattern = key.Substring(key.Length - 4, 3);
-                    if (myAccDataList.ContainsKey(32) && myAccDataList[32].model_ab.Contains(pattern))
+                    if (myAccDataList.ContainsKey((int)MLConstantEnum.ITEM_TYPE_ARMOR.F_ACCESSORY) && myAccDataList[(int)MLConstantEnum.ITEM_TYPE_ARMOR.F_ACCESSORY].model_ab.Contains(pattern))
                     {
                         LoadedAcc((GameObject)Object, data);
                     }
                 }
                 else if (key.Contains(AvatarDataUtil.CLOTHES_TYPE_CODE.acu.ToString()))
                 {
-                    if (myAccDataList.ContainsKey(64) && key.Equals(GetAccModelName(myAccDataList[64])))
+                    if (myAccDataList.ContainsKey((int)MLConstantEnum.ITEM_TYPE_ARMOR.U_ACCESSORY) && key.Equals(GetAccModelName(myAccDataList[(int)MLConstantEnum.ITEM_TYPE_ARMOR.U_ACCESSORY])))
                     {
                         LoadedAcc((GameObject)Object, data);
                     }
                 }
                 else if (key.Contains(AvatarDataUtil.CLOTHES_TYPE_CODE.acb.ToString()))
                 {
-                    if (myAccDataList.ContainsKey(128) && key.Equals(GetAccModelName(myAccDataList[128])))
+                    if (myAccDataList.ContainsKey((int)MLConstantEnum.ITEM_TYPE_ARMOR.L_ACCESSORY) && key.Equals(GetAccModelName(myAccDataList[(int)MLConstantEnum.ITEM_TYPE_ARMOR.L_ACCESSORY])))
                     {
                         LoadedAcc((GameObject)Object, data);
                     }
                 }
                 else if (key.Contains(AvatarDataUtil.CLOTHES_TYPE_CODE.oth.ToString()))
                 {
-                    if (myAccDataList.ContainsKey(256) && key.Equals(GetAccModelName(myAccDataList[256])))
+                    if (myAccDataList.ContainsKey((int)MLConstantEnum.ITEM_TYPE_ARMOR.ETC) && key.Equals(GetAccModelName(myAccDataList[(int)MLConstantEnum.ITEM_TYPE_ARMOR.ETC])))
                     {
                         LoadedAcc((GameObject)Object, data);
                     }

@@ -296,7 +296,7 @@ public class VisitorClothesSetUp : MonoBehaviour {
 		// clothes are read.
 		if( 0 < userData.user_other_id)
 		{
-			status.accDataList[256] = GetData(userData.user_other_id ,param.UserCaracterArmor);
+			status.accDataList[(int)MLConstantEnum.ITEM_TYPE_ARMOR.ETC] = GetData(userData.user_other_id ,param.UserCaracterArmor);
 		}
 		if(userData.body >= 100)
 		{
@@ -310,35 +310,35 @@ public class VisitorClothesSetUp : MonoBehaviour {
 		status.clothesDataList = new Dictionary<int, ClothesData>();
 		if( 0 < userData.user_head_id)
 		{
-			status.clothesDataList[1] = GetData(userData.user_head_id ,userData.body, param.UserCaracterArmor);
+			status.clothesDataList[(int)MLConstantEnum.ITEM_TYPE_ARMOR.HEAD] = GetData(userData.user_head_id ,userData.body, param.UserCaracterArmor);
 		}
 		if( 0 < userData.user_upper_body_id)
 		{
-			status.clothesDataList[2] = GetData(userData.user_upper_body_id ,userData.body, param.UserCaracterArmor);
+			status.clothesDataList[(int)MLConstantEnum.ITEM_TYPE_ARMOR.UPPER] = GetData(userData.user_upper_body_id ,userData.body, param.UserCaracterArmor);
 		}
 		if( 0 < userData.user_hand_id)
 		{
-			status.clothesDataList[4] = GetData(userData.user_hand_id ,userData.body, param.UserCaracterArmor);
+			status.clothesDataList[(int)MLConstantEnum.ITEM_TYPE_ARMOR.ARM] = GetData(userData.user_hand_id ,userData.body, param.UserCaracterArmor);
 		}
 		if( 0 < userData.user_lower_body_id)
 		{
-			status.clothesDataList[8] = GetData(userData.user_lower_body_id ,userData.body, param.UserCaracterArmor);
+			status.clothesDataList[(int)MLConstantEnum.ITEM_TYPE_ARMOR.LOWER] = GetData(userData.user_lower_body_id ,userData.body, param.UserCaracterArmor);
 		}
 		if( 0 < userData.user_foot_id)
 		{
-			status.clothesDataList[16] = GetData(userData.user_foot_id ,userData.body, param.UserCaracterArmor);
+			status.clothesDataList[(int)MLConstantEnum.ITEM_TYPE_ARMOR.LEG] = GetData(userData.user_foot_id ,userData.body, param.UserCaracterArmor);
 		}
 		if( 0 < userData.user_face_accessory_id)
 		{
-			status.accDataList[32] = GetData(userData.user_face_accessory_id ,param.UserCaracterArmor);
+			status.accDataList[(int)MLConstantEnum.ITEM_TYPE_ARMOR.F_ACCESSORY] = GetData(userData.user_face_accessory_id ,param.UserCaracterArmor);
 		}
 		if( 0 < userData.user_upper_accessory_id)
 		{
-			status.accDataList[64] = GetData(userData.user_upper_accessory_id ,param.UserCaracterArmor);
+			status.accDataList[(int)MLConstantEnum.ITEM_TYPE_ARMOR.U_ACCESSORY] = GetData(userData.user_upper_accessory_id ,param.UserCaracterArmor);
 		}
 		if( 0 < userData.user_lower_accessory_id)
 		{
-			status.accDataList[128] = GetData(userData.user_lower_accessory_id ,param.UserCaracterArmor);
+			status.accDataList[(int)MLConstantEnum.ITEM_TYPE_ARMOR.L_ACCESSORY] = GetData(userData.user_lower_accessory_id ,param.UserCaracterArmor);
 		}
 	}
 
