@@ -55,11 +55,11 @@ public class HumanSkillListManager : TwoColumnListManager
 				{
 					return;
 				}
-				if (mstSkillDetailDataByIdAndLevel.timing_1 == 2)
+				if (mstSkillDetailDataByIdAndLevel.timing_1 == (int)MLConstantEnum.SKILL_CATEGORY_KIND.ACTIVE)
 				{
 					list.Add(skillListData);
 				}
-				else if (mstSkillDetailDataByIdAndLevel.timing_1 == 1)
+				else if (mstSkillDetailDataByIdAndLevel.timing_1 == (int)MLConstantEnum.SKILL_CATEGORY_KIND.PASSIVE)
 				{
 					list2.Add(skillListData);
 				}

@@ -269,7 +269,7 @@ public class MetalCharacterGeneralParam : MetalCharacterParamBase
 
 				// Kind 2 is an active skill; every other kind is treated as passive. Both kinds
 				// feed the skill totals.
-				if(mst_skill.kind == 2)
+				if(mst_skill.kind == (int)MLConstantEnum.SKILL_CATEGORY_KIND.ACTIVE)
 				{
 					// アクティブスキル
 					MetalActiveSkillParam active_param = new MetalActiveSkillParam();
@@ -300,7 +300,7 @@ public class MetalCharacterGeneralParam : MetalCharacterParamBase
 				NR_parts_mst_skill_detail mst_skill_detail = Global.param.master.GetMstSkillDetailDataByLevel(skill_id, skill_level, true);
 				NR_parts_mst_skill mst_skill = Global.param.master.GetMstSkillData(skill_id, true);
 
-				if(mst_skill.kind == 2)
+				if(mst_skill.kind == (int)MLConstantEnum.SKILL_CATEGORY_KIND.ACTIVE)
 				{
 					// アクティブスキル
 					MetalActiveSkillParam active_param = new MetalActiveSkillParam();

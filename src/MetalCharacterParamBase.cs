@@ -931,7 +931,7 @@ public class MetalCharacterParamBase
                 NR_parts_mst_skill mst_skill = Global.param.master.GetMstSkillData(pair.Value.skill_id, true);
 
                 //アクティブスキル
-                if (mst_skill.kind == 2)
+                if (mst_skill.kind == (int)MLConstantEnum.SKILL_CATEGORY_KIND.ACTIVE)
                 {
                     MetalActiveSkillParam active_skill_param = new MetalActiveSkillParam();
                     active_skill_param.Init(pair.Value.user_character_skill_id);
@@ -967,7 +967,7 @@ public class MetalCharacterParamBase
                 NR_parts_mst_skill mst_skill = Global.param.master.GetMstSkillData(skill_id, true);
 
                 //アクティブスキル
-                if (mst_skill.kind == 2)
+                if (mst_skill.kind == (int)MLConstantEnum.SKILL_CATEGORY_KIND.ACTIVE)
                 {
                     //アクティブスキルなんて本当はないけど
                     MetalActiveSkillParam active_skill_param = new MetalActiveSkillParam();
@@ -1070,7 +1070,7 @@ public class MetalCharacterParamBase
     protected virtual void _InitSkillTotalData(NR_parts_mst_skill mst_skill, NR_parts_mst_skill_detail mst_skill_detail)
     {
         //再影響のある、パッシブスキルなら、入力する
-        if (mst_skill.kind == 1)
+        if (mst_skill.kind == (int)MLConstantEnum.SKILL_CATEGORY_KIND.PASSIVE)
         {
             m_passive_skill_total.CalcSkillTotalData(mst_skill, mst_skill_detail);
         }
