@@ -769,11 +769,11 @@ public class MetalCharacterParamBase
                 // Only kind 1 updates the remembered combat weapon, and only kind 2 updates the
                 // shoot weapon. Any other kind leaves both unchanged, so they keep the last weapon
                 // of that kind that was selected.
-                if (wp.kind == 1)
+                if (wp.kind == (int)MLConstantEnum.CHARACTER_WEAPON_KIND.COMBAT)
                 {
                     m_use_combat_weapon_id = m_use_weapon_id;
                 }
-                else if (wp.kind == 2)
+                else if (wp.kind == (int)MLConstantEnum.CHARACTER_WEAPON_KIND.SHOOT)
                 {
                     m_use_shoot_weapon_id = m_use_weapon_id;
                 }

@@ -127,9 +127,9 @@ public class MetalCharacterWeaponParam
 			if (m_data.type != 2) {		// 盾以外の場合
 				rate *= m_chara.GetPassiveSkillParamRateByEffectId( "up_offense_weapon_all" , false);
 			}
-			if (m_data.kind == 1) {		// 格闘
+			if (m_data.kind == (int)MLConstantEnum.CHARACTER_WEAPON_KIND.COMBAT) {		// 格闘
 				rate *= m_chara.GetPassiveSkillParamRateByEffectId( "up_offense_equip_weapon_combat" , false);
-			} else if (m_data.kind == 2) {		// 射撃
+			} else if (m_data.kind == (int)MLConstantEnum.CHARACTER_WEAPON_KIND.SHOOT) {		// 射撃
 				rate *= m_chara.GetPassiveSkillParamRateByEffectId( "up_offense_equip_weapon_shoot" , false);
 			}
 			
