@@ -233,7 +233,7 @@ public class MetalSkillTotalData
 			for(int i=0 ; i<vals.Length ; i++)
 			{
 				int intVal = ParseUtil.ParseInt(vals[i]);
-				if( mst_skill.override_type == 1 )
+				if( mst_skill.override_type == (int)MLConstantEnum.SKILL_OVERRIDE_TYPE.MULTIPLE )
 				{
 					// 加算
 					m_values[i] += intVal;
@@ -245,7 +245,7 @@ public class MetalSkillTotalData
 						m_fvalue = m_fvalue * (1 + intVal / 100.0f);
 					}
 
-                } else if(mst_skill.override_type == 2)
+                } else if(mst_skill.override_type == (int)MLConstantEnum.SKILL_OVERRIDE_TYPE.UPDATE_MAX)
                 {
 					// 大きいほう
 					if( m_values[i] < intVal )
@@ -258,7 +258,7 @@ public class MetalSkillTotalData
 							m_fvalue = 1 + intVal / 100.0f;
 						}
 					}
-                } else if(mst_skill.override_type == 3)
+                } else if(mst_skill.override_type == (int)MLConstantEnum.SKILL_OVERRIDE_TYPE.UPDATE_LATEST)
                 {
 					// 上書き
 					m_values[i] = intVal;
