@@ -119,7 +119,7 @@ public class DungeonDbgSelScene : MLSceneBase
 			DungeonInfo.dbg_bUseSpecifiedRoom = true;
 
 			// A type of 0 or LANDSHIP falls back to RM_Wld1 before a room can be chosen by name.
-			if( DungeonInfo.m_dungeonType == 0 || DungeonInfo.m_dungeonType == SysDef.DungeonType.LANDSHIP ) {
+			if( DungeonInfo.m_dungeonType == SysDef.DungeonType.NONE || DungeonInfo.m_dungeonType == SysDef.DungeonType.LANDSHIP ) {
 				DungeonInfo.dbg_SetDungeonType( SysDef.DungeonType.RM_Wld1 );
 			}
 
