@@ -6,12 +6,12 @@ public class Dungeon3dPause
     public delegate void DungeonPauseHandler(bool bStop);
     public static event DungeonPauseHandler OnPause
     {
-        add { dwh += value; }
-        remove { dwh -= value; }
+        add { m_pauseHandlers += value; }
+        remove { m_pauseHandlers -= value; }
     }
 
     private static bool m_bStoped = false;
-    private static DungeonPauseHandler dwh;
+    private static DungeonPauseHandler m_pauseHandlers;
     
     /// <summary>
     /// Resets the flag without notifying listeners, so they may still believe the game is paused.
@@ -27,12 +27,12 @@ public class Dungeon3dPause
         if (bStop == true && m_bStoped == false)
         {
             m_bStoped = true;
-            if (dwh != null) dwh.Invoke(true);
+            if (m_pauseHandlers != null) m_pauseHandlers.Invoke(true);
         }
         else if (bStop == false && m_bStoped == true)
         {
             m_bStoped = false;
-            if (dwh != null) dwh.Invoke(false);
+            if (m_pauseHandlers != null) m_pauseHandlers.Invoke(false);
         }
     }
 
