@@ -68,8 +68,6 @@ public class DungeonLevelListElement : MonoBehaviour
 		newMark.enabled = false;
 	}
 
-	static System.Action<UIButtonOffset> dur;
-	
 	public void	OnClickElement()
 	{
 		if( ! lockMark.gameObject.activeSelf )

@@ -12,8 +12,6 @@ public class MonsterTargetList : MLMonoBehaviour
 
     public NR_parts_mst_target select{ get; private set; }
 
-	static System.Action<GameObject> dms;
-
 	[HideInInspector]
 	public System.Collections.Generic.List<UnityEngine.GameObject> m_list = new System.Collections.Generic.List<UnityEngine.GameObject>();
 
