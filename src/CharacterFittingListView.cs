@@ -677,7 +677,7 @@ public class CharacterFittingListView : CharacterListBase
 				         {
 				         	return;
 				         }
-				         filterCode = (int)resultData;
+				         filterCode = resultData;
 
 				         // データ表示対象取得
 				         nowView = partyUtil.FilerDataItems(memberList, filterCode);

@@ -217,11 +217,11 @@ public class CharacterListView : CharacterListBase {
 		pageMax = 0;
 		if (0 < totalCount)
 		{
-			pageMax =(int)Mathf.CeilToInt(((float)totalCount / (float)MAX_VIEW_DATA));
+			pageMax =Mathf.CeilToInt(((float)totalCount / MAX_VIEW_DATA));
 		}
 
 		NR_parts_user_detail userDetail = Global.param.user.user_detail;
-		int maxCnt = (int)userDetail.character_max;
+		int maxCnt = userDetail.character_max;
 		string numStr = totalCount.ToString() + "/" + maxCnt.ToString();
 		this.numLabel.text = numStr;
 		
@@ -417,7 +417,7 @@ public class CharacterListView : CharacterListBase {
 		int totalCount = nowView.Count;
 		this.pageMax = 0;
 		if (0 < totalCount) {
-			this.pageMax = (int)Mathf.CeilToInt (((float)totalCount / (float)MAX_VIEW_DATA));
+			this.pageMax = Mathf.CeilToInt (((float)totalCount / MAX_VIEW_DATA));
 		}
 		this.numLabel.text = totalCount.ToString () + this.userAvatarMax;
 		this.filterLabel.text = ((PartyDataUtil.AutoFilter)this.filterCode).ToString ();
@@ -452,7 +452,7 @@ public class CharacterListView : CharacterListBase {
 		}
 
 		this.sortData = inData;
-		this.partyUtil.SortDataItems (ref this.nowView, (int)this.sortData.SortTypeCode, (int)this.sortData.SortUpBotCode);
+		this.partyUtil.SortDataItems (ref this.nowView, this.sortData.SortTypeCode, this.sortData.SortUpBotCode);
 		switch (this.viewCode) {
 		case AssembleyUtil.ViewType.Avatar:
 			this.sortLabel.text = ((PartyDataUtil.SortType_Avatar)sortData.SortTypeCode).ToString();

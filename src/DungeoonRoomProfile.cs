@@ -219,7 +219,7 @@ public class DungeoonRoomProfile
 	// 部屋のIDを返す
 	public string RoomID {
 		get {
-			string nodeName = ((DUNGEONROOMTYPE)type).ToString();
+			string nodeName = type.ToString();
 			// Only suffixes 'a' to 'j' are accepted, so a room type has at most ten variants; any
 			// other throws.
 			if(roomSuffix < 'a' || roomSuffix > 'j') throw new System.Exception();
@@ -234,7 +234,7 @@ public class DungeoonRoomProfile
 	public override string ToString() {
 		try {
 			string info = string.Format("type={0},RoomId={1}",
-			    ((DUNGEONROOMTYPE)this.type).ToString(),
+			    this.type.ToString(),
 			    this.RoomID);
 			return info;
 		}catch {

@@ -475,7 +475,7 @@ public class PartyDataItem : ItemBase {
 		// 画像指定
 		if(null != myPhoto) {
 			dummyFaceTex.SetActive(false);
-			faceTex.mainTexture = myPhoto as Texture;
+			faceTex.mainTexture = myPhoto;
 		} else {
 			dummyFaceTex.SetActive(true);
 			faceTex.mainTexture = null;
@@ -1166,7 +1166,7 @@ public class TeamingItemData : ItemBase {
 		}
 
 		// 画像指定
-		faceTex.mainTexture = myPhoto as Texture;
+		faceTex.mainTexture = myPhoto;
 		viewParam.SetActive(true);
 		noneViewParam.SetActive(false);
 	}

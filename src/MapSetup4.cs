@@ -622,8 +622,8 @@ public class MapSetup4 : MonoBehaviour
 			}
 
 			// シェーダを設定する
-			HierarchyUtility.TraverseSetShader(m_mapObj.transform, (Shader)m_backgroundShader);
-			HierarchyUtility.TraverseSetShader(cloudParent.transform, (Shader)m_cloudShader);
+			HierarchyUtility.TraverseSetShader(m_mapObj.transform, m_backgroundShader);
+			HierarchyUtility.TraverseSetShader(cloudParent.transform, m_cloudShader);
 
 			// マップ座標補正
 			m_mapObj.transform.localPosition = Vector3.zero;
@@ -638,7 +638,7 @@ public class MapSetup4 : MonoBehaviour
 					   t.renderer.material != null &&
 					   t.renderer.material.GetTexture("_MainTex") != null)
 					{
-						Texture tex = (Texture)t.renderer.material.GetTexture("_MainTex");
+						Texture tex = t.renderer.material.GetTexture("_MainTex");
 						// Point filtering stops neighbouring area textures from blending at their
 						// shared edges.
 						tex.filterMode = FilterMode.Point;

@@ -563,9 +563,9 @@ public static class ModelUtility
 						trslist.RemoveAt(triIndex+1);
 						trslist.RemoveAt(triIndex);
 
-						push_into_groupTrsList((int)v0);
-						push_into_groupTrsList((int)v1);
-						push_into_groupTrsList((int)v2);
+						push_into_groupTrsList(v0);
+						push_into_groupTrsList(v1);
+						push_into_groupTrsList(v2);
 						// The group list changed, so the foreach restarts instead of iterating a
 						// modified list.
 						break;

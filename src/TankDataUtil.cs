@@ -172,7 +172,7 @@ public class TankDataUtil : AssembleyUtil
         baseDataIndex = new BasePartsDataIndex();
 
         //パーツの部位を参照する指示書はここでロードしておく。
-        Entity_partSlotData indexData = (Entity_partSlotData)Resources.Load<Entity_partSlotData>(RESOCES_DATA_PATH + "PartData/partSlotData");
+        Entity_partSlotData indexData = Resources.Load<Entity_partSlotData>(RESOCES_DATA_PATH + "PartData/partSlotData");
 
         partDataIndex.SetType(1);
         partDataIndex.SetEntity(indexData.param);
@@ -2480,7 +2480,7 @@ public class TankDataUtil : AssembleyUtil
         // are discarded and applied again below.
         ai.cparam.copy(ai.param);
 
-        AddWeaponSkillParam(ai, true, (int)e.kind, avatar);
+        AddWeaponSkillParam(ai, true, e.kind, avatar);
 
         AddSkillParam(ai, true, avatar);
 
@@ -2559,7 +2559,7 @@ public class TankDataUtil : AssembleyUtil
 
             //サブ武器
             int m_c = (int)WEAPON_TYPE.td;
-            if (m_c.Equals((int)p.kind))
+            if (m_c.Equals(p.kind))
             {
                 SelectWeapon(ai, p, 0, isRide, avatar);
                 return;
@@ -2571,7 +2571,7 @@ public class TankDataUtil : AssembleyUtil
         {
             //特殊
             int m_c = (int)WEAPON_TYPE.te;
-            if (m_c.Equals((int)p.kind))
+            if (m_c.Equals(p.kind))
             {
                 SelectWeapon(ai, p, 0, isRide, avatar);
                 return;
@@ -2593,7 +2593,7 @@ public class TankDataUtil : AssembleyUtil
 
             //メイン武器
             int m_c = (int)WEAPON_TYPE.tc;
-            if (m_c.Equals((int)p.master_data.kind))
+            if (m_c.Equals(p.master_data.kind))
             {
                 SelectWeapon(ai, p.master_data, p.enhance_num, isRide, avatar);
                 return;
@@ -2605,7 +2605,7 @@ public class TankDataUtil : AssembleyUtil
 
             //サブ武器
             int m_c = (int)WEAPON_TYPE.td;
-            if (m_c.Equals((int)p.master_data.kind))
+            if (m_c.Equals(p.master_data.kind))
             {
                 SelectWeapon(ai, p.master_data, p.enhance_num, isRide, avatar);
                 return;
@@ -2617,7 +2617,7 @@ public class TankDataUtil : AssembleyUtil
         {
             //特殊
             int m_c = (int)WEAPON_TYPE.te;
-            if (m_c.Equals((int)p.master_data.kind))
+            if (m_c.Equals(p.master_data.kind))
             {
                 SelectWeapon(ai, p.master_data, p.enhance_num, isRide, avatar);
                 return;
@@ -2754,7 +2754,7 @@ public class TankDataUtil : AssembleyUtil
 
         if (isRide && avatar != null)
         {
-            AddWeaponSkillParam(ai, (int)kind, avatar);
+            AddWeaponSkillParam(ai, kind, avatar);
         }
     }
 
@@ -2857,21 +2857,21 @@ public class TankDataUtil : AssembleyUtil
                 param.defense += Mathf.RoundToInt(param.defense * skill.val * 0.01f);
                 break;
             case (int)skill_eff.up_hit:
-                param.hit += (int)Mathf.RoundToInt(param.hit * skill.val * 0.01f);
+                param.hit += Mathf.RoundToInt(param.hit * skill.val * 0.01f);
                 break;
             case (int)skill_eff.up_avoidance:
-                param.avoidance += (int)Mathf.RoundToInt(param.avoidance * skill.val * 0.01f);
+                param.avoidance += Mathf.RoundToInt(param.avoidance * skill.val * 0.01f);
                 //加算のみで命中回避の計算は２乗で計算しているため
-                param.defense += (int)Mathf.RoundToInt(param.defense * skill.val * 0.01f);
+                param.defense += Mathf.RoundToInt(param.defense * skill.val * 0.01f);
                 break;
             case (int)skill_eff.up_speed:
-                param.speed += (int)Mathf.RoundToInt(param.speed * skill.val * 0.01f);
+                param.speed += Mathf.RoundToInt(param.speed * skill.val * 0.01f);
                 break;
             case (int)skill_eff.up_critical:
-                param.critical += (int)Mathf.RoundToInt(param.critical * skill.val * 0.01f);
+                param.critical += Mathf.RoundToInt(param.critical * skill.val * 0.01f);
                 break;
             case (int)skill_eff.up_avoid:
-                param.avoidance += (int)Mathf.RoundToInt(param.avoidance * skill.val * 0.01f);
+                param.avoidance += Mathf.RoundToInt(param.avoidance * skill.val * 0.01f);
                 break;
         }
     }

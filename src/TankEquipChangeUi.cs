@@ -405,7 +405,7 @@ public class TankEquipChangeUi : EquipChengeUiBase
 			this.setUp.LoadTankData(tankId);
 			myParam = myTank.tankParam.userDataCache;
 			this.nameLabel.text = myTank.name;
-			PartData chassisData = (PartData)myTank.modelData.bodyPartList[util.PART_CHASSIS];
+			PartData chassisData = myTank.modelData.bodyPartList[util.PART_CHASSIS];
 			NR_parts_user_tank_base cParam = (NR_parts_user_tank_base)chassisData.param;
 			this.tankTypeLabel.text = cParam.name;
 	

@@ -149,7 +149,7 @@ public class TankFittingUi : EquipChengeUiBase
             _endRady();
         }
         //BGの表示
-        if(((MLConstantEnum.SHOP_TYPE)fittingData.shopItem.shopType).Equals(MLConstantEnum.SHOP_TYPE.G)){
+        if(fittingData.shopItem.shopType.Equals(MLConstantEnum.SHOP_TYPE.G)){
             ShopScene.instance.bgManager.DisplayBg(UIBgManager.BgKind.bg00_statusTank01);
         }else{
             modelViewUi.BgView(UIBgManager.BgKind.bg00_statusTank01);
@@ -565,7 +565,7 @@ public class TankFittingUi : EquipChengeUiBase
         modelViewData = null;
         // The shared shop background is restored only for shop type G, which is the only type
         // whose background was changed on show.
-        if(((MLConstantEnum.SHOP_TYPE)fittingData.shopItem.shopType).Equals(MLConstantEnum.SHOP_TYPE.G)){
+        if(fittingData.shopItem.shopType.Equals(MLConstantEnum.SHOP_TYPE.G)){
             ShopScene.instance.bgManager.DisplayBg(ShopScene.bgKind);
         }
         m_PanelManager.ShowPanel(listViewObject, false);

@@ -109,7 +109,7 @@ public class TankLoad : MonoBehaviour
     if(! tankDataIndex.tanks.ContainsKey(tankId)) {
       
       if(myQData.ContainsKey(callBackName)){
-        TankAssemblerAPI.onComplete onComplete = (TankAssemblerAPI.onComplete)myQData[callBackName];
+        TankAssemblerAPI.onComplete onComplete = myQData[callBackName];
         onComplete(null);
       }
       

@@ -55,7 +55,7 @@ public class UiShellChangeModal : UIModalPassingData<ShellChengeData>
 		shellSum = nowShell + nowStock;
 		// One shell's share of the slider, e.g. 3 loaded and 7 in stock gives 0.1 and a slider
 		// value of 0.3.
-		shellRate = (float)(1.0f/(float)(shellSum));
+		shellRate = 1.0f/(float)(shellSum);
 
 		shellNameLabel.text = shellData.master_data.name;
 		float baseWariai = nowShell * shellRate; 
