@@ -843,8 +843,7 @@ public class  AvatarMake
 		{
 			inModelType = myData.modelData.baseModelType;
 		}
-		List<FaceData> rtnDatas = faceDataIndex.GetFaceDatasOfType(inModelType);
-		return rtnDatas;
+		return faceDataIndex.GetFaceDatasOfType(inModelType);
 	}
 
 	public List<HairModelData> GetHairDatas_ByModel( string inModelType = "")
@@ -853,8 +852,7 @@ public class  AvatarMake
 		{
 			inModelType = myData.modelData.baseModelType;
 		}
-		List<HairModelData> rtnDatas = hairDataIndex.GetDatasOfType(inModelType);
-		return rtnDatas;
+		return hairDataIndex.GetDatasOfType(inModelType);
 	}
 
 	/// <summary>

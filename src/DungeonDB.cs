@@ -384,8 +384,7 @@ public class DungeonDB
             return null;
         }
 
-        var split = machine_id_list.Split(',');
-        return split;
+        return machine_id_list.Split(',');
     }
 
     public static string Get_bgm(string detail_id)

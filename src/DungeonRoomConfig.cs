@@ -108,7 +108,6 @@ public static class DungeonRoomConfigWork
         }
 
         // Returns null when no entry has that type.
-        var rci = System.Array.Find(rc.roomItems, i => i.type == t);
-        return rci;
+        return System.Array.Find(rc.roomItems, i => i.type == t);
     }
 }

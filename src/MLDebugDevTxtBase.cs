@@ -40,8 +40,7 @@ public class MLDebugDevTxtBase
 		if (IsValid(key))
 		{
 			// The cast throws if the JSON value for this key is not a string.
-			string text = (string)m_dic[key.ToString()];
-			return text;
+			return (string)m_dic[key.ToString()];
 		}
 		return null;
 	}

@@ -332,48 +332,42 @@ public class MetalTankParamBase {
 	{
 		get
 		{
-			int calc_param = m_attr_normal;
-            return calc_param;
+			return m_attr_normal;
 		}
 	}
 	public virtual int attr_fire
 	{
 		get
 		{
-			int calc_param = m_attr_fire;
-			return calc_param;
+			return m_attr_fire;
 		}
 	}
 	public virtual int attr_cold
 	{
 		get
 		{
-			int calc_param = m_attr_cold;
-			return calc_param;
+			return m_attr_cold;
 		}
 	}
 	public virtual int attr_electric
 	{
 		get
 		{
-			int calc_param = m_attr_electric;
-			return calc_param;
+			return m_attr_electric;
 		}
 	}
 	public virtual int attr_lazer
 	{
 		get
 		{
-			int calc_param = m_attr_lazer;
-			return calc_param;
+			return m_attr_lazer;
 		}
 	}
 	public virtual int attr_sonic
 	{
 		get
 		{
-			int calc_param = m_attr_sonic;
-			return calc_param;
+			return m_attr_sonic;
 		}
 	}
 	public virtual int attr_air
@@ -397,8 +391,7 @@ public class MetalTankParamBase {
 	{
 		get
 		{
-			int calc_param = m_abnr_acid;
-			return calc_param;
+			return m_abnr_acid;
 		}
 	}
 	public virtual int abnr_paralysis
@@ -420,16 +413,14 @@ public class MetalTankParamBase {
 	{
 		get
 		{
-			int calc_param = m_abnr_flame;
-			return calc_param;
+			return m_abnr_flame;
 		}
 	}
 	public virtual int abnr_freeze
 	{
 		get
 		{
-			int calc_param = m_abnr_freeze;
-			return calc_param;
+			return m_abnr_freeze;
 		}
 	}
 	public virtual int abnr_exclude

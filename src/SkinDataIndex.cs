@@ -73,8 +73,7 @@ public class SkinDataIndex : MasterDataIndex
 		int cCodeMax = colorCode.Length;
 		
 		string mName = material.name.Substring(material.name.Length - cCodeMax, cCodeMax);
-		string ret = material.name.Substring(0, material.name.Length - cCodeMax) + colorCode;
-		return ret;
+		return material.name.Substring(0, material.name.Length - cCodeMax) + colorCode;
 	}
 	
 	/* 対象マテリアルから対象のデータを取得する */
@@ -140,8 +139,7 @@ public class SkinDataIndex : MasterDataIndex
 				list.Add((Material)this.loadedStrage[inMaterials[ii]]);
 			}
 		}
-		UnityEngine.Material[] ret = list.ToArray();
-		return ret;
+		return list.ToArray();
 	}
 	
 	public void SetEntity(List<Entity_SkinData.Param> inList)

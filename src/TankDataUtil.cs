@@ -795,8 +795,7 @@ public class TankDataUtil : AssembleyUtil
     {
         NR_parts_user_tank userData = Global.param.user.GetUserTankData(id, false);
         // A tank can only be ridden when it has a wheel part.
-        bool ret = userData != null && !(0 == userData.user_wheel_id);
-        return ret;
+        return userData != null && !(0 == userData.user_wheel_id);
     }
 
 
