@@ -299,7 +299,7 @@ public class AudioDownLoader
 
 		Dictionary<object,object>		error_info = new Dictionary<object, object>();
 
-		error_info["time"] = (int)0;
+		error_info["time"] = 0;
 		error_info[ "status" ] = "fatal";
 		error_info[ "error_code" ] = code.ToString();
 		error_info[ "error_message" ] = message;
@@ -396,7 +396,7 @@ public class AudioDownLoader
 					timeOutCheck = false;
 
 					Dictionary<object,object>		error_info = new Dictionary<object, object>();
-					error_info["time"] = (int)0;
+					error_info["time"] = 0;
 					error_info[ "status" ] = "fatal";
 					error_info[ "error_code" ] = code.ToString();
 					error_info[ "error_message" ] = message;

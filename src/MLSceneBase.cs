@@ -176,7 +176,7 @@ public class MLSceneBase : MonoBehaviour {
         Global.bCreateError    = true;
         
         // 未設定になってるならコード残して死なす
-        if (MLERROR.ERRORCODE == (int)0)
+        if (MLERROR.ERRORCODE == 0)
         {
             MLERROR.SETERROR(ERROR.SYSTEM_UNEXPECTED_EXCEPTION);
         }

@@ -178,8 +178,8 @@ public class MLUIGarageLineListItem : MonoBehaviour {
         {
             // Hours are not wrapped at 24, so a two-day wait shows as 48:00:00.
             int hours = (int)Math.Floor(time_span.TotalHours);
-            int min = (int)time_span.Minutes;
-            int sec = (int)time_span.Seconds;
+            int min = time_span.Minutes;
+            int sec = time_span.Seconds;
             m_tx_time.text = String.Format("{0:D2}:{1:D2}:{2:D2}", hours, min, sec);
         }
     }

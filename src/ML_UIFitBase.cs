@@ -48,7 +48,7 @@ public class ML_UIFitBase : MonoBehaviour {
         }
 
         //ボタンを押した際の挙動の変更
-        UIButtonOffset bfk = this.gameObject.GetComponent<UIButtonOffset>() as UIButtonOffset;
+        UIButtonOffset bfk = this.gameObject.GetComponent<UIButtonOffset>();
         if (bfk != null) {
             // Copies the button-offset settings into a new UIButtonOffset and destroys the old
             // one. The new component then records its rest position from the shifted location.

@@ -68,7 +68,7 @@ public class MovieDownloader
     private AudioLoaderObject loderObj{
         get{
             if(null == __loderObj){
-                GameObject loder_ = Resources.Load<GameObject>("Prefabs/Common/Audio/Loader") as GameObject;
+                GameObject loder_ = Resources.Load<GameObject>("Prefabs/Common/Audio/Loader");
                 GameObject tempObj = ModelUtility.InstantiateObject(loder_) as GameObject;
                 tempObj.transform.parent = staticObj;
                 __loderObj = tempObj.GetComponent<AudioLoaderObject>();

@@ -214,7 +214,7 @@ public class MyPageScene : MLSceneBase
 				// boot panel and gives it the response.
 				if (next != - 1)
 				{
-					m_PanelManger.m_BootNumber = (int)next;
+					m_PanelManger.m_BootNumber = next;
 					ML_UIPanelBase panel = m_PanelManger.GetPanel( m_PanelManger.m_BootNumber );
 					panel.m_ExData = res;
 					m_StateMachine.Goto(_loadVoice);

@@ -302,7 +302,7 @@ public class PanelManagerConnectorOfFullService : PanelManagerConnectorForCorout
 			yield return null;
 		}
 
-		var res = req.getResponseData() as NReq_shop_add_bullet.ResponseData;
+		var res = req.getResponseData();
 		NR_parts_header header = res.header;
 
 		var header_dic = new Dictionary<int,Action>(){
@@ -367,7 +367,7 @@ public class PanelManagerConnectorOfFullService : PanelManagerConnectorForCorout
 			yield return null;
 		}
 
-		var res = req.getResponseData() as NReq_shop_add_bullet_all.ResponseData;
+		var res = req.getResponseData();
 		NR_parts_header header = res.header;
 
 		var header_dic = new Dictionary<int,Action>(){

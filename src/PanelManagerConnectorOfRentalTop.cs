@@ -53,7 +53,7 @@ public class PanelManagerConnectorOfRentalTop : PanelManagerConnectorForCoroutin
 		while(!req.isDone()){
 			yield return new WaitForEndOfFrame();
 		}
-		var res = req.getResponseData() as NReq_shop_get_rental_tank.ResponseData;
+		var res = req.getResponseData();
 
 		// The master list is stored only on a successful response; an error response ends the
 		// start-up here.

@@ -110,7 +110,7 @@ public class Panel_GarageDevelopTop : Panel_GarageBase
 			NReq_garagedevelop_exec_develop nReq_garagedevelop_exec_develop = new NReq_garagedevelop_exec_develop();
 			// Empty slots are sent as an empty id with a count of 0, whatever count is stored for
 			// them.
-			nReq_garagedevelop_exec_develop.start(base.m_scene.m_param.line_no, base.m_scene.m_param.develop_type, (this.m_sel_items[0] != null) ? this.m_sel_items[0].mst_id : string.Empty, (this.m_sel_items[0] != null) ? ((int)this.m_sel_nums[0]) : 0, (this.m_sel_items[1] != null) ? this.m_sel_items[1].mst_id : string.Empty, (this.m_sel_items[1] != null) ? ((int)this.m_sel_nums[1]) : 0, (this.m_sel_items[2] != null) ? this.m_sel_items[2].mst_id : string.Empty, (this.m_sel_items[2] != null) ? ((int)this.m_sel_nums[2]) : 0, (int)this.m_gold, delegate(NReq_garagedevelop_exec_develop.ResponseData res)
+			nReq_garagedevelop_exec_develop.start(base.m_scene.m_param.line_no, base.m_scene.m_param.develop_type, (this.m_sel_items[0] != null) ? this.m_sel_items[0].mst_id : string.Empty, (this.m_sel_items[0] != null) ? this.m_sel_nums[0] : 0, (this.m_sel_items[1] != null) ? this.m_sel_items[1].mst_id : string.Empty, (this.m_sel_items[1] != null) ? this.m_sel_nums[1] : 0, (this.m_sel_items[2] != null) ? this.m_sel_items[2].mst_id : string.Empty, (this.m_sel_items[2] != null) ? this.m_sel_nums[2] : 0, this.m_gold, delegate(NReq_garagedevelop_exec_develop.ResponseData res)
 			{
 				InteractionBlocker.End();
 				if (!ErrorCheck.ResponceErrorCheck(res.header, true))

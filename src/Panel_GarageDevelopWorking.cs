@@ -245,7 +245,7 @@ public class Panel_GarageDevelopWorking : Panel_GarageBase
 				{
 					InteractionBlocker.Start();
 					NReq_garagedevelop_complete_develop nReq_garagedevelop_complete_develop = new NReq_garagedevelop_complete_develop();
-					nReq_garagedevelop_complete_develop.start(base.m_scene.m_param.line_no, (int)this.m_mt, delegate(NReq_garagedevelop_complete_develop.ResponseData res)
+					nReq_garagedevelop_complete_develop.start(base.m_scene.m_param.line_no, this.m_mt, delegate(NReq_garagedevelop_complete_develop.ResponseData res)
 					{
 						InteractionBlocker.End();
 						if (!ErrorCheck.ResponceErrorCheck(res.header, true))

@@ -88,7 +88,7 @@ public class Panel_GarageDismantleTop : Panel_GarageBase
 			
 			//通信.
 			var request = new NReq_garagedismantle_exec_dismantle();
-			request.start(m_scene.m_param.line_no, (int)table_type, (long)m_sel_item.user_item_id, m_gold, 
+			request.start(m_scene.m_param.line_no, table_type, m_sel_item.user_item_id, m_gold, 
 			              (NReq_garagedismantle_exec_dismantle.ResponseData res) =>
 			{
 				InteractionBlocker.End();

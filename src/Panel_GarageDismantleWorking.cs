@@ -225,8 +225,8 @@ public class Panel_GarageDismantleWorking : Panel_GarageBase
 		else
 		{
 			int hour = (int)System.Math.Floor(time_span.TotalHours);
-			int minute = (int)time_span.Minutes;
-			int second = (int)time_span.Seconds;
+			int minute = time_span.Minutes;
+			int second = time_span.Seconds;
 
 			m_tx_timer.text = String.Format("{0:D2}:{1:D2}:{2:D2}",hour,minute,second);
 		}

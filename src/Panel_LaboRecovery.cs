@@ -209,7 +209,7 @@ public class Panel_LaboRecovery : ML_UIPanelBase
 		if (item_num > 1)
 		{
 			// Page count rounds up, so 61 items make 3 pages; 0 or 1 item still give one page.
-			page_max = (int)Math.Ceiling((double)((double)item_num / (double)PAGE_ITEM_MAX));
+			page_max = (int)Math.Ceiling((double)item_num / (double)PAGE_ITEM_MAX);
 		}
 		else
 		{

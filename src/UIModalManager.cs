@@ -147,7 +147,7 @@ public class UIModalManager : MonoBehaviour, UIModal.IManager
 		var panels = modal.gameObject.ChildrenAllAndSelf().Select(e => e.GetComponent<UIPanel>()).NotNull().OrderBy(p => p.depth);
 		// Renumbers the modal's panels consecutively in their original order, keeping their
 		// relative layering.
-		panels.Do((p, i) => p.depth = (int)depth + addDepth + i);
+		panels.Do((p, i) => p.depth = depth + addDepth + i);
 
 		modal.panelCount = panels.Count();
 
