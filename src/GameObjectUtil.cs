@@ -81,8 +81,7 @@ public static class GameObjectUtil
 	public static string GetInfo(this GameObject o) {
 		var path = HierarchyUtility.GetAbsoluteNodePath(o);
 		// Position is in world space, while rotation and scale are local.
-		var mes = "ap:" + o.transform.position + ",lr:" + o.transform.localRotation + ",ls:" + o.transform.localScale + ",L:" + o.layer + "," + path;
-		return mes;
+		return "ap:" + o.transform.position + ",lr:" + o.transform.localRotation + ",ls:" + o.transform.localScale + ",L:" + o.layer + "," + path;
 	}
     
     public static GameObject CreateChild(GameObject gameObject, string p) {

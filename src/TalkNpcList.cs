@@ -261,8 +261,7 @@ public class TalkNpcList : MLUIListTool
 		});
 		if( -1 != listIndex )
 		{
-			var data = this.m_ListData[listIndex] as NpcListData;
-			return data;
+			return this.m_ListData[listIndex] as NpcListData;
 		}
 
 		return null;

@@ -92,8 +92,7 @@ public class UIModalGeneralPurpose : MonoBehaviour
         var obj = gameObject.GetComponent<UIModalManager>()
             .Open<UIModalPassingDataForGeneralAlert>( GetModal( true , flags ) );
         ( (IFriend)obj ).SetCallback( callbackTiming );
-        var modal = obj.Args( message , headerText ).Callback( callback ).modal;
-        return modal;
+        return obj.Args( message , headerText ).Callback( callback ).modal;
     }
 
     /// <summary>

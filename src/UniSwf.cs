@@ -167,8 +167,7 @@ public static class UniSwf
         if (dispSize < 1.5f) dispSize = 1.5f;
         if (dispSize > 1.775f) dispSize = 1.775f;
         float per = (dispSize - 1.5f) / (1.775f - 1.5f);
-        var addPointY = 88f * per;
-        return addPointY;
+        return 88f * per;
     }
 
     public static void OldFitHeaderMovieClip(DisplayObject target)
@@ -196,8 +195,7 @@ public static class UniSwf
         if (dispSize < 1.5f) dispSize = 1.5f;
         if (dispSize > 1.775f) dispSize = 1.775f;
         float per = 1 - (dispSize - 1.5f) / (1.775f - 1.5f);
-        var addPointY = 88f * per;
-        return addPointY;
+        return 88f * per;
     }
 
     public static void AddRemoveAllEventTrigger(DisplayObject mc)
