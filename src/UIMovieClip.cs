@@ -84,7 +84,7 @@ public class UIMovieClip : MovieClipBehaviour {
 			// original index. For example, triangles {5,2,5,9} give vertices 2, 5 and 9 with new
 			// indices 0, 1 and 2.
 			var dictionary = triangles.Distinct().OrderBy(e => e)
-			                  .Select((e, index) => new apa<int,int,Vector3,Vector2,Color32>(index, e, mesh.vertices[e], mesh.uv[e], (Color32)mesh.colors[e])).ToDictionary(e => e.t, e => e);
+			                  .Select((e, index) => new SubmeshVertex<int,int,Vector3,Vector2,Color32>(index, e, mesh.vertices[e], mesh.uv[e], (Color32)mesh.colors[e])).ToDictionary(e => e.t, e => e);
 			
 			var c = children[i];
 			c.enabled = true;

@@ -2,7 +2,7 @@
 /// Five values kept together. UIMovieClip stores a submesh vertex as its new number, its original
 /// number (t), position (v), uv (u) and colour (c).
 /// </summary>
-public class apa<T1, T2, T3, T4, T5>
+public class SubmeshVertex<T1, T2, T3, T4, T5>
 {
 	public T1 index;
 	public T2 t;
@@ -10,7 +10,7 @@ public class apa<T1, T2, T3, T4, T5>
 	public T4 u;
 	public T5 c;
 
-	public apa(T1 index, T2 t, T3 v, T4 u, T5 c)
+	public SubmeshVertex(T1 index, T2 t, T3 v, T4 u, T5 c)
 	{
 		this.index = index;
 		this.t = t;
