@@ -62,7 +62,7 @@ public class MLGaragePanelManager : ML_PanelManager
 
 	public void PanelChangeTop()
 	{
-		this.PanelChangeByIndex(0);
+		this.PanelChangeByIndex((int)Panel_Kind.Top);
 	}
 
 	public void ShowHeaderFooder()

@@ -111,7 +111,7 @@ public class Panel_GarageDevelopFinish : Panel_GarageBase
 
 		m_item_viewer.DestroyModel ();
 		// Index 1 is the panel returned to after the item is received.
-		m_scene.panelManager.PanelChangeByIndex (1);
+		m_scene.panelManager.PanelChangeByIndex ((int)MLGaragePanelManager.Panel_Kind.DevelopLine);
 	}
 
 	public void onClickItem()

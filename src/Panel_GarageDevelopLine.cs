@@ -117,7 +117,7 @@ public class Panel_GarageDevelopLine : Panel_GarageBase
 				if (btn_TYPE == MLUIGarageLineListItem.BTN_TYPE.CHECK)
 				{
 					base.m_scene.panelManager.HidePanel(base.gameObject);
-					((Panel_GarageDevelopWorking)base.m_scene.panelManager.GetPanel(5)).ShowWait();
+					((Panel_GarageDevelopWorking)base.m_scene.panelManager.GetPanel((int)MLGaragePanelManager.Panel_Kind.DevelopWorking)).ShowWait();
 					// False makes the countdown panel play its loop clip instead of the start
 					// clip, since the line is already running.
 					base.m_scene.m_param.is_start_working = false;
@@ -130,7 +130,7 @@ public class Panel_GarageDevelopLine : Panel_GarageBase
 		}
 		else
 		{
-			base.m_scene.panelManager.PanelChangeByIndex(2);
+			base.m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.DevelopType);
 		}
 	}
 
@@ -157,7 +157,7 @@ public class Panel_GarageDevelopLine : Panel_GarageBase
 				Global.param.user.SetUserTankList(res.user_tank, false);
 				Global.param.user.SetUserTankDecalList(res.user_tank_decal, true);
 				base.m_scene.panelManager.HidePanel(base.gameObject);
-				Panel_GarageBase panel_GarageBase = (Panel_GarageBase)base.m_scene.panelManager.GetPanel(6);
+				Panel_GarageBase panel_GarageBase = (Panel_GarageBase)base.m_scene.panelManager.GetPanel((int)MLGaragePanelManager.Panel_Kind.DevelopFinish);
 				// The result panel reads this item data when it is shown and then clears it.
 				panel_GarageBase.m_ExData = res.item_id;
 				panel_GarageBase.ShowWait();

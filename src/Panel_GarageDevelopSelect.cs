@@ -185,7 +185,7 @@ public class Panel_GarageDevelopSelect : Panel_GarageBase
 
 	public void onBack()
 	{
-		base.m_scene.panelManager.PanelChangeByIndex(3);
+		base.m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.DevelopTop);
 	}
 
 	public void onClickNum()
@@ -207,7 +207,7 @@ public class Panel_GarageDevelopSelect : Panel_GarageBase
 			// A count of zero or less leaves the slot unchanged and stays on this panel.
 			if (e > 0)
 			{
-				Panel_GarageDevelopTop panel_GarageDevelopTop2 = (Panel_GarageDevelopTop)base.m_scene.panelManager.PanelChangeByIndex(3);
+				Panel_GarageDevelopTop panel_GarageDevelopTop2 = (Panel_GarageDevelopTop)base.m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.DevelopTop);
 				panel_GarageDevelopTop2.SetSelectItem(this.m_item_list.sel_item, e);
 			}
 		});
@@ -217,7 +217,7 @@ public class Panel_GarageDevelopSelect : Panel_GarageBase
 	{
 		// The plain confirm always puts a count of 1 into the slot.
 		int item_num = 1;
-		Panel_GarageDevelopTop panel_GarageDevelopTop = (Panel_GarageDevelopTop)base.m_scene.panelManager.PanelChangeByIndex(3);
+		Panel_GarageDevelopTop panel_GarageDevelopTop = (Panel_GarageDevelopTop)base.m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.DevelopTop);
 		panel_GarageDevelopTop.SetSelectItem(this.m_item_list.sel_item, item_num);
 	}
 

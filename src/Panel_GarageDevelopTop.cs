@@ -119,7 +119,7 @@ public class Panel_GarageDevelopTop : Panel_GarageBase
 					Global.param.user.SetUserParam(res.user_param);
 					Global.param.user.SetUserToolList(res.user_tool, true);
 					base.m_scene.panelManager.HidePanel(base.gameObject);
-					((Panel_GarageDevelopWorking)base.m_scene.panelManager.GetPanel(5)).ShowWait();
+					((Panel_GarageDevelopWorking)base.m_scene.panelManager.GetPanel((int)MLGaragePanelManager.Panel_Kind.DevelopWorking)).ShowWait();
 					// True makes the countdown panel play its start clip for a freshly begun line.
 					base.m_scene.m_param.is_start_working = true;
 					this.resetSelect();
@@ -164,7 +164,7 @@ public class Panel_GarageDevelopTop : Panel_GarageBase
 	public void onBack()
 	{
 		this.resetSelect();
-		base.m_scene.panelManager.PanelChangeByIndex(2);
+		base.m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.DevelopType);
 	}
 
 	public void onClickOk()
@@ -185,18 +185,18 @@ public class Panel_GarageDevelopTop : Panel_GarageBase
 		// The slot index must be set before moving on, because the select panel reads it to know
 		// which slot it fills.
 		this.m_item_frame = 0;
-		base.m_scene.panelManager.PanelChangeByIndex(4);
+		base.m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.DevelopSelectItem);
 	}
 
 	public void onClickItem_1()
 	{
 		this.m_item_frame = 1;
-		base.m_scene.panelManager.PanelChangeByIndex(4);
+		base.m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.DevelopSelectItem);
 	}
 
 	public void onClickItem_2()
 	{
 		this.m_item_frame = 2;
-		base.m_scene.panelManager.PanelChangeByIndex(4);
+		base.m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.DevelopSelectItem);
 	}
 }

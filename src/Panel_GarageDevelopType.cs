@@ -39,7 +39,7 @@ public class Panel_GarageDevelopType : Panel_GarageBase
 
 	public void onBack()
 	{
-		base.m_scene.panelManager.PanelChangeByIndex(1);
+		base.m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.DevelopLine);
 	}
 
 	public void onClick()
@@ -61,6 +61,6 @@ public class Panel_GarageDevelopType : Panel_GarageBase
 				break;
 			}
 		}
-		base.m_scene.panelManager.PanelChangeByIndex(3);
+		base.m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.DevelopTop);
 	}
 }

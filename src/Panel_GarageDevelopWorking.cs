@@ -107,7 +107,7 @@ public class Panel_GarageDevelopWorking : Panel_GarageBase
 		if (this.m_is_finish)
 		{
 			this.m_is_finish = false;
-			((Panel_GarageBase)base.m_scene.panelManager.GetPanel(6)).ShowWait();
+			((Panel_GarageBase)base.m_scene.panelManager.GetPanel((int)MLGaragePanelManager.Panel_Kind.DevelopFinish)).ShowWait();
 		}
 	}
 
@@ -192,7 +192,7 @@ public class Panel_GarageDevelopWorking : Panel_GarageBase
 							Global.param.user.SetUserToolList(res.user_tool, true);
 							Global.param.user.SetUserTankList(res.user_tank, false);
 							Global.param.user.SetUserTankDecalList(res.user_tank_decal, true);
-							ML_UIPanelBase panel = base.m_scene.panelManager.GetPanel(6);
+							ML_UIPanelBase panel = base.m_scene.panelManager.GetPanel((int)MLGaragePanelManager.Panel_Kind.DevelopFinish);
 							panel.m_ExData = res.item_id;
 							base.m_scene.panelManager.HidePanel(base.gameObject);
 							this.m_is_finish = true;
@@ -224,7 +224,7 @@ public class Panel_GarageDevelopWorking : Panel_GarageBase
 		// Negative stops Update from ticking or sending a collect request after leaving.
 		this.m_remaining_time = -1L;
 		this.m_MovieClip.Hide();
-		base.m_scene.panelManager.PanelChangeByIndex(1);
+		base.m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.DevelopLine);
 		this.m_StateMachine.Goto(new Action<bool>(this._wait));
 	}
 
@@ -270,7 +270,7 @@ public class Panel_GarageDevelopWorking : Panel_GarageBase
 								Global.param.user.SetUserToolList(res.user_tool, true);
 								Global.param.user.SetUserTankList(res.user_tank, false);
 								Global.param.user.SetUserTankDecalList(res.user_tank_decal, true);
-								ML_UIPanelBase panel = base.m_scene.panelManager.GetPanel(6);
+								ML_UIPanelBase panel = base.m_scene.panelManager.GetPanel((int)MLGaragePanelManager.Panel_Kind.DevelopFinish);
 								panel.m_ExData = res.item_id;
 								// Zero stops the timer from starting a second collect request in
 								// Update.

@@ -118,6 +118,6 @@ public class Panel_GarageDismantleFinish : Panel_GarageBase
 	{
 		this.m_bt_receive.isEnabled = false;
 		this.m_MovieClip.Hide();
-		base.m_scene.panelManager.PanelChangeByIndex(15);
+		base.m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.DismantleLine);
 	}
 }

@@ -280,7 +280,7 @@ public class Panel_GarageEnhanceTop : Panel_GarageBase
 	public void onBack()
 	{
 		resetSelect();
-		m_scene.panelManager.PanelChangeByIndex(0);
+		m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.Top);
 	}
 
 	public void onClickOk()
@@ -330,7 +330,7 @@ public class Panel_GarageEnhanceTop : Panel_GarageBase
 	public void onClickItem()
 	{
 		// Index 8 is Panel_Kind.EnhanceSelectItem; the cast fails if the enum order changes.
-		Panel_GarageEnhanceSelect panel = (Panel_GarageEnhanceSelect)m_scene.panelManager.PanelChangeByIndex(8);
+		Panel_GarageEnhanceSelect panel = (Panel_GarageEnhanceSelect)m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.EnhanceSelectItem);
 		panel.is_equip = tab == TAB.EQUIP;
 	}
 
