@@ -341,7 +341,7 @@ public class Panel_LaboRecovery : ML_UIPanelBase
 
 	public void onBack()
 	{
-		m_scene.panelManager.PanelChangeByIndex(0);
+		m_scene.panelManager.PanelChangeByIndex((int)MLLaboPanelManager.Panel_Kind.Top);
 	}
 
 	public void onClickLp()

@@ -293,7 +293,7 @@ public class Panel_LaboRepair : ML_UIPanelBase
 	{
 		// Input is ignored while the repair animation plays.
 		if (m_StateMachine.CheckState(_effect)) return;
-		m_scene.panelManager.PanelChangeByIndex(0);
+		m_scene.panelManager.PanelChangeByIndex((int)MLLaboPanelManager.Panel_Kind.Top);
 	}
 
 	public void onClickOk()

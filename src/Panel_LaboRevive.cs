@@ -366,7 +366,7 @@ public class Panel_LaboRevive : ML_UIPanelBase
         if ( m_StateMachine.CheckState( _effect ) == true ) {
             return;
         }
-        m_scene.panelManager.PanelChangeByIndex( 0, false );
+        m_scene.panelManager.PanelChangeByIndex( (int)MLLaboPanelManager.Panel_Kind.Top, false );
     }
 
     //========================================================================

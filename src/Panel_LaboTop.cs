@@ -162,7 +162,7 @@ public class Panel_LaboTop : ML_UIPanelBase
             // The panel switch waits for the line to finish through its callback.
             mlAdvManager.SendLines(MLConstantEnum.SERIF.LABO_MENU_LP_RECOVERY_BTN, "", () => {
                 // ステート変更
-                m_scene.panelManager.PanelChangeByIndex( 9, false );
+                m_scene.panelManager.PanelChangeByIndex( (int)MLLaboPanelManager.Panel_Kind.Recovery, false );
             }, true, false, true, true);
         }
     }
@@ -175,7 +175,7 @@ public class Panel_LaboTop : ML_UIPanelBase
             
             mlAdvManager.SendLines(MLConstantEnum.SERIF.LABO_MENU_RESURRECTION_BTN, "", () => {
                 // ステート変更
-                m_scene.panelManager.PanelChangeByIndex( 10, false );
+                m_scene.panelManager.PanelChangeByIndex( (int)MLLaboPanelManager.Panel_Kind.Revive, false );
             }, true, false, true, true);
         }
     }
@@ -187,7 +187,7 @@ public class Panel_LaboTop : ML_UIPanelBase
         if ( toggle.value == true ) {
             mlAdvManager.SendLines(MLConstantEnum.SERIF.LABO_MENU_REPAIR_BTN, "", () => {
                 // ステート変更
-                m_scene.panelManager.PanelChangeByIndex( 11, false );
+                m_scene.panelManager.PanelChangeByIndex( (int)MLLaboPanelManager.Panel_Kind.Repair, false );
 
             }, true, false, true, true);
         }
