@@ -51,7 +51,7 @@ public class MLHOfficePanelManager : ML_PanelManager
 
 	public void PanelChangeTop()
 	{
-		PanelChangeByIndex(0);
+		PanelChangeByIndex((int)Panel_Kind.Top);
 	}
 
 

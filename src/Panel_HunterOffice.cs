@@ -295,7 +295,7 @@ public class Panel_HunterOffice : ML_UIPanelBase
 			{
 				// Panel indices follow the manager's order: 1 quest, 2 target, 3 monster menu, 8
 				// reward result, 9 no reward.
-				Panel_Target panel_Target = (Panel_Target)this.m_PanelManager.PanelChangeByIndex(2);
+				Panel_Target panel_Target = (Panel_Target)this.m_PanelManager.PanelChangeByIndex((int)MLHOfficePanelManager.Panel_Kind.Target);
 				panel_Target.is_reload = true;
 			}, true, false, true, true);
 		}
@@ -308,7 +308,7 @@ public class Panel_HunterOffice : ML_UIPanelBase
 			string senderName = string.Empty;
 			this.mlAdvManager.SendLines(MLConstantEnum.SERIF.OFFICE_MENU_QUEST_BTN, senderName, delegate
 			{
-				Panel_Quest panel_Quest = (Panel_Quest)this.m_PanelManager.PanelChangeByIndex(1);
+				Panel_Quest panel_Quest = (Panel_Quest)this.m_PanelManager.PanelChangeByIndex((int)MLHOfficePanelManager.Panel_Kind.Quest);
 				panel_Quest.m_is_communicate = true;
 				panel_Quest.m_type = 1;
 			}, true, false, true, true);
@@ -349,19 +349,19 @@ public class Panel_HunterOffice : ML_UIPanelBase
 						}
 						this.endTutorialQuest(tutorialQuest, delegate
 						{
-							Panel_RewardOk panel_RewardOk = (Panel_RewardOk)this.m_PanelManager.PanelChangeByIndex(8);
+							Panel_RewardOk panel_RewardOk = (Panel_RewardOk)this.m_PanelManager.PanelChangeByIndex((int)MLHOfficePanelManager.Panel_Kind.RewardOk);
 							panel_RewardOk.SetReward(res);
 						});
 					}
 					else
 					{
-						Panel_RewardOk panel_RewardOk = (Panel_RewardOk)this.m_PanelManager.PanelChangeByIndex(8);
+						Panel_RewardOk panel_RewardOk = (Panel_RewardOk)this.m_PanelManager.PanelChangeByIndex((int)MLHOfficePanelManager.Panel_Kind.RewardOk);
 						panel_RewardOk.SetReward(res);
 					}
 				}
 				else
 				{
-					this.m_PanelManager.PanelChangeByIndex(9);
+					this.m_PanelManager.PanelChangeByIndex((int)MLHOfficePanelManager.Panel_Kind.RewardNone);
 				}
 			});
 		}
@@ -371,7 +371,7 @@ public class Panel_HunterOffice : ML_UIPanelBase
 	{
 		if (toggle.value)
 		{
-			this.m_PanelManager.PanelChangeByIndex(3);
+			this.m_PanelManager.PanelChangeByIndex((int)MLHOfficePanelManager.Panel_Kind.MonstarTop);
 		}
 	}
 

@@ -69,7 +69,7 @@ public class Panel_MonsterTop : ML_UIPanelBase
 	public void onWanted()
 	{
 		this.m_scene.HideChara();
-		Panel_MonsterWanted panel_MonsterWanted = (Panel_MonsterWanted)this.m_PanelManager.PanelChangeByIndex(4);
+		Panel_MonsterWanted panel_MonsterWanted = (Panel_MonsterWanted)this.m_PanelManager.PanelChangeByIndex((int)MLHOfficePanelManager.Panel_Kind.MonstarWanted);
 		panel_MonsterWanted.m_is_reload = true;
 		panel_MonsterWanted.m_type = 1;
 	}
@@ -77,7 +77,7 @@ public class Panel_MonsterTop : ML_UIPanelBase
 	public void onZako()
 	{
 		this.m_scene.HideChara();
-		Panel_MonsterZako panel_MonsterZako = (Panel_MonsterZako)this.m_PanelManager.PanelChangeByIndex(5);
+		Panel_MonsterZako panel_MonsterZako = (Panel_MonsterZako)this.m_PanelManager.PanelChangeByIndex((int)MLHOfficePanelManager.Panel_Kind.MonstarZako);
 		panel_MonsterZako.is_reload = true;
 	}
 }

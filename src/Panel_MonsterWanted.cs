@@ -166,7 +166,7 @@ public class Panel_MonsterWanted : ML_UIPanelBase
 					{
 						e.UpdateParam();
 					});
-					this.m_scene.panelManager.PanelChangeByIndex(3);
+					this.m_scene.panelManager.PanelChangeByIndex((int)MLHOfficePanelManager.Panel_Kind.MonstarTop);
 				}
 			});
 			InteractionBlocker.Start();
@@ -292,7 +292,7 @@ public class Panel_MonsterWanted : ML_UIPanelBase
 
 	public void onDetail()
 	{
-		Panel_WantedDetail panel_WantedDetail = (Panel_WantedDetail)this.m_scene.panelManager.PanelChangeByIndex(7);
+		Panel_WantedDetail panel_WantedDetail = (Panel_WantedDetail)this.m_scene.panelManager.PanelChangeByIndex((int)MLHOfficePanelManager.Panel_Kind.DetailWanted);
 		panel_WantedDetail.mst_wanted = this.m_scr_list.select;
 	}
 

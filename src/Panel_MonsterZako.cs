@@ -151,7 +151,7 @@ public class Panel_MonsterZako : ML_UIPanelBase
 						});
 						// The return to panel 3 happens only when the check request succeeds; on
 						// an error the panel stays open.
-						m_scene.panelManager.PanelChangeByIndex(3);		// ハンター業のTOPに戻る
+						m_scene.panelManager.PanelChangeByIndex((int)MLHOfficePanelManager.Panel_Kind.MonstarTop);		// ハンター業のTOPに戻る
 					}
 				}
 			);
@@ -281,7 +281,7 @@ public class Panel_MonsterZako : ML_UIPanelBase
 
 	public void onDetail()
 	{
-		var panel_detail = (Panel_ZakoDetail)m_scene.panelManager.PanelChangeByIndex(6);
+		var panel_detail = (Panel_ZakoDetail)m_scene.panelManager.PanelChangeByIndex((int)MLHOfficePanelManager.Panel_Kind.DetailZako);
 		panel_detail.mst_enemy = m_scr_list.select;
 	}
 

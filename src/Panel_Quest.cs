@@ -418,7 +418,7 @@ public class Panel_Quest : ML_UIPanelBase
 		});
 
 		saveCheck(user_quest_list, () => {
-			m_scene.panelManager.PanelChangeByIndex(0);
+			m_scene.panelManager.PanelChangeByIndex((int)MLHOfficePanelManager.Panel_Kind.Top);
 		});
 	}
 
@@ -631,7 +631,7 @@ public class Panel_Quest : ML_UIPanelBase
 					Global.param.user.SetUserTankShellList (res.user_tank_shell, true);
 					Global.param.user.SetUserGetItemList (res.user_get_item);
 
-					var panel_reward = (Panel_RewardOk)m_scene.panelManager.PanelChangeByIndex(8);
+					var panel_reward = (Panel_RewardOk)m_scene.panelManager.PanelChangeByIndex((int)MLHOfficePanelManager.Panel_Kind.RewardOk);
 					panel_reward.SetRewardQuest (res);
 				}
 			}

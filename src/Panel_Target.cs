@@ -253,7 +253,7 @@ public class Panel_Target : ML_UIPanelBase
 	{
 		// Index 6 is taken to be the Panel_ZakoDetail panel; the cast throws if that index holds
 		// something else.
-		Panel_ZakoDetail panel_ZakoDetail = (Panel_ZakoDetail)this.m_scene.panelManager.PanelChangeByIndex(6);
+		Panel_ZakoDetail panel_ZakoDetail = (Panel_ZakoDetail)this.m_scene.panelManager.PanelChangeByIndex((int)MLHOfficePanelManager.Panel_Kind.DetailZako);
 		panel_ZakoDetail.mst_enemy = Global.param.master.GetMstEnemyData(this.m_scr_list.select.enemy_id, true);
 	}
 
