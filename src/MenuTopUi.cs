@@ -95,7 +95,7 @@ public class MenuTopUi : ML_UIPanelBase
 	{
         // Panel indices here (1 profile, 2 option, 3 login bonus, 4 serial code, 5 credit, 6
         // support) must match the order set in m_PanelManager.
-        m_PanelManager.PanelChangeByIndex(1, false);
+        m_PanelManager.PanelChangeByIndex((int)MLMenuPanelManager.Panel_Kind.ProfileUi, false);
     }
 
 	/// <summary>
@@ -103,7 +103,7 @@ public class MenuTopUi : ML_UIPanelBase
 	/// </summary>
 	public void Option()
 	{
-        m_PanelManager.PanelChangeByIndex(2, false);
+        m_PanelManager.PanelChangeByIndex((int)MLMenuPanelManager.Panel_Kind.OptionUi, false);
 	}
 
 	/// <summary>
@@ -134,7 +134,7 @@ public class MenuTopUi : ML_UIPanelBase
 			return;
 		}
 
-        m_PanelManager.PanelChangeByIndex(4, false);
+        m_PanelManager.PanelChangeByIndex((int)MLMenuPanelManager.Panel_Kind.SerialCodeUi, false);
     }
 
 	/// <summary>
@@ -176,7 +176,7 @@ public class MenuTopUi : ML_UIPanelBase
 	/// </summary>
 	public void Credit()
     {
-        m_PanelManager.PanelChangeByIndex(5, false);
+        m_PanelManager.PanelChangeByIndex((int)MLMenuPanelManager.Panel_Kind.CreditUi, false);
 	}
 
 	/// <summary>
@@ -189,7 +189,7 @@ public class MenuTopUi : ML_UIPanelBase
 			return;
 		}
 
-        m_PanelManager.PanelChangeByIndex(6, false);
+        m_PanelManager.PanelChangeByIndex((int)MLMenuPanelManager.Panel_Kind.SupportUi, false);
     }
 
     /// <summary>
@@ -197,7 +197,7 @@ public class MenuTopUi : ML_UIPanelBase
     /// </summary>
     public void LoginBonus()
     {
-        m_PanelManager.PanelChangeByIndex(3, false);
+        m_PanelManager.PanelChangeByIndex((int)MLMenuPanelManager.Panel_Kind.LoginBonusUi, false);
     }
 
     /// <summary>

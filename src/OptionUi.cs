@@ -87,6 +87,6 @@ public class OptionUi : ML_UIPanelBase
         // Leaving options is the only place settings are saved and sent; closing any other way
         // keeps changes only in memory.
         optionInnerUi.Save();
-        m_PanelManager.PanelChangeByIndex(0, false);
+        m_PanelManager.PanelChangeByIndex((int)MLMenuPanelManager.Panel_Kind.MenuTopUi, false);
     }
 }

@@ -283,6 +283,6 @@ public class ProfileUi : ML_UIPanelBase
 
     public void Back()
     {
-        m_PanelManager.PanelChangeByIndex(0, false);
+        m_PanelManager.PanelChangeByIndex((int)MLMenuPanelManager.Panel_Kind.MenuTopUi, false);
     }
 }

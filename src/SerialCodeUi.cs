@@ -146,6 +146,6 @@ public class SerialCodeUi : ML_UIPanelBase
 	/// </summary>
 	public void Back()
 	{
-		m_PanelManager.PanelChangeByIndex(0, false);
+		m_PanelManager.PanelChangeByIndex((int)MLMenuPanelManager.Panel_Kind.MenuTopUi, false);
 	}
 }

@@ -120,7 +120,7 @@ public class SupportUi : ML_UIPanelBase
     public void DataTakeOver()
     {
         // Index 7 is the data transfer panel in m_PanelManager.
-        m_PanelManager.PanelChangeByIndex(7, false);
+        m_PanelManager.PanelChangeByIndex((int)MLMenuPanelManager.Panel_Kind.DataTakeoverUi, false);
     }
 
 	/// <summary>
@@ -135,7 +135,7 @@ public class SupportUi : ML_UIPanelBase
             EndWeb();
             return;
         }
-        m_PanelManager.PanelChangeByIndex(0, false);
+        m_PanelManager.PanelChangeByIndex((int)MLMenuPanelManager.Panel_Kind.MenuTopUi, false);
     }
 
 
