@@ -71,7 +71,7 @@ public class ComradeList : MLUIListTool {
 	void Start () {
 		if ( null == m_PanelHumanStatus )
 		{
-			m_PanelHumanStatus = m_PanelManager.GetPanel(4) as Panel_HumanStatus;
+			m_PanelHumanStatus = m_PanelManager.GetPanel((int)ComradeScene.Panel_Kind.StatusHuman) as Panel_HumanStatus;
 		}
 
 		m_StateMashine.Goto( _wait );
@@ -108,7 +108,7 @@ public class ComradeList : MLUIListTool {
 			m_PanelHumanStatus.m_UserSummary	= data.m_UserSummary;
 			m_PanelHumanStatus.m_UserFriend		= data.m_UserFriend;
 
-			m_PanelManager.PanelChangeByIndex ( 4, false );
+			m_PanelManager.PanelChangeByIndex ( (int)ComradeScene.Panel_Kind.StatusHuman, false );
 		}
 	}
 

@@ -267,7 +267,7 @@ public class ComradeNegoList : MLUIListTool
 		ComradeNegoListData data = (m_ListData[i_id] as ComradeNegoListData);
 		// Panel index 4 must be the Panel_HumanStatus panel; the cast yields null otherwise and
 		// the next line throws.
-		Panel_HumanStatus panel = m_PanelManager.GetPanel(4) as Panel_HumanStatus;
+		Panel_HumanStatus panel = m_PanelManager.GetPanel((int)ComradeScene.Panel_Kind.StatusHuman) as Panel_HumanStatus;
 		panel.m_UserSummary = data.m_UserSummary;
 		panel.m_UserFriend = data.m_UserFriend;
 		panel.m_State = ML_UIStatusPanelBase.SceneState.NoButton;
@@ -283,7 +283,7 @@ public class ComradeNegoList : MLUIListTool
 		TakeOverData.m_TargetData = data;
 
 		panel.m_ExData = TakeOverData;
-		m_PanelManager.PanelChangeByIndex(4, false);
+		m_PanelManager.PanelChangeByIndex((int)ComradeScene.Panel_Kind.StatusHuman, false);
 	}
 
 	#endregion

@@ -129,7 +129,7 @@ public class Panel_ComradeList : ML_UIPanelBase {
 	public void OnBackClick()
 	{
 		// Index 0 is the top menu panel, which is the only one here that shows the footer.
-		m_PanelManager.PanelChangeByIndex ( 0, false );
+		m_PanelManager.PanelChangeByIndex ( (int)ComradeScene.Panel_Kind.ComradeTop, false );
 		m_PanelManager.HideHeader();
 		m_PanelManager.ShowFooter();
 

@@ -73,7 +73,7 @@ public class Panel_ComradeNego : ML_UIPanelBase {
 	/////////////////////////
 	public void OnBackClick()
 	{
-		m_PanelManager.PanelChangeByIndex ( 0, false );
+		m_PanelManager.PanelChangeByIndex ( (int)ComradeScene.Panel_Kind.ComradeTop, false );
 		m_PanelManager.HideHeader();
 		m_PanelManager.ShowFooter();
 

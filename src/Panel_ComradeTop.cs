@@ -90,7 +90,7 @@ public class Panel_ComradeTop : ML_UIPanelBase {
 	{
 		// Panel indices: 1 is search, 2 is the list, 3 is approvals, and 4 is the status panel
 		// used by the other panels.
-		m_PanelManager.PanelChangeByIndex ( 2, false );
+		m_PanelManager.PanelChangeByIndex ( (int)ComradeScene.Panel_Kind.ComradeList, false );
 		m_PanelManager.HideHeader();
 		m_PanelManager.HideFooter();
 
@@ -98,7 +98,7 @@ public class Panel_ComradeTop : ML_UIPanelBase {
 
 	public void OnSearchClick()
 	{
-		m_PanelManager.PanelChangeByIndex ( 1, false );
+		m_PanelManager.PanelChangeByIndex ( (int)ComradeScene.Panel_Kind.Search, false );
 		m_PanelManager.HideHeader();
 		m_PanelManager.HideFooter();
 
@@ -106,7 +106,7 @@ public class Panel_ComradeTop : ML_UIPanelBase {
 
 	public void OnConsentClick()
 	{
-		m_PanelManager.PanelChangeByIndex ( 3, false );
+		m_PanelManager.PanelChangeByIndex ( (int)ComradeScene.Panel_Kind.ComradeNego, false );
 		m_PanelManager.HideHeader();
 		m_PanelManager.HideFooter();
 	}

@@ -108,7 +108,7 @@ public class Panel_Search : ML_UIPanelBase {
 				if ( data.m_bEnable ) {}
 				else if ( data.m_bStatus ){
 					//パネル切り替え
-					Panel_HumanStatus panel = m_PanelManager.GetPanel(4) as Panel_HumanStatus;
+					Panel_HumanStatus panel = m_PanelManager.GetPanel((int)ComradeScene.Panel_Kind.StatusHuman) as Panel_HumanStatus;
 					SearchTakeOverData tod = new SearchTakeOverData();
 					tod.m_UserSummary		= data.m_UserSummary;
 					tod.m_UserFriendStasu	= data.m_UserFriendStatus;
@@ -120,7 +120,7 @@ public class Panel_Search : ML_UIPanelBase {
 					panel.m_ExData			= tod;
 					panel.m_UserSummary		= data.m_UserSummary;
 					panel.m_State			= ML_UIStatusPanelBase.SceneState.Request;
-					m_PanelManager.PanelChangeByIndex ( 4, false );
+					m_PanelManager.PanelChangeByIndex ( (int)ComradeScene.Panel_Kind.StatusHuman, false );
 				}
 
 				// Runs for every modal result, including the branch that does nothing.
@@ -148,7 +148,7 @@ public class Panel_Search : ML_UIPanelBase {
 	/////////////////////////
 	public void OnBackClick()
 	{
-		m_PanelManager.PanelChangeByIndex ( 0, false );
+		m_PanelManager.PanelChangeByIndex ( (int)ComradeScene.Panel_Kind.ComradeTop, false );
 		m_PanelManager.HideHeader();
 		m_PanelManager.ShowFooter();
 
