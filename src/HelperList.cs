@@ -281,7 +281,7 @@ public class HelperList : MLUIListTool
 		panel_HumanStatus.m_State = ML_UIStatusPanelBase.SceneState.Salon;
 		panel_HumanStatus.m_ExData = modelData;
 		// Panel index 4 is the status panel that was configured above.
-		this.m_PanelManager.PanelChangeByIndex(4, false);
+		this.m_PanelManager.PanelChangeByIndex(ePanelID.PlayerStatus_1, false);
 	}
 
 	public void OnSortClick()

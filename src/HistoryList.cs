@@ -40,7 +40,7 @@ public class HistoryList : MLUIListTool
 		Panel_HumanStatus panel_HumanStatus = this.m_PanelManager.GetPanel(ePanelID.PlayerStatus_1) as Panel_HumanStatus;
 		panel_HumanStatus.m_UserSummary = historyListData.m_UserHistoryEx.user_summary;
 		panel_HumanStatus.m_State = ML_UIStatusPanelBase.SceneState.Salon;
-		this.m_PanelManager.PanelChangeByIndex(4, false);
+		this.m_PanelManager.PanelChangeByIndex(ePanelID.PlayerStatus_1, false);
 	}
 
 	public void Initialize(NReq_salon_get_employ_history.ResponseData i_ResEmployHisroty = null)

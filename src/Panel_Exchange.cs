@@ -157,7 +157,7 @@ public class Panel_Exchange : ML_UIPanelBase
 	public void OnBackClick()
 	{
 		// 戻る
-		m_PanelManager.PanelChangeByIndex( 0, false );
+		m_PanelManager.PanelChangeByIndex( (int)SalonScene.Panel_Kind.SalonTop, false );
 		m_PanelManager.ShowHeader();
 		m_PanelManager.ShowFooter();
 	}

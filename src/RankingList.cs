@@ -243,7 +243,7 @@ public class RankingList : MLUIListTool
 		{
 			panel_HumanStatus.m_State = ML_UIStatusPanelBase.SceneState.Salon;
 		}
-		this.m_PanelManager.PanelChangeByIndex(4, false);
+		this.m_PanelManager.PanelChangeByIndex(ePanelID.PlayerStatus_1, false);
 	}
 
 	private void _settingBtnEnable(bool i_bFiest)
