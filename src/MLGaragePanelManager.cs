@@ -43,7 +43,7 @@ public class MLGaragePanelManager : ML_PanelManager
 	public ML_UIPanelBase PanelChangeByIndex(int i_NextPanelIndex)
 	{
 		// ヘッダーフッターの表示
-		if (i_NextPanelIndex == 0)
+		if (i_NextPanelIndex == (int)Panel_Kind.Top)
 		{
 			this.ShowHeaderFooder();
 		}

@@ -29,7 +29,7 @@ public class MLHOfficePanelManager : ML_PanelManager
 		// アニメーションはしない.
 
 		// ヘッダーフッターの制御.
-		if( i_NextPanelIndex == 0 || i_NextPanelIndex == 3)
+		if( i_NextPanelIndex == (int)Panel_Kind.Top || i_NextPanelIndex == (int)Panel_Kind.MonstarTop)
 		{
 			ShowHeaderFooder();
 		}
