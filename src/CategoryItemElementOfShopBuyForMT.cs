@@ -76,7 +76,7 @@ public class CategoryItemElementOfShopBuyForMT : CategoryItemElementOfShopBuy
 	protected override bool HaveToDisable(NR_parts_mst_shop_item mst_shop_item)
 	{
 		// 使用する予定の施設が解放済みだった場合は買わせない
-		if (mst_shop_item.item_property.table_type == 7)
+		if (mst_shop_item.item_property.table_type == (int)MLConstantEnum.TABLE_TYPE.TOOL)
 		{
 			var item = mst_shop_item.item_property as NR_parts_mst_tool;
 			var effectId = item.tool_effect_id;

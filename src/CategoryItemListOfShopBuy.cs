@@ -334,7 +334,7 @@ public class CategoryItemListOfShopBuy :
 				// Only a confirmed purchase of a table_type 7 item, whose effect
 				// MetalShopModalExtend.CanOpen accepts, refreshes everything and opens the effect
 				// notice.
-				if( b && (item.mst_shop_item.item_property.table_type == 7)){
+				if( b && (item.mst_shop_item.item_property.table_type == (int)MLConstantEnum.TABLE_TYPE.TOOL)){
 					var itemProperty = item.mst_shop_item.item_property as NR_parts_mst_tool;
 					var toolEffectId = itemProperty.tool_effect_id;
 					if (!MetalShopModalExtend.CanOpen(toolEffectId)){ return; }

@@ -138,11 +138,11 @@ public class GarageItemList : MLMonoBehaviour
         // Items with an MT price are grouped under one label before any type check, so the order
         // of these checks matters.
         if( item.item_property_user.mt_price != 0 ) return TextGet.GetText(StringTableKeys.KEY.ITEM_MT);
-        if( item.table_type == 1 ) return TextGet.GetText( StringTableKeys.KEY.ITEM_TYPE_WEAPON ); //武器
-        if( item.table_type == 2 ) return MLTextUtility.GetCharaArmorTypeText( item.type ); //防具
-        if( item.table_type == 7 ) return MLTextUtility.GetToolKindText( item.kind ); //ツール
-        if( item.table_type == 3 ) return MLTextUtility.GetTankBaseTypeText( item.type ); //タンク機体
-        if( item.table_type >= 4 && item.table_type <= 6 ) return MLTextUtility.GetTankPartsTypeText( item.type, item.kind ); // タンクパーツ
+        if( item.table_type == (int)MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON ) return TextGet.GetText( StringTableKeys.KEY.ITEM_TYPE_WEAPON ); //武器
+        if( item.table_type == (int)MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR ) return MLTextUtility.GetCharaArmorTypeText( item.type ); //防具
+        if( item.table_type == (int)MLConstantEnum.TABLE_TYPE.TOOL ) return MLTextUtility.GetToolKindText( item.kind ); //ツール
+        if( item.table_type == (int)MLConstantEnum.TABLE_TYPE.TANK_BASE ) return MLTextUtility.GetTankBaseTypeText( item.type ); //タンク機体
+        if( item.table_type >= (int)MLConstantEnum.TABLE_TYPE.TANK_PARTS && item.table_type <= (int)MLConstantEnum.TABLE_TYPE.TANK_OTHER ) return MLTextUtility.GetTankPartsTypeText( item.type, item.kind ); // タンクパーツ
         return "?";
     }
 
@@ -175,7 +175,7 @@ public class GarageItemList : MLMonoBehaviour
             .Where( e => e.item_property_user.mt_price <= 0 )
             .Where( e => e.table_type == item.table_type )
             .Where( e => e.type == item.type )
-            .Where( e => item.table_type == 1 || e.kind == item.kind )
+            .Where( e => item.table_type == (int)MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON || e.kind == item.kind )
             .Count();
         return ret;
     }

@@ -47,7 +47,7 @@ public class GarageItemViewer : MonoBehaviour
 
 		// Armour of types 32, 64, 128 and 256 is shown as a plain bundle model; other armour is
 		// dressed onto the avatar.
-		if (property.table_type == 2 && property.type != 64 && property.type != 128 && property.type != 32 && property.type != 256) {
+		if (property.table_type == (int)MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR && property.type != 64 && property.type != 128 && property.type != 32 && property.type != 256) {
 			// AVATAR_MODEL_UPDATE 飛行服は非対応
 			NR_parts_mst_character_armor armor = property as NR_parts_mst_character_armor;
 			createCharacterEquipModel (armor);
@@ -106,7 +106,7 @@ public class GarageItemViewer : MonoBehaviour
 		GarageItemModel.GarageItemModelCreateFlags create_flags = GarageItemModel.GarageItemModelCreateFlags.isAjustPos;	// 默认位置调整
 		
 		switch (property.table_type) {
-		case 1: {
+		case (int)MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON: {
                 // 武器
                 var weapon = property as NR_parts_mst_character_weapon;
 
@@ -124,7 +124,7 @@ public class GarageItemViewer : MonoBehaviour
                 create_flags |= GarageItemModel.GarageItemModelCreateFlags.isChangeShader;
                 break;
             }
-		case 2: {
+		case (int)MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR: {
                 // 装備
                 NR_parts_mst_character_armor armor = property as NR_parts_mst_character_armor;
                 model_name = armor.model_ab;
@@ -138,7 +138,7 @@ public class GarageItemViewer : MonoBehaviour
                 create_flags |= GarageItemModel.GarageItemModelCreateFlags.isChangeShader;
                 break;
             }
-		case 3: {
+		case (int)MLConstantEnum.TABLE_TYPE.TANK_BASE: {
                 // タンク
                 NR_parts_mst_tank_base tank = property as NR_parts_mst_tank_base;
                 model_name = tank.model;
@@ -152,7 +152,7 @@ public class GarageItemViewer : MonoBehaviour
                 create_flags |= GarageItemModel.GarageItemModelCreateFlags.isChangeShader;
                 break;
             }
-		case 4: {
+		case (int)MLConstantEnum.TABLE_TYPE.TANK_PARTS: {
                 // タンクパーツ
                 NR_parts_mst_tank_parts tank = property as NR_parts_mst_tank_parts;
                 model_name = tank.model;

@@ -28,7 +28,7 @@ public class GaragePartsItemHeader : MLMonoBehaviour
             // labels for those fields show blank. An unlisted table type shows only the rarity.
             switch (item.table_type)
             {
-                case 1: // 武器SS
+                case (int)MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON: // 武器SS
                     {
                         // The cast depends on table_type matching the concrete class; a mismatch
                         // throws InvalidCastException here.
@@ -37,31 +37,31 @@ public class GaragePartsItemHeader : MLMonoBehaviour
                         i_kind = MLTextUtility.GetCharaWeaponKindText(item.kind);
                         break;
                     }
-                case 2: // アーマー
+                case (int)MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR: // アーマー
                     {
                         i_part = MLTextUtility.GetCharaArmorTypeText(item.type);
                         break;
                     }
-                case 7: // 武器tool
+                case (int)MLConstantEnum.TABLE_TYPE.TOOL: // 武器tool
                     {
                         NR_parts_user_tool sw = (NR_parts_user_tool)item;
                         i_target = MLTextUtility.GetTargetSideText(sw.master_data.target_1);
                         i_kind = MLTextUtility.GetToolKindText(item.kind);
                         break;
                     }
-                case 3: // 戦車ベース
+                case (int)MLConstantEnum.TABLE_TYPE.TANK_BASE: // 戦車ベース
                     {
                         i_part = MLTextUtility.GetTankBaseTypeText(item.type);
                         break;
                     }
-                case 4: // 戦車パーツ
+                case (int)MLConstantEnum.TABLE_TYPE.TANK_PARTS: // 戦車パーツ
                     {
                         NR_parts_user_tank_parts tp = (NR_parts_user_tank_parts)item;
                         i_target = MLTextUtility.GetTargetRangeText(tp.attack_target_type);
                         i_kind = MLTextUtility.GetTankPartsTypeText(item.type, item.kind);
                         break;
                     }
-                case 6: // 戦車の武器
+                case (int)MLConstantEnum.TABLE_TYPE.TANK_OTHER: // 戦車の武器
                     {
                         NR_parts_user_tank_other to = (NR_parts_user_tank_other)item;
                         i_target = MLTextUtility.GetTargetRangeText(to.master_data.attack_target_type);
@@ -70,7 +70,7 @@ public class GaragePartsItemHeader : MLMonoBehaviour
                         i_kind = MLTextUtility.GetTankPartsTypeText(6, 0);
                         break;
                     }
-                case 5: // エンジン
+                case (int)MLConstantEnum.TABLE_TYPE.TANK_SHELL: // エンジン
                     {
                         i_kind = MLTextUtility.GetTankPartsTypeText(5, 0);
                         break;

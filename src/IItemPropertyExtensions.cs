@@ -211,20 +211,20 @@ internal static class IItemPropertyExtensions
   {
     switch (property.table_type)
     {
-      case 1:
+      case (int)MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON:
         return TextGet.GetText(StringTableKeys.KEY.ITEM_TYPE_WEAPON);
-      case 2:
+      case (int)MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR:
         // type & -type keeps only the lowest set bit, so a type of 24 (8|16) is shown as 8.
         return MLTextUtility.GetCharaArmorTypeText(property.type & -property.type);
-      case 7:
+      case (int)MLConstantEnum.TABLE_TYPE.TOOL:
         return MLTextUtility.GetToolKindText(property.kind);
-      case 3:
+      case (int)MLConstantEnum.TABLE_TYPE.TANK_BASE:
         return MLTextUtility.GetTankBaseTypeText(property.type);
-      case 4:
+      case (int)MLConstantEnum.TABLE_TYPE.TANK_PARTS:
         return MLTextUtility.GetTankPartsTypeText(property.type, property.kind);
-      case 6:
+      case (int)MLConstantEnum.TABLE_TYPE.TANK_OTHER:
         return MLTextUtility.GetTankPartsTypeText(6, 0);
-      case 5:
+      case (int)MLConstantEnum.TABLE_TYPE.TANK_SHELL:
         return MLTextUtility.GetTankPartsTypeText(5, 0);
       default:
         return "?";
@@ -239,22 +239,22 @@ internal static class IItemPropertyExtensions
   {
     switch (property.table_type)
     {
-      case 1:
+      case (int)MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON:
         return 0;
-      case 2:
+      case (int)MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR:
         return property.type & -property.type;
-      case 3:
+      case (int)MLConstantEnum.TABLE_TYPE.TANK_BASE:
         return property.type;
-      case 4:
+      case (int)MLConstantEnum.TABLE_TYPE.TANK_PARTS:
         // For table type 4, only type 4 returns the type; every other type returns kind.
         if (property.type != 4)
           return property.kind;
         return property.type;
-      case 6:
+      case (int)MLConstantEnum.TABLE_TYPE.TANK_OTHER:
         return property.kind;
-      case 5:
+      case (int)MLConstantEnum.TABLE_TYPE.TANK_SHELL:
         return property.type;
-      case 7:
+      case (int)MLConstantEnum.TABLE_TYPE.TOOL:
         return property.kind;
       default:
         return int.MaxValue;
@@ -269,13 +269,13 @@ internal static class IItemPropertyExtensions
   {
     switch (property.table_type)
     {
-      case 1:
+      case (int)MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON:
         return ((NR_parts_user_character_weapon)property).enhance_num;
-      case 2:
+      case (int)MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR:
         return ((NR_parts_user_character_armor)property).enhance_num;
-      case 4:
+      case (int)MLConstantEnum.TABLE_TYPE.TANK_PARTS:
         return ((NR_parts_user_tank_parts)property).enhance_num;
-      case 3:
+      case (int)MLConstantEnum.TABLE_TYPE.TANK_BASE:
         return ((NR_parts_user_tank_base)property).enhance_num;
       default:
         return -1;
@@ -289,21 +289,21 @@ internal static class IItemPropertyExtensions
     string v_color = string.Empty;
     switch (property.table_type)
     {
-      case 1:
+      case (int)MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON:
         if (((NR_parts_user_character_weapon)property).porting_character_weapon_id != null)
           v_color = "00b4ff";
         break;
-      case 2:
+      case (int)MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR:
         if (((NR_parts_user_character_armor)property).porting_character_armor_id != null)
           v_color = "00b4ff";
         break;
-      case 4:
+      case (int)MLConstantEnum.TABLE_TYPE.TANK_PARTS:
         if (((NR_parts_user_tank_parts)property).porting_tank_parts_id != null)
           v_color = "00b4ff";
         break;
       // Tool items (7) of rarity 4 or higher and kind 3, 4 or 5 get the ffa200 color, the same
       // rule as the master overload below.
-      case 7:
+      case (int)MLConstantEnum.TABLE_TYPE.TOOL:
         if (property.rarity >= 4 && (property.kind == 3 || property.kind == 4 || property.kind == 5))
           v_color = "ffa200";
         break;
@@ -314,7 +314,7 @@ internal static class IItemPropertyExtensions
   public static string GetNameForDisplay(this IItemPropertyMaster property)
   {
     string v_color = string.Empty;
-    if (property.table_type == 7 && property.rarity >= 4)
+    if (property.table_type == (int)MLConstantEnum.TABLE_TYPE.TOOL && property.rarity >= 4)
     {
       if (property.kind == 3 || property.kind == 4 || property.kind == 5)
         v_color = "ffa200";

@@ -59,25 +59,25 @@ public class ModalThrowCheck : UIModalPassingData<bool>
 		JSONObject user_tank_shell_id_json = new JSONObject(JSONObject.Type.OBJECT);
 		JSONObject user_tool_id_json = new JSONObject(JSONObject.Type.OBJECT);
 		switch (m_item.table_type) {
-		case 1:
+		case (int)MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON:
 			user_character_weapon_id_list = m_item.user_item_id.ToString();
 			break;
-		case 2:
+		case (int)MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR:
 			user_character_armor_id_list = m_item.user_item_id.ToString();
 			break;
-		case 3:
+		case (int)MLConstantEnum.TABLE_TYPE.TANK_BASE:
 			user_tank_base_id_list = m_item.user_item_id.ToString();
 			break;
-		case 4:
+		case (int)MLConstantEnum.TABLE_TYPE.TANK_PARTS:
 			user_tank_parts_id_list = m_item.user_item_id.ToString();
 			break;
-		case 6:
+		case (int)MLConstantEnum.TABLE_TYPE.TANK_OTHER:
 			user_tank_other_id_list = m_item.user_item_id.ToString();
 			break;
-		case 5:
+		case (int)MLConstantEnum.TABLE_TYPE.TANK_SHELL:
 			user_tank_shell_id_json.AddField(m_item.user_item_id.ToString(), m_num);
 			break;
-		case 7:
+		case (int)MLConstantEnum.TABLE_TYPE.TOOL:
 			user_tool_id_json.AddField(m_item.user_item_id.ToString(), m_num);
 			break;
 		}

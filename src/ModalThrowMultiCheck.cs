@@ -62,44 +62,44 @@ public class ModalThrowMultiCheck : UIModalPassingData<bool>
 		// per id, so two entries of id 8 with 3 and 2 send {"8":5}.
 		m_item_list.Do((item) => {
 			switch (item.table_type) {
-			case 1:
+			case (int)MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON:
 				if (user_character_weapon_id_list != string.Empty) {
 					user_character_weapon_id_list += ',';
 				}
 				user_character_weapon_id_list += item.user_item_id.ToString();
 				break;
-			case 2:
+			case (int)MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR:
 				if (user_character_armor_id_list != string.Empty) {
 					user_character_armor_id_list += ',';
 				}
 				user_character_armor_id_list += item.user_item_id.ToString();
 				break;
-			case 3:
+			case (int)MLConstantEnum.TABLE_TYPE.TANK_BASE:
 				if (user_tank_base_id_list != string.Empty) {
 					user_tank_base_id_list += ',';
 				}
 				user_tank_base_id_list += item.user_item_id.ToString();
 				break;
-			case 4:
+			case (int)MLConstantEnum.TABLE_TYPE.TANK_PARTS:
 				if (user_tank_parts_id_list != string.Empty) {
 					user_tank_parts_id_list += ',';
 				}
 				user_tank_parts_id_list += item.user_item_id.ToString();
 				break;
-			case 6:
+			case (int)MLConstantEnum.TABLE_TYPE.TANK_OTHER:
 				if (user_tank_other_id_list != string.Empty) {
 					user_tank_other_id_list += ',';
 				}
 				user_tank_other_id_list += item.user_item_id.ToString();
 				break;
-			case 5:
+			case (int)MLConstantEnum.TABLE_TYPE.TANK_SHELL:
 				if (shell_list.ContainsKey(item.user_item_id)) {
 					shell_list[item.user_item_id] += item.num;
 				} else {
 					shell_list[item.user_item_id] = item.num;
 				}
 				break;
-			case 7:
+			case (int)MLConstantEnum.TABLE_TYPE.TOOL:
 				if (tool_list.ContainsKey(item.user_item_id)) {
 					tool_list[item.user_item_id] += item.num;
 				} else {

@@ -99,18 +99,18 @@ public class Panel_GaragePortingFinish : Panel_GarageBase
 			long src_user_equip_tank_id = 0;
 			// Only the id slot for the item's table type is filled; the others stay 0 (1 weapon, 2
 			// armor, 4 tank).
-			if (src_param.table_type == 1) src_user_equip_weapon_id = src_param.user_item_id;
-			if (src_param.table_type == 2) src_user_equip_armor_id = src_param.user_item_id;
-			if (src_param.table_type == 4) src_user_equip_tank_id = src_param.user_item_id;
+			if (src_param.table_type == (int)MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON) src_user_equip_weapon_id = src_param.user_item_id;
+			if (src_param.table_type == (int)MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR) src_user_equip_armor_id = src_param.user_item_id;
+			if (src_param.table_type == (int)MLConstantEnum.TABLE_TYPE.TANK_PARTS) src_user_equip_tank_id = src_param.user_item_id;
 
 			UserItemParam dst_param = m_scene.m_param.sel_item2;
 			
 			long dst_user_equip_weapon_id = 0;
 			long dst_user_equip_armor_id = 0;
 			long dst_user_equip_tank_id = 0;
-			if (dst_param.table_type == 1) dst_user_equip_weapon_id = dst_param.user_item_id;
-			if (dst_param.table_type == 2) dst_user_equip_armor_id = dst_param.user_item_id;
-			if (dst_param.table_type == 4) dst_user_equip_tank_id = dst_param.user_item_id;
+			if (dst_param.table_type == (int)MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON) dst_user_equip_weapon_id = dst_param.user_item_id;
+			if (dst_param.table_type == (int)MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR) dst_user_equip_armor_id = dst_param.user_item_id;
+			if (dst_param.table_type == (int)MLConstantEnum.TABLE_TYPE.TANK_PARTS) dst_user_equip_tank_id = dst_param.user_item_id;
 
 			int gold = m_scene.m_param.gold;
 			
@@ -141,19 +141,19 @@ public class Panel_GaragePortingFinish : Panel_GarageBase
 					Global.param.user.SetUserTankPartsList(res.user_tank_parts, false);
 					
 					var param = m_scene.m_param.sel_item2;
-					if (param.table_type == 1)		// 攻撃
+					if (param.table_type == (int)MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON)		// 攻撃
 					{
 						NR_parts_user_character_weapon data = Global.param.user.GetUserCharacterWeaponData(param.user_item_id);
 						m_new_item = new UserItemParam(data);
 						chara = AppUtility.GetEquipChara(data);
 					}
-					else if (param.table_type == 2) // 装甲
+					else if (param.table_type == (int)MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR) // 装甲
 					{
 						NR_parts_user_character_armor data = Global.param.user.GetUserCharacterArmorData(param.user_item_id);
 						m_new_item = new UserItemParam(data);
 						chara = AppUtility.GetEquipChara(data);
 					}
-					else if (param.table_type == 4) // 戦車
+					else if (param.table_type == (int)MLConstantEnum.TABLE_TYPE.TANK_PARTS) // 戦車
 					{
 						NR_parts_user_tank_parts data = Global.param.user.GetUserTankPartsData(param.user_item_id);
 						m_new_item = new UserItemParam(data);

@@ -432,13 +432,13 @@ public class Panel_Warehouse : ML_UIPanelBase
 		switch(m_item.table_type) {
 			// Exactly one id slot is filled, according to table_type, and the rest stay 0. A
 			// table_type outside 1 to 7 sends all zeros.
-			case 1: user_character_weapon_id = m_item.user_item_id; break;
-			case 2: user_character_armor_id = m_item.user_item_id; break;
-			case 3: user_tank_base_id = m_item.user_item_id; break;
-			case 4: user_tank_parts_id = m_item.user_item_id; break;
-			case 6: user_tank_other_id = m_item.user_item_id; break;
-			case 5: user_tank_shell_id = m_item.user_item_id; break;
-			case 7: user_tool_id = m_item.user_item_id; break;
+			case (int)TableType.TABLE_TYPE_WEAPON: user_character_weapon_id = m_item.user_item_id; break;
+			case (int)TableType.TABLE_KIND_ARMOR: user_character_armor_id = m_item.user_item_id; break;
+			case (int)TableType.TABLE_KIND_TANK_BASE: user_tank_base_id = m_item.user_item_id; break;
+			case (int)TableType.TABLE_KIND_TANK: user_tank_parts_id = m_item.user_item_id; break;
+			case (int)TableType.TABLE_KIND_TANK_OTHER: user_tank_other_id = m_item.user_item_id; break;
+			case (int)TableType.TABLE_KIND_TANK_SHELL: user_tank_shell_id = m_item.user_item_id; break;
+			case (int)TableType.TABLE_KIND_TOOL: user_tool_id = m_item.user_item_id; break;
 		}
 		// ロック状態の変更を通信
 		NReq_store_protect_item api  = new NReq_store_protect_item();
@@ -485,12 +485,12 @@ public class Panel_Warehouse : ML_UIPanelBase
 					// because the same user_item_id may appear in more than one table
 					// (getPartsItem compares both for the same reason).
 					m_items.Where(e => e.user_item_id == res.user_tank_shell.user_tank_shell_id).Do(e => {
-						if(e.table_type == 5) e.SetData(res.user_tank_shell);
+						if(e.table_type == (int)TableType.TABLE_KIND_TANK_SHELL) e.SetData(res.user_tank_shell);
 					});
 				}
 				else if (res.user_tool != null) {
 					m_items.Where(e => e.user_item_id == res.user_tool.user_tool_id).Do(e => {
-						if(e.table_type == 7) e.SetData(res.user_tool);
+						if(e.table_type == (int)TableType.TABLE_KIND_TOOL) e.SetData(res.user_tool);
 					});
 				}
 				// Only the visible rows are refreshed from their data. The list is not rebuilt, so

@@ -100,7 +100,7 @@ public class UserItemParam
     {
         get
         {
-            if (table_type == 2)
+            if (table_type == (int)MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR)
             {
                 // Armor (table 2) uses the lookup table, so an armor type not in it throws; other
                 // tables sort by raw type.
@@ -150,7 +150,7 @@ public class UserItemParam
         m_item_property_master = m_item_property_user.property_master;
 
         // 個別用パラメータ登録
-        if (m_item_property_user.table_type == 1)
+        if (m_item_property_user.table_type == (int)MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON)
         {
             // The table type decides the cast; if the object is not that class, "as" yields null
             // and the next line throws.
@@ -172,7 +172,7 @@ public class UserItemParam
                 { is_equip = true; break; }
             }
         }
-        else if (m_item_property_user.table_type == 2)
+        else if (m_item_property_user.table_type == (int)MLConstantEnum.TABLE_TYPE.CHARACTER_ARMOR)
         {
             NR_parts_user_character_armor param = i_item_property as NR_parts_user_character_armor;
 
@@ -190,7 +190,7 @@ public class UserItemParam
                 { is_equip = true; break; }
             }
         }
-        else if (m_item_property_user.table_type == 3)
+        else if (m_item_property_user.table_type == (int)MLConstantEnum.TABLE_TYPE.TANK_BASE)
         {
             NR_parts_user_tank_base param = i_item_property as NR_parts_user_tank_base;
 
@@ -206,7 +206,7 @@ public class UserItemParam
                 { is_equip = true; break; }
             }
         }
-        else if (m_item_property_user.table_type == 4)
+        else if (m_item_property_user.table_type == (int)MLConstantEnum.TABLE_TYPE.TANK_PARTS)
         {
             NR_parts_user_tank_parts param = i_item_property as NR_parts_user_tank_parts;
 
@@ -234,7 +234,7 @@ public class UserItemParam
                 }
             }
         }
-        else if (m_item_property_user.table_type == 6)
+        else if (m_item_property_user.table_type == (int)MLConstantEnum.TABLE_TYPE.TANK_OTHER)
         {
             NR_parts_user_tank_other param = i_item_property as NR_parts_user_tank_other;
 
@@ -246,13 +246,13 @@ public class UserItemParam
                 { is_equip = true; break; }
             }
         }
-        else if (m_item_property_user.table_type == 5)
+        else if (m_item_property_user.table_type == (int)MLConstantEnum.TABLE_TYPE.TANK_SHELL)
         {
             NR_parts_user_tank_shell param = i_item_property as NR_parts_user_tank_shell;
 
             description = param.master_data.description;
         }
-        else if (m_item_property_user.table_type == 7)
+        else if (m_item_property_user.table_type == (int)MLConstantEnum.TABLE_TYPE.TOOL)
         {
             NR_parts_user_tool param = i_item_property as NR_parts_user_tool;
             description = param.master_data.description;
@@ -285,7 +285,7 @@ public class UserItemParam
         }
 
         // Weapons skip the kind comparison and go straight to the name.
-        if (a.table_type != 1)
+        if (a.table_type != (int)MLConstantEnum.TABLE_TYPE.CHARACTER_WEAPON)
         {
             // ★Kind順
             rc = a.kind.CompareTo(b.kind);
