@@ -137,12 +137,12 @@ public class MLUIQuestListItem : MLMonoBehaviour
 		m_sp_new.enabled = ( m_user_quest.is_check == 0 );
 
 		// This reads the user_quest property, which already holds the value set above.
-		if( user_quest.master_data.type == 1 )
+		if( user_quest.master_data.type == (int)MLConstantEnum.QUEST_TYPE.NOMRAL )
 		{	// ノーマルの場合は、何の表示も出さない。
 			m_sp_limit.enabled = false;
 			m_tx_limit.enabled = false;
 		}
-		else if( user_quest.master_data.type == 2 )
+		else if( user_quest.master_data.type == (int)MLConstantEnum.QUEST_TYPE.DAIRY )
 		{	// デイリーの場合
 			m_sp_limit.enabled = true;
 			m_tx_limit.enabled = true;

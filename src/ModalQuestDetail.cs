@@ -286,12 +286,12 @@ public class ModalQuestDetail : MonoBehaviour
 
 		// Type 1 uses a fixed text, type 2 shows its end date, and any other type shows both start
 		// and end.
-		if(mst_quest.type == 1)
+		if(mst_quest.type == (int)MLConstantEnum.QUEST_TYPE.NOMRAL)
 		{
 			m_tx_category.text = "通常クエスト";
 			m_tx_limit.text = TextGet.GetText(StringTableKeys.KEY.office_quest_details_receiving_time_date_normal);
 		}
-		else if(mst_quest.type == 2)
+		else if(mst_quest.type == (int)MLConstantEnum.QUEST_TYPE.DAIRY)
 		{
 			m_tx_category.text = "デイリークエスト";
 			m_tx_limit.text = string.Format(TextGet.GetText(StringTableKeys.KEY.office_quest_details_receiving_time_date_daily), end_date.Year, end_date.Month, end_date.Day);

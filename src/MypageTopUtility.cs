@@ -103,7 +103,7 @@ public class MypageTopUtility
                         {
                             bBonus = true;
 
-                            if (history.login_bonus_type == 3)
+                            if (history.login_bonus_type == (int)MLConstantEnum.LOGIN_BONUS_TYPE.CONTINUOUS)
                             {
                                 bCountinue = true;
                             }

@@ -51,7 +51,7 @@ public class Panel_ContinueBonus : ML_UIPanelBase
                 m_ResMyPageTop.user_login_bonus_history.Do((histry) =>
                			{
                             // Keeps only history entries of login bonus type 3 for this panel.
-                            if (histry.login_bonus_type == 3)
+                            if (histry.login_bonus_type == (int)MLConstantEnum.LOGIN_BONUS_TYPE.CONTINUOUS)
                             {
                                 historys.Add(histry);
                             }
@@ -213,8 +213,8 @@ public class Panel_ContinueBonus : ML_UIPanelBase
 			// otherwise they go to Top.
 			m_ResMyPageTop.user_login_bonus_history.Do((history) =>
 			{
-				if (history.login_bonus_type == 1
-				    || history.login_bonus_type == 2)
+				if (history.login_bonus_type == (int)MLConstantEnum.LOGIN_BONUS_TYPE.NORMAL
+				    || history.login_bonus_type == (int)MLConstantEnum.LOGIN_BONUS_TYPE.TOTAL)
 				{
 					gotoPanelNumber = (int)MyPageScene.MyPagePanel.LoginBonus;
 				}

@@ -80,7 +80,7 @@ public class Panel_LoginBonus : ML_UIPanelBase
                 m_ResMyPageTop.user_login_bonus_history.Do(
                     delegate(NR_parts_user_login_bonus_history histry)
                     {
-                        if( histry.login_bonus_type != 3)
+                        if( histry.login_bonus_type != (int)MLConstantEnum.LOGIN_BONUS_TYPE.CONTINUOUS)
                         {
                             // 配列にいれて
                             historys.Add(histry);
@@ -91,7 +91,7 @@ public class Panel_LoginBonus : ML_UIPanelBase
                             }
 
                             // もし、トータルログイン処理のものだったら開催中期間もみておく
-                            if(histry.login_bonus_type == 2)
+                            if(histry.login_bonus_type == (int)MLConstantEnum.LOGIN_BONUS_TYPE.TOTAL)
                             {
                                 NR_parts_mst_login_bonus mstLoginBonusData = null;
 
