@@ -91,8 +91,8 @@ public class ScrollBase
             last = Vector2.zero;
 
             // The handle position on the clip's last frame becomes the end point `last`. It stays
-            // zero until cnd runs.
-            this.instance.frameScan(instance.totalFrames - 1, e => cnd(e));
+            // zero until readLastHandlePosition runs.
+            this.instance.frameScan(instance.totalFrames - 1, e => readLastHandlePosition(e));
         }
 
         public void Update()
@@ -130,7 +130,7 @@ public class ScrollBase
             }
         }
 
-        private void cnd(MovieClip e)
+        private void readLastHandlePosition(MovieClip e)
         {
             var scroll = e.getChildByPath<MovieClip>("m_bt_scroll");
             last = new Vector2(scroll.x, scroll.y);
