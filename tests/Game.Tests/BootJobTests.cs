@@ -15,7 +15,7 @@ public class BootJobTests
     public BootJobTests(GameSession game) { this.game = game; BootTitleStart.Run(game); FacilityLogin.Ensure(game); }
 
     [Fact]
-    public void J2_StartLoadsMasterDataLogsInAndDownloadsAudioAndMovie()
+    public void StartLoadsMasterDataLogsInAndDownloadsAudioAndMovie()
     {
         // The device a previous run left to the stored user (past the tutorial, no interrupted session, the terms not yet
         // agreed here), its downloads removed and a new run's empty model store.
@@ -68,7 +68,7 @@ public class BootJobTests
     // the saved files stay, and a new start's downloads (AudioDownLoader/MovieDownloader, as AudioManager.LoadDatas
     // and MoviePlayerController.LoadDatas call them) fetch them again.
     [Fact]
-    public void J2_RepairDeletesTheDownloadsAndTheNextStartFetchesThemAgain()
+    public void RepairDeletesTheDownloadsAndTheNextStartFetchesThemAgain()
     {
         string path = LocalFileManager.getPath();
         Predicate<string> download = f => f.EndsWith(".acb") || f.EndsWith(".awb") || f.EndsWith(".usm");
@@ -94,7 +94,7 @@ public class BootJobTests
     }
 
     [Fact]
-    public void J4_ANewUsersTutorialStepsAreStoredByTheServerAndCompletionEndsTheTutorial()
+    public void ANewUsersTutorialStepsAreStoredByTheServerAndCompletionEndsTheTutorial()
     {
         // No exception is logged along the way (checked at the end).
         var thrown = new List<string>();
@@ -324,7 +324,7 @@ public class BootJobTests
     // TQ3 as its controller plays it: the map's arrow step, with no marker camera in the scene, points at its fixed place;
     // the first dungeon state holds while its battle script plays, so that battle starts as the first (try 1, not 2).
     [Fact]
-    public void J4_TutorialQuest3PointsTheMapArrowAndHoldsTheFirstBattle()
+    public void TutorialQuest3PointsTheMapArrowAndHoldsTheFirstBattle()
     {
         bool encount = MLDebugDungeon.Encount.m_use;
         MLTutorialManager.StartTutorialQuest(MLConstantEnum.Tutorial.TP_TQ3_START);
@@ -359,7 +359,7 @@ public class BootJobTests
     }
 
     [Fact]
-    public void J45_OptionsSaveSoundAndNoticeSettingsThatTheNextOpeningShows()
+    public void OptionsSaveSoundAndNoticeSettingsThatTheNextOpeningShows()
     {
         OptionInnerUi ui = BootTitleStart.Options();
         ui.Init();
@@ -447,7 +447,7 @@ public class BootJobTests
     }
 
     [Fact]
-    public void J50_OperatorLinesAreTypedWithoutCuesAndTapsStepThroughThem()
+    public void OperatorLinesAreTypedWithoutCuesAndTapsStepThroughThem()
     {
         var serif = new List<NR_parts_mst_serif>();
         foreach (var (id, no, message) in new[] { ("srf_t1", 1L, "[happy]Hello~ hunter*!"), ("srf_t2", 2L, "Ready[shy]?") })

@@ -42,7 +42,7 @@ public class PartyJobTests
     }
 
     [Fact]
-    public void J12_CreateThenDeleteCharacter()
+    public void CreateThenDeleteCharacter()
     {
         EnterParty();
         int count = User.user_character_list.Count;
@@ -118,7 +118,7 @@ public class PartyJobTests
     }
 
     [Fact]
-    public void J13_EquipWeaponChangesEquipmentAndStats()
+    public void EquipWeaponChangesEquipmentAndStats()
     {
         EnterParty();
         var leader = User.GetLeaderCharacterByMainTeam();
@@ -143,7 +143,7 @@ public class PartyJobTests
     }
 
     [Fact]
-    public void J14_TankEquipRenameAndColour()
+    public void TankEquipRenameAndColour()
     {
         EnterParty();
         var tank = User.GetUserMainTeam().leader_user_tank_id;
@@ -236,7 +236,7 @@ public class PartyJobTests
     // The tank set-up screen (TankSetUpTopUi) left through Back and opened again builds its preview tank anew: the
     // tabs' TankEquipData carries a live assembled tank each time, not the one Back destroyed.
     [Fact]
-    public void J14_TankSetUpScreenReopens()
+    public void TankSetUpScreenReopens()
     {
         EnterParty();
         var tank = User.GetUserMainTeam().leader_user_tank_id;
@@ -274,7 +274,7 @@ public class PartyJobTests
     // AvatarSkillUi's learn path: a held skill not yet learnt (a level-0 row) opens the learn modal (UiSkillLevelUpModal),
     // whose OK learns it at the cost of its first level.
     [Fact]
-    public void J15_LearnSkillGivesLevel()
+    public void LearnSkillGivesLevel()
     {
         EnterParty();
         long id = User.GetLeaderCharacterByMainTeam().user_character_id;
@@ -300,7 +300,7 @@ public class PartyJobTests
     }
 
     [Fact]
-    public void J16_TeamSetNameAndMain()
+    public void TeamSetNameAndMain()
     {
         EnterParty();
         var main = User.GetUserMainTeam();
@@ -324,7 +324,7 @@ public class PartyJobTests
     }
 
     [Fact]
-    public void J17_StatusFromMasterAndUserRecords()
+    public void StatusFromMasterAndUserRecords()
     {
         EnterParty();
         var status = MainTeamStatus();
@@ -352,7 +352,7 @@ public class PartyJobTests
 
     // MetalCharacterParam.DeSerialize restores each saved weapon into a new MetalCharacterWeaponParam.
     [Fact]
-    public void J15_AWeaponRestoredFromSavedDataKeepsItsSkills()
+    public void AWeaponRestoredFromSavedDataKeepsItsSkills()
     {
         EnterParty();
         var w = User.user_character_weapon_list.Values.First(e => !string.IsNullOrEmpty(e.master_data.skill_id_1));
