@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
-// J50's line parser: [face] commands, '~' (1 s) and '*' (0.5 s) waits are cut from the text and kept as offsets into what is shown.
+// The operator lines' parser: [face] commands, '~' (1 s) and '*' (0.5 s) waits are cut from the text and kept as offsets into what is shown.
 public class AdvLinesParserTests
 {
     [Theory]

@@ -7,7 +7,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// J2 title start, J4 tutorial, J45 options, J50 operator lines; and the tutorial-quest and volume rules they rest on.
+// Title start, tutorial, options, operator lines; and the tutorial-quest and volume rules they rest on.
 [Collection("game")]
 public class BootJobTests
 {
@@ -64,7 +64,7 @@ public class BootJobTests
         finally { MLTutorialManager.AbortTutorial(); }
     }
 
-    // J2 repair (Panel_Title.OnRepairClick, OK on its confirm): the downloaded audio and movie go, the device id and
+    // Repair (Panel_Title.OnRepairClick, OK on its confirm): the downloaded audio and movie go, the device id and
     // the saved files stay, and a new start's downloads (AudioDownLoader/MovieDownloader, as AudioManager.LoadDatas
     // and MoviePlayerController.LoadDatas call them) fetch them again.
     [Fact]

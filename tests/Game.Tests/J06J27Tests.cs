@@ -1,5 +1,5 @@
-// J5/J6 my page and facilities (Panel_ControlRoom, Panel_Facilities: the operator's lines, then the button's scene) and
-// J27 try-on (the fitting panels' before/after stats: a shop armour the user doesn't own against the character stat
+// My page and facilities (Panel_ControlRoom, Panel_Facilities: the operator's lines, then the button's scene) and
+// try-on (the fitting panels' before/after stats: a shop armour the user doesn't own against the character stat
 // model, a chassis against the tank's status).
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +19,7 @@ public class J06J27Tests
         return go.AddComponent<T>();
     }
 
-    // J6 (Panel_Facilities) and J5 (Panel_ControlRoom, the my page's own buttons): the panel shown by its manager as the my
+    // Panel_Facilities and Panel_ControlRoom (the my page's own buttons): the panel shown by its manager as the my
     // page shows it (the top one with mypage/top's answer): the operator's clip made, the open completed with the panel's
     // opening line (and on the top panel the operator's touch action started), then a button's line and its scene.
     [Theory]
@@ -156,7 +156,7 @@ public class J06J27Tests
         Assert.NotEqual(0, worn.defense - bare.defense);
     }
 
-    // J27 tank try-on: the ticket shop's chassis tried on in the fitting panel (TankFittingUi), shown by its panel manager
+    // Tank try-on: the ticket shop's chassis tried on in the fitting panel (TankFittingUi), shown by its panel manager
     // as CharacterFittingListView.ViewCompareEquip does once the tank is picked. Once the tank is loaded the panel shows
     // "before" (the tank with its chassis slot emptied) and "after" (that plus the tried-on chassis unenhanced), ends the
     // loading and reports ready; its list (LO-03-equipChangeList rows) holds the tank's own chassis, and clicking that row

@@ -1,4 +1,4 @@
-// J7 world map: the area list built from map/get_map as Panel_WorldMap hands it to AreaBtnList, and a tap on an area.
+// World map: the area list built from map/get_map as Panel_WorldMap hands it to AreaBtnList, and a tap on an area.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// J8 field map: MapSetup4's set-up in MapScene (map/get_map and map/start_map, then the map CSV and the map models from the
+// Field map: MapSetup4's set-up in MapScene (map/get_map and map/start_map, then the map CSV and the map models from the
 // resource host, the markers and the player's model placed, Map2D's main UI on the SWF layer), the points it builds against the
 // map masters, a route over them (MapDataManager + MapPathFinder), the encounter walk count and enemy roll for the area walked
 // into, and a walk by taps into the second area until its encounter takes the party to Battle2Scene; map/end_map; an item

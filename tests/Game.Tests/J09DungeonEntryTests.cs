@@ -1,4 +1,4 @@
-// J9 dungeon select & entry: MapModalManager's rank list (dungeon/get_dungeon and the dungeon's emblem), hunteroffice/get_quest
+// Dungeon select & entry: MapModalManager's rank list (dungeon/get_dungeon and the dungeon's emblem), hunteroffice/get_quest
 // as DungeonLevelList sends it, then DungeonInit (as DungeonPreScene runs it) builds the room graph for the chosen rank from its
 // master record.
 using System.Linq;

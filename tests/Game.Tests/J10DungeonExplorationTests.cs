@@ -1,4 +1,4 @@
-// J10 dungeon exploration: DungeonScene entered from DungeonPreScene with what the scene holds (its UniSWF camera among
+// Dungeon exploration: DungeonScene entered from DungeonPreScene with what the scene holds (its UniSWF camera among
 // them), DungeonSetup2's set-up through start_dungeon to play with Dungeon2D's main UI on the SWF layer, a walk on the pad
 // moving the encounter gauge, and the dog button ending the dungeon (end_dungeon); start_dungeon, a treasure and a deposit
 // (DungeonTouchObjes), a vending purchase (DungeonVender) and end_dungeon, each applied to the user's data as those classes

@@ -1,4 +1,4 @@
-// J10 get on/off (DungeonGetOnOff): the modal opened through UIModalManager as CommonModalManager opens it, its slots
+// Dungeon get on/off (DungeonGetOnOff): the modal opened through UIModalManager as CommonModalManager opens it, its slots
 // filled by Args from the local party, the riders moved by the slots' own drop logic and written back by OK.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J11 battle abnormal states: the moths' actions (mst_battle_action type 5 carrying an mst_battle_abnormal id) put the
+// Battle abnormal states: the moths' actions (mst_battle_action type 5 carrying an mst_battle_abnormal id) put the
 // leader's tank to sleep and poison it; at the tank's own turn AIFightEngine takes the poison's share of its hp and the
 // sleeping tank doesn't fight. Battle set up and rounds run by BattleRun.
 using System.Collections.Generic;

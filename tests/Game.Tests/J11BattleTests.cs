@@ -1,4 +1,4 @@
-// J11 battle and issue 8 (the battle engine): a battle entered from a map or dungeon encounter and run by Battle2Scene's own
+// Battle and the battle engine: a battle entered from a map or dungeon encounter and run by Battle2Scene's own
 // managers and round control, with the player's commands given through the battle UI, to its rewards and back; and the
 // engine's rules (rounds computed by Battle2AI's engine the way Battle2AIRoundControl's states call it, BattleRun).
 using System.Collections.Generic;
@@ -56,7 +56,7 @@ public class J11BattleTests
             .Where(d => d.IsLogDamageNoIncludeMiss() && d.unit_index == to.index).Sum(d => d.damage_hp);
     }
 
-    // Issue 8: AIFightQuery → AIFightEngineControl → AIFightEngine fight a party (a character, in or out of its tank)
+    // The battle engine: AIFightQuery → AIFightEngineControl → AIFightEngine fight a party (a character, in or out of its tank)
     // against ants built from the master records the server sent.
     [Fact]
     public void EngineComputesTheRoundFromMasterRecords()
@@ -87,9 +87,9 @@ public class J11BattleTests
         Assert.True(AIFightQuery.RESULT_GetTotalGold() > 0 && AIFightQuery.RESULT_GetTotalExp() > 0);
     }
 
-    // J11 from a map encounter (J8) or a dungeon's (J10). In MapScene (held as J8 hands it in) the walk by taps into the second
+    // A battle from a map encounter or a dungeon's. In MapScene (held as the field map test hands it in) the walk by taps into the second
     // area reaches the encounter once Battle2PreLoad (made by Boot) has started the area's battle and loaded its monsters'
-    // models (IsValidEncount), and MapSetup4's S_ENCOUNT_END changes to Battle2Scene; in DungeonScene (held as J10 hands it
+    // models (IsValidEncount), and MapSetup4's S_ENCOUNT_END changes to Battle2Scene; in DungeonScene (held as the dungeon test hands it
     // in) the walk on the pad reaches the encounter and DungeonScene.LoadBattle changes. Battle2Scene holds its tree (Battle2SceneTree): Battle2Coordinator sends
     // battle/start_battle with the area or the dungeon rank it came from (the server rolls that place's encounter, not the
     // last battle's still in Battle2Info.m_encount_id), the managers get ready by their own states and

@@ -1,4 +1,4 @@
-// Debug and test tools (jobs.md §1, §3): each tool's scene is built by name through the game's own scene change,
+// Debug and test tools: each tool's scene is built by name through the game's own scene change,
 // and the tools' own logic (DB viewer, API tester, log viewer, environment switches, restore-file delete) runs
 // against the running game and the game server stand-in. Private state is read where the tool only draws it.
 using System;
@@ -14,7 +14,7 @@ public class J16DebugToolTests
     readonly GameSession game;
     public J16DebugToolTests(GameSession game) { this.game = game; DebugBoot(); }
 
-    // Scene name -> the class(es) its root carries (jobs.md §1 and §3).
+    // Scene name -> the class(es) its root carries.
     static readonly string[][] DebugScenes =
     {
         new[] { "DebugMenuScene", "DebugMenuScene" },

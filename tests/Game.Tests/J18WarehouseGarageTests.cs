@@ -1,4 +1,4 @@
-// J18 warehouse (protect, discard) and J19-J22 garage (develop, dismantle, porting), through the panels' own requests and
+// Warehouse (protect, discard) and garage (develop, dismantle, porting), through the panels' own requests and
 // the user-data setters they call, answered by the game server stand-in.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J21 garage enhance and J22 porting, through the garage panels' own cost rules and requests (sent as the finish panels
+// Garage enhance and porting, through the garage panels' own cost rules and requests (sent as the finish panels
 // send them), answered by the game server stand-in.
 using System.Linq;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// J23-J26 shop: buy with gold, sell, tank rental and the full service (ammo refill), through the shop's own requests,
+// Shop: buy with gold, sell, tank rental and the full service (ammo refill), through the shop's own requests,
 // user-data setters and modals, answered by the game server stand-in.
 using System.Collections.Generic;
 using System.Linq;
@@ -64,7 +64,7 @@ public class J23ShopTests
             if (t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) is FieldInfo f) { f.SetValue(o, value); return; }
     }
 
-    // J23 gold shop, J29 ticket shop, J38 helper-point exchange: the shop's list (CategoryItemListOfShopBuy.Initialize) sorts
+    // Gold shop, ticket shop, helper-point exchange: the shop's list (CategoryItemListOfShopBuy.Initialize) sorts
     // every item of its shop into a section and draws the rows of the first one, each with its name and "new" mark.
     [Theory]
     [InlineData(MLConstantEnum.SHOP_TYPE.G)]

@@ -1,4 +1,4 @@
-// J28-J30 premium shop: ticket purchase through BillingManageUtil (the billing stand-in answers unpaid), items paid
+// Premium shop: ticket purchase through BillingManageUtil (the billing stand-in answers unpaid), items paid
 // with tickets and a lottery draw, through the shop's own classes and requests.
 using System.Linq;
 using UnityEngine;

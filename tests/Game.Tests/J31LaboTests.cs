@@ -1,4 +1,4 @@
-// J31 LP recovery and J32 revive/repair in the labo, after a battle whose end the battle's own code sends
+// LP recovery and revive/repair in the labo, after a battle whose end the battle's own code sends
 // (Battle2.Com.BATTLESTART/BATTLEEND over the fight engine's result), answered by the game server stand-in.
 using System.Linq;
 using System.Reflection;

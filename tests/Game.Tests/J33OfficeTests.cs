@@ -1,4 +1,4 @@
-// J33-J36 hunter office (quest order, reward, rank-up) and the operator choice, through the office's own requests and setters.
+// Hunter office (quest order, reward, rank-up) and the operator choice, through the office's own requests and setters.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// J34 hunter office targets and wanted list after won battles, and J43 the login bonus chosen by the my-page top, through
+// Hunter office targets and wanted list after won battles, and the login bonus chosen by the my-page top, through
 // the game's own requests and MypageTopUtility, answered by the game server stand-in.
 using System.Linq;
 using UnityEngine;
@@ -54,7 +54,7 @@ public class J34OfficeTargetsLoginBonusTests
         Global.param.user.SetUserWantedList(wanted.getResponseData().user_wanted);
         Assert.Equal(beaten + 1, Global.param.user.user_wanted_list.Values.Single(w => w.wanted_id == bounty.wanted_id).win_count);
 
-        // J35: the office's reward (HunterOfficeScene.ReqReceiveRewaed) pays the bounty; Panel_RewardOk plays its row.
+        // The office's reward (HunterOfficeScene.ReqReceiveRewaed) pays the bounty; Panel_RewardOk plays its row.
         long gold = Global.param.user.user_param.gold;
         var reward = new NReq_hunteroffice_receive_reward();
         reward.start(null);

@@ -1,4 +1,4 @@
-// J37 salon hire (HelperList and its hire checks and completion), J38 employ ranking and J39 comrades (search, request, accept), through the salon's
+// Salon hire (HelperList and its hire checks and completion), the employ ranking and comrades (search, request, accept), through the salon's
 // and comrade screens' own request components and requests, answered by the game server stand-in.
 using System.Linq;
 using UnityEngine;

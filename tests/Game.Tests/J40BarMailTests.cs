@@ -1,4 +1,4 @@
-// J40 bar, J41 mail, J42 presents and J46 serial code, through the panels' own
+// Bar, mail, presents and serial code, through the panels' own
 // requests, setters and option store.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J47 menu misc.: CreditUi's staff roll built from mst_staff_roll as the server sent it, J44's title list, and MenuTopUi's
+// Menu misc.: CreditUi's staff roll built from mst_staff_roll as the server sent it, the profile's title list, and MenuTopUi's
 // "back to title" confirm leading to TitleScene through MLSceneManager.
 using System.Linq;
 using UnityEngine;
@@ -47,7 +47,7 @@ public class J47MenuMiscTests
         Assert.Equal(roll.Count + expected.Count, rows.Count);
     }
 
-    // J44 titles: the profile's title modal (UIUserTitleModal, title/get_title) lists the titles the user owns under their
+    // Titles: the profile's title modal (UIUserTitleModal, title/get_title) lists the titles the user owns under their
     // names, new ones marked; the one chosen is set with title/set_title (as ProfileUi.OpenTitleChange).
     [Fact]
     public void AnOwnedTitleIsListedByNameAndSet()

@@ -1,4 +1,4 @@
-// Jobs J2/J3/J48/J49 and issues 7/11: the game's request classes through NRequestBase to the game server stand-in,
+// The game's request classes through NRequestBase to the game server stand-in,
 // driven the way the title, menu and error code drive them, after the program's own start (Boot).
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The rules under the network and save jobs: reply records (NRequestUtil), the request transport, the server clock,
+// The rules under the network requests and saved files: reply records (NRequestUtil), the request transport, the server clock,
 // MLCryption's zip+cipher and LocalFileManager's save-file check.
 using System;
 using System.Collections;

@@ -1,4 +1,4 @@
-// Jobs J12-J17 (characters, equipment, tanks, skills, teams, status) through the game's own request, data and status
+// Characters, equipment, tanks, skills, teams and status through the game's own request, data and status
 // classes, answered by the game server stand-in after the game's own start and a login.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Rules under the party jobs (J13, J17): list sort orders, set-armour slots, skill effect totals and the unarmed bonus.
+// Rules under equipment and status: list sort orders, set-armour slots, skill effect totals and the unarmed bonus.
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;

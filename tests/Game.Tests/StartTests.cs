@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J1 and the start: the first scene's Boot runs the game's one-time set-up, and BootScene moves on to LogoScene.
+// The start: the first scene's Boot runs the game's one-time set-up, and BootScene moves on to LogoScene.
 [Collection("game")]
 public class StartTests
 {
