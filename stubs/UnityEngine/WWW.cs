@@ -184,7 +184,7 @@ namespace UnityEngine
         AssetBundle m_bundle;
         Texture2D m_texture;
 
-        public WWW(string url) : this(url, (byte[])null, (Dictionary<string, string>)null) { }
+        public WWW(string url) : this(url, null, (Dictionary<string, string>)null) { }
         public WWW(string url, WWWForm form) : this(url, form == null ? null : form.data, form == null ? null : form.headers) { }
         public WWW(string url, byte[] postData) : this(url, postData, (Dictionary<string, string>)null) { }
         public WWW(string url, byte[] postData, Hashtable headers) : this(url, postData, ToDict(headers)) { }
