@@ -71,8 +71,7 @@ namespace UnityEngine
 
         internal AnimationState CopyFor(Animation owner)
         {
-            var s = new AnimationState(owner, clip, name) { wrapMode = wrapMode, speed = speed, weight = weight, layer = layer, blendMode = blendMode };
-            return s;
+            return new AnimationState(owner, clip, name) { wrapMode = wrapMode, speed = speed, weight = weight, layer = layer, blendMode = blendMode };
         }
 
         public AnimationClip clip { get; }

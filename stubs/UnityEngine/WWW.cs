@@ -33,8 +33,7 @@ namespace UnityEngine
             try { target = Target(url); }
             catch (Exception e)
             {
-                HttpResult r = new HttpResult { networkError = e.Message };
-                done(r);
+                done(new HttpResult { networkError = e.Message });
                 return;
             }
             Task<HttpResult> task = target.StartsWith("file://", StringComparison.Ordinal)

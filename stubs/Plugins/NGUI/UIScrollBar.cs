@@ -22,8 +22,7 @@ public class UIScrollBar : UISlider
 	public override void ForceUpdate()
 	{
 		if (mFG == null) return;
-		float v = value;
-		float start = (1f - mSize) * v;
+		float start = (1f - mSize) * value;
 		bool horizontal = mFill == FillDirection.LeftToRight || mFill == FillDirection.RightToLeft;
 		if (mFill == FillDirection.RightToLeft || mFill == FillDirection.TopToBottom) start = 1f - mSize - start;
 		mFG.drawRegion = horizontal ? new Vector4(start, 0f, start + mSize, 1f) : new Vector4(0f, 1f - start - mSize, 1f, 1f - start);
