@@ -9,7 +9,7 @@ using UnityEngine;
 
 public static class GameHost
 {
-    // Scene names whose class has another name (notes: the scene graph); every other scene's class is its name.
+    // Scene names whose class has another name; every other scene's class is its name.
     static readonly Dictionary<string, string[]> SceneClasses = new Dictionary<string, string[]>
     {
         { "BootScene", new[] { "Boot", "BootScene" } },
