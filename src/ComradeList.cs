@@ -54,7 +54,7 @@ public class ComradeList : MLUIListTool {
     Dictionary<long, NR_parts_user_summary>  m_UserSummaryDict = null;
 
 	//ユーザーチェック情報
-	static NReq_user_check.callbackIsDone		fut = null;
+	static NReq_user_check.callbackIsDone		userCheckCallback = null;
 	SimpleStateMachine						m_StateMashine = new SimpleStateMachine();
 
 

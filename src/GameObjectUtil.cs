@@ -76,8 +76,6 @@ public static class GameObjectUtil
 		list.ForEach(i => UnityEngine.Object.DestroyImmediate(i.gameObject));
 	}
 
-	static Action<Transform> brn;
-
 	public static string GetInfo(this GameObject o) {
 		var path = HierarchyUtility.GetAbsoluteNodePath(o);
 		// Position is in world space, while rotation and scale are local.
