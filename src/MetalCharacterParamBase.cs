@@ -769,11 +769,11 @@ public class MetalCharacterParamBase
                 // Only kind 1 updates the remembered combat weapon, and only kind 2 updates the
                 // shoot weapon. Any other kind leaves both unchanged, so they keep the last weapon
                 // of that kind that was selected.
-                if (wp.kind == 1)
+                if (wp.kind == (int)MLConstantEnum.CHARACTER_WEAPON_KIND.COMBAT)
                 {
                     m_use_combat_weapon_id = m_use_weapon_id;
                 }
-                else if (wp.kind == 2)
+                else if (wp.kind == (int)MLConstantEnum.CHARACTER_WEAPON_KIND.SHOOT)
                 {
                     m_use_shoot_weapon_id = m_use_weapon_id;
                 }
@@ -931,7 +931,7 @@ public class MetalCharacterParamBase
                 NR_parts_mst_skill mst_skill = Global.param.master.GetMstSkillData(pair.Value.skill_id, true);
 
                 //アクティブスキル
-                if (mst_skill.kind == 2)
+                if (mst_skill.kind == (int)MLConstantEnum.SKILL_CATEGORY_KIND.ACTIVE)
                 {
                     MetalActiveSkillParam active_skill_param = new MetalActiveSkillParam();
                     active_skill_param.Init(pair.Value.user_character_skill_id);
@@ -967,7 +967,7 @@ public class MetalCharacterParamBase
                 NR_parts_mst_skill mst_skill = Global.param.master.GetMstSkillData(skill_id, true);
 
                 //アクティブスキル
-                if (mst_skill.kind == 2)
+                if (mst_skill.kind == (int)MLConstantEnum.SKILL_CATEGORY_KIND.ACTIVE)
                 {
                     //アクティブスキルなんて本当はないけど
                     MetalActiveSkillParam active_skill_param = new MetalActiveSkillParam();
@@ -1070,7 +1070,7 @@ public class MetalCharacterParamBase
     protected virtual void _InitSkillTotalData(NR_parts_mst_skill mst_skill, NR_parts_mst_skill_detail mst_skill_detail)
     {
         //再影響のある、パッシブスキルなら、入力する
-        if (mst_skill.kind == 1)
+        if (mst_skill.kind == (int)MLConstantEnum.SKILL_CATEGORY_KIND.PASSIVE)
         {
             m_passive_skill_total.CalcSkillTotalData(mst_skill, mst_skill_detail);
         }

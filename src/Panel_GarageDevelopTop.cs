@@ -110,7 +110,7 @@ public class Panel_GarageDevelopTop : Panel_GarageBase
 			NReq_garagedevelop_exec_develop nReq_garagedevelop_exec_develop = new NReq_garagedevelop_exec_develop();
 			// Empty slots are sent as an empty id with a count of 0, whatever count is stored for
 			// them.
-			nReq_garagedevelop_exec_develop.start(base.m_scene.m_param.line_no, base.m_scene.m_param.develop_type, (this.m_sel_items[0] != null) ? this.m_sel_items[0].mst_id : string.Empty, (this.m_sel_items[0] != null) ? ((int)this.m_sel_nums[0]) : 0, (this.m_sel_items[1] != null) ? this.m_sel_items[1].mst_id : string.Empty, (this.m_sel_items[1] != null) ? ((int)this.m_sel_nums[1]) : 0, (this.m_sel_items[2] != null) ? this.m_sel_items[2].mst_id : string.Empty, (this.m_sel_items[2] != null) ? ((int)this.m_sel_nums[2]) : 0, (int)this.m_gold, delegate(NReq_garagedevelop_exec_develop.ResponseData res)
+			nReq_garagedevelop_exec_develop.start(base.m_scene.m_param.line_no, base.m_scene.m_param.develop_type, (this.m_sel_items[0] != null) ? this.m_sel_items[0].mst_id : string.Empty, (this.m_sel_items[0] != null) ? this.m_sel_nums[0] : 0, (this.m_sel_items[1] != null) ? this.m_sel_items[1].mst_id : string.Empty, (this.m_sel_items[1] != null) ? this.m_sel_nums[1] : 0, (this.m_sel_items[2] != null) ? this.m_sel_items[2].mst_id : string.Empty, (this.m_sel_items[2] != null) ? this.m_sel_nums[2] : 0, this.m_gold, delegate(NReq_garagedevelop_exec_develop.ResponseData res)
 			{
 				InteractionBlocker.End();
 				if (!ErrorCheck.ResponceErrorCheck(res.header, true))
@@ -119,7 +119,7 @@ public class Panel_GarageDevelopTop : Panel_GarageBase
 					Global.param.user.SetUserParam(res.user_param);
 					Global.param.user.SetUserToolList(res.user_tool, true);
 					base.m_scene.panelManager.HidePanel(base.gameObject);
-					((Panel_GarageDevelopWorking)base.m_scene.panelManager.GetPanel(5)).ShowWait();
+					((Panel_GarageDevelopWorking)base.m_scene.panelManager.GetPanel((int)MLGaragePanelManager.Panel_Kind.DevelopWorking)).ShowWait();
 					// True makes the countdown panel play its start clip for a freshly begun line.
 					base.m_scene.m_param.is_start_working = true;
 					this.resetSelect();
@@ -164,7 +164,7 @@ public class Panel_GarageDevelopTop : Panel_GarageBase
 	public void onBack()
 	{
 		this.resetSelect();
-		base.m_scene.panelManager.PanelChangeByIndex(2);
+		base.m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.DevelopType);
 	}
 
 	public void onClickOk()
@@ -185,18 +185,18 @@ public class Panel_GarageDevelopTop : Panel_GarageBase
 		// The slot index must be set before moving on, because the select panel reads it to know
 		// which slot it fills.
 		this.m_item_frame = 0;
-		base.m_scene.panelManager.PanelChangeByIndex(4);
+		base.m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.DevelopSelectItem);
 	}
 
 	public void onClickItem_1()
 	{
 		this.m_item_frame = 1;
-		base.m_scene.panelManager.PanelChangeByIndex(4);
+		base.m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.DevelopSelectItem);
 	}
 
 	public void onClickItem_2()
 	{
 		this.m_item_frame = 2;
-		base.m_scene.panelManager.PanelChangeByIndex(4);
+		base.m_scene.panelManager.PanelChangeByIndex((int)MLGaragePanelManager.Panel_Kind.DevelopSelectItem);
 	}
 }

@@ -773,8 +773,7 @@ namespace Battle2AI
 			
 			List<WEAPON_LIST> sl;
 			sl					= AIFightEngine.getWeaponList(-1, AIFightEngine.UNIT_TYPE.PLAYER);
-			int idx				= sl.FindIndex((i) => { return i.sid == weapon_id; });
-			return idx;
+			return sl.FindIndex((i) => { return i.sid == weapon_id; });
 		}
 
 		private int GetSkillId(bool bGetInTank)
@@ -784,8 +783,7 @@ namespace Battle2AI
 			
 			List<SKILL> sl;
 			sl					= AIFightEngine.getSkillList(-1, bGetInTank ? UNIT_TYPE.TANK : UNIT_TYPE.PLAYER);
-			int idx				= sl.FindIndex((i) => { return i.sid == skill_id; });
-			return idx;
+			return sl.FindIndex((i) => { return i.sid == skill_id; });
 		}
 #endregion
 
@@ -1674,7 +1672,7 @@ namespace Battle2AI
 			// Average level of the living, active enemies, truncated by integer division. Example:
 			// levels 5 and 8 give 13/2 = 6. With no living enemy the count is zero and the
 			// division throws.
-			monsterAve					= (int)(totallevel/count);
+			monsterAve					= totallevel/count;
 		}
 
 	}

@@ -270,7 +270,7 @@ namespace Torridex.MetalSaga.Crc {
             StartCoroutine(this_staff_list);
             
 
-            IEnumerator<string> this_talk_list = this.CalcCRCMstTankList();            
+            IEnumerator<string> this_talk_list = this.CalcCRCMstTalkList();            
             StartCoroutine(this_talk_list);
             
 
@@ -724,8 +724,6 @@ namespace Torridex.MetalSaga.Crc {
             this.m_crcData.Add("mst_staff", this_staff_list.Current);
 
 
-            // This iterator comes from CalcCRCMstTankList, which reads mst_talk_list, so the value
-            // stored under "mst_talk" is the checksum of the talk table.
             while(this_talk_list.MoveNext())
             {
                 yield return null;
@@ -876,8 +874,7 @@ namespace Torridex.MetalSaga.Crc {
         /// </summary>
         public Dictionary<string,string> LoadCRCData(){
 
-           var data = LocalFileManager.LoadBF<Dictionary<string,string>>(CRCDATA);
-            return data;
+            return LocalFileManager.LoadBF<Dictionary<string,string>>(CRCDATA);
         }
 
         #endregion //--LoadCRCData
@@ -1609,9 +1606,7 @@ namespace Torridex.MetalSaga.Crc {
         }
 
         /// <summary> パーツマスタ用 タンク会話リスト </summary>
-        public IEnumerator<string> CalcCRCMstTankList () {
-            // The method name says Tank, but the table read is mst_talk_list. The caller stores
-            // its result under "mst_talk".
+        public IEnumerator<string> CalcCRCMstTalkList () {
             if  (null == Global.param.master.mst_talk_list) yield break;
 
             var sb = new StringBuilder();
@@ -1796,8 +1791,7 @@ namespace Torridex.MetalSaga.Crc {
                 // The value is written as plain decimal with no padding or hex, for example
                 // 305419896 becomes "305419896". Stored and compared values must use this same
                 // form.
-                string str = checkSum.ToString();
-                return str;
+                return checkSum.ToString();
             }catch {
                 // Any exception during encoding or hashing gives an empty string. A table with a
                 // stored empty string therefore compares unequal to any real checksum.

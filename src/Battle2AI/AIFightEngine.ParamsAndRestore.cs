@@ -639,10 +639,10 @@ namespace Battle2AI
 
 		public static bool LoadRestoreFile()
 		{
-			if (eja == null) {
-				eja = () => { return; };
+			if (restoreLoadLog == null) {
+				restoreLoadLog = () => { return; };
 			}
-			MLDebug.Action(eja);
+			MLDebug.Action(restoreLoadLog);
 
 			BATTLEDATA_AI lsexp = LocalFileManager.LoadBF<BATTLEDATA_AI>(AIFightEngine.NAME);
 			if(lsexp != null){
@@ -681,20 +681,20 @@ namespace Battle2AI
 				roundCount_bk				= lsexp.roundCount_bk;
 				turnCount_bk				= lsexp.turnCount_bk;
 				tctr						= lsexp.tctr;
-				jjiijiiiijjijijji			= lsexp.jjiijiiiijjijijji;
-				jjjjiijiiiiji				= lsexp.jjjjiijiiiiji;
-				ijijijjjjiijijji			= lsexp.ijijijjjjiijijji;
-				jjijijjijjiiijji			= lsexp.jjijijjijjiiijji;
-				jjijijjiijiiij				= lsexp.jjijijjiijiiij;
-				jjijiiiijjjiijjj			= lsexp.jjijiiiijjjiijjj;
+				escapeGuaranteed			= lsexp.jjiijiiiijjijijji;
+				dbgIncrease					= lsexp.jjjjiijiiiiji;
+				dbgAbnormal					= lsexp.ijijijjjjiijijji;
+				dbgDig						= lsexp.jjijijjijjiiijji;
+				dbgPassive					= lsexp.jjijijjiijiiij;
+				dbgPassiveList				= lsexp.jjijiiiijjjiijjj;
 				return true;
 			}
 			else
 			{
-				if (ejb == null) {
-					ejb = () => { return; };
+				if (restoreMissingLog == null) {
+					restoreMissingLog = () => { return; };
 				}
-				MLDebug.Action(ejb);
+				MLDebug.Action(restoreMissingLog);
 			}
 			return false;
 		}
@@ -741,12 +741,12 @@ namespace Battle2AI
 			data.roundCount_bk				= roundCount_bk;
 			data.turnCount_bk				= turnCount_bk;
 			data.tctr						= tctr;
-			data.jjiijiiiijjijijji			= jjiijiiiijjijijji;
-			data.jjjjiijiiiiji				= jjjjiijiiiiji;
-			data.ijijijjjjiijijji			= ijijijjjjiijijji;
-			data.jjijijjijjiiijji			= jjijijjijjiiijji;
-			data.jjijijjiijiiij				= jjijijjiijiiij;
-			data.jjijiiiijjjiijjj			= jjijiiiijjjiijjj;
+			data.jjiijiiiijjijijji			= escapeGuaranteed;
+			data.jjjjiijiiiiji				= dbgIncrease;
+			data.ijijijjjjiijijji			= dbgAbnormal;
+			data.jjijijjijjiiijji			= dbgDig;
+			data.jjijijjiijiiij				= dbgPassive;
+			data.jjijiiiijjjiijjj			= dbgPassiveList;
 			//
 			LocalFileManager.SerializeAsync (data , collback);
 		}
@@ -761,10 +761,10 @@ namespace Battle2AI
 
 		public static void SaveRestoreFile()
 		{
-			if (ejc == null) {
-				ejc = () => { return; };
+			if (restoreSaveLog == null) {
+				restoreSaveLog = () => { return; };
 			}
-			MLDebug.Action(ejc);
+			MLDebug.Action(restoreSaveLog);
 
 			BATTLEDATA_AI data = new BATTLEDATA_AI ();
 			data.date						= System.DateTime.Now.ToBinary();
@@ -803,19 +803,19 @@ namespace Battle2AI
 			data.roundCount_bk				= roundCount_bk;
 			data.turnCount_bk				= turnCount_bk;
 			data.tctr						= tctr;
-			data.jjiijiiiijjijijji			= jjiijiiiijjijijji;
-			data.jjjjiijiiiiji				= jjjjiijiiiiji;
-			data.ijijijjjjiijijji			= ijijijjjjiijijji;
-			data.jjijijjijjiiijji			= jjijijjijjiiijji;
-			data.jjijijjiijiiij				= jjijijjiijiiij;
-			data.jjijiiiijjjiijjj			= jjijiiiijjjiijjj;
+			data.jjiijiiiijjijijji			= escapeGuaranteed;
+			data.jjjjiijiiiiji				= dbgIncrease;
+			data.ijijijjjjiijijji			= dbgAbnormal;
+			data.jjijijjijjiiijji			= dbgDig;
+			data.jjijijjiijiiij				= dbgPassive;
+			data.jjijiiiijjjiijjj			= dbgPassiveList;
 			//
 			if(!LocalFileManager.SaveBF(AIFightEngine.NAME, data))
 			{
-				if (ejd == null) {
-					ejd = () => { return; };
+				if (restoreSaveFailedLog == null) {
+					restoreSaveFailedLog = () => { return; };
 				}
-				MLDebug.Action(ejd);
+				MLDebug.Action(restoreSaveFailedLog);
 			}
 		}
 		
