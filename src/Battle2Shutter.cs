@@ -42,7 +42,7 @@ public class Battle2Shutter : MonoBehaviour
         {
             //プレハブを呼び出す
             GameObject BtlShutterSwfObj = Resources.Load("Prefabs/Common/ShutterSwf") as GameObject;
-            AppUtility.Assert(BtlShutterSwfObj != null, "ShutterSwfプレハブ取得失敗", -2000);
+            AppUtility.Assert(BtlShutterSwfObj != null, "ShutterSwfプレハブ取得失敗", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 
             //生成したバトルの背景に親をつける；
             GameObject BtlShutterSwf = ModelUtility.InstantiateObject(BtlShutterSwfObj) as GameObject;

@@ -162,7 +162,7 @@ public class BattleDef
 		case "L": return MLConstantEnum.ENEMY_SIZE.L;
 		case "H": return MLConstantEnum.ENEMY_SIZE.H;
 		}
-		AppUtility.Assert(false, "ENEMY_SIZEの定義がない[" + i_str + "]", -2000);
+		AppUtility.Assert(false, "ENEMY_SIZEの定義がない[" + i_str + "]", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return MLConstantEnum.ENEMY_SIZE.S;
 	}
 	public static MLConstantEnum.ENEMY_PLACE GetEnemyPlaceEnumByString(string i_str)
@@ -173,7 +173,7 @@ public class BattleDef
 		case "SK": return MLConstantEnum.ENEMY_PLACE.SK;
 		case "UN": return MLConstantEnum.ENEMY_PLACE.UN;
 		}
-		AppUtility.Assert(false, "ENEMY_PLACEの定義がない[" + i_str + "]", -2000);
+		AppUtility.Assert(false, "ENEMY_PLACEの定義がない[" + i_str + "]", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return MLConstantEnum.ENEMY_PLACE.GR;
 	}
 
@@ -215,7 +215,7 @@ public class BattleDef
 
 		// Reached only after the lookup failed, so ret_data is null here and the assert always
 		// fires. Callers still receive null afterwards.
-		AppUtility.Assert(ret_data != null, "id[" + i_id + "]のユーザー人間データがない", -2000);
+		AppUtility.Assert(ret_data != null, "id[" + i_id + "]のユーザー人間データがない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return null;
 	}
 	
@@ -229,7 +229,7 @@ public class BattleDef
 			return ret_data;
 		}
 
-		AppUtility.Assert(ret_data != null, "id[" + i_id + "]のユーザー人間武器データがない", -2000);
+		AppUtility.Assert(ret_data != null, "id[" + i_id + "]のユーザー人間武器データがない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return null;
 	}
 	
@@ -243,7 +243,7 @@ public class BattleDef
 			return ret_data;
 		}
 
-		AppUtility.Assert(ret_data != null, "id[" + i_id + "]の人間武器データがない", -2000);
+		AppUtility.Assert(ret_data != null, "id[" + i_id + "]の人間武器データがない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return null;
 	}
 
@@ -257,7 +257,7 @@ public class BattleDef
 			return ret_data;
 		}
 
-		AppUtility.Assert(ret_data != null, "id[" + i_id + "]のユーザー人間武器データがない", -2000);
+		AppUtility.Assert(ret_data != null, "id[" + i_id + "]のユーザー人間武器データがない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return null;
 	}
 
@@ -271,7 +271,7 @@ public class BattleDef
 			return ret_data;
 		}
 
-		AppUtility.Assert(ret_data != null, "id[" + i_id + "]の人間武器データがない", -2000);
+		AppUtility.Assert(ret_data != null, "id[" + i_id + "]の人間武器データがない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return null;
 	}
 
@@ -326,7 +326,7 @@ public class BattleDef
 		{
 			return ret_data;
 		}
-		AppUtility.Assert(false, "[" + i_monster_cd + "]のマスターデータがない", -2000);
+		AppUtility.Assert(false, "[" + i_monster_cd + "]のマスターデータがない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return null;
 	}
 
@@ -348,7 +348,7 @@ public class BattleDef
 		{
 			return ret_data;
 		}
-		AppUtility.Assert(false, "[" + i_battle_action_cd + "]のマスターデータがない", -2000);
+		AppUtility.Assert(false, "[" + i_battle_action_cd + "]のマスターデータがない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return null;
 	}
 
@@ -360,7 +360,7 @@ public class BattleDef
 		{
 			return ret_data;
 		}
-		AppUtility.Assert(false, "[" + i_battle_cond_cd + "]のマスターデータがない", -2000);
+		AppUtility.Assert(false, "[" + i_battle_cond_cd + "]のマスターデータがない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		return null;
 	}
 

@@ -25,14 +25,14 @@ public class BattleSwfTargetMark : MonoBehaviour
     {
         // Init needs Load to have run first so the clip exists.
         m_mc_target = m_s_mc_targetMark.getChildByPath("m_mc_target") as MovieClip;
-        AppUtility.Assert(m_mc_target != null, "m_mc_targetがない", -2000);
+        AppUtility.Assert(m_mc_target != null, "m_mc_targetがない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 
         m_layer = i_layer;
     }
 
     public void CreateMark(Vector3 i_pos)
     {
-        AppUtility.Assert(m_layer != null,"m_layerがnull", -2000);
+        AppUtility.Assert(m_layer != null,"m_layerがnull", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
         // Each call adds the same clip to the layer again and restarts it from frame 0.
         m_layer.addChild(m_mc_target);
         m_bVisible = true;

@@ -27,7 +27,7 @@ public class Boot : MonoBehaviour {
 		// ローカルモードの場合、AssetsホストとApiホストの定義が必須
 		if( SysDef.IsLocalMode() && metal_server == null)
 		{
-			AppUtility.Assert(false, "ローカル環境実行モードなのにAssets/Resources以下にdeveloper.txt自体がないか、\ndeveloper.txtにAPP_HOSTかRESOURCE_HOSTが定義されていない。\nそれとローカル環境実行モードの場合、Development BuildをONにすること。", -2000);
+			AppUtility.Assert(false, "ローカル環境実行モードなのにAssets/Resources以下にdeveloper.txt自体がないか、\ndeveloper.txtにAPP_HOSTかRESOURCE_HOSTが定義されていない。\nそれとローカル環境実行モードの場合、Development BuildをONにすること。", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		}
 
 		// The same serialize type is passed for both serialize arguments of

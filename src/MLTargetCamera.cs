@@ -68,7 +68,7 @@ public class MLTargetCamera : MonoBehaviour {
 		this.gameObject.transform.LookAt (i_lookat_pos);
 		// The camera is fetched after the transform has already been moved, so a missing camera is
 		// reported only after that move.
-		AppUtility.Assert( m_cam != null, "Camera Component is Null", -2000);
+		AppUtility.Assert( m_cam != null, "Camera Component is Null", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 		m_target_pos	= i_target_pos;
 		// If the camera position equals the target, the direction is zero and the camera is placed
 		// on the target itself.

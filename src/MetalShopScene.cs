@@ -19,7 +19,7 @@ public class MetalShopScene : MLSceneBase
 	{
 		// Instance is set in _awake so panel connectors can reach the scene before _start runs.
 		MetalShopScene._instance = this;
-		AppUtility.Assert(this.panelManager != null, "パネルマネージャーが無い", -2000);
+		AppUtility.Assert(this.panelManager != null, "パネルマネージャーが無い", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 	}
 
 	protected override void _start()

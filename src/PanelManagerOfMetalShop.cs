@@ -18,7 +18,7 @@ public class PanelManagerOfMetalShop : MonoBehaviour
 	private void Awake()
 	{
 		this.manager = base.gameObject.GetComponent<ML_PanelManager>();
-		AppUtility.Assert(this.manager != null, "ショップのパネルマネージャーの初期参照不足", -2000);
+		AppUtility.Assert(this.manager != null, "ショップのパネルマネージャーの初期参照不足", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
 	}
 
 	public void Top()

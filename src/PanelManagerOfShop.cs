@@ -29,7 +29,7 @@ public class PanelManagerOfShop : MonoBehaviour
 	{
 		manager = gameObject.GetComponent<ML_PanelManager>();									// マネージャーの取得
 		// Asserts with code -2000 when the required manager component cannot be found.
-		AppUtility.Assert( manager != null, "マネージャーの初期参照不足", -2000 );
+		AppUtility.Assert( manager != null, "マネージャーの初期参照不足", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION );
 	}
     public void Top()
     {

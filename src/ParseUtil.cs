@@ -20,7 +20,7 @@ public static class ParseUtil
         }
         if (bAssert)
         {
-            AppUtility.Assert(false, s + "は整数ではない", -2000);
+            AppUtility.Assert(false, s + "は整数ではない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
         }
         return 0;
     }
@@ -38,7 +38,7 @@ public static class ParseUtil
         }
         if (bAssert)
         {
-            AppUtility.Assert(false, s + "は整数ではない", -2000);
+            AppUtility.Assert(false, s + "は整数ではない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
         }
         return 0;
     }
@@ -54,7 +54,7 @@ public static class ParseUtil
         }
         if (bAssert)
         {
-            AppUtility.Assert(false, s + "は実数ではない", -2000);
+            AppUtility.Assert(false, s + "は実数ではない", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
         }
         return 0;
     }

@@ -103,7 +103,7 @@ public class ShopScene : MLSceneBase
 		_campId = string.Empty;
 		_instance = this;
 
-		AppUtility.Assert( panelManager != null, "パネルマネージャーが無い", -2000 );
+		AppUtility.Assert( panelManager != null, "パネルマネージャーが無い", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION );
 
 		// Defaults to the normal shop background; a trader id with none of "00", "01" or "02"
 		// keeps it.

@@ -45,14 +45,14 @@ public class UIModalGeneralPurpose : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        AppUtility.Assert( modal_alert != null , "汎用モーダルへの参照がありません。" , -2000 );
-        AppUtility.Assert( modal_alert_big != null , "汎用モーダルへの参照がありません。" , -2000 );
-        AppUtility.Assert( modal_alert_caution != null , "汎用モーダルへの参照がありません。" , -2000 );
-        AppUtility.Assert( modal_alert_caution_big != null , "汎用モーダルへの参照がありません。" , -2000 );
-        AppUtility.Assert( modal_confirm != null , "汎用モーダルへの参照がありません。" , -2000 );
-        AppUtility.Assert( modal_confirm_big != null , "汎用モーダルへの参照がありません。" , -2000 );
-        AppUtility.Assert( modal_confirm_caution != null , "汎用モーダルへの参照がありません。" , -2000 );
-        AppUtility.Assert( modal_confirm_caution_big != null , "汎用モーダルへの参照がありません。" , -2000 );
+        AppUtility.Assert( modal_alert != null , "汎用モーダルへの参照がありません。" , MLErrorCode.ERROR_CODE_CLIENT_ASSERTION );
+        AppUtility.Assert( modal_alert_big != null , "汎用モーダルへの参照がありません。" , MLErrorCode.ERROR_CODE_CLIENT_ASSERTION );
+        AppUtility.Assert( modal_alert_caution != null , "汎用モーダルへの参照がありません。" , MLErrorCode.ERROR_CODE_CLIENT_ASSERTION );
+        AppUtility.Assert( modal_alert_caution_big != null , "汎用モーダルへの参照がありません。" , MLErrorCode.ERROR_CODE_CLIENT_ASSERTION );
+        AppUtility.Assert( modal_confirm != null , "汎用モーダルへの参照がありません。" , MLErrorCode.ERROR_CODE_CLIENT_ASSERTION );
+        AppUtility.Assert( modal_confirm_big != null , "汎用モーダルへの参照がありません。" , MLErrorCode.ERROR_CODE_CLIENT_ASSERTION );
+        AppUtility.Assert( modal_confirm_caution != null , "汎用モーダルへの参照がありません。" , MLErrorCode.ERROR_CODE_CLIENT_ASSERTION );
+        AppUtility.Assert( modal_confirm_caution_big != null , "汎用モーダルへの参照がありません。" , MLErrorCode.ERROR_CODE_CLIENT_ASSERTION );
     }
 
     /// <summary>

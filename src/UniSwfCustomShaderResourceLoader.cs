@@ -20,7 +20,7 @@ public class UniSwfCustomShaderResourceLoader : ISwfResourceLoader
         SwfAssetContext assetContext = MovieClipPlayer.rootResourceLoader.loadSWF(swfUri);
         // Takes the context from the root loader and then sets itself as that context's
         // resourceLoader. Later material requests come here.
-        AppUtility.Assert(assetContext != null, swfUri + "のロードに失敗しました", -2000);
+        AppUtility.Assert(assetContext != null, swfUri + "のロードに失敗しました", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
         assetContext.resourceLoader = this;
         return assetContext;
     }

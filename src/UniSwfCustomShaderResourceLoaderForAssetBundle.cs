@@ -24,7 +24,7 @@ public class UniSwfCustomShaderResourceLoaderForAssetBundle : BuiltinResourceLoa
     public override SwfAssetContext loadSWF(string swfUri)
     {
         SwfAssetContext assetContext = MovieClipPlayer.rootResourceLoader.loadSWF(swfUri);
-        AppUtility.Assert(assetContext != null, swfUri + "のロードに失敗しました", -2000);
+        AppUtility.Assert(assetContext != null, swfUri + "のロードに失敗しました", MLErrorCode.ERROR_CODE_CLIENT_ASSERTION);
         assetContext.resourceLoader = this;
         return assetContext;
     }
