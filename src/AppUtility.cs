@@ -16,7 +16,7 @@ public static class AppUtility
 	//=================================================================
 	#region アサート
 	/// <summary>
-	/// A false condition leaves i_code as the error code (-2000: APP_ASSERT) and throws, so the
+	/// A false condition leaves i_code as the error code (-2000: ErrorCode.PROGRAMMER_ERROR) and throws, so the
 	/// exception handler takes the game to the error scene.
 	/// </summary>
 	public static void Assert( bool i_bCondition, string i_message, int i_code )
@@ -48,7 +48,7 @@ public static class AppUtility
 		return 100 - i_param;
 	}
 
-	// レアリティ 1..5 → rarityBg00..04, anything else rarityBg99 (as GetRaritySpriteName).
+	// レアリティ 1..5 → rarityBg00..04, 0 or less rarityBg99 (as GetRaritySpriteName).
 	public static string GetRarityImageName( int i_rarity )
 	{
 		int l_index = i_rarity - 1;
