@@ -11,7 +11,7 @@ public static class ProductListElement
 	/// </summary>
 	public static T CreateFromPrefab<T>(T prefab, Transform parent, List<T> cache) where T : Component
 	{
-		GameObject go = (GameObject)Object.Instantiate(prefab.gameObject);
+		GameObject go = Object.Instantiate(prefab.gameObject);
 		go.transform.parent = parent;
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localRotation = Quaternion.identity;
