@@ -25,8 +25,7 @@ public class WWWGetText2
 	public WWWGetText2( MonoBehaviour i_mono, string i_path, Action<string> i_callback = null )
 	{
 		m_callback	= i_callback;
-		string	l_url	= NRequestBase.GetAppResourceHost() + i_path;
-		i_mono.StartCoroutine( _load( l_url ) );
+		i_mono.StartCoroutine( _load( NRequestBase.GetAppResourceHost() + i_path ) );
 	}
 
 	private IEnumerator _load( string i_url )
