@@ -12,6 +12,6 @@ public class ExceptionManager
 {
 	public enum ExceptionType
 	{
-		PROGRAM	= -2000,	// プログラムエラー
+		PROGRAM	= ErrorCode.PROGRAMMER_ERROR,	// プログラムエラー
 	}
 }
