@@ -16,7 +16,7 @@ public static class AppUtility
 	//=================================================================
 	#region アサート
 	/// <summary>
-	/// A false condition leaves i_code as the error code (-2000: ErrorCode.PROGRAMMER_ERROR) and throws, so the
+	/// A false condition leaves i_code as the error code (-2000: MLErrorCode.ERROR_CODE_CLIENT_ASSERTION) and throws, so the
 	/// exception handler takes the game to the error scene.
 	/// </summary>
 	public static void Assert( bool i_bCondition, string i_message, int i_code )
