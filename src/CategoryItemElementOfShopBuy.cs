@@ -250,8 +250,8 @@ public abstract class CategoryItemElementOfShopBuy : MonoBehaviour, ICategoryIte
 	/// <param name="obj"></param>
 	private void _onClickFitting(GameObject obj)
 	{
-		var hoge = this.elementData as CategoryItemElementDataForShopBuyItem;
-		FittingData fittingData = new FittingData(hoge, obj);
+		var buyItemData = this.elementData as CategoryItemElementDataForShopBuyItem;
+		FittingData fittingData = new FittingData(buyItemData, obj);
 
 		// With no panel manager, try-on goes through the shop scene's own panel manager.
 		if (null == this.panelManger)

@@ -196,7 +196,7 @@ public class DungeonDB
 
     public static List<string> Get_abailable_All_dungeon_detail_id(string map_id)
     {
-        SysDef.DungeonType[] hoge = 
+        SysDef.DungeonType[] availableRooms = 
         {
             SysDef.DungeonType.RM_Gra1,
             SysDef.DungeonType.RM_Dst2,
@@ -222,7 +222,7 @@ public class DungeonDB
 
             {
                 // Keeps only rows whose room_id equals the name of one of these dungeon types.
-                if (Array.FindIndex(hoge, i => i.ToString() == check.room_id) >= 0)
+                if (Array.FindIndex(availableRooms, i => i.ToString() == check.room_id) >= 0)
                 {
                     temp.Add(check.dungeon_detail_id);
                 }
