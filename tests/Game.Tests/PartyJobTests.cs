@@ -350,16 +350,31 @@ public class PartyJobTests
         Assert.Equal(User.user_character_list.Keys.Where(k => User.user_character_list[k].helper_user_id == 0).OrderByDescending(k => k), rows.Select(r => r.l_id));
     }
 
-    // MetalCharacterParam.DeSerialize restores each saved weapon into a new MetalCharacterWeaponParam.
+    // MetalCharacterParam.DeSerialize restores each saved weapon into a new MetalCharacterWeaponParam. The weapon is the
+    // test's own, not the user's knife (the garage's dismantle test takes that): a record of the weapon with a skill, added
+    // to the user data as an answer that lists it adds it, and taken out at the end.
     [Fact]
     public void AWeaponRestoredFromSavedDataKeepsItsSkills()
     {
         EnterParty();
-        var w = User.user_character_weapon_list.Values.First(e => !string.IsNullOrEmpty(e.master_data.skill_id_1));
-        var held = new MetalCharacterWeaponParam(null, w);
-        var restored = new MetalCharacterWeaponParam();   // as MetalCharacterParam.DeSerialize restores each saved weapon
-        restored.DeSerialize(held.Serialize());
-        Assert.NotEmpty(held.skill_list);
-        Assert.Equal(held.skill_list.Count, restored.skill_list.Count);
+        var knife = Global.param.master.mst_character_weapon_list.Values.First(m => !string.IsNullOrEmpty(m.skill_id_1));
+        long id = User.user_character_weapon_list.Keys.Max() + 1;
+        var record = new System.Collections.Generic.Dictionary<object, object> { { "user_character_weapon_id", id }, { "user_id", 0L },
+            { "user_character_id", null }, { "character_weapon_id", knife.character_weapon_id }, { "porting_character_weapon_id", null }, { "skill_level", 1 } };
+        foreach (var k in new[] { "porting_count", "helper_user_id", "enhance_num", "is_protect", "add_hit", "add_offense", "add_avoidance", "add_defense",
+            "add_speed", "add_hp", "add_bonus_attr_val_1", "add_bonus_attr_val_2", "add_bonus_type_val" })
+            record[k] = 0;
+        var w = new NR_parts_user_character_weapon();
+        Assert.True(w.initialize(record));
+        User.SetUserCharacterWeaponList(new[] { w });
+        try
+        {
+            var held = new MetalCharacterWeaponParam(null, w);
+            var restored = new MetalCharacterWeaponParam();   // as MetalCharacterParam.DeSerialize restores each saved weapon
+            restored.DeSerialize(held.Serialize());
+            Assert.NotEmpty(held.skill_list);
+            Assert.Equal(held.skill_list.Count, restored.skill_list.Count);
+        }
+        finally { User.user_character_weapon_list.Remove(id); }
     }
 }
