@@ -135,8 +135,11 @@ public class J11BattleTests
                 DungeonInfo.m_bMapInside = false;
                 DungeonInfo.m_MapStartMode = STARTMODE.NORMAL;
                 rolled = Global.param.master.mst_map_encount_list.Values.Single(e => e.area_id == "2").encount_id_list;
+                // The change starts at the next frame (not yet changing till then): wait for the scene it builds, also when
+                // MapScene is the one loaded already.
+                int asked = game.Scenes.Count;
                 MLSceneManager.ChangeScene("MapScene");
-                Assert.True(game.RunUntil(() => Application.loadedLevelName == "MapScene" && !MLSceneManager.isChangingScene()));
+                Assert.True(game.RunUntil(() => game.Scenes.Skip(asked).Contains("MapScene") && Application.loadedLevelName == "MapScene" && !MLSceneManager.isChangingScene()));
                 var sm = (SimpleStateMachineWaitCnt)typeof(MapSetup4).GetField("m_sm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(field.GetComponent<MapSetup4>());
                 FacilityLogin.Wait(game, () => sm.GetNowFuncName() == "S_START_TOUCHEVENT");
                 Application.logMessageReceived += caught;
@@ -152,8 +155,9 @@ public class J11BattleTests
                 DungeonInfo.m_bDungeonInside = false;
                 DungeonInfo.m_DungeonStartMode = STARTMODE.NORMAL;
                 rolled = detail.encount_id_list;
+                int asked = game.Scenes.Count;
                 MLSceneManager.ChangeScene("DungeonPreScene", null);
-                Assert.True(game.RunUntil(() => Application.loadedLevelName == "DungeonScene" && !MLSceneManager.isChangingScene()));
+                Assert.True(game.RunUntil(() => game.Scenes.Skip(asked).Contains("DungeonScene") && Application.loadedLevelName == "DungeonScene" && !MLSceneManager.isChangingScene()));
                 var sm = (SimpleStateMachineWaitCnt)typeof(DungeonSetup2).GetField("m_sm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Object.FindObjectOfType<DungeonSetup2>());
                 FacilityLogin.Wait(game, () => sm.GetNowFuncName() == "S_PLAY");
                 Application.logMessageReceived += caught;
