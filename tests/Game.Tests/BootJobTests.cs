@@ -397,6 +397,9 @@ public class BootJobTests
         again.CleanCache();
         UnityEngine.Object.FindObjectsOfType<UIModalPassingDataForGeneralConfirm>().Single(c => c.gameObject.activeInHierarchy).CloseOK();
         Assert.True(BootTitleStart.Wait(game, () => Application.loadedLevelName == "TitleScene"));
+        // The clear came as the last tank was saved, whose motion files its loader was still fetching: that loader stays
+        // stuck on the request it lost. The tests after this one get new model utilities, as at a run's start.
+        BootTitleStart.FreshModels();
     }
 
     [Fact]
