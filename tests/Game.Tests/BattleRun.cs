@@ -1,4 +1,4 @@
-// Test helper for the battle engine's rule tests (J11BattleTests' engine cases, J11BattleAbnormalTests): a new battle
+// Test helper for the battle engine's rule tests (BattleTests' engine cases, BattleAbnormalTests): a new battle
 // set up and its turns run the way Battle2Coordinator.Start, the team/enemy managers and Battle2AIRoundControl's states do
 // it, without the scene's models, camera and UI, so a test can set the engine's numbers between the steps. The battle as
 // the player has it runs through Battle2Scene's own tree (Battle2SceneTree).

@@ -203,7 +203,7 @@ public class NetworkJobTests
         Assert.Equal(MLErrorCode.ERROR_CODE_DEVICE_ID_OLD, Global.response_header.error_code);
     }
 
-    // Saving and reading back the files themselves: MapRestoreTests (map, dungeon), J11BattleTests (battle).
+    // Saving and reading back the files themselves: MapRestoreTests (map, dungeon), BattleTests (battle).
     [Fact]
     public void TitleDropsResumeFilesWrittenInATutorialQuestAndKeepsTheOthers()
     {

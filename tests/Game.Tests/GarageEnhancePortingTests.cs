@@ -6,10 +6,10 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class J21GarageEnhancePortingTests
+public class GarageEnhancePortingTests
 {
     readonly GameSession s;
-    public J21GarageEnhancePortingTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
+    public GarageEnhancePortingTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
 
     // The cost the top panel shows for the chosen item (its private updateCost, the rule onClickOk hands on).
     static int Cost<T>(System.Action<T> select) where T : Component

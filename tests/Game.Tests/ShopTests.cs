@@ -7,10 +7,10 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class J23ShopTests
+public class ShopTests
 {
     readonly GameSession s;
-    public J23ShopTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
+    public ShopTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
 
     static int Gold => (int)Global.param.user.user_param.gold;
     static int Tools(string id) => Global.param.user.user_tool_list.Values.Where(t => t.tool_id == id).Sum(t => t.num);

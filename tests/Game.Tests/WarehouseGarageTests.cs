@@ -5,10 +5,10 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class J18WarehouseGarageTests
+public class WarehouseGarageTests
 {
     readonly GameSession s;
-    public J18WarehouseGarageTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
+    public WarehouseGarageTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
 
     static NR_parts_user_tool Tool(string id) => Global.param.user.user_tool_list.Values.FirstOrDefault(t => t.tool_id == id);
 

@@ -5,10 +5,10 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class J37SalonComradeTests
+public class SalonComradeTests
 {
     readonly GameSession s;
-    public J37SalonComradeTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
+    public SalonComradeTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
 
     static T Answer<T>(GameSession s, NRequestBase req, System.Func<T> res) { FacilityLogin.Wait(s, req.isDone); return res(); }
 

@@ -7,10 +7,10 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class J06J27Tests
+public class MyPageFacilitiesTryOnTests
 {
     readonly GameSession s;
-    public J06J27Tests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
+    public MyPageFacilitiesTryOnTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
 
     static T Child<T>(Component parent, string name) where T : Component
     {

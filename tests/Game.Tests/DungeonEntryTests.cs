@@ -6,10 +6,10 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class J09DungeonEntryTests
+public class DungeonEntryTests
 {
     readonly GameSession game;
-    public J09DungeonEntryTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(() => MLDelayFunc.IsReady() && !MLSceneManager.isChangingScene())); FacilityLogin.Ensure(game); }
+    public DungeonEntryTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(() => MLDelayFunc.IsReady() && !MLSceneManager.isChangingScene())); FacilityLogin.Ensure(game); }
 
     static T Child<T>(Component parent, string name) where T : Component
     {

@@ -5,10 +5,10 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class J10DungeonGetOnOffTests
+public class DungeonGetOnOffTests
 {
     readonly GameSession game;
-    public J10DungeonGetOnOffTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
+    public DungeonGetOnOffTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
 
     static T Child<T>(Component parent, string name) where T : Component
     {

@@ -5,10 +5,10 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class J40BarMailTests
+public class BarMailTests
 {
     readonly GameSession s;
-    public J40BarMailTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
+    public BarMailTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
 
     [Fact]
     public void ADrinkAtTheBarCostsItsPriceAndSetsTheDoping()

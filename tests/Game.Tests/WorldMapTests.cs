@@ -4,10 +4,10 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class J07WorldMapTests
+public class WorldMapTests
 {
     readonly GameSession game;
-    public J07WorldMapTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
+    public WorldMapTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
 
     [Fact]
     public void AreaListComesFromGetMapAndATapOpensTheMap()

@@ -9,10 +9,10 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class J10DungeonExplorationTests
+public class DungeonExplorationTests
 {
     readonly GameSession game;
-    public J10DungeonExplorationTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
+    public DungeonExplorationTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
 
     static T Child<T>(Transform parent, string name) where T : Component
     {

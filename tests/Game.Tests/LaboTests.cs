@@ -8,10 +8,10 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class J31LaboTests
+public class LaboTests
 {
     readonly GameSession s;
-    public J31LaboTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
+    public LaboTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
 
     static NR_parts_user_team Team => AppUtility.GetMainTeam();
     static NR_parts_user_character_param Leader => Global.param.user.GetUserCharacterParamData(Team.leader_user_character_id);

@@ -5,10 +5,10 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class J28PremiumShopTests
+public class PremiumShopTests
 {
     readonly GameSession s;
-    public J28PremiumShopTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
+    public PremiumShopTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
 
     static int Tickets => Global.param.user.user_param.mt_all;
 

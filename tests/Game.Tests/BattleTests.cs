@@ -11,10 +11,10 @@ using Xunit;
 using static BattleRun;
 
 [Collection("game")]
-public class J11BattleTests
+public class BattleTests
 {
     readonly GameSession game;
-    public J11BattleTests(GameSession game) { this.game = game; }
+    public BattleTests(GameSession game) { this.game = game; }
 
     // The title's login (base/start, master data, base/login as the stored user), then MyPage's reset of the local party data.
     void Login()
@@ -117,9 +117,9 @@ public class J11BattleTests
             if (name == "Battle2Scene")
                 tree = Battle2SceneTree.Build(root);
             if (name == "DungeonScene")
-                J10DungeonExplorationTests.HandIn(root);
+                DungeonExplorationTests.HandIn(root);
             if (name == "MapScene")
-                field = J08FieldMapTests.HandIn();
+                field = FieldMapTests.HandIn();
             return root;
         };
         game.RunUntil(() => !MLSceneManager.isChangingScene());
@@ -145,7 +145,7 @@ public class J11BattleTests
                 FacilityLogin.Wait(game, () => sm.GetNowFuncName() == "S_START_TOUCHEVENT");
                 Application.logMessageReceived += caught;
                 built = game.Scenes.Count;
-                J08FieldMapTests.WalkToEncounter(game, field);
+                FieldMapTests.WalkToEncounter(game, field);
                 preloaded = (AdvAssetBundleManager)typeof(Battle2PreLoad).GetField("m_aab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Object.FindObjectOfType<Battle2PreLoad>());
             }
             else

@@ -10,12 +10,12 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class J08FieldMapTests
+public class FieldMapTests
 {
     const BindingFlags Own = BindingFlags.Instance | BindingFlags.NonPublic;
 
     readonly GameSession game;
-    public J08FieldMapTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
+    public FieldMapTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
 
     [Fact]
     public void SetUpLoadsTheMapsPointsThenAWalkIntoTheSecondAreaMeetsItsEncounter()

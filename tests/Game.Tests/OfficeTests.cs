@@ -4,10 +4,10 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class J33OfficeTests
+public class OfficeTests
 {
     readonly GameSession s;
-    public J33OfficeTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
+    public OfficeTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
 
     [Fact]
     public void AnOrderedQuestOnceClearedPaysItsRewardGoldAndRanksUp()

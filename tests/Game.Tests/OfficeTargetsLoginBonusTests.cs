@@ -5,10 +5,10 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class J34OfficeTargetsLoginBonusTests
+public class OfficeTargetsLoginBonusTests
 {
     readonly GameSession s;
-    public J34OfficeTargetsLoginBonusTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
+    public OfficeTargetsLoginBonusTests(GameSession s) { this.s = s; FacilityLogin.Ensure(s); }
 
     // A won battle, started and ended with the battle's own requests (as Battle2.Com); the field sends the wanted id when
     // it meets a wanted monster.

@@ -5,10 +5,10 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class J47MenuMiscTests
+public class MenuMiscTests
 {
     readonly GameSession game;
-    public J47MenuMiscTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
+    public MenuMiscTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
 
     static GameObject Row(string name, bool withClass)
     {

@@ -10,10 +10,10 @@ using Xunit;
 using static BattleRun;
 
 [Collection("game")]
-public class J11BattleAbnormalTests
+public class BattleAbnormalTests
 {
     readonly GameSession game;
-    public J11BattleAbnormalTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
+    public BattleAbnormalTests(GameSession game) { this.game = game; Assert.True(game.RunUntil(MLDelayFunc.IsReady)); FacilityLogin.Ensure(game); }
 
     // A battle against the encounter with the party's saved state cleared: the leader and the tank it rides.
     (BattleUnit, AIFightEngine.CHARADATA_AI) Start(string encountId)

@@ -9,10 +9,10 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class J16DebugToolTests
+public class DebugToolTests
 {
     readonly GameSession game;
-    public J16DebugToolTests(GameSession game) { this.game = game; DebugBoot(); }
+    public DebugToolTests(GameSession game) { this.game = game; DebugBoot(); }
 
     // Scene name -> the class(es) its root carries.
     static readonly string[][] DebugScenes =
