@@ -53,7 +53,7 @@ public class ShopModalRentalChkW : UIModalPassingData<bool>
 		var res = req.getResponseData();
 		// This error code shows the rental-limit alert and stops before the general error check,
 		// leaving returnValue unset.
-		if(res.header.error_code == -500028)
+		if(res.header.error_code == MLErrorCode.ERROR_CODE_IN_RENTAL_LIMIT)
 		{
 			openAlert("レンタル制限中です。");
 			yield break;
