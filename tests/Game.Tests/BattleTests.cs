@@ -125,7 +125,6 @@ public class BattleTests
         game.RunUntil(() => !MLSceneManager.isChangingScene());
         FadeObject.instance.gameObject.SetActive(true);   // hidden by ErrorScene when the session's start passed there
         InteractionBlocker.Reset(); MLLoading.Reset();   // as the title scene's start does (the tests log in without it)
-        BootTitleStart.FreshModels();   // as at a run's start: a cache clear during a party load leaves the tank loader stuck
         int built;
         string rolled;
         AdvAssetBundleManager preloaded = null;
