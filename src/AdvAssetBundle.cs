@@ -863,6 +863,7 @@ public class AssetBundleCrcProvider
 				using( MemoryStream ms = new MemoryStream(w.bytes) ){
 					try {
 						System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+						bf.Binder = new CrcListBinder();
 						crcList = (Dictionary<string, uint>)bf.Deserialize(ms);
 					}
 					catch( SystemException ){
@@ -992,6 +993,7 @@ public class AssetBundleVersionProvider
             using( MemoryStream ms = new MemoryStream(newbin) ){
                             
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                bf.Binder = new StringListBinder();
                 List<string> obj = (List<string>)bf.Deserialize(ms); // Serializableで保存したList<>
 
                 m_saveData = AssetBundleVersionFileData.SaveData2WK.Conv(obj);	// 復元したデータに変換
