@@ -30,10 +30,9 @@ public class AppHttpRequestManagerUniWeb : RaHttpRequestManagerBase
 		
 		public override void send()
 		{
-			// headers is read before the null check below, so a null wwwForm throws here.
-			wwwForm.headers.Add("x-platform", "android");
 			if(wwwForm != null)
 			{
+				wwwForm.headers.Add("x-platform", "android");
 				if(doPost)
 				{
 					request = new HTTP.Request("POST", NetErrorTest.URL(url), wwwForm);

@@ -189,6 +189,15 @@ public class NetworkRuleTests
         LocalFileManager.Delete(name);
     }
 
+    [Fact]
+    public void ARequestAddedWithoutAFormIsSentAndAnswered()
+    {
+        bool? ok = null;
+        AppHttpRequestManagerUniWeb.getInstance().addRequest((s, id, r, p) => ok = s, false, NRequestBase.GetAppHost() + "base/start");
+        FacilityLogin.Wait(g, () => ok != null);
+        Assert.True(ok);
+    }
+
     static int IndexOf(byte[] data, byte[] part)
     {
         for (int i = 0; i + part.Length <= data.Length; i++)
