@@ -62,7 +62,7 @@ public class ModalTakeOverNgui : UIModalPassingData<int>
 			InteractionBlocker.End();
 			
 			//	ユーザーはいなかった！.
-			if(e.header.error_code.Equals(111))
+			if(!e.header.error_code.Equals(0))
 			{
 				acceptCode = 486;
 			}else if(ErrorCheck.ResponceErrorCheck( e.header , true ) == false)
@@ -81,7 +81,7 @@ public class ModalTakeOverNgui : UIModalPassingData<int>
 			
 			
 			
-			// Closes on every response; on any other error acceptCode keeps its earlier value.
+			// Closes on every response.
 			myModal.Close();
 		});
 	}

@@ -54,9 +54,8 @@ public class UICodeInputModal : UIModalPassingData<int>
 		nReq_base_finalize_transition.start(Global.param.GetDeviceId(), codeValue, passValue, (NReq_base_finalize_transition.ResponseData e) => {
 			MLLoading.Hide();
 			InteractionBlocker.End();
-			// Only error code 111 maps to 486; any other response, including other errors, is
-			// treated as success 485.
-			if(e.header.error_code.Equals(111)) {
+			// Any error code (111 among them) maps to 486; only an answer without one is success 485.
+			if(!e.header.error_code.Equals(0)) {
 				// 指定したトランジションコードは存在しません
 				acceptCode = 486;
 			} else {
