@@ -7,8 +7,8 @@ public class UIModalPassingDataForWebView : UIModalPassingData
 	public GameObject			m_TopBar;
 
 	/// <summary>
-	/// Works out the web view's margins from the screen size and starts it. m_WebUrlData must be
-	/// non-null, since its size is written here.
+	/// Works out the web view's margins from the screen size and starts it. The margins are written
+	/// into the URL data; without one the view gets neither page nor margins.
 	/// </summary>
 	public UIModalPassingDataForWebView Args(WebViewManager i_WebViewManager,WebUrlData i_WebUrlData=null)
 	{
@@ -60,7 +60,8 @@ public class UIModalPassingDataForWebView : UIModalPassingData
 		}
 		// Margins are given as left, top, right, bottom. Only the side margins use the fit result;
 		// the bottom margin is always 0.
-		m_WebUrlData.size = new int[]{iWidthLost, top_height, iWidthLost, 0};
+		if (m_WebUrlData != null)
+			m_WebUrlData.size = new int[]{iWidthLost, top_height, iWidthLost, 0};
 		m_WebViewManager.init(null,m_WebUrlData);
 		m_WebViewManager.start();
 		return this;

@@ -86,4 +86,17 @@ public class ModalTests
         Assert.Equal("ok", got.header.status);
         Assert.True(alert == null);   // OK closed it and ErrorCheck destroyed its root
     }
+
+    [Fact]
+    public void TheWebViewModalOpensWithoutUrlData()
+    {
+        var root = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Common/NGUI/UIModalRoot"));
+        var web = root.GetComponentInChildren<UIModalManager>().Open<UIModalPassingDataForWebView>(UIStaticRoot.GetUIStaticObjectPool().m_ModalWebView);
+        var view = new GameObject("WebView").AddComponent<WebViewManager>();
+        Assert.Same(web, web.Args(view));
+        web.OnBackClick();
+        s.RunUntil(() => false, 1);
+        UnityEngine.Object.Destroy(view.gameObject);
+        UnityEngine.Object.Destroy(root);
+    }
 }
