@@ -415,5 +415,17 @@ public class BattleTests
         Battle2Restore.DeleteRestoreFile();
         Object.Destroy(go);
     }
+
+    // The camera tool's shot with an absolute place and a look-at point: the camera goes to its place and faces the point.
+    [Fact]
+    public void AbsoluteShotFacesItsLookAtPointFromItsPlace()
+    {
+        var cam = new GameObject("ShotCamera").AddComponent<Camera>();
+        var shot = new CT_CameraRawData { pos = new Vector3(10, 0, 0), lookMode = CT_LOOKATMODE.POSITION, lookAtPosition = new Vector3(0, 0, 10), m_seqData = new CT_SequeceData("cam") };
+        CT_Actions.ChangeCamera(cam, shot);
+        Assert.Equal(shot.pos, cam.transform.position);
+        Assert.InRange(Vector3.Angle(cam.transform.forward, shot.lookAtPosition - shot.pos), 0f, 0.1f);
+        Object.Destroy(cam.gameObject);
+    }
 }
 
