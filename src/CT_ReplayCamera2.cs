@@ -365,16 +365,16 @@ public class CT_ReplayCamera2 : MonoBehaviour
                 }
                 return;
             }
+        }
 
-            // next sequence
-            if (m_playSeq && m_if != null && m_if.m_sd.m_next_guid != null)
+        // next sequence, once the clip has ended or its deadline has passed
+        if (m_playSeq && m_if != null && m_if.m_sd.m_next_guid != null)
+        {
+            var rd = CT_DataManager.m_list.Find(d => d.guid == m_if.m_sd.m_next_guid);
+            if (rd != null)
             {
-                var rd = CT_DataManager.m_list.Find(d => d.guid == m_if.m_sd.m_next_guid);
-                if (rd != null)
-                {
-                    _Play(rd, m_realTime);
-                    return;
-                }
+                _Play(rd, m_realTime);
+                return;
             }
         }
 

@@ -427,5 +427,31 @@ public class BattleTests
         Assert.InRange(Vector3.Angle(cam.transform.forward, shot.lookAtPosition - shot.pos), 0f, 0.1f);
         Object.Destroy(cam.gameObject);
     }
+
+    // A camera tool sequence, started and played as the battle camera manager does: a shot whose clip plays to its end goes
+    // on to the shot linked after it.
+    [Fact]
+    public void SequenceShotGoesOnToTheLinkedShotWhenItsClipEnds()
+    {
+        var data = new CT_FILEDATA();
+        var tool = new GameObject("CameraData", typeof(Animation));
+        tool.AddComponent<CT_SaveData>().data = data;
+        foreach (var clip in new[] { "first", "next" })
+        {
+            data.list.Add(new CT_CameraRawData { name = clip, m_seqData = new CT_SequeceData("cam") });
+            data.list.Last().m_seqData.m_argsAct.AddRange(new[] { new CT_ArgItem(), new CT_ArgItem { useType = CT_ARGTYPE.STRING, s = clip } });
+            tool.animation.AddClip(new AnimationClip { name = clip, length = 0.31f }, clip);
+        }
+        data.list[0].m_seqData.m_next_guid = data.list[1].guid;
+        var cam = new GameObject("ShotCamera").AddComponent<Camera>();
+        CT_Util.RUNTIME_START(tool, cam);
+        game.RunUntil(() => false, 5);
+        Assert.True(CT_Util.RUNTIME_PLAY("first", cam));
+        Assert.True(game.RunUntil(() => !cam.animation.IsPlaying("first"), 30));
+        Assert.True(cam.animation.IsPlaying("next"));
+        CT_Util.RUNTIME_END();
+        Object.Destroy(cam.gameObject);
+        Object.Destroy(tool);
+    }
 }
 
