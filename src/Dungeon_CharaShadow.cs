@@ -81,12 +81,6 @@ public class Dungeon_CharaShadow : MonoBehaviour
 
 	void Update()
 	{
-		// 状態機械
-        if( m_sm != null )
-        {
-        	m_sm.Update();
-        }
-
 		if ( (m_shadowObj != null)
 		&&   (m_model != null) )
 		{
@@ -94,6 +88,12 @@ public class Dungeon_CharaShadow : MonoBehaviour
 			// offset and height.
 			m_shadowObj.transform.position = VectorUtil.Zero_Y(m_model.transform.position);
 		}
+
+		// 状態機械
+        if( m_sm != null )
+        {
+        	m_sm.Update();
+        }
 	}
 
     // サイズのセット

@@ -227,4 +227,23 @@ public class DungeonExplorationTests
         Global.param.user.SetUserParam(param);
         Global.param.user.SetUserToolList(tools, true);
     }
+
+    // The player's character shadow (Dungeon_CharaShadow, as DungeonPlayer sets it up) lies under the model, just above the
+    // ground.
+    [Fact]
+    public void CharaShadowLiesJustAboveTheGroundUnderTheModel()
+    {
+        MLLocalCharaData.Reset();
+        var model = new GameObject("Model");
+        model.transform.position = new Vector3(1, 2, 3);
+        var chara = new GameObject("Chara").AddComponent<Dungeon_CharaShadow>();
+        chara.Init(model, 0.65f);
+        game.RunUntil(() => false, 3);
+        var shadow = model.transform.Find("Dungeon_CharaShadow").position;
+        Assert.Equal(1f, shadow.x, 3);
+        Assert.Equal(0.05f, shadow.y, 3);
+        Assert.Equal(3f, shadow.z, 3);
+        Object.Destroy(chara.gameObject);
+        Object.Destroy(model);
+    }
 }
