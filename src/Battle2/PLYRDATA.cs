@@ -70,8 +70,6 @@ namespace Battle2
         /// </summary>
         public void Init()
         {
-            MLDebug.Action(() => Debug.Log(this.ToString()));
-
             // Character and tank share the same index, so CHARADATA.tankIndex and
             // TANKDATA.charaIndex each point at their partner.
             var ii_charaIndex = 0;
@@ -86,6 +84,8 @@ namespace Battle2
             ii_charaIndex = 3;
             charas.Add(CHARADATA.Create(this, ii_charaIndex, ii_charaIndex, MEMBERTYPE.HELPER   , MLLocalCharaData.m_helper.user_character_id, MLLocalCharaData.m_helper.Get_user_tank_id_if_ride()));
             tanks.Add(TANKDATA.Create(this, ii_charaIndex, ii_charaIndex));
+
+            MLDebug.Action(() => Debug.Log(this.ToString()));
 
             this.bReady = true;
         }
