@@ -350,11 +350,11 @@ namespace Battle2AI
 
                     enemyList[ep].hp = enemyList[ep].param.e_hp;
                     enemyList[ep].hp_max = enemyList[ep].param.e_hp;
-
-                    // cparam is the working copy used by combat formulas such as attr_ofs and
-                    // regist_status; it is only filled from param on the scaled path.
-                    enemyList[ep].cparam.copy(enemyList[ep].param);
                 }
+
+                // cparam is the working copy used by combat formulas such as attr_ofs and
+                // regist_status; it is filled from param on both paths.
+                enemyList[ep].cparam.copy(enemyList[ep].param);
 
                 MLDebug.Action(delegate
                 {

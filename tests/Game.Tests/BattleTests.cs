@@ -453,5 +453,24 @@ public class BattleTests
         Object.Destroy(cam.gameObject);
         Object.Destroy(tool);
     }
+
+    // A boss (enemy type 6) keeps its master record's stats unscaled, and its working copy holds them from the start, as
+    // every other enemy's does: the party's escape chance counts its speed.
+    [Fact]
+    public void BossStartsWithItsWorkingStats()
+    {
+        Login();
+        var ant = Global.param.master.GetMstEnemyData("EM_00001");
+        FieldInfo type = typeof(NR_parts_mst_enemy).GetField("m_type", BindingFlags.Instance | BindingFlags.NonPublic);
+        type.SetValue(ant, 6);
+        try
+        {
+            StartBattle(game, "EN_00001");
+            var bosses = AIFightEngine.enemyList.Where(e => e.active()).ToList();
+            Assert.Equal(2, bosses.Count(e => e.character_class == 6));
+            Assert.All(bosses, e => Assert.Equal(ant.speed, e.cparam.speed));
+        }
+        finally { type.SetValue(ant, 1); }
+    }
 }
 
