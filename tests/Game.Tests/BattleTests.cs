@@ -472,5 +472,20 @@ public class BattleTests
         }
         finally { type.SetValue(ant, 1); }
     }
+
+    // The debug fight resolver (AIFightEngine_OLD) on a skill command given no targets: the action is logged with none
+    // hit.
+    [Fact]
+    public void DebugResolverTakesASkillWithNoTargets()
+    {
+        Login();
+        StartBattle(game, "EN_00001");
+        for (int i = 0; i < 10 && (AIFightQuery.IsRoundEnd() || !Battle2Info.roundData.GetCurUnit().bPlayerOrEnemy); i++)
+            Turn();
+        Battle2Info.inputcmd.Clear();
+        Battle2Info.inputcmd.command = COMMANDTYPE.SKILL;
+        Battle2Info.inputcmd.user_character_skill_id = 1;
+        Assert.Single(AIFightEngine_OLD.Fight().m_list);
+    }
 }
 
