@@ -167,14 +167,18 @@ public class AIFightEngine_OLD
 						List<int>	tgt_units = cmd.Get_Targets();
 						int tgtnumoftime = 1;
 						rv.AddPlayerAction( null, tgt_units, tgtnumoftime );
-						foreach( int unit_index in tgt_units ) {
-							rv.AddDamage( null, unit_index, 1, 10, false, false, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
+						if( tgt_units != null ) {
+							foreach( int unit_index in tgt_units ) {
+								rv.AddDamage( null, unit_index, 1, 10, false, false, global::MLConstantEnum.STATUS_ABNORMAL.NONE, ABNORMAL_PHASE.UNKNOWN  );
+							}
 						}
 					} else {
 						List<int>	tgt_units = cmd.Get_Targets();
 						rv.AddPlayerAction( null, tgt_units, 1 );
-						foreach( int unit_index in tgt_units ) {
-							rv.AddDamageLog( null, unit_index, 1, false );
+						if( tgt_units != null ) {
+							foreach( int unit_index in tgt_units ) {
+								rv.AddDamageLog( null, unit_index, 1, false );
+							}
 						}
 					}
 				}

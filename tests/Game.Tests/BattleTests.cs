@@ -473,10 +473,10 @@ public class BattleTests
         finally { type.SetValue(ant, 1); }
     }
 
-    // The debug fight resolver (AIFightEngine_OLD) on a skill command given no targets: the action is logged with none
-    // hit.
+    // The debug fight resolver (AIFightEngine_OLD) on a skill or an item command given no targets: the action is logged
+    // with none hit.
     [Fact]
-    public void DebugResolverTakesASkillWithNoTargets()
+    public void DebugResolverTakesASkillOrItemWithNoTargets()
     {
         Login();
         StartBattle(game, "EN_00001");
@@ -485,6 +485,9 @@ public class BattleTests
         Battle2Info.inputcmd.Clear();
         Battle2Info.inputcmd.command = COMMANDTYPE.SKILL;
         Battle2Info.inputcmd.user_character_skill_id = 1;
+        Assert.Single(AIFightEngine_OLD.Fight().m_list);
+        Battle2Info.inputcmd.command = COMMANDTYPE.ITEM;
+        Battle2Info.inputcmd.user_tool_id = 1;
         Assert.Single(AIFightEngine_OLD.Fight().m_list);
     }
 }
