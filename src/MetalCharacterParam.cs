@@ -174,6 +174,7 @@ public class MetalCharacterParam : MetalCharacterParamBase
     	m_member_no = i_no;
 	    m_data = i_data;
 	    m_data_param = i_data_param;
+	    m_bLeader = bLeader;
 	    m_bHelper = bHelper;
 		InitSkillList();
     }

@@ -377,4 +377,14 @@ public class PartyJobTests
         }
         finally { User.user_character_weapon_list.Remove(id); }
     }
+
+    // The team's status knows its leader: the member made from the team's leader slot, and no other.
+    [Fact]
+    public void TheTeamStatusKnowsItsLeader()
+    {
+        EnterParty();
+        var team = MainTeamStatus();
+        Assert.True(team.leaderParam.IsLeader());
+        Assert.All(team.chara_list.Where(c => c != team.leaderParam), c => Assert.False(c.IsLeader()));
+    }
 }
