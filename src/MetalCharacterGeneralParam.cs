@@ -524,8 +524,8 @@ public class MetalCharacterGeneralParam : MetalCharacterParamBase
 		// アーマー防御のスキル補正
 		int def = i_armor.defense;
 		float up_defense = passive_skill_total.GetValueRate("up_defense_equip_armor", false);
-		// Example: defence 40 with a rate of 0.25 removes 40 − 10 = 30.
-		if(up_defense > 0){def -= MathUtil.Round(def*up_defense);}
+		// As equipping added it: defence 40 with a rate of 1.25 removes Round(50.0) = 50.
+		if(up_defense > 1.0f){def = MathUtil.Round(def*up_defense);}
 		m_defense_armor -= def;
 
 		m_operation_armor -= i_armor.operation;

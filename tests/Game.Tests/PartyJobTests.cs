@@ -387,4 +387,20 @@ public class PartyJobTests
         Assert.True(team.leaderParam.IsLeader());
         Assert.All(team.chara_list.Where(c => c != team.leaderParam), c => Assert.False(c.IsLeader()));
     }
+
+    // MetalCharacterGeneralParam: taking off the worn jacket takes its defence off, and putting it back on restores it.
+    [Fact]
+    public void TakingOffArmourTakesItsDefenceOff()
+    {
+        EnterParty();
+        var ch = User.GetLeaderCharacterByMainTeam();
+        var jacket = User.GetUserCharacterArmorData(ch.user_upper_body_id, true);
+        var status = new MetalCharacterGeneralParam();
+        status.Init(ch);
+        int worn = status.defense;
+        status.ChangeParamEquipArmor(null, jacket);
+        Assert.True(status.defense < worn);
+        status.ChangeParamEquipArmor(jacket, null);
+        Assert.Equal(worn, status.defense);
+    }
 }
