@@ -390,11 +390,11 @@ public class TankBasePartSetUi : EquipMainUiBase {
 				int max = turretEquipItems.Count;
 				for(int i = 0 ; i < max ; i++)
 				{
-					turretEquipItems[i].SetDataEmpty(null, null);
 					if(turretEquipItems[i].myData != null)
 					{
 						util.AddEquipData(turretEquipItems[i].myData.param);
 					}
+					turretEquipItems[i].SetDataEmpty(null, null);
 					tankEquipData.user_turret_weapons[i] = util.NONE_EQUIP;
 				}
 				MakeEquipList();

@@ -403,4 +403,62 @@ public class PartyJobTests
         status.ChangeParamEquipArmor(jacket, null);
         Assert.Equal(worn, status.defense);
     }
+
+    // TankBasePartSetUi (the tank set-up's base tab), its widgets as plain children: taking the turret off through the
+    // change screen (whose remove row hands back an emptied row) puts the weapon the turret carried back among the spare
+    // parts the change screen lists, as it puts back the turret.
+    [Fact]
+    public void TakingOffTheTurretPutsItsWeaponBackAmongTheSpareParts()
+    {
+        EnterParty();
+        var util = TankDataUtil.Instance;
+        long tankId = User.GetUserMainTeam().leader_user_tank_id, cannon = User.GetUserTankData(tankId, true).user_turret_weapon_id_1;
+        var tank = TankAssemblerAPI.GetTankData(tankId);
+        var setUp = new TankSetUp();
+        setUp.Init(tank.id);
+        var root = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("Prefabs/Common/NGUI/UIModalRoot"));
+        root.name = "UI Root";   // the scene's, where the screen finds its modals
+        UnityEngine.Object.DontDestroyOnLoad(root);
+        var panels = root.AddComponent<ML_PanelManager>();
+        var ui = Widgets(Child<TankBasePartSetUi>(root.transform, "Base"));
+        ui.chassisDataItems = Widgets(Child<EquipBasePartItemData>(ui, "Chassis"));
+        ui.turretDataItems = Widgets(Child<EquipBasePartItemData>(ui, "Turret"));
+        ui.chassisEquipItems = Enumerable.Range(0, 3).Select(i => Widgets(Child<EquipPartSlotItemData>(ui, "C" + i))).ToList();
+        ui.turretEquipItems = Enumerable.Range(0, 3).Select(i => Widgets(Child<EquipPartSlotItemData>(ui, "T" + i))).ToList();
+        ui.changeButtonObj.AddComponent<UIButton>();
+        panels.m_Panels.AddRange(new ML_UIPanelBase[] { ui, Child<ML_UIPanelBaseEmpty>(root.transform, "Change") });
+        ui.m_PanelManager = panels;
+        ui.m_ExData = new TankEquipData(tank.tankParam) { setUp = setUp };
+        s.RunUntil(() => !MLSceneManager.isChangingScene());
+        InteractionBlocker.Reset(); MLLoading.Reset();   // as the title scene's start does (the tests log in without it)
+        panels.ShowPanel(0, true);
+        Wait(() => ui.turretEquipItems[0].myData != null && !InteractionBlocker.active);
+
+        Assert.DoesNotContain(util.GetNoEquipedDatasOfWeaponPartType(1, 0), p => p.user_tank_parts_id == cannon);   // the change screen's list
+        ui.ItemClick(ui.turretDataItems);
+        panels.PanelChangeByIndex(1);
+        Wait(() => !InteractionBlocker.active);
+        var removed = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("Data/NGUI/Prefabs/03_formation/LO-03-equipChangeList"), root.transform).GetComponent<EquipChangeGeneralItemData>();
+        removed.SetDataEmpty(null);
+        ui.m_ExData = removed;
+        panels.PanelChangeByIndex(0);
+        Wait(() => ui.turretDataItems.myData == null && !InteractionBlocker.active);
+        Assert.Contains(util.GetNoEquipedDatasOfWeaponPartType(1, 0), p => p.user_tank_parts_id == cannon);
+        UnityEngine.Object.Destroy(root);
+        setUp.AssemblerDestroy();
+        util.DeleteEquipChath();
+    }
+
+    // Gives a widget's unset label, sprite, button and object fields plain children to draw on.
+    static T Widgets<T>(T c) where T : UnityEngine.Component
+    {
+        foreach (var f in typeof(T).GetFields().Where(f => f.GetValue(c) == null))
+        {
+            var go = new UnityEngine.GameObject(f.Name);
+            go.transform.parent = c.transform;
+            if (f.FieldType == typeof(UnityEngine.GameObject)) f.SetValue(c, go);
+            else if (new[] { typeof(UILabel), typeof(UISprite), typeof(UIButton) }.Contains(f.FieldType)) f.SetValue(c, go.AddComponent(f.FieldType));
+        }
+        return c;
+    }
 }
