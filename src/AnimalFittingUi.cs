@@ -291,7 +291,7 @@ public class AnimalFittingUi : EquipChengeUiBase
 
 	public void Init_Armor(NR_parts_mst_character_armor armor)
 	{		
-		MakeEquipList(Global.param.user.GetUserCharacterArmorData(256L, false));		
+		MakeEquipList(Global.param.user.GetUserCharacterArmorData(myCharacter.user_other_id, false));		
 		
         workEquipData = new AvatarEquipData();		
         workEquipData.Init(myAvatar.avatarParam ,  null);
