@@ -201,6 +201,13 @@ public class MLSceneManager : MonoBehaviour
 
 	private void _StartSceneChange(string i_scene_name)
 	{
+		// A request made while a change is still loading is ignored. Once the new scene is
+		// activated (m_next_scene_name cleared), its start may already ask for the next change.
+		if (m_next_scene_name != null && _isChangingScene())
+		{
+			return;
+		}
+
 		// The blocker and loading screen are nested calls; OnLevelWasLoaded ends each only once,
 		// guarded by blockerStarted.
 		BlockerAction();
@@ -224,12 +231,6 @@ public class MLSceneManager : MonoBehaviour
 
 	private void _StartSceneChange2(string i_scene_name)
 	{
-		// A request made while a change is running is ignored.
-		if (_isChangingScene())
-		{
-			return;
-		}
-
 		MLSceneBase msb = GetNowLoadedScene();
 
 		m_prev_scene_name = Application.loadedLevelName;

@@ -117,4 +117,20 @@ public class MenuMiscTests
         Assert.True(game.RunUntil(() => game.Scenes.Count > built, 600));
         Assert.Equal("TitleScene", game.Scenes[built]);
     }
+
+    // A second change asked for while the menu's change still loads is ignored: the menu is entered, and the scene
+    // change's input blocker ends with it.
+    [Fact]
+    public void ASceneChangeAskedForWhileAnotherLoadsIsIgnored()
+    {
+        Settle();
+        InteractionBlocker.Reset(); MLLoading.Reset();
+        int built = game.Scenes.Count;
+        MLSceneManager.ChangeScene("MenuScene");
+        game.RunUntil(() => false, 5);
+        MLSceneManager.ChangeScene("TitleScene");
+        Settle();
+        Assert.Equal(new[] { "MenuScene" }, game.Scenes.Skip(built));
+        Assert.False(InteractionBlocker.active);
+    }
 }
