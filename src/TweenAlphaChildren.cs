@@ -74,11 +74,11 @@ public class TweenAlphaChildren : UITweener
     }
 
     /// <summary>
-    /// You can easily start this tween like this: TweenAlpha.Begin(GameObject, Duration, Alpha).
+    /// You can easily start this tween like this: TweenAlphaChildren.Begin(GameObject, Duration, Alpha).
     /// </summary>
-    public static TweenAlpha Begin(GameObject go, float duration, float alpha)
+    public static TweenAlphaChildren Begin(GameObject go, float duration, float alpha)
     {
-        TweenAlpha alpha2 = UITweener.Begin<TweenAlpha>(go, duration);
+        TweenAlphaChildren alpha2 = UITweener.Begin<TweenAlphaChildren>(go, duration);
         alpha2.from = alpha2.value;
         alpha2.to = alpha;
         if (duration <= 0f)

@@ -162,4 +162,15 @@ public class PremiumShopTests
         Assert.True(Global.param.user.user_param.voice_ticket < exchange.gachaVoice.price);
         Assert.Equal(21, voiceDraw().header.error_code);
     }
+
+    // A lottery buy button's fade (TweenAlphaChildren), begun through the fade's own Begin, reaches the button's labels.
+    [Fact]
+    public void AChildrenFadeBegunByItsOwnBeginFadesTheChildWidgets()
+    {
+        var button = new GameObject("Buy").AddComponent<UIWidget>();
+        var price = Child<UILabel>(button, "Price");
+        TweenAlphaChildren.Begin(button.gameObject, 0f, 0.25f);
+        Assert.Equal(0.25f, price.alpha);
+        Object.Destroy(button.gameObject);
+    }
 }
