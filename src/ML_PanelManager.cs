@@ -38,6 +38,8 @@ public class ML_PanelManager : MonoBehaviour
 
 	/*<summary>アクションを終了待ちのパネル</summary>*/
 	protected List<ML_UIPanelBase> m_ActionWaitPanels		= new List<ML_UIPanelBase>();
+	/*<summary>非表示アクションを終了待ちのパネル</summary>*/
+	protected List<ML_UIPanelBase> m_ActionHidePanels		= new List<ML_UIPanelBase>();
 
 	private bool m_bBlockerHeld = false;
 	private bool m_bLoadingHeld = false;
@@ -401,13 +403,12 @@ public class ML_PanelManager : MonoBehaviour
 		
 		i_HidePanels.Do(panel =>
 		{
-			panel.m_compAction = _hideOderComp;
+			m_ActionHidePanels.Add( panel );
 			panel.ShutPanel();
 		});
 		
-		// The waiter is started before the main panel is shut, and nothing here adds the hidden
-		// panels to m_ActionWaitPanels. It therefore acts only on whatever another call has
-		// already queued.
+		// The hidden sub-panels wait in their own list, apart from the panels queued to be shown,
+		// and are hidden once none is busy. The main panel is hidden when its own shut ends.
 		StartCoroutine( "_waitHideActionPanel" );
 
 		m_Panels[i_Index].m_compAction = _hideOderComp;
@@ -568,7 +569,7 @@ public class ML_PanelManager : MonoBehaviour
 		{
 			bLoop = false;
 			
-			m_ActionWaitPanels.Do(panel =>
+			m_ActionHidePanels.Do(panel =>
 			{
 				if( panel.m_bBusy )	bLoop = true;
 			});
@@ -576,7 +577,7 @@ public class ML_PanelManager : MonoBehaviour
 			yield return null;
 		}
 		
-		m_ActionWaitPanels.Do(panel =>
+		m_ActionHidePanels.Do(panel =>
 		{
 			ML_UIPanelControler panelControler = panel.gameObject.GetComponent<ML_UIPanelControler>();
 			
@@ -587,7 +588,7 @@ public class ML_PanelManager : MonoBehaviour
 			}
 		});
 		
-		m_ActionWaitPanels.Clear();
+		m_ActionHidePanels.Clear();
 		m_bForceQuick = false;
 	}
 	

@@ -506,6 +506,26 @@ public class BootJobTests
         Assert.True(game.RunUntil(() => finished, 600));
         UnityEngine.Object.Destroy(root);
     }
+
+    // The intro's panel manager swapping sub-panels in one go: the old one hidden, the new one shown.
+    [Fact]
+    public void SubPanelsSwappedInOneGoHideTheOldAndShowTheNew()
+    {
+        var root = new GameObject("Panels");
+        root.SetActive(false);
+        UnityEngine.Object.DontDestroyOnLoad(root);
+        var panels = root.AddComponent<ML_PanelManager>();
+        panels.m_Panels.Add(Child<ML_UIPanelBaseEmpty>(root, "A"));
+        var old = Child<ML_UIPanelBaseEmpty>(root, "Old").GetComponent<ML_UIPanelControler>();
+        var next = Child<ML_UIPanelBaseEmpty>(root, "New").GetComponent<ML_UIPanelControler>();
+        root.SetActive(true);
+        panels.ShowSubPanels(new List<ML_UIPanelBase> { old.GetComponent<ML_UIPanelBase>() });
+        Assert.True(game.RunUntil(() => old.m_bEnable, 120));
+        panels.HidePanels(0, new List<ML_UIPanelBase> { old.GetComponent<ML_UIPanelBase>() });
+        panels.ShowSubPanels(new List<ML_UIPanelBase> { next.GetComponent<ML_UIPanelBase>() });
+        Assert.True(game.RunUntil(() => next.m_bEnable && !old.m_bEnable, 120));
+        UnityEngine.Object.Destroy(root);
+    }
 }
 
 static class BootTitleStart
