@@ -12,6 +12,8 @@ public class WorldMapTests
     [Fact]
     public void AreaListComesFromGetMapAndATapOpensTheMap()
     {
+        // The list lives in the scene, so the start's own scene changes end first.
+        Assert.True(game.RunUntil(() => !MLSceneManager.isChangingScene()));
         NReq_map_get_map.ResponseData got = null;
         new NReq_map_get_map().start(res => got = res);
         FacilityLogin.Wait(game, () => got != null);
@@ -50,9 +52,11 @@ public class WorldMapTests
         int town = System.Array.FindIndex(got.user_map, m => m.map_id == "MP_0000");
         Assert.True(town >= 0);
         MLResumeControl.m_recordScenes.Clear();
+        int scenes = game.Scenes.Count;
         list.m_Materials[town].GetComponent<MLUIAreaBtnParts>().m_BtnArea.SendMessage("OnClick");
         // After the fade the game changes to MapScene through MLSceneManager, which records the scene it goes to.
         FacilityLogin.Wait(game, () => MLResumeControl.m_latestRecordScene == MLResumeControl.RECORDSCENE.MAP);
+        Assert.True(game.RunUntil(() => game.Scenes.LastIndexOf("MapScene") >= scenes));
         Assert.Equal("MP_0000", Global.commParam.m_SelectedUserMap.map_id);
         Assert.Equal(Battle2.STARTMODE.NORMAL, DungeonInfo.m_MapStartMode);
     }
