@@ -415,5 +415,80 @@ public class BattleTests
         Battle2Restore.DeleteRestoreFile();
         Object.Destroy(go);
     }
+
+    // The camera tool's shot with an absolute place and a look-at point: the camera goes to its place and faces the point.
+    [Fact]
+    public void AbsoluteShotFacesItsLookAtPointFromItsPlace()
+    {
+        var cam = new GameObject("ShotCamera").AddComponent<Camera>();
+        var shot = new CT_CameraRawData { pos = new Vector3(10, 0, 0), lookMode = CT_LOOKATMODE.POSITION, lookAtPosition = new Vector3(0, 0, 10), m_seqData = new CT_SequeceData("cam") };
+        CT_Actions.ChangeCamera(cam, shot);
+        Assert.Equal(shot.pos, cam.transform.position);
+        Assert.InRange(Vector3.Angle(cam.transform.forward, shot.lookAtPosition - shot.pos), 0f, 0.1f);
+        Object.Destroy(cam.gameObject);
+    }
+
+    // A camera tool sequence, started and played as the battle camera manager does: a shot whose clip plays to its end goes
+    // on to the shot linked after it.
+    [Fact]
+    public void SequenceShotGoesOnToTheLinkedShotWhenItsClipEnds()
+    {
+        var data = new CT_FILEDATA();
+        var tool = new GameObject("CameraData", typeof(Animation));
+        tool.AddComponent<CT_SaveData>().data = data;
+        foreach (var clip in new[] { "first", "next" })
+        {
+            data.list.Add(new CT_CameraRawData { name = clip, m_seqData = new CT_SequeceData("cam") });
+            data.list.Last().m_seqData.m_argsAct.AddRange(new[] { new CT_ArgItem(), new CT_ArgItem { useType = CT_ARGTYPE.STRING, s = clip } });
+            tool.animation.AddClip(new AnimationClip { name = clip, length = 0.31f }, clip);
+        }
+        data.list[0].m_seqData.m_next_guid = data.list[1].guid;
+        var cam = new GameObject("ShotCamera").AddComponent<Camera>();
+        CT_Util.RUNTIME_START(tool, cam);
+        game.RunUntil(() => false, 5);
+        Assert.True(CT_Util.RUNTIME_PLAY("first", cam));
+        Assert.True(game.RunUntil(() => !cam.animation.IsPlaying("first"), 30));
+        Assert.True(cam.animation.IsPlaying("next"));
+        CT_Util.RUNTIME_END();
+        Object.Destroy(cam.gameObject);
+        Object.Destroy(tool);
+    }
+
+    // A boss (enemy type 6) keeps its master record's stats unscaled, and its working copy holds them from the start, as
+    // every other enemy's does: the party's escape chance counts its speed.
+    [Fact]
+    public void BossStartsWithItsWorkingStats()
+    {
+        Login();
+        var ant = Global.param.master.GetMstEnemyData("EM_00001");
+        FieldInfo type = typeof(NR_parts_mst_enemy).GetField("m_type", BindingFlags.Instance | BindingFlags.NonPublic);
+        type.SetValue(ant, 6);
+        try
+        {
+            StartBattle(game, "EN_00001");
+            var bosses = AIFightEngine.enemyList.Where(e => e.active()).ToList();
+            Assert.Equal(2, bosses.Count(e => e.character_class == 6));
+            Assert.All(bosses, e => Assert.Equal(ant.speed, e.cparam.speed));
+        }
+        finally { type.SetValue(ant, 1); }
+    }
+
+    // The debug fight resolver (AIFightEngine_OLD) on a skill or an item command given no targets: the action is logged
+    // with none hit.
+    [Fact]
+    public void DebugResolverTakesASkillOrItemWithNoTargets()
+    {
+        Login();
+        StartBattle(game, "EN_00001");
+        for (int i = 0; i < 10 && (AIFightQuery.IsRoundEnd() || !Battle2Info.roundData.GetCurUnit().bPlayerOrEnemy); i++)
+            Turn();
+        Battle2Info.inputcmd.Clear();
+        Battle2Info.inputcmd.command = COMMANDTYPE.SKILL;
+        Battle2Info.inputcmd.user_character_skill_id = 1;
+        Assert.Single(AIFightEngine_OLD.Fight().m_list);
+        Battle2Info.inputcmd.command = COMMANDTYPE.ITEM;
+        Battle2Info.inputcmd.user_tool_id = 1;
+        Assert.Single(AIFightEngine_OLD.Fight().m_list);
+    }
 }
 
