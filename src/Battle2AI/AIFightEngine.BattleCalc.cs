@@ -1875,7 +1875,7 @@ namespace Battle2AI
 								rp = (int)(randRange(0, 9999) % rp);
 							}
 							rp = rp + Global.param.master.mst_battle_abnormal_list[act.battle_abnormal_id].num_a;
-							if (randValue() < rp)
+							if (randValue() < rp / 100f)
 							{
 								int dig_hide = Global.param.master.mst_battle_abnormal_list[act.battle_abnormal_id].num_d - Global.param.master.mst_battle_abnormal_list[act.battle_abnormal_id].num_c;
 								if (dig_hide != 0)

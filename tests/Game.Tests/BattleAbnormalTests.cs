@@ -82,4 +82,48 @@ public class BattleAbnormalTests
         Assert.True(tank.dead);
         Assert.Equal(lp - 1, tank.lp);
     }
+
+    // An enemy's hide action (battle action type 29): num_a..num_b is its chance in percent, here 30.
+    [Fact]
+    public void EnemyHidesAtItsPercentChance()
+    {
+        var (_, tank) = Start("EN_00001");
+        AIFightEngine.CHARADATA_AI enemy = AIFightEngine.enemyList.First(e => e.active());
+        var actions = Global.param.master.mst_battle_action_list;
+        var abnormals = Global.param.master.mst_battle_abnormal_list;
+        var hide = new NR_parts_mst_battle_action();
+        Assert.True(hide.initialize(new Dictionary<object, object> { { "battle_action_id", "ACT_T_HIDE" }, { "name", "Hide" },
+            { "battle_action_type", 29 }, { "attribute_type", 0 }, { "battle_abnormal_id", "bdst_t_hide" }, { "target_type_1", 1 },
+            { "target_type_2", 1 }, { "target_type_3", 0 }, { "action_count", "1" }, { "special_hit_probability", 0 },
+            { "success_probability", 0 }, { "effective_value", 0 }, { "limit_count", -1 }, { "comment", "" }, { "description", "" } }));
+        var hiding = new NR_parts_mst_battle_abnormal();
+        Assert.True(hiding.initialize(new Dictionary<object, object> { { "battle_abnormal_id", "bdst_t_hide" }, { "name", "Hide" },
+            { "type", 0 }, { "num_a", 30 }, { "num_b", 30 }, { "num_c", 1 }, { "num_d", 1 }, { "is_apply_tank", 0 }, { "is_apply_character", 0 } }));
+        actions["ACT_T_HIDE"] = hide;
+        abnormals["bdst_t_hide"] = hiding;
+        int select = enemy.selectBattle;
+        enemy.selectBattle = 0;
+        var stat = enemy.battleStat[0];
+        string id = stat.battle_action_id;
+        stat.battle_action_id = "ACT_T_HIDE";
+        try
+        {
+            int hidden = 0;
+            for (int i = 0; i < 40; i++)
+            {
+                enemy.bHide = 0;
+                AIFightEngine.battleCalc(enemy, tank);
+                if (enemy.bHide == 1) hidden++;
+            }
+            Assert.InRange(hidden, 1, 29);
+        }
+        finally
+        {
+            stat.battle_action_id = id;
+            enemy.selectBattle = select;
+            enemy.bHide = 0;
+            actions.Remove("ACT_T_HIDE");
+            abnormals.Remove("bdst_t_hide");
+        }
+    }
 }
