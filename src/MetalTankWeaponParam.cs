@@ -225,9 +225,9 @@ public class MetalTankWeaponParam {
 	// 売却金額
 	public int 			price { get { return m_data == null ? 0 : m_data.gold_price; } }
 	/// <summary>
-	/// Reads m_data without a null check, unlike the other getters.
+	/// False when no part data is attached, like the other getters.
 	/// </summary>
-	public bool	is_Fixed{ get{ if(m_data.fix_user_tank_base_id != 0){ return true; }else{ return false; } } }
+	public bool	is_Fixed{ get{ if(m_data != null && m_data.fix_user_tank_base_id != 0){ return true; }else{ return false; } } }
 
 	public string GetNameForDisplay()
 	{

@@ -91,6 +91,10 @@ public class PartyRuleTests
         Assert.Equal(100, armed.offense);
     }
 
+    // A tank weapon built without part data is bare hands: no fixed part.
+    [Fact]
+    public void ABareHandsTankWeaponIsNotFixed() => Assert.False(new MetalTankWeaponParam(null, 1, null, 0).is_Fixed);
+
     [Fact]
     public void ALoadOfSeveralFilesFinishesPastOneThatFails()
     {
