@@ -279,8 +279,8 @@ public class MetalCharacterParam : MetalCharacterParamBase
 	}
 
 	/// <summary>
-	/// Entries are appended to any existing weapon list. tank_data must be non-null, and a tank id
-	/// of 0 leaves m_tank unchanged.
+	/// Entries are appended to any existing weapon list. Null tank_data (a character saved without
+	/// a tank) or a tank id of 0 leaves m_tank unchanged.
 	/// </summary>
 	public void DeSerialize(MetalCharacterParamData i_data) {
 		this.m_data = Global.param.user.GetUserCharacterData(i_data.user_character_id);
@@ -295,7 +295,7 @@ public class MetalCharacterParam : MetalCharacterParamBase
 			wp.DeSerialize(p);
 			m_weapon_list.Add(wp);
 		} );
-		if (i_data.tank_data.user_tank_id != 0) {
+		if (i_data.tank_data != null && i_data.tank_data.user_tank_id != 0) {
 			m_tank = new MetalTankParam();
 			m_tank.DeSerialize(i_data.tank_data);
 		}

@@ -378,6 +378,17 @@ public class PartyJobTests
         finally { User.user_character_weapon_list.Remove(id); }
     }
 
+    // MetalCharacterParam.DeSerialize reads back what Serialize wrote for a member without a tank (null tank data).
+    [Fact]
+    public void AMemberWithoutATankIsRestoredFromSavedData()
+    {
+        EnterParty();
+        var c = User.GetLeaderCharacterByMainTeam();
+        var restored = new MetalCharacterParam();
+        restored.DeSerialize(new MetalCharacterParam(c, User.GetUserCharacterParamData(c.user_character_id, true), 0).Serialize());
+        Assert.Null(restored.tank);
+    }
+
     // The team's status knows its leader: the member made from the team's leader slot, and no other.
     [Fact]
     public void TheTeamStatusKnowsItsLeader()
