@@ -75,12 +75,12 @@ public class MetalTankParam : MetalTankParamBase
             if (data.master_data.tank_other_effect_id != i_effect_id) {
                 continue;
             }
-            if (data.master_data.tank_other_effect_id != "tank_safety_amulet") {
+            if (data.master_data.tank_other_effect_id != "tank_safty_amulet") {
                 return id;
             }
             else
             {
-                if (data.CheckEnableUsed()) {
+                if (!data.CheckEnableUsed()) {
                     return id;
                 }                
             }
@@ -130,8 +130,6 @@ public class MetalTankParam : MetalTankParamBase
                 {
                     case "dogsystem": //対象の
                         return true;
-                    // This string differs from the "tank_safety_amulet" tested in
-                    // _GetEnableUseTankOther, so the two lookups match different master IDs.
                     case "tank_safty_amulet": //セーフティー・アミュレットだった場合
                         if (data.CheckEnableUsed())//使われていなければ
                         {

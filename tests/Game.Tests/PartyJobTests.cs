@@ -389,6 +389,40 @@ public class PartyJobTests
         Assert.Null(restored.tank);
     }
 
+    // MetalTankParam.UseTankOther: a safety amulet fitted to the tank (its effect spelt as the battle spells it) is used once.
+    // The amulet is the test's own, added to the master and user data and taken out at the end.
+    [Fact]
+    public void ASafetyAmuletIsUsedOnce()
+    {
+        EnterParty();
+        var mst = new System.Collections.Generic.Dictionary<object, object> { { "tank_other_id", "TO_AMULET" }, { "name", "Amulet" }, { "description", "" },
+            { "tank_other_effect_id", "tank_safty_amulet" }, { "val", "0" } };
+        foreach (var k in new[] { "type", "kind", "rarity", "is_disposable", "price", "sale_price", "mt", "attack_target_type", "attack_count_min",
+            "attack_count_max", "store_use_flag", "map_use_flag", "battle_use_flag", "override_type" })
+            mst[k] = 0;
+        var amulet = new NR_parts_mst_tank_other();
+        Assert.True(amulet.initialize(mst));
+        Global.param.master.SetMstTankOtherList(new[] { amulet });
+        long id = User.user_tank_other_list.Keys.Max() + 1;
+        User.SetUserTankOtherList(new[] { DummyDataUtility.CreateUserTankOther(id, "TO_AMULET") });
+        var ut = User.GetUserTankData(User.GetUserMainTeam().leader_user_tank_id, true);
+        var fitted = typeof(NR_parts_user_tank).GetProperty("m_user_other_id_list", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        string was = ut.user_other_id_list;
+        try
+        {
+            fitted.SetValue(ut, id.ToString());
+            var tank = new MetalTankParam(ut, 0);
+            Assert.True(tank.UseTankOther("tank_safty_amulet"));
+            Assert.False(tank.UseTankOther("tank_safty_amulet"));
+        }
+        finally
+        {
+            fitted.SetValue(ut, was);
+            User.user_tank_other_list.Remove(id);
+            Global.param.master.mst_tank_other_list.Remove("TO_AMULET");
+        }
+    }
+
     // The team's status knows its leader: the member made from the team's leader slot, and no other.
     [Fact]
     public void TheTeamStatusKnowsItsLeader()
