@@ -2100,10 +2100,6 @@ public class TankDataUtil : AssembleyUtil
         i_ai.cparam.copy(i_ai.param);
         
 
-        //WORKASAPDATA用のデータ　＆　高速武器決定
-        SelectFastweapon(i_ai, m_tank_parts_data_list_list.ToArray());
-
-
         //武器はしばらくここで固定～ベース→パーツ・その他・スキルの順で決め打ち
         foreach (NR_parts_mst_tank_other to in m_tank_other_data_list_list)
         {
@@ -2111,6 +2107,11 @@ public class TankDataUtil : AssembleyUtil
         }
 
         AddSkillParam(i_ai, true, null);
+
+        //WORKASAPDATA用のデータ　＆　高速武器決定
+        // As for a user tank, the weapon comes last: SelectWeapon copies param into cparam again
+        // and applies the skills itself, so they are applied once.
+        SelectFastweapon(i_ai, m_tank_parts_data_list_list.ToArray());
 
         //Hpは別処理
         i_ai.hp_max = i_ai.cparam.e_hp;

@@ -104,4 +104,32 @@ public class PartyRuleTests
         Assert.True(queue.FinishCheck(new UnityEngine.TextAsset { name = "b" }));
         Assert.Equal(new[] { "b" }, queue.getObjs.Select(o => o.name));
     }
+
+    // A tank built from the master (the rental list's) with a weapon: the weapon's selection applies the passive
+    // skills to cparam, and the build doesn't apply them a second time.
+    [Fact]
+    public void MasterTankWithAWeaponTakesItsPassiveSkillsOnce()
+    {
+        T Row<T>(params (string k, object v)[] kv) where T : NR_Base_parts, new()
+        {
+            var d = typeof(T).GetProperties().ToDictionary(p => (object)p.Name, p => p.PropertyType == typeof(string) ? (object)"" : 0);   // every field blank
+            foreach (var (k, v) in kv) d[k] = v;
+            var t = new T();
+            Assert.True(t.initialize(d));
+            return t;
+        }
+        var saved = Global.param;
+        Global.param = new ServerParam { master = new MLMasterData() };
+        try
+        {
+            var m = Global.param.master;
+            m.SetMstSkillDetailList(new[] { Row<NR_parts_mst_skill_detail>(("skill_detail_id", "SK_T_01"), ("skill_id", "SK_T"), ("timing_1", 1),
+                ("use_condition", (int)MLConstantEnum.SKILL_USE_CONDITION.BOTH), ("skill_effect_id", "up_hp"), ("val", "10")) });
+            m.SetMstTankBaseList(new[] { Row<NR_parts_mst_tank_base>(("tank_base_id", "TC_T"), ("sp", 100), ("skill_id_1", "SK_T")) });
+            m.SetMstTankPartsList(new[] { Row<NR_parts_mst_tank_parts>(("tank_parts_id", "TW_T"), ("type", 1), ("kind", 11), ("offense", 30)) });
+            var ai = TankDataUtil.Instance.GetWorkStatus(Row<NR_parts_mst_init_tank>(("chassis_id", "TC_T"), ("turret_weapon_id_1", "TW_T"), ("skill_level", 1)));
+            Assert.Equal((110, 30), ((int)ai.hp_max, ai.cparam.offense));
+        }
+        finally { Global.param = saved; }
+    }
 }
