@@ -507,6 +507,21 @@ public class BootJobTests
         UnityEngine.Object.Destroy(root);
     }
 
+    // The character clip loaded without a completion callback still runs its own set-up once loaded (the face set to
+    // normal, its blinks started).
+    [Fact]
+    public void ACharacterClipLoadedWithoutACallbackStillSetsItselfUp()
+    {
+        var root = new GameObject("Clip");
+        root.AddComponent<MeshRenderer>();   // as its prefab carries one
+        var clip = root.AddComponent<pumpkin.display.ML_NguiCharaMC>();
+        clip.m_AnimState = pumpkin.display.ML_NguiCharaMC.ANIM.Blink;
+        clip.LoadSWFByAssetBundle("99_resouse", "s_mc_char_008");
+        Assert.True(game.RunUntil(() => !clip.m_bLoading, 600));
+        Assert.Equal(pumpkin.display.ML_NguiCharaMC.ANIM.Normal, clip.m_AnimState);
+        UnityEngine.Object.Destroy(root);
+    }
+
     // The intro's panel manager swapping sub-panels in one go: the old one hidden, the new one shown.
     [Fact]
     public void SubPanelsSwappedInOneGoHideTheOldAndShowTheNew()

@@ -117,11 +117,10 @@ namespace pumpkin.display
 			
 			m_bLoading = false;
 
-			// _loadEnd runs only when a callback is given. Without one, subclass setup such as
-			// blinking never starts.
+			// The subclass setup (such as blinking) runs after every load, with or without a callback.
+			_loadEnd();
 			if(m_LoadCompCB != null)
 			{
-				_loadEnd();
 				m_LoadCompCB();
 			}
 		}
