@@ -58,6 +58,7 @@ public class MLAdvManager : MonoBehaviour
 	bool m_bTimerActive;
 	bool m_bCutInMessage;
 	bool m_bExOperatorAction;
+	bool m_bResumeExAction;
 	bool m_bClickEnd;
 	bool m_bLoading;
 	int m_TouchCount;
@@ -190,6 +191,7 @@ public class MLAdvManager : MonoBehaviour
 		}
 		
 		m_bExOperatorAction = false;
+		m_bResumeExAction = false;
 		_timerStop();
 	}
 	
@@ -394,7 +396,7 @@ public class MLAdvManager : MonoBehaviour
 		_sendTalkByLinesData(i_bPlayVoice, i_bForceEnd);
 		
 		// Click-to-end mode shows the wait indicator, blocks input and stops the operator timers
-		// until a touch or the end of the line.
+		// until a touch or the end of the line; _onLinesFinish starts them again.
 		if(i_bClickEnd)
 		{
 			MLDelayFunc.RunAfterFrame(() => {
@@ -409,7 +411,9 @@ public class MLAdvManager : MonoBehaviour
 			}
 			InteractionBlocker.StartForNested(InteractionBlocker.Type.Default);
 			
+			bool bResume = m_bExOperatorAction || m_bResumeExAction;
 			EndOperatorExAction();
+			m_bResumeExAction = bResume;
 		}
 		
 		// A missing MstSerif gives null, as in the talk overload.
@@ -714,6 +718,13 @@ public class MLAdvManager : MonoBehaviour
 	
 	void _onLinesFinish()
 	{
+		// Before the callback, so a callback that ends the operator actions keeps them ended.
+		if(m_bResumeExAction)
+		{
+			StartOparatorExAction();
+			m_bResumeExAction = false;
+		}
+
 		if(null != m_SendLineEndCB)
 		{
 			Action endCB = m_SendLineEndCB;

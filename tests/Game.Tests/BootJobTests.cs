@@ -507,6 +507,37 @@ public class BootJobTests
         UnityEngine.Object.Destroy(root);
     }
 
+    // A click-to-end line (as a my page footer button sends it) while the operator's touch actions run stops them only
+    // until the line ends: the touch handler is back afterwards.
+    [Fact]
+    public void AClickToEndLineStopsTheOperatorsTouchActionsOnlyUntilItEnds()
+    {
+        var line = new NR_parts_mst_serif();
+        line.initialize(new Dictionary<object, object> {
+            { "serif_id", "srf_c1" }, { "type", 1L }, { "relate_id", "oprid_00001" }, { "timing_id", "MYPAGE_GO_MENU_BTN" }, { "no", 1L },
+            { "start_hour", null }, { "end_hour", null }, { "name", "Ope" }, { "message", "Go" }, { "voice_file", "" },
+            { "face", "normal" }, { "start_date", "2000-01-01 00:00:00" }, { "end_date", "2099-12-31 23:59:59" } });
+        Global.param.master.SetMstSerifList(new[] { line });
+        var root = new GameObject("AdvTest");
+        root.SetActive(false);
+        var adv = root.AddComponent<MLAdvManager>();
+        adv.m_CharaMc = Child<UICharaMovieClipBehaviour>(adv, "Chara");
+        var ctrl = adv.m_AdvWindowController = Child<AdvWindowController>(adv, "Window");
+        ctrl.m_tx_message = Child<UILabel>(ctrl, "Message");
+        ctrl.m_tx_name = Child<UILabel>(ctrl, "Name");
+        ctrl.m_sp_bg = Child<UISprite>(ctrl, "Bg");
+        root.SetActive(true);
+        adv.Initialize();
+        adv.StartOparatorExAction();
+
+        bool finished = false;
+        adv.SendLines(MLConstantEnum.SERIF.MYPAGE_GO_MENU_BTN, "oprid_00001", () => finished = true, true, false, true, true);
+        Assert.Null(adv.m_CharaMc.CharaTouchAction);
+        Assert.True(game.RunUntil(() => finished && !InteractionBlocker.active, 600));
+        Assert.NotNull(adv.m_CharaMc.CharaTouchAction);
+        UnityEngine.Object.Destroy(root);
+    }
+
     // The character clip loaded without a completion callback still runs its own set-up once loaded (the face set to
     // normal, its blinks started).
     [Fact]
