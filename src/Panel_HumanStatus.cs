@@ -247,8 +247,8 @@ public class Panel_HumanStatus : ML_UIStatusPanelBase
     /// </summary>
     public void OnModelClick()
     {
-        // The model panel gets the same back index, so its back button skips this screen and
-        // returns to where the status view was first opened.
+        // The model panel records this screen as its back target when it shows, replacing the
+        // index handed on here, so its back button returns to this screen.
         m_PanelHumanModel.m_UserSummary = m_UserSummary;
         m_PanelHumanModel.m_UserFriend = m_UserFriend;
         m_PanelHumanModel.m_SummaryStatusParam = m_SummaryStatusParam;
