@@ -209,8 +209,11 @@ public class MLSceneManager : MonoBehaviour
 		}
 
 		// The blocker and loading screen are nested calls; OnLevelWasLoaded ends each only once,
-		// guarded by blockerStarted.
-		BlockerAction();
+		// guarded by blockerStarted, so a request made before the level loads starts them once.
+		if (!blockerStarted)
+		{
+			BlockerAction();
+		}
 
 		m_sm.Goto(S_SCHNE_CHANGE_INIT);
 		// The target name is stored in the state machine and read back in S_SCHNE_CHANGE_INIT on

@@ -133,4 +133,20 @@ public class MenuMiscTests
         Assert.Equal(new[] { "MenuScene" }, game.Scenes.Skip(built));
         Assert.False(InteractionBlocker.active);
     }
+
+    // Two changes asked for in a row (a double tap), before the level loads: the scene change's input blocker and
+    // loading screen end with the one level loaded.
+    [Fact]
+    public void TwoSceneChangesAskedForInARowEndTheBlocker()
+    {
+        Settle();
+        InteractionBlocker.Reset(); MLLoading.Reset();
+        int built = game.Scenes.Count;
+        MLSceneManager.ChangeScene("MenuScene");
+        MLSceneManager.ChangeScene("MenuScene");
+        Settle();
+        Assert.Equal(new[] { "MenuScene" }, game.Scenes.Skip(built));
+        Assert.False(InteractionBlocker.active);
+        Assert.False(MLLoading.active);
+    }
 }
