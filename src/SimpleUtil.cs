@@ -249,7 +249,7 @@ public class SimpleSequencerWparam
 	}
 	public bool IsDone(){	return m_queue == null; }
 	public int GetFrameCout(){	return m_frameCnt;}
-	public int GetQueueCount(){ return m_queue.Count; }
+	public int GetQueueCount(){ return m_queue == null ? 0 : m_queue.Count; }
 
 	public void Update()
 	{

@@ -454,6 +454,18 @@ public class BattleTests
         Object.Destroy(tool);
     }
 
+    // The battle playback's sequencer (Battle2SequencePlay's) counts the steps still queued: none once they have run.
+    [Fact]
+    public void PlaybackSequencerCountsNoStepsOnceDrained()
+    {
+        var seq = new SimpleSequencerWparam();
+        seq.Order((t, p) => { }, 0, null);
+        Assert.Equal(1, seq.GetQueueCount());
+        seq.Update();
+        Assert.True(seq.IsDone());
+        Assert.Equal(0, seq.GetQueueCount());
+    }
+
     // A boss (enemy type 6) keeps its master record's stats unscaled, and its working copy holds them from the start, as
     // every other enemy's does: the party's escape chance counts its speed.
     [Fact]
