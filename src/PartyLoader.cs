@@ -8,12 +8,13 @@ public class PartyLoader : MonoBehaviour {
 	Queue<string> avatars = new Queue<string>();
 	Queue<string> tanks = new Queue<string>();
 	bool NextMake;
+	bool indexing;
 
 	public int HowMany
 	{
-		// The +1 counts the active loader itself, so the value stays above zero until loder is
-		// cleared, even when both queues are empty.
-		get { return loder != null && avatars != null && tanks != null ? avatars.Count + tanks.Count + 1 : 0; }
+		// The +1 counts the active loader itself, or the index initialisation it waits for, so the
+		// value stays above zero until loder is cleared, even when both queues are empty.
+		get { return (loder != null || indexing) && avatars != null && tanks != null ? avatars.Count + tanks.Count + 1 : 0; }
 	}
 
 	void Update()
@@ -26,8 +27,11 @@ public class PartyLoader : MonoBehaviour {
 		NR_parts_user_team team = Global.param.user.GetUserMainTeam();
 		
 		// Queues are filled only after the index is ready; with no main team, the callback fires
-		// at once and nothing loads.
+		// at once and nothing loads. IndexInit_Async calls back only when it builds the index (none
+		// yet), and the load counts as pending until then.
+		indexing = null == AvatarDataUtil.Instance.weaponDataIndex;
 		AvatarDataUtil.Instance.IndexInit_Async(() => {
+			indexing = false;
 			if (null == team) {
 				if (null != collback){
 					collback();

@@ -64,6 +64,21 @@ public class BootJobTests
         finally { MLTutorialManager.AbortTutorial(); }
     }
 
+    // END_INIT_SP's party load waited for at once (PartyLoadAPI.Procession right after Load), while the model index is
+    // still being built: the wait ends once the main team's models are loaded.
+    [Fact]
+    public void WaitingForThePartyLoadAtOnceWaitsForTheTeamsModels()
+    {
+        BootTitleStart.FreshModels();
+        bool loaded = false;
+        PartyLoadAPI.Load();
+        PartyLoadAPI.Procession(() => loaded = true);
+        Assert.True(BootTitleStart.Wait(game, () => loaded));
+        var team = Global.param.user.GetUserMainTeam();
+        Assert.NotNull(AvatarAssemblerAPI.GetAvatarData(team.leader_user_character_id)?.model);
+        Assert.NotNull(TankAssemblerAPI.GetTankData(team.leader_user_tank_id)?.model);
+    }
+
     // Repair (Panel_Title.OnRepairClick, OK on its confirm): the downloaded audio and movie go, the device id and
     // the saved files stay, and a new start's downloads (AudioDownLoader/MovieDownloader, as AudioManager.LoadDatas
     // and MoviePlayerController.LoadDatas call them) fetch them again.
