@@ -104,7 +104,8 @@ public class ABUtil
 }
 
 /// <summary>
-/// One tracked bundle per (mark, hash) pair. count is the number of requests made under that mark.
+/// One tracked bundle per (mark, hash) pair. count is the number of requests made under that mark
+/// since its counts were last reset to 0 (a scene's start, or leaving a non-scene mark).
 /// </summary>
 public class AdvAssetBundleControllData
 {
@@ -235,7 +236,9 @@ public class AdvAssetBundleController : MonoBehaviour {
 
 	/// <summary>
 	/// Updates the current mark. When it moves away from a non-scene mark, entries of the previous
-	/// mark whose count is 0 are freed. Scene marks are freed only by WorkForEndScene.
+	/// mark whose count is 0 (not requested since it was last left) are freed, and the others count
+	/// from 0 again, as WorkForStartScene does for a scene. Scene marks are freed only by
+	/// WorkForEndScene.
 	/// </summary>
 	private void _workForAfterRequest( ABUtil.MARK mark )
 	{
@@ -252,6 +255,12 @@ public class AdvAssetBundleController : MonoBehaviour {
 		if (bIsNextScene)
 		{
 			RemoveItemsNotUsing(prevMark);
+			m_list.ForEach( i => {
+				if ( i.markData.Equals( prevMark ) )
+				{
+					i.count = 0;
+				}
+			} );
 		}
 	}
 

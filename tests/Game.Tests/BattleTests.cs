@@ -454,6 +454,24 @@ public class BattleTests
         Object.Destroy(tool);
     }
 
+    // Models asked for under a mark of their own (as the battle's MONSTERMODELS and BATTLE_STAGE): once the mark has been
+    // left, its next loads keep the models they ask for again, and the one they don't is freed when the mark is left again.
+    [Fact]
+    public void AMarksModelNotAskedForAgainIsFreed()
+    {
+        var ctl = AdvAssetBundleController.GetInstance();
+        ABUtil.MARK models = ABUtil.NEW_MARK("TEST_MODELS"), other = ABUtil.NEW_MARK("TEST_OTHER");
+        var zako = SysDef.ModelType.MONSTER_PS2_ZAKO;
+        int kept = ctl.Request(models, zako, "mz9001", false), dropped = ctl.Request(models, zako, "mz9002", false);
+        ctl.Request(other, zako, "mz9003", false);
+        FacilityLogin.Wait(game, () => !ctl.IsLoading(kept) && !ctl.IsLoading(dropped));
+        Assert.NotNull(ctl.GetObject(dropped));
+        ctl.Request(models, zako, "mz9001", false);
+        ctl.Request(other, zako, "mz9003", false);
+        Assert.NotNull(ctl.GetObject(kept));
+        Assert.Null(ctl.GetObject(dropped));
+    }
+
     // The battle playback's sequencer (Battle2SequencePlay's) counts the steps still queued: none once they have run.
     [Fact]
     public void PlaybackSequencerCountsNoStepsOnceDrained()
