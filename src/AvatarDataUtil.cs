@@ -130,8 +130,10 @@ public class AvatarDataUtil : AssembleyUtil
 	/// </summary>
 	/// <param name="collback">コールバック.</param>
 	public void IndexInit_Async(Action collback){
+		// An index that is already built calls back at once.
 		if (initFlg)
 		{
+			collback();
 			return;
 		}
 		initFlg = true;

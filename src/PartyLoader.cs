@@ -27,9 +27,8 @@ public class PartyLoader : MonoBehaviour {
 		NR_parts_user_team team = Global.param.user.GetUserMainTeam();
 		
 		// Queues are filled only after the index is ready; with no main team, the callback fires
-		// at once and nothing loads. IndexInit_Async calls back only when it builds the index (none
-		// yet), and the load counts as pending until then.
-		indexing = null == AvatarDataUtil.Instance.weaponDataIndex;
+		// at once and nothing loads. The load counts as pending until the index is ready.
+		indexing = true;
 		AvatarDataUtil.Instance.IndexInit_Async(() => {
 			indexing = false;
 			if (null == team) {

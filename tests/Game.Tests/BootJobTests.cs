@@ -79,6 +79,21 @@ public class BootJobTests
         Assert.NotNull(TankAssemblerAPI.GetTankData(team.leader_user_tank_id)?.model);
     }
 
+    // A party load after the first (the title entered again): the model index is built already, and the team loads.
+    [Fact]
+    public void ASecondPartyLoadLoadsTheTeamAgain()
+    {
+        BootTitleStart.FreshModels();
+        bool loaded = false;
+        PartyLoadAPI.Load(() => loaded = true);
+        Assert.True(BootTitleStart.Wait(game, () => loaded));
+        AvatarAssemblerAPI.AvatarsDatas.DeleteAllData();
+        loaded = false;
+        PartyLoadAPI.Load(() => loaded = true);
+        Assert.True(BootTitleStart.Wait(game, () => loaded));
+        Assert.NotNull(AvatarAssemblerAPI.GetAvatarData(Global.param.user.GetUserMainTeam().leader_user_character_id)?.model);
+    }
+
     // Repair (Panel_Title.OnRepairClick, OK on its confirm): the downloaded audio and movie go, the device id and
     // the saved files stay, and a new start's downloads (AudioDownLoader/MovieDownloader, as AudioManager.LoadDatas
     // and MoviePlayerController.LoadDatas call them) fetch them again.
