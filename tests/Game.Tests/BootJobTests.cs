@@ -64,6 +64,36 @@ public class BootJobTests
         finally { MLTutorialManager.AbortTutorial(); }
     }
 
+    // END_INIT_SP's party load waited for at once (PartyLoadAPI.Procession right after Load), while the model index is
+    // still being built: the wait ends once the main team's models are loaded.
+    [Fact]
+    public void WaitingForThePartyLoadAtOnceWaitsForTheTeamsModels()
+    {
+        BootTitleStart.FreshModels();
+        bool loaded = false;
+        PartyLoadAPI.Load();
+        PartyLoadAPI.Procession(() => loaded = true);
+        Assert.True(BootTitleStart.Wait(game, () => loaded));
+        var team = Global.param.user.GetUserMainTeam();
+        Assert.NotNull(AvatarAssemblerAPI.GetAvatarData(team.leader_user_character_id)?.model);
+        Assert.NotNull(TankAssemblerAPI.GetTankData(team.leader_user_tank_id)?.model);
+    }
+
+    // A party load after the first (the title entered again): the model index is built already, and the team loads.
+    [Fact]
+    public void ASecondPartyLoadLoadsTheTeamAgain()
+    {
+        BootTitleStart.FreshModels();
+        bool loaded = false;
+        PartyLoadAPI.Load(() => loaded = true);
+        Assert.True(BootTitleStart.Wait(game, () => loaded));
+        AvatarAssemblerAPI.AvatarsDatas.DeleteAllData();
+        loaded = false;
+        PartyLoadAPI.Load(() => loaded = true);
+        Assert.True(BootTitleStart.Wait(game, () => loaded));
+        Assert.NotNull(AvatarAssemblerAPI.GetAvatarData(Global.param.user.GetUserMainTeam().leader_user_character_id)?.model);
+    }
+
     // Repair (Panel_Title.OnRepairClick, OK on its confirm): the downloaded audio and movie go, the device id and
     // the saved files stay, and a new start's downloads (AudioDownLoader/MovieDownloader, as AudioManager.LoadDatas
     // and MoviePlayerController.LoadDatas call them) fetch them again.
@@ -504,6 +534,52 @@ public class BootJobTests
         finished = false;
         Assert.Null(adv.SendLines(MLConstantEnum.SERIF.MYPAGE_GO_BAR_BTN, "oprid_00001", () => finished = true));
         Assert.True(game.RunUntil(() => finished, 600));
+        UnityEngine.Object.Destroy(root);
+    }
+
+    // A click-to-end line (as a my page footer button sends it) while the operator's touch actions run stops them only
+    // until the line ends: the touch handler is back afterwards.
+    [Fact]
+    public void AClickToEndLineStopsTheOperatorsTouchActionsOnlyUntilItEnds()
+    {
+        var line = new NR_parts_mst_serif();
+        line.initialize(new Dictionary<object, object> {
+            { "serif_id", "srf_c1" }, { "type", 1L }, { "relate_id", "oprid_00001" }, { "timing_id", "MYPAGE_GO_MENU_BTN" }, { "no", 1L },
+            { "start_hour", null }, { "end_hour", null }, { "name", "Ope" }, { "message", "Go" }, { "voice_file", "" },
+            { "face", "normal" }, { "start_date", "2000-01-01 00:00:00" }, { "end_date", "2099-12-31 23:59:59" } });
+        Global.param.master.SetMstSerifList(new[] { line });
+        var root = new GameObject("AdvTest");
+        root.SetActive(false);
+        var adv = root.AddComponent<MLAdvManager>();
+        adv.m_CharaMc = Child<UICharaMovieClipBehaviour>(adv, "Chara");
+        var ctrl = adv.m_AdvWindowController = Child<AdvWindowController>(adv, "Window");
+        ctrl.m_tx_message = Child<UILabel>(ctrl, "Message");
+        ctrl.m_tx_name = Child<UILabel>(ctrl, "Name");
+        ctrl.m_sp_bg = Child<UISprite>(ctrl, "Bg");
+        root.SetActive(true);
+        adv.Initialize();
+        adv.StartOparatorExAction();
+
+        bool finished = false;
+        adv.SendLines(MLConstantEnum.SERIF.MYPAGE_GO_MENU_BTN, "oprid_00001", () => finished = true, true, false, true, true);
+        Assert.Null(adv.m_CharaMc.CharaTouchAction);
+        Assert.True(game.RunUntil(() => finished && !InteractionBlocker.active, 600));
+        Assert.NotNull(adv.m_CharaMc.CharaTouchAction);
+        UnityEngine.Object.Destroy(root);
+    }
+
+    // The character clip loaded without a completion callback still runs its own set-up once loaded (the face set to
+    // normal, its blinks started).
+    [Fact]
+    public void ACharacterClipLoadedWithoutACallbackStillSetsItselfUp()
+    {
+        var root = new GameObject("Clip");
+        root.AddComponent<MeshRenderer>();   // as its prefab carries one
+        var clip = root.AddComponent<pumpkin.display.ML_NguiCharaMC>();
+        clip.m_AnimState = pumpkin.display.ML_NguiCharaMC.ANIM.Blink;
+        clip.LoadSWFByAssetBundle("99_resouse", "s_mc_char_008");
+        Assert.True(game.RunUntil(() => !clip.m_bLoading, 600));
+        Assert.Equal(pumpkin.display.ML_NguiCharaMC.ANIM.Normal, clip.m_AnimState);
         UnityEngine.Object.Destroy(root);
     }
 
