@@ -178,12 +178,7 @@ public class BootJobTests
         footer.m_ScrollView.gameObject.AddComponent<UIPanel>();
         footer.m_InfoMes = Child<UILabel>(footer.m_ScrollView, "Text");
         intro.m_GotoFormation = Child<UIButton>(intro, "Formation");
-        var adv = intro.m_AdvManager = Child<MLAdvManager>(intro, "Adv");
-        adv.m_CharaMc = Child<UICharaMovieClipBehaviour>(adv, "Chara");
-        var window = adv.m_AdvWindowController = Child<AdvWindowController>(adv, "Window");
-        window.m_tx_message = Child<UILabel>(window, "Message");
-        window.m_tx_name = Child<UILabel>(window, "Name");
-        window.m_sp_bg = Child<UISprite>(window, "Bg");
+        var window = Operator(intro.m_AdvManager = Child<MLAdvManager>(intro, "Adv"));
         scene.SetActive(true);
         intro.StartPanel();
         Assert.True(BootTitleStart.Wait(game, () => !intro.m_bBusy));
@@ -299,6 +294,28 @@ public class BootJobTests
 
     static T Child<T>(GameObject parent, string name) where T : Component { return BootTitleStart.Child<T>(parent.transform, name); }
     static T Child<T>(Component parent, string name) where T : Component { return BootTitleStart.Child<T>(parent, name); }
+
+    // The operator's parts that its scene holds: the character clip and the line window with its labels.
+    static AdvWindowController Operator(MLAdvManager adv)
+    {
+        adv.m_CharaMc = Child<UICharaMovieClipBehaviour>(adv, "Chara");
+        var window = adv.m_AdvWindowController = Child<AdvWindowController>(adv, "Window");
+        window.m_tx_message = Child<UILabel>(window, "Message");
+        window.m_tx_name = Child<UILabel>(window, "Name");
+        window.m_sp_bg = Child<UISprite>(window, "Bg");
+        return window;
+    }
+
+    // A master line of operator oprid_00001 for a timing, valid from 2000 until its end date.
+    static NR_parts_mst_serif Line(string id, string timing, long no, string message, string end = "2099-12-31 23:59:59")
+    {
+        var line = new NR_parts_mst_serif();
+        line.initialize(new Dictionary<object, object> {
+            { "serif_id", id }, { "type", 1L }, { "relate_id", "oprid_00001" }, { "timing_id", timing }, { "no", no },
+            { "start_hour", null }, { "end_hour", null }, { "name", "Ope" }, { "message", message }, { "voice_file", "" },
+            { "face", "normal" }, { "start_date", "2000-01-01 00:00:00" }, { "end_date", end } });
+        return line;
+    }
 
     // The modal of that kind the modal manager has opened.
     static T Shown<T>() where T : Component
@@ -484,20 +501,8 @@ public class BootJobTests
     {
         var serif = new List<NR_parts_mst_serif>();
         foreach (var (id, no, message) in new[] { ("srf_t1", 1L, "[happy]Hello~ hunter*!"), ("srf_t2", 2L, "Ready[shy]?") })
-        {
-            var s = new NR_parts_mst_serif();
-            s.initialize(new Dictionary<object, object> {
-                { "serif_id", id }, { "type", 1L }, { "relate_id", "oprid_00001" }, { "timing_id", "MYPAGE_TOP" }, { "no", no },
-                { "start_hour", null }, { "end_hour", null }, { "name", "Ope" }, { "message", message }, { "voice_file", "" },
-                { "face", "normal" }, { "start_date", "2000-01-01 00:00:00" }, { "end_date", "2099-12-31 23:59:59" } });
-            serif.Add(s);
-        }
-        var past = new NR_parts_mst_serif();
-        past.initialize(new Dictionary<object, object> {
-            { "serif_id", "srf_p1" }, { "type", 1L }, { "relate_id", "oprid_00001" }, { "timing_id", "MYPAGE_GO_BAR_BTN" }, { "no", 1L },
-            { "start_hour", null }, { "end_hour", null }, { "name", "Ope" }, { "message", "Old" }, { "voice_file", "" },
-            { "face", "normal" }, { "start_date", "2000-01-01 00:00:00" }, { "end_date", "2001-01-01 00:00:00" } });
-        serif.Add(past);
+            serif.Add(Line(id, "MYPAGE_TOP", no, message));
+        serif.Add(Line("srf_p1", "MYPAGE_GO_BAR_BTN", 1L, "Old", "2001-01-01 00:00:00"));
         Global.param.master.SetMstSerifList(serif.ToArray());
 
         var root = new GameObject("AdvTest");
@@ -542,20 +547,11 @@ public class BootJobTests
     [Fact]
     public void AClickToEndLineStopsTheOperatorsTouchActionsOnlyUntilItEnds()
     {
-        var line = new NR_parts_mst_serif();
-        line.initialize(new Dictionary<object, object> {
-            { "serif_id", "srf_c1" }, { "type", 1L }, { "relate_id", "oprid_00001" }, { "timing_id", "MYPAGE_GO_MENU_BTN" }, { "no", 1L },
-            { "start_hour", null }, { "end_hour", null }, { "name", "Ope" }, { "message", "Go" }, { "voice_file", "" },
-            { "face", "normal" }, { "start_date", "2000-01-01 00:00:00" }, { "end_date", "2099-12-31 23:59:59" } });
-        Global.param.master.SetMstSerifList(new[] { line });
+        Global.param.master.SetMstSerifList(new[] { Line("srf_c1", "MYPAGE_GO_MENU_BTN", 1L, "Go") });
         var root = new GameObject("AdvTest");
         root.SetActive(false);
         var adv = root.AddComponent<MLAdvManager>();
-        adv.m_CharaMc = Child<UICharaMovieClipBehaviour>(adv, "Chara");
-        var ctrl = adv.m_AdvWindowController = Child<AdvWindowController>(adv, "Window");
-        ctrl.m_tx_message = Child<UILabel>(ctrl, "Message");
-        ctrl.m_tx_name = Child<UILabel>(ctrl, "Name");
-        ctrl.m_sp_bg = Child<UISprite>(ctrl, "Bg");
+        Operator(adv);
         root.SetActive(true);
         adv.Initialize();
         adv.StartOparatorExAction();

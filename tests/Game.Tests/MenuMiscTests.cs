@@ -118,32 +118,20 @@ public class MenuMiscTests
         Assert.Equal("TitleScene", game.Scenes[built]);
     }
 
-    // A second change asked for while the menu's change still loads is ignored: the menu is entered, and the scene
-    // change's input blocker ends with it.
-    [Fact]
-    public void ASceneChangeAskedForWhileAnotherLoadsIsIgnored()
+    // A second change asked for while the menu's change still loads (5 frames on) is ignored, and one asked for at
+    // once (a double tap, before the level loads) gives the same level: the menu is entered once, and the scene
+    // change's input blocker and loading screen end with it.
+    [Theory]
+    [InlineData(5, "TitleScene")]
+    [InlineData(0, "MenuScene")]
+    public void ASecondSceneChangeAskedForBeforeTheMenuLoadsLeavesOneLevelAndEndsTheBlocker(int frames, string second)
     {
         Settle();
         InteractionBlocker.Reset(); MLLoading.Reset();
         int built = game.Scenes.Count;
         MLSceneManager.ChangeScene("MenuScene");
-        game.RunUntil(() => false, 5);
-        MLSceneManager.ChangeScene("TitleScene");
-        Settle();
-        Assert.Equal(new[] { "MenuScene" }, game.Scenes.Skip(built));
-        Assert.False(InteractionBlocker.active);
-    }
-
-    // Two changes asked for in a row (a double tap), before the level loads: the scene change's input blocker and
-    // loading screen end with the one level loaded.
-    [Fact]
-    public void TwoSceneChangesAskedForInARowEndTheBlocker()
-    {
-        Settle();
-        InteractionBlocker.Reset(); MLLoading.Reset();
-        int built = game.Scenes.Count;
-        MLSceneManager.ChangeScene("MenuScene");
-        MLSceneManager.ChangeScene("MenuScene");
+        game.RunUntil(() => false, frames);
+        MLSceneManager.ChangeScene(second);
         Settle();
         Assert.Equal(new[] { "MenuScene" }, game.Scenes.Skip(built));
         Assert.False(InteractionBlocker.active);
